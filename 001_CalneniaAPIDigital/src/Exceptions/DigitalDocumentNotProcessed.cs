@@ -1,0 +1,22 @@
+using System;
+using System.Linq;
+using System.Runtime.Serialization;
+
+namespace Calnenia.API.Digital.Exceptions
+{
+    /// <summary>
+    /// Represents errors that occur when an image is not processed correctly. It inherits from <see cref="Calnenia.API.Digital.Exceptions.DigitalException"/>.
+    /// </summary>
+    [Serializable]
+    public class DigitalDocumentNotProcessed : DigitalException
+    {
+        /// <summary>
+        /// Initializes a new instance of the DigitalDocumentNotProcessed class with serialized data.
+        /// </summary>
+        /// <param name="info">The object that holds the serialized object data.</param>
+        /// <param name="context">The contextual information about the source or destination..</param>
+        protected DigitalDocumentNotProcessed(
+          SerializationInfo info,
+          StreamingContext context) : base(info, context) { }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Calnenia.API.Digital.Models
+{
+	public enum eDocumentCash
+	{
+		Unknown,
+		OnCredit,
+		Cash
+	}
+}

@@ -1,0 +1,12 @@
+namespace Calnenia.API.Digital.Models
+{
+	public enum eDocumentType
+	{
+		Unknown,
+		Receipt,
+		Invoice,
+		CashReceipt,
+		PaymentReceipt,
+		CreditInvoice
+	}
+}

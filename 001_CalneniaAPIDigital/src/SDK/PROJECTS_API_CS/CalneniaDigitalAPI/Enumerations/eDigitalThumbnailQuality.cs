@@ -1,0 +1,9 @@
+namespace Calnenia.API.Digital
+{
+	public enum eDigitalThumbnailQuality
+	{
+		Small,
+		Medium,
+		High
+	}
+}

@@ -1,0 +1,12 @@
+namespace Calnenia.API.Digital
+{
+	public enum eMediaType
+	{
+		UNKNOWN,
+		PDF,
+		JPG,
+		PNG,
+		TIFF,
+		BMP
+	}
+}

@@ -1,0 +1,8 @@
+namespace Calnenia.API.Digital
+{
+	public enum eProcessCountryCode
+	{
+		GR,
+		CY
+	}
+}

@@ -1,0 +1,8 @@
+namespace ZaldeMex.DesktopApp.Classes
+{
+    public enum DbConnectionType
+    {
+        SqlServer,
+        Oracle
+    }
+}

@@ -1,0 +1,4 @@
+namespace ZaldeMex.DesktopApp.Models
+{
+    public enum DigitalAccountingTaskStatusEnum { Created, Running, Completed, Cancelled }        
+}

@@ -1,0 +1,7 @@
+namespace ZaldeMex.DesktopApp.Models
+{
+    public class ecIsInitialSyncModel
+    {
+        public bool IsInitialSync { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+using EvriVex.ModelObjects.Tables;
+using EvriVex.ModelObjects;
+
+namespace ZaldeMex.DesktopApp.Events
+{
+    public class DigitalAccountingFormEventArgs
+    {
+        public bool TransferToLedgerEnabled { get; set; }
+    }
+}

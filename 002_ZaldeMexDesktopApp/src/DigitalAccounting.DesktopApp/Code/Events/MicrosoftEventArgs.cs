@@ -1,0 +1,7 @@
+namespace ZaldeMex.DesktopApp.Events
+{
+    public class MicrosoftEventArgs
+    {
+        public string message { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZaldeMex.DesktopApp.Events
+{
+    public class OnCompleteDASyncEventArgs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using EvriVex.ModelObjects.Tables;
+
+
+namespace ZaldeMex.DesktopApp.Events
+{
+   public class OnCompleteTransferToLedgerEventArgs
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ZaldeMex.DesktopApp.Events
+{
+    public class GDriveDownloaderWorkerEventArgs : EventArgs
+    {
+        public bool IsRunning;
+        public bool IsCancelling;
+    }
+}

@@ -1,0 +1,16 @@
+using System.ComponentModel;
+
+namespace ZaldeMex.DesktopApp.Models
+{
+    public class OneDriveResult
+    {
+        [DisplayName("Φάκελος (Εταιρεία)")]
+        public string Folder { get; set; }
+
+        [DisplayName("Όνομασία Αρχείου")]
+        public string Filename { get; set; }
+
+        [DisplayName("Μέγεθος")]
+        public string Filesize { get; set; }
+    }
+}

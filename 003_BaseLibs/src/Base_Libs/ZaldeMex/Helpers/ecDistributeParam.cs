@@ -1,0 +1,22 @@
+using Fenvovia.Libs.Base;
+
+namespace ZaldeMex.Libs.Base.Helpers
+{
+	public class ecDistributeParam
+	{
+		public string FieldToUpd { get; set; }
+		public string FieldFactor { get; set; }
+		public decimal ValueToDistribute { get; set; }
+		public short Decs { get; set; }
+		public ecDistributeOperator Operator { get; set; }
+		public ecDistributeDifference DiffsAction { get; set; }
+
+		public string ID { get; private set; }
+
+		public ecDistributeParam()
+		{
+			ID = poSys.SequentialGuid();
+			Operator = ecDistributeOperator.Replace;
+		}
+	}
+}

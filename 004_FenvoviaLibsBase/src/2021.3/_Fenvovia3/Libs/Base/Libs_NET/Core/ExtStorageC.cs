@@ -1,0 +1,6 @@
+namespace ExtStorageC
+{
+    class poExternalStorageC : Fenvovia.Libs.Base.ExternalStorage.poExternalStorage
+    {
+    }
+}

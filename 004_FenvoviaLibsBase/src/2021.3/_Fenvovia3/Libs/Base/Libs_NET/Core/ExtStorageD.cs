@@ -1,0 +1,8 @@
+using Fenvovia.Libs.Base.ExternalStorage;
+
+namespace ExtStorageD
+{
+    class poExternalStorageD : poExternalStorage
+    {
+    }
+}

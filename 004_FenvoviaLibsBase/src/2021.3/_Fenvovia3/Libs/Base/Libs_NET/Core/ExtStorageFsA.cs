@@ -1,0 +1,6 @@
+namespace ExtStorageFsA
+{
+    class poExternalStorageFsA : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ExtStorageFsB
+{
+    class poExternalStorageFsB : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using Fenvovia.Libs.Base.Attributes;
+
+
+namespace Fenvovia.Libs.Base.Script.Classes
+{
+    public enum scServerDataReaderState
+    {
+        Undefined,
+        Read,
+        Closed,
+        Error
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Fenvovia.Libs.Base
+{
+    [Serializable()]
+    public class poCalculatedColumn
+    {
+        public System.Type ColumnType { get; set; }
+        public string Expression { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Fenvovia.Libs.Base.Helpers
+{
+	[Serializable]
+	public class poTaskCallbackParams : poEntityTaskParamBase
+	{
+		public poTaskCallbackParams()
+		{
+			
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Fenvovia.Libs.Base.Hybrid
+{
+    public interface IpoHybridEditor
+    {
+        void PostScriptData(bool appendMainArea = true);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    public interface IpoDecimalsDriver
+    {
+        Nullable<short> GetDecimals(string decimalDriver, DataObjects.poDataObject obj);
+        
+        Nullable<short> GetDecimalsFromString(string decimalDriver, string relativeFieldValue);
+    }
+}

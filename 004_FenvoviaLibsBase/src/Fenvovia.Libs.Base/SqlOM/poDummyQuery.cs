@@ -1,0 +1,8 @@
+using Reeb.SqlOM;
+
+namespace Fenvovia.Libs.Base.SqlOM
+{
+    public class poDummyQuery : poSelectQuery
+    {
+    }
+}

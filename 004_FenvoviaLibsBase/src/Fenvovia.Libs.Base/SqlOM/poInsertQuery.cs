@@ -1,0 +1,30 @@
+using Fenvovia.Libs.Base.Interfaces;
+using Reeb.SqlOM;
+
+namespace Fenvovia.Libs.Base.SqlOM
+{
+    public class poInsertQuery : InsertQuery
+    {
+        poDbCommandArgs _args;
+
+        public poDbCommandArgs Args { get => _args; set => _args = value; }
+
+        public poInsertQuery()
+        {
+
+            Args = new poDbCommandArgs();
+        }
+
+        public poInsertQuery(string tableName) : base(tableName)
+        {
+            Args = new poDbCommandArgs();
+        }
+
+
+        public SqlExpression ParameterValue(object value)
+        {
+            // add parameter
+            return SqlExpression.Parameter(this.Args.AddValue(value));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Fenvovia.Libs.Base.Scheduler
+{
+    [Serializable]
+    public class poSchedulerScriptParams
+    {
+        public string ScriptID { get; set; }
+    }
+}

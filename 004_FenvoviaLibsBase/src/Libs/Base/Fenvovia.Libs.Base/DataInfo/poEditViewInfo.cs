@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using Fenvovia.Libs.Base.ApplicationMain;
+namespace Fenvovia.Libs.Base.DataInfos
+{
+  [Serializable]
+  public class poEditViewInfo
+  {
+
+    public string HelpID { get; set; }
+
+    public Dictionary<string, List<poEditViewInfoField>> Fields { get; set; }
+
+    public poEditViewInfo()
+    {
+      Fields = new Dictionary<string, List<poEditViewInfoField>>();
+    }
+
+  }
+}

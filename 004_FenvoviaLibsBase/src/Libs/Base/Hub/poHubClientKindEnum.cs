@@ -1,0 +1,11 @@
+using Fenvovia.Libs.Base;
+
+namespace Fenvovia.Libs.Base.Hub
+{
+    public enum poHubClientKindEnum
+    {
+        Win,
+        Web,
+        Mobile
+    }
+}

@@ -1,0 +1,10 @@
+using Fenvovia.Libs.Base;
+
+namespace Fenvovia.Libs.Base.Hub
+{
+    public enum poHubMessageKind
+    {
+        MessageBroker,
+        Operation
+    }
+}

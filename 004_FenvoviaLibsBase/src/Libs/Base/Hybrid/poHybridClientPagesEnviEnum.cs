@@ -1,0 +1,11 @@
+using Fenvovia.Libs.Base;
+
+namespace Fenvovia.Libs.Base.Hybrid
+{
+    public enum poHybridClientPagesEnviEnum
+    {
+        Scripts,
+        Controls,
+        Other
+    }
+}

@@ -1,0 +1,12 @@
+using Fenvovia.Libs.Base;
+using Fenvovia.Libs.Base.Schema;
+using Fenvovia.Libs.Base.Attributes;
+
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    [poServiceObjectClient("Fenvovia", typeof(poActionsStructureFactory))]
+    public interface IpoActionsStructureFactory
+    {
+        poActionsStructure Create(string domain, string name);
+    }
+}

@@ -1,0 +1,14 @@
+using Fenvovia.Libs.Base.Attributes;
+using Fenvovia.Libs.Base.DataCollector;
+
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    [poServiceObjectClient("Fenvovia", typeof(poDataCollectorsFactory))]
+    [poServiceObjectServer("Fenvovia", typeof(poDataCollectorsFactory))]
+    public interface IpoDataCollectorsFactory
+    {
+        poDataCollector Create(string domain, string name);
+        poDataCollector Create(string domain, string name, poDataCollectorStorage storage);
+        poCustomDataCollector Create(string customReportID, poDataCollectorStorage storage);
+    }
+}

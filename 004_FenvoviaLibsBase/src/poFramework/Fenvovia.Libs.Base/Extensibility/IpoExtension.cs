@@ -1,0 +1,6 @@
+namespace Fenvovia.Libs.Base.Extensibility
+{
+    public class IpoExtension
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using Fenvovia.Libs.Base.Helpers;
+
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    public interface IpoEnumerate
+    {
+        void Enumerate(poEnumerationManager manager);
+    }
+}

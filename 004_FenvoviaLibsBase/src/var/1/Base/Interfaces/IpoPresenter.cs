@@ -1,0 +1,8 @@
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    public interface IpoPresenter
+    {
+        string SchemaDomain { get; }
+        string SchemaName { get; }
+    }
+}

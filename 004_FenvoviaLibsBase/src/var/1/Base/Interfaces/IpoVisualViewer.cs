@@ -1,0 +1,7 @@
+namespace Fenvovia.Libs.Base.Interfaces
+{
+    public interface IpoVisualViewer
+    {
+        IpoForm CreateForm(poFormArgs args);
+    }
+}

@@ -1,0 +1,11 @@
+using System.Web;
+ 
+namespace EvriVex.ModelObjects
+{
+    public class UserPermissions
+    {
+        public string resource { get; set; }
+
+        public string operation { get; set; }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using Fenvovia.Libs.Base.Schema;
+
+
+namespace EvriVex.ModelObjects
+{
+	[poSchemaDbTable("EvriVex", "acNotifications", "Notf")]
+	[poSchemaDbTableIndex(0, "acDate;acDeleted;acSticky;acUserID", false)]
+	[poSchemaDbTableFKey(0, "acUserID", "acAUsers", "acID")]
+	[poSchemaDbTableFKey(1, "acTypeID", "acNotificationTypes", "acID")]
+	public class acNotifications : BaseModelObject
+	{
+		private String _acID;
+		private String _acTypeID;
+		private String _acParams;
+		private DateTime? _acDate;
+		private Int16? _acRead;
+		private Int16? _acSticky;
+		private Int16? _acDeleted;
+		private Int16? _acDisplayed;
+		private String _acUserID;
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		public String acID { get { return _acID; } set { _acID = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acTypeID", true)]
+		public String acTypeID { get { return _acTypeID; } set { _acTypeID = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acParams", false, 500)]
+		public String acParams { get { return _acParams; } set { _acParams = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acDate", true)]
+		public DateTime? acDate { get { return _acDate; } set { _acDate = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acRead", true, DefaultValue=(short)1)]
+		public Int16? acRead { get { return _acRead; } set { _acRead = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acSticky", true, DefaultValue=(short)1)]
+		public Int16? acSticky { get { return _acSticky; } set { _acSticky = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acDeleted", true, DefaultValue=(short)1)]
+		public Int16? acDeleted { get { return _acDeleted; } set { _acDeleted = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acDisplayed", true, DefaultValue=(short)0)]
+		public Int16? acDisplayed { get { return _acDisplayed; } set { _acDisplayed = value; } }
+		
+		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acUserID", true)]
+		public String acUserID { get { return _acUserID; } set { _acUserID = value; } }
+		
+		public static class SchemaDescr
+		{
+			public static string Domain = "EvriVex";
+			public static string TableName = "acNotifications";
+			public static string TableShortName = "Notf";
+			public static string Prefix = "ac";
+			public static string acID = "acID";
+			public static string acTypeID = "acTypeID";
+			public static string acParams = "acParams";
+			public static string acDate = "acDate";
+			public static string acRead = "acRead";
+			public static string acSticky = "acSticky";
+			public static string acDeleted = "acDeleted";
+			public static string acUserID = "acUserID";
+		}
+	}
+}
