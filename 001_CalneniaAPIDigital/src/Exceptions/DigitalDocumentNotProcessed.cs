@@ -11,6 +11,15 @@ namespace Calnenia.API.Digital.Exceptions
     public class DigitalDocumentNotProcessed : DigitalException
     {
         /// <summary>
+        /// Initializes a new instance of the DigitalDocumentNotProcessed class for a document that has no result for a country.
+        /// </summary>
+        /// <param name="path">The path of the document.</param>
+        /// <param name="cc">The country code the document was not processed for.</param>
+        public DigitalDocumentNotProcessed(string path, eProcessCountryCode cc)
+            : base($"{path} is not processed for {cc}")
+        { }
+
+        /// <summary>
         /// Initializes a new instance of the DigitalDocumentNotProcessed class with serialized data.
         /// </summary>
         /// <param name="info">The object that holds the serialized object data.</param>

@@ -10,6 +10,14 @@ namespace Calnenia.API.Digital.Exceptions
     public class DigitalMediaKindNotFoundException : DigitalException
     {
         /// <summary>
+        /// Initializes a new instance of the DigitalMediaKindNotFoundException class for the media path of unknown type.
+        /// </summary>
+        /// <param name="path">The path of the media of unknown type.</param>
+        public DigitalMediaKindNotFoundException(string path)
+            : base(path)
+        { }
+
+        /// <summary>
         /// Initializes a new instance of the DigitalMediaKindNotFoundException class with serialized data.
         /// </summary>
         /// <param name="info">The object that holds the serialized object data.</param>

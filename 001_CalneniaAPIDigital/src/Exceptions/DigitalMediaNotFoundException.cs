@@ -11,6 +11,14 @@ namespace Calnenia.API.Digital.Exceptions
     public class DigitalMediaNotFoundException : DigitalException
     {
         /// <summary>
+        /// Initializes a new instance of the DigitalMediaNotFoundException class for the missing media path.
+        /// </summary>
+        /// <param name="path">The path of the media that was not found.</param>
+        public DigitalMediaNotFoundException(string path)
+            : base(path)
+        { }
+
+        /// <summary>
         /// Initializes a new instance of the DigitalMediaNotFoundException class with serialized data.
         /// </summary>
         /// <param name="info">The object that holds the serialized object data.</param>
