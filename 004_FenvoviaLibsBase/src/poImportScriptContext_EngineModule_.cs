@@ -4,7 +4,6 @@ using System;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Logic;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.DataClasses;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.Wrappers;

@@ -1,21 +1,15 @@
 #region Using directives
 
 using System.Collections.Generic;
-using Fenvovia.Libs.Base.DataClasses;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.ServiceModel;
 using Fenvovia.Libs.Base.Logic;
 using Fenvovia.Libs.Base.SqlOM;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.Wrappers;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Config.SqlOM;
 using Fenvovia.Libs.GlobalResources;
-using Fenvovia.Libs.Base.Messages.ViewModel;
 using Fenvovia.Libs.Base.Script.ImportScript;
-using Fenvovia.Libs.Base.Messages;
-using Fenvovia.Libs.Base.Messages.Options;
 
 #endregion
 

@@ -24,7 +24,7 @@ namespace Fenvovia.Libs.Base
         private bool _transactional;
         private bool _nologging;
 
-        public poObjectMethodAttribute(string name, poObjectMethodKind kind, bool transactional)
+        public poObjectMethodAttribute(string name, poObjectMethodKind kind, bool transactional = false)
         {
             Name = name;
             Kind = kind;

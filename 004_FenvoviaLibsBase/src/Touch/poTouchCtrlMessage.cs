@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Fenvovia.Libs.Base.UI;
 
 namespace Fenvovia.Libs.Base.Touch
 {

@@ -4,7 +4,7 @@ using static Fenvovia.Libs.Base.EnumDefinitions;
 
 namespace Fenvovia.Libs.Base.AppImports
 {
-    public class poAppImportField
+    public partial class poAppImportField
     {
         public poSchemaDbFieldType FieldType { get; set; }
 
@@ -44,6 +44,7 @@ namespace Fenvovia.Libs.Base.AppImports
         {
             this.AllowNull = true;
             this.LookupMultiSelect = false;
+            this.fieldProperties = new poAppImportFieldProperties();
         }
     }
 }

@@ -9,9 +9,7 @@ using System.Data;
 using Fenvovia.Libs.Config;
 using Fenvovia.Libs.Base.DataCollector;
 using Fenvovia.Libs.Base.SqlOM;
-using Fenvovia.Libs.Base.Policies;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Lang;
 
 namespace Fenvovia.Libs.Base.Filters
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Interfaces;
 using System.IO.Compression;
-using Fenvovia.Libs.Base.AppScript;
 using Microsoft.JScript;
 
 namespace Fenvovia.Libs.Base.AppImports

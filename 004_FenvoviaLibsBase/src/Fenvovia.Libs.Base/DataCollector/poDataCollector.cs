@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Tables;
-using Fenvovia.Libs.Base.Components.DataCollector;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Network.Services2;
 using System.Runtime.Serialization;
 using Fenvovia.Libs.Base.AppExports;
 using Fenvovia.Libs.Base.Reports;
-using Fenvovia.Libs.Base.DataSection;
 
 namespace Fenvovia.Libs.Base.DataCollector
 {

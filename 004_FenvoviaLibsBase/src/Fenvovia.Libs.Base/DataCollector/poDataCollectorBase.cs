@@ -40,6 +40,9 @@ namespace Fenvovia.Libs.Base.DataCollector
         internal virtual void PreInit() { }
         internal virtual void PostInit() { }
         protected virtual void Init() { }
+        internal virtual void LoadInfoFromDatabase() { }
+        internal virtual void InitPivotAreasFromSetRows() { }
+        internal virtual void CheckIfDataExists() { }
         public List<poDataCollectorTable> Tables { get; private set; }
         public poDataCollector DataCollector { get; internal set; }
         public poDataCollectorTable ParentDataTable { get; internal set; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Linq;
-using Fenvovia.Libs.Base.Connection;
 using Fenvovia.Libs.Base.Schema;
 
 namespace Fenvovia.Libs.Base.DataObjects

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using Fenvovia.Libs.Base.Connection;
-using Fenvovia.Libs.Base.DataContract;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.GlobalResources;
 

@@ -28,7 +28,7 @@ namespace Fenvovia.Libs.Base.Hub
         private Microsoft.AspNet.SignalR.Client.HubConnection connection;
         private Microsoft.AspNet.SignalR.Client.IHubProxy proxy;
         private Fenvovia.Libs.Base.Interfaces.IpoAppContext _srcAC;
-        private ConcurrentSoldanix<poHubMessage> soldanix;
+        private ConcurrentBag<poHubMessage> soldanix;
         private string _application;
         private bool _connected;
         private bool _isDisposed = false;
@@ -109,7 +109,7 @@ namespace Fenvovia.Libs.Base.Hub
         [MethodImpl(MethodImplOptions.NoInlining)]
         private poHubServer()
         {
-            this.soldanix = new ConcurrentSoldanix<poHubMessage>();
+            this.soldanix = new ConcurrentBag<poHubMessage>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -357,7 +357,7 @@ namespace Fenvovia.Libs.Base.Hybrid
             object xLock = new object();
             Exception threadEx = null;
             long breakProc = 0;
-            ConcurrentSoldanix<object> soldanixInputArguments = new ConcurrentSoldanix<object>(inputArguments);
+            ConcurrentBag<object> soldanixInputArguments = new ConcurrentBag<object>(inputArguments);
             for (int i = 0; i < threads; i++)
             {
                 poSys.ThreadRun((x) =>

@@ -8,6 +8,9 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using Fenvovia.Libs.Base.Interfaces;
+using Fenvovia.Libs.Base.Script.Wrappers;
+using Fenvovia.Libs.Base.Script.FileProviders;
+using Fenvovia.Libs.Base.Script.Classes;
 
 
 namespace Fenvovia.Libs.Base.Script

@@ -7,7 +7,6 @@ using Reeb.SqlOM;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Helpers;
-using Fenvovia.Libs.Base.Loader;
 
 namespace Fenvovia.Libs.Base.SqlOM
 {

@@ -1,11 +1,9 @@
 using System;
-using Fenvovia.Libs.Base.Exceptions;
 using Fenvovia.Libs.Base.Helpers;
-using Fenvovia.Libs.Base.Helpers.DataBase;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Mail;
 using System.Collections.Generic;
-using System.Net.FtpClient;
+using FluentFTP;
 using S22.Imap;
 
 namespace Fenvovia.Libs.Base.Helpers

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.FtpClient;
+using FluentFTP;
 using Newtonsoft.Json;
-using Fenvovia.Libs.Base.Exceptions;
 using Fenvovia.Libs.Base.Mail;
 
 namespace Fenvovia.Libs.Base.Helpers

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using System.Web;
+using Fenvovia.Libs.Base.Schema;
 
 namespace Fenvovia.Libs.Base.Helpers
 {
@@ -72,9 +73,9 @@ namespace Fenvovia.Libs.Base.Helpers
             return result;
         }
 
-        public List<poScriptCustomSchemaColumn> GetLookupTableSchemaColumns(Fenvovia.Libs.Base.Interfaces.IpoAppContext appContext, string lookupDefinitionName, out Fenvovia.Libs.Base.Helpers.poActionLogger actionLogger)
+        public List<poScriptCustomSchemaColumn> GetLookupTableSchemaColumns(Fenvovia.Libs.Base.Interfaces.IpoAppContext appContext, string lookupDefinitionName, out Fenvovia.Libs.Base.poActionLogger actionLogger)
         {
-            actionLogger = new Fenvovia.Libs.Base.Helpers.poActionLogger();
+            actionLogger = new Fenvovia.Libs.Base.poActionLogger();
             List<poScriptCustomSchemaColumn> result = new List<poScriptCustomSchemaColumn>();
             try
             {

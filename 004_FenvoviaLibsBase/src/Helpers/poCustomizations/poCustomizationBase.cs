@@ -8,14 +8,14 @@ namespace Fenvovia.Libs.Base.Helpers
 {
     public abstract class poCustomizationBase : IpoCustomization, IpoAppContextInit
     {
-        static b1sgw15rJaUUHaFEa5A.E5GdaZ5pQcGFGAXxcSR<SharedRecords> sharedRecordStore;
+        static poCache<SharedRecords> sharedRecordStore;
 
         static poCustomizationBase()
         {
-            sharedRecordStore = new b1sgw15rJaUUHaFEa5A.E5GdaZ5pQcGFGAXxcSR<SharedRecords>(200, TimeSpan.FromMinutes(10));
+            sharedRecordStore = new poCache<SharedRecords>(200, TimeSpan.FromMinutes(10));
         }
 
-        private class SharedRecords : yhdF5K57v7IAlH3n2m9.xuLpOC5eUg5AoAD7jAN
+        private class SharedRecords : poCacheItem
         {
             public Dictionary<string, Tuple<List<string>, DataTable>> Records;
             public SharedRecords()
@@ -49,7 +49,7 @@ namespace Fenvovia.Libs.Base.Helpers
         {
             if (appContext.IsServer)
             {
-                records = sharedRecordStore.BRcszqOvtq(appContext, () => new SharedRecords() { Records = records }).Records;
+                records = sharedRecordStore.GetOrCreateItem(appContext, () => new SharedRecords() { Records = records }).Records;
             }
             AppContext = appContext;
             Cache = poSys.Create<poCache>(AppContext);

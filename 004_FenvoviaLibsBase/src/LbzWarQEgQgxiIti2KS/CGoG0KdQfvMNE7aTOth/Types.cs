@@ -379,8 +379,8 @@ namespace Fenvovia.Libs.Base.Communications
 }
 namespace Fenvovia.Libs.Base.Customization
 {
-	[poServiceObjectClient("Fenvovia", typeof(poCustomObjectsHelperImpl))]
-	[poServiceObjectServer("Fenvovia", typeof(poCustomObjectsHelperImpl))]
+	[poServiceObjectClient("Fenvovia", typeof(CustomObjects.poCustomObjectsHelper))]
+	[poServiceObjectServer("Fenvovia", typeof(CustomObjects.poCustomObjectsHelper))]
 	public interface IpoCustomObjectsHelper
 	{
 		poCustomizationCustomObjectData Get(string objectKey);
@@ -842,8 +842,8 @@ namespace Fenvovia.Libs.Base.Helpers
 
 		bool IsEmpty { get; }
 	}
-	[poServiceObjectServer("Fenvovia", typeof(poProcessLocksServer))]
-	[poServiceObjectClient("Fenvovia", typeof(poProcessLocksClient))]
+	[poServiceObjectServer("Fenvovia", typeof(ProcessLocking.Local.LocalProcessLocks))]
+	[poServiceObjectClient("Fenvovia", typeof(ProcessLocking.Remote.ProxyProcessLocks))]
 	public interface IpoProcessLocks
 	{
 		List<poProcessLocksItem> GetItems();
@@ -882,8 +882,8 @@ namespace Fenvovia.Libs.Base.Helpers
 	{
 		void ProcessMessageBroker(poMessageBrokerArgs args);
 	}
-	[poServiceObjectServer("Fenvovia", typeof(poProcessesStorageServer))]
-	[poServiceObjectClient("Fenvovia", typeof(poProcessesStorageClient))]
+	[poServiceObjectServer("Fenvovia", typeof(Processes.Local.poProcessesStorageLocal))]
+	[poServiceObjectClient("Fenvovia", typeof(Processes.Proxy.poProcessesStorageProxy))]
 	public interface IpoProcessesStorage
 	{
 		List<poProcessesStorageItem> GetItems();

@@ -4,15 +4,11 @@ using System.Data;
 using System.Linq;
 using Reeb.SqlOM;
 using Fenvovia.Libs.Base;
-using Fenvovia.Libs.Base.BusinessLogic;
-using Fenvovia.Libs.Base.BusinessLogic.Requests;
-using Fenvovia.Libs.Base.BusinessLogic.Responses;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.ReportGenerator;
 using Fenvovia.Libs.Base.Reports;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.SqlOM;
-using Fenvovia.Libs.Base.Ui;
 using Fenvovia.Libs.Base.AppExports;
 
 

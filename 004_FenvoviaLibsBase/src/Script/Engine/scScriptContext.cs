@@ -10,29 +10,15 @@ using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Logic;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.ServiceModel;
-using Fenvovia.Libs.Base.DataClasses;
-using Fenvovia.Libs.Base.ExportImport;
-using Fenvovia.Libs.Base.DataClasses.Base;
-using Fenvovia.Libs.Base.ControlClasses.Base;
-using Fenvovia.Libs.Base.ControlClasses.Controls;
-using Fenvovia.Libs.Base.ControlClasses.Dialogs;
-using Fenvovia.Libs.Base.ApplicationClasses;
 using Fenvovia.Libs.Base.Script.Wrappers;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.FileProviders;
 using Fenvovia.Libs.GlobalResources;
-using Fenvovia.Libs.Base.User;
 using Fenvovia.Libs.Base.SqlOM;
-using Fenvovia.Libs.Base.Controller;
 using Newtonsoft.Json;
-using Fenvovia.Libs.Base.AppURL;
 using Fenvovia.Libs.Base.AppImports;
 using Newtonsoft.Json.Linq;
-using Fenvovia.Libs.Base.Globalization;
 using Fenvovia.Libs.Base.Web;
-using Fenvovia.Libs.Base.Messages;
-using Fenvovia.Libs.Base.AppEmailFilter;
 
 #endregion
 

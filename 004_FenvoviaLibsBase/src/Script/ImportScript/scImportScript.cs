@@ -8,7 +8,6 @@ using Reeb.SqlOM;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Logic;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.DataClasses;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.Wrappers;
@@ -16,24 +15,10 @@ using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.GlobalResources;
 using Fenvovia.Libs.Base.Script.FileProviders;
 using Fenvovia.Libs.Base.SqlOM;
-using Fenvovia.Libs.Base.AppURL;
 using Fenvovia.Libs.Base.AppImports;
 using Newtonsoft.Json;
-using Fenvovia.Libs.Base.Messages;
 using Fenvovia.Libs.Base.Web;
-using Fenvovia.Libs.Base.ServiceModel;
 using Fenvovia.Libs.Base.Script.AppScript;
-using Fenvovia.Libs.Base.Messages.Options;
-using Fenvovia.Libs.Base.Messages.ViewModel;
-using Fenvovia.Libs.Base.Controller;
-using Fenvovia.Libs.Base.WMSGlue;
-using Fenvovia.Libs.Base.Streaming;
-using Fenvovia.Libs.Base.Streaming.Script;
-using Fenvovia.Libs.Base.Facility;
-using Fenvovia.Libs.Base.AppDataHistory;
-using Fenvovia.Libs.Base.Globalization;
-using Fenvovia.Libs.Config.SqlOM;
-using Fenvovia.Libs.Base.AppLocalization;
 #endregion
 
 namespace Fenvovia.Libs.Base.Script.ImportScript

@@ -70,13 +70,13 @@ namespace Fenvovia.Libs.Base
 
             }
 
-            private class _SystemParamsCacheItem : xCacheItem
+            private class _SystemParamsCacheItem : poCacheItem
             {
                 public DataSet UserDataSet = null;
             }
 
-            private static xCache<_SystemParamsCacheItem> _UserParamsCache = new xCache<_SystemParamsCacheItem>(200, TimeSpan.FromMinutes(10));
-            private static xCache<_SystemParamsCacheItem> _UserInfoCache = new xCache<_SystemParamsCacheItem>(200, TimeSpan.FromMinutes(10));
+            private static poCache<_SystemParamsCacheItem> _UserParamsCache = new poCache<_SystemParamsCacheItem>(200, TimeSpan.FromMinutes(10));
+            private static poCache<_SystemParamsCacheItem> _UserInfoCache = new poCache<_SystemParamsCacheItem>(200, TimeSpan.FromMinutes(10));
 
             IpoAppContext _AppContext;
             private DataRow _DBSystemParams = null;
@@ -108,7 +108,7 @@ namespace Fenvovia.Libs.Base
                 if (_DBUserParams == null)
                 {
                     DataSet ds = null;
-                    _SystemParamsCacheItem cacheItem = _UserInfoCache.GetItem(_AppContext, () =>
+                    _SystemParamsCacheItem cacheItem = _UserInfoCache.GetOrCreateItem(_AppContext, () =>
                     {
                         return new _SystemParamsCacheItem();
                     });

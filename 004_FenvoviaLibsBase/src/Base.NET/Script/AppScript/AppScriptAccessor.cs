@@ -1,5 +1,3 @@
-using Fenvovia.Libs.Base.Data.DbObjects;
-using Fenvovia.Libs.Base.Serialization;
 using Reeb.SqlOM;
 using System.Security.Cryptography;
 

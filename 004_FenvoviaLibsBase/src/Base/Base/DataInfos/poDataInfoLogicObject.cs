@@ -8,7 +8,6 @@ using System.Reflection;
 using Reeb.SqlOM;
 using Fenvovia.Libs.Base.Enums;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.JsonServices;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.SqlOM;
 using System.Resources;

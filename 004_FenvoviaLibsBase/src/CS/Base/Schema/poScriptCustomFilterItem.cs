@@ -4,6 +4,7 @@ using Fenvovia.Libs.GlobalResources;
 using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using Fenvovia.Libs.Base.Helpers;
 
 namespace Fenvovia.Libs.Base.Schema {
   [Serializable()]

@@ -2,7 +2,6 @@ using Fenvovia.Libs.Base.Schema;
 using System;
 using System.Collections.Generic;
 using Fenvovia.Libs.Base.DataCollector;
-using Fenvovia.Libs.Base.Resources;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.Serialization;

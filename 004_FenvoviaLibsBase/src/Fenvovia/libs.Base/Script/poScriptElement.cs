@@ -1,4 +1,3 @@
-using Fenvovia.Libs.Base.Data;
 using Fenvovia.Libs.Base.Helpers;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using Fenvovia.Libs.Base.DataCollector;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Expressions;
 
 namespace Fenvovia.Libs.Base.Script {
 	public class poScriptElementParser {

@@ -8,7 +8,6 @@ using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.DataCollector;
 using Fenvovia.Libs.Base.Helpers;
-using Fenvovia.Libs.Base.Expressions;
 
 namespace Fenvovia.Libs.Base.Script {
 	public class poScriptEngine {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Schema.Serialization;
 
 namespace Fenvovia.Libs.Base.Schema
 {

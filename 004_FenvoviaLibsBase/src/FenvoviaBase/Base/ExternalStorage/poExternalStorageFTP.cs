@@ -6,12 +6,12 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 {
 	abstract class poExternalStorageFTP : poExternalStorageLocal
 	{
-		protected abstract void ConfigFtp(System.Net.FtpClient.FtpClient ftp, string server, int? port);
+		protected abstract void ConfigFtp(FluentFTP.FtpClient ftp, string server, int? port);
 
 		#region "FTP"
-		System.Net.FtpClient.FtpClient GetFTP(string server, int? port)
+		FluentFTP.FtpClient GetFTP(string server, int? port)
 		{
-			var ftp = new System.Net.FtpClient.FtpClient();
+			var ftp = new FluentFTP.FtpClient();
 
 			try
 			{
@@ -37,7 +37,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 			}
 		}
 
-		System.Net.FtpClient.FtpClient GetFTPNoDispose()
+		FluentFTP.FtpClient GetFTPNoDispose()
 		{
 			var arrserver = _ApplicationContext.SystemParams.ExtStorageFTPHost.Split(';');
 			for (int i = 0; i < arrserver.Length; i++)
@@ -75,7 +75,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 
 				storageFileName = Path.Combine(d, storageFileName);
 				using (var fsRead = new FileStream(srcFilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-				using (var fsWrite = ftp.OpenWrite(storageFileName, System.Net.FtpClient.FtpDataType.Binary))
+				using (var fsWrite = ftp.OpenWrite(storageFileName, FluentFTP.FtpDataType.Binary))
 				{
 					int _ByteRead = 0;
 					var buffer = CreateBuffer();
@@ -110,7 +110,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 
 				var path = Path.Combine(Path.Combine(storageFileInfo.StorageKey, storageFileInfo.StorageSubKey), storageFileInfo.StorageFileName);
 
-				using (var fsRead = ftp.OpenRead(path, System.Net.FtpClient.FtpDataType.Binary))
+				using (var fsRead = ftp.OpenRead(path, FluentFTP.FtpDataType.Binary))
 				using (var fsWrite = new FileStream(dstFilePath, FileMode.Create))
 				{
 					int _ByteRead = 0;

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Logger;
 
 namespace Fenvovia.Libs.Base.DataObjects {
     public class poDataObjectsLogic {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Fenvovia.Libs.Base.Data;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Reports;

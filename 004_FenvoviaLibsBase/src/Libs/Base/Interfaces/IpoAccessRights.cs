@@ -4,7 +4,7 @@ using Fenvovia.Libs.Base.Helpers;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {
-    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.Helpers.poAccessRights))]
+    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.Interfaces.clsInModules))]
     public interface IpoAccessRights
     {
         poAccessRightsList GetGroupAccessRights(string groupID);

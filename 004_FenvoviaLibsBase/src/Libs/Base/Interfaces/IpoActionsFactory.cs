@@ -6,7 +6,7 @@ using Fenvovia.Libs.Base.Attributes;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {
-    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.poActionsFactory))]
+    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.Schema.poActionsFactory))]
     public interface IpoActionsFactory
     {
         void FormShow(string domain, string name, poFormArgs args);

@@ -1,6 +1,7 @@
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Attributes;
+using Fenvovia.Libs.Base.Repository.FactoryProvider;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {

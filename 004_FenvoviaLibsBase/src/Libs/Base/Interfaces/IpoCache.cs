@@ -1,4 +1,3 @@
-using Fenvovia.Libs.Base.ObjectCache;
 using System;
 using System.ComponentModel;
 
@@ -15,6 +14,10 @@ namespace Fenvovia.Libs.Base.Interfaces
         [EditorBrowsable(EditorBrowsableState.Never)]
         void ClearAll();
         bool Exists<T>(string key) where T : IpoCacheItem;
+    }
+
+    public interface IpoCacheItem
+    {
     }
 
     public interface IpoCacheItemWeakEventListener : IpoCacheItem

@@ -4,8 +4,8 @@ using Fenvovia.Libs.Base.Helpers;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {
-    [poServiceObjectClient("Fenvovia", typeof(poCustomizationClient))]
-    [poServiceObjectServer("Fenvovia", typeof(poCustomizationServer))]
+    [poServiceObjectClient("Fenvovia", typeof(Customization.CustomizationClient))]
+    [poServiceObjectServer("Fenvovia", typeof(Customization.CustomizationServiceObject))]
     public interface IpoCustomization
     {
         /// <summary>

@@ -3,8 +3,8 @@ using Fenvovia.Libs.Base.DataCollector;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {
-    [poServiceObjectClient("Fenvovia", typeof(poDataCollectorsFactory))]
-    [poServiceObjectServer("Fenvovia", typeof(poDataCollectorsFactory))]
+    [poServiceObjectClient("Fenvovia", typeof(DataCollector.poDataCollectorFactory))]
+    [poServiceObjectServer("Fenvovia", typeof(DataCollector.poDataCollectorFactory))]
     public interface IpoDataCollectorsFactory
     {
         poDataCollector Create(string domain, string name);

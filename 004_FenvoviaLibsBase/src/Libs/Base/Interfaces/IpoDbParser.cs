@@ -7,8 +7,8 @@ using Fenvovia.Libs.Base.Attributes;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {
-    [poServiceObjectClient("Fenvovia", typeof(poDbParser))]
-    [poServiceObjectServer("Fenvovia", typeof(poDbParser))]
+    [poServiceObjectClient("Fenvovia", typeof(Kernel.poDbParserQueryArgumentHandler))]
+    [poServiceObjectServer("Fenvovia", typeof(Kernel.poDbParserQueryArgumentHandler))]
     public interface IpoDbParser
     {
         DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);

@@ -5,14 +5,6 @@ using Fenvovia.Libs.Base.Interfaces;
 
 namespace Fenvovia.Libs.Base.Touch
 {
-    public interface IpoTouchCustomization 
-    {
-        byte[] Get(string stationName, string scope, poTouchCustKind kind, string name, string key1 = poSys.EmptyGUID, string key2 = poSys.EmptyGUID);
-        void Save(string stationName, string scope, poTouchCustKind kind, string name, string key1, string key2, short TS, byte[] data);
-        void Delete(string stationName, string scope, poTouchCustKind kind, string name, string key1, string key2, short TS);
-        void DeleteAllStation(string stationName);
-    }
-
     internal abstract class DMLTouchCustomization : IpoAppContextInit, IpoTouchCustomization
     {
         private IpoAppContext _appContext;

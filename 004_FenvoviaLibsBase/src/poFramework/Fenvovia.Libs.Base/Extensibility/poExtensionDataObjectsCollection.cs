@@ -1,6 +1,5 @@
 using System;
 using Fenvovia.Libs.Base.DataObjects;
-using Fenvovia.Libs.Base.Dm.Business;
 using Fenvovia.Libs.Base.Interfaces;
 
 namespace Fenvovia.Libs.Base.Extensibility

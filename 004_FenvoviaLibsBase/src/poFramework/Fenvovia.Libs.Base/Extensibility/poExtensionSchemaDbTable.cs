@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Fenvovia.Libs.Base.DataObjects;
-using Fenvovia.Libs.Base.Dm.Business;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
 

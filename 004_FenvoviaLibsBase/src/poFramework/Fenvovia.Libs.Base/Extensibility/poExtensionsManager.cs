@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Fenvovia.Libs.Base.Dm.Projects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
 

@@ -10,7 +10,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 
 
 
-		protected override void ConfigFtp(System.Net.FtpClient.FtpClient ftp, string server, int? port)
+		protected override void ConfigFtp(FluentFTP.FtpClient ftp, string server, int? port)
 		{
 
 			var opt = Base.Config.poConfigFactory.Instance.Create<Fenvovia.Libs.Config.poFileServerConfigItem>().GetOrCreate("data");
@@ -30,7 +30,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 			}
 
 			ftp.Credentials = new NetworkCredential(user, pass);
-			ftp.DataConnectionType = System.Net.FtpClient.FtpDataConnectionType.PASV;
+			ftp.DataConnectionType = FluentFTP.FtpDataConnectionType.PASV;
 		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Fenvovia.Base;
 using Fenvovia.Libs.Base.Interfaces;
 
 namespace Fenvovia.Libs.Base.Script.Engine

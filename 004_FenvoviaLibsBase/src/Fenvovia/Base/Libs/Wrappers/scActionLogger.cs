@@ -7,7 +7,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
 {
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Serializable]
-    public class scActionLogger : Libs.Base.DataObjects.poActionLogger
+    public class scActionLogger : Libs.Base.poActionLogger
     {
         private static Exception GetException (object excObj)
         {
@@ -30,7 +30,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             return poActionLogger.GetFromException(GetException (excObj));
         }
 
-        public new static Libs.Base.DataObjects.poActionLogger CreateFromException(object excObj)
+        public new static Libs.Base.poActionLogger CreateFromException(object excObj)
         {
             poActionLogger log = GetFromJScriptException(excObj);
 

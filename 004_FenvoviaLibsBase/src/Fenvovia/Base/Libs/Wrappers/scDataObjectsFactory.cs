@@ -77,7 +77,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             return dataObject;
         }
 
-        public Fenvovia.Libs.Base.DataObjects.poActionLogger Save(string domain, string name, Fenvovia.Libs.Base.DataObjects.poDataObjectsCollection col)
+        public Fenvovia.Libs.Base.poActionLogger Save(string domain, string name, Fenvovia.Libs.Base.DataObjects.poDataObjectsCollection col)
         {
             Object path = m_AppContext.CallObjectMethod (domain, name, "SavePath");
 

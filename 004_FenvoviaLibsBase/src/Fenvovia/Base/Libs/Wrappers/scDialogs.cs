@@ -100,14 +100,14 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             m_AppContext.GetService<IpoDialogsBase>().ShowInformation (caption, text);
         }
 
-        public void ShowActionLogger(Fenvovia.Libs.Base.DataObjects.poActionLogger logger, Exception ex)
+        public void ShowActionLogger(Fenvovia.Libs.Base.poActionLogger logger, Exception ex)
         {
             this.CheckClient();
 
             m_AppContext.GetService<IpoDialogsBase>().ShowActionLogger (logger, ex);
         }
 
-        public void ShowActionLogger(Fenvovia.Libs.Base.DataObjects.poActionLogger logger)
+        public void ShowActionLogger(Fenvovia.Libs.Base.poActionLogger logger)
         {
             this.CheckClient();
 

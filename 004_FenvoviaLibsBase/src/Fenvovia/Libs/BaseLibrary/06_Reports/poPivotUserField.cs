@@ -5,7 +5,6 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Windows;
 
-using Fenvovia.Libs.Base.DataModel;
 using Fenvovia.Libs.Base.DataCollector;
 
 namespace Fenvovia.Libs.Base.Reports

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Linq;
 using Fenvovia.Libs.GlobalResources;
-using Fenvovia.Libs.Base.DB;
 using Fenvovia.Libs.Base.Interfaces;
 
 

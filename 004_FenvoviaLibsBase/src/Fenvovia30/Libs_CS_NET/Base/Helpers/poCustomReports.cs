@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Fenvovia.Libs.Base.Classes;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
 using System.ComponentModel.DataAnnotations;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Schema.Serialization;
 
 namespace Fenvovia.Libs.Base.Schema
 {

@@ -1,7 +1,6 @@
 using System;
 
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Schema.Serialization;
 
 namespace Fenvovia.Libs.Base.Schema
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Fenvovia.Libs.Base.ApplicationMain;
 namespace Fenvovia.Libs.Base.DataInfos
 {
   public class poDataInfoLogicObject : poObject

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Fenvovia.Libs.Base.ApplicationMain;
 namespace Fenvovia.Libs.Base.DataInfos
 {
   [Serializable]

@@ -11,8 +11,8 @@ namespace Fenvovia.Libs.Base.Helpers.XmlDefinitions
         List
     }
 
-    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.Helpers.XmlDefinitions.poXmlDefinitionsFactoryClient))]
-    [poServiceObjectServer("Fenvovia", typeof(Fenvovia.Libs.Base.Helpers.XmlDefinitions.poXmlDefinitionsFactoryServer))]
+    [poServiceObjectClient("Fenvovia", typeof(Fenvovia.Libs.Base.Devices.XmlDefinitionsFactory))]
+    [poServiceObjectServer("Fenvovia", typeof(Fenvovia.Libs.Base.Devices.XmlDefinitionsFactory))]
     public interface IpoXmlDefinitionsFactory
     {
         Dictionary<Type, string> XmlDefinitionsList();

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.FtpClient;
+using FluentFTP;
 using Newtonsoft.Json;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Mail;

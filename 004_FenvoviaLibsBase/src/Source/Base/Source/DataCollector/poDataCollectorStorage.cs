@@ -1,5 +1,5 @@
 using Fenvovia.Libs.Base.Reports;
-using Fenvovia.Libs.Base.Reports.poReportEngines;
+using static Fenvovia.Libs.Base.Reports.poReportEngines;
 using Fenvovia.Libs.Base.Schema;
 using System;
 using System.Collections.Generic;

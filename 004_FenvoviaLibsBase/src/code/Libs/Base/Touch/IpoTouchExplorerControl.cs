@@ -1,5 +1,4 @@
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Schema.Touch;
 
 namespace Fenvovia.Libs.Base.Touch
 {

@@ -1,6 +1,5 @@
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Schema.Touch;
 using System.Collections.Generic;
 using System.Data;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Web.Script.Serialization;
 using System.Data;
 using System.ComponentModel;
-using System.Linq.Dynamic;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.DataObjects;

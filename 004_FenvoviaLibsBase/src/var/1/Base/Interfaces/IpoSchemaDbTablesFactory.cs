@@ -1,5 +1,6 @@
 using Fenvovia.Libs.Base.Attributes;
 using Fenvovia.Libs.Base.Schema;
+using Fenvovia.Libs.Base.Schema.Factories;
 
 namespace Fenvovia.Libs.Base.Interfaces
 {

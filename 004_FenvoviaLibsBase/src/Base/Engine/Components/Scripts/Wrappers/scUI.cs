@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.Engine;

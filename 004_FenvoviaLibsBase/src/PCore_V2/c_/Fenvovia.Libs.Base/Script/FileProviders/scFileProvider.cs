@@ -1,4 +1,4 @@
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.Globalization;
@@ -41,7 +41,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
         public virtual void ZipFiles(scList fileNames, string targetFile)
         {
-            Crc32 crc = new Crc32();
+            ICSharpCode.SharpZipLib.Checksum.Crc32 crc = new ICSharpCode.SharpZipLib.Checksum.Crc32();
 
             using (ZipOutputStream zipStream = new ZipOutputStream(File.Create(targetFile)))
             {

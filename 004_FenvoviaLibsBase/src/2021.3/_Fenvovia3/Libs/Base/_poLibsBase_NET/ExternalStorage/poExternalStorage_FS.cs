@@ -8,7 +8,6 @@ using Fenvovia.Libs.Base;
 using Reeb.SqlOM;
 using System.Data.SqlClient;
 using System.Runtime.Serialization.Json;
-using Fenvovia.Libs.Base.API.Services;
 using System.ServiceModel.Web;
 using Newtonsoft.Json;
 using System.ServiceModel;

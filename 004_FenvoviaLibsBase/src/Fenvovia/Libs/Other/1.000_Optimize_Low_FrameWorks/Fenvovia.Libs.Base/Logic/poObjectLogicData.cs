@@ -10,7 +10,6 @@ using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Customization;
 using Fenvovia.Libs.Base.ExtRules;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Sequencial;
 using Fenvovia.Libs.Base.SqlOM;
 using Reeb.SqlOM;
 using System.Reflection;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Linq;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using System.Linq.Dynamic;
 using System.Dynamic;
 using System.Collections.Generic;
 using System.Security.Cryptography;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using Fenvovia.Libs.Base.Logic.Nodes;
 using Fenvovia.Libs.Base.Script.Engine;
 
 namespace Fenvovia.Libs.Base.Logic

@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
-using Fenvovia.Libs.Base.Logic.Nodes;
 using Fenvovia.Libs.Base.SqlOM;
 using Reeb.SqlOM;
 
