@@ -281,16 +281,16 @@ namespace Calnenia.API.Digital
 		/// Initiates a processing of document for a specific CountryCode.
 		/// </summary>
 		/// <param name="cc">Country code; indicates which country code's rules to use.</param>
-        /// <param name="model"></param>
+        /// <param name="configurationParams"></param>
         /// <param name="token"></param>
         /// <returns>DocumentResult object.</returns>
-        public Task<DocumentResult> Process(eProcessCountryCode cc, ConfigurationModel model = null, CancellationToken? token = null)
+        public Task<DocumentResult> Process(eProcessCountryCode cc = eProcessCountryCode.GR, ConfigurationModel configurationParams = null, CancellationToken? token = null)
 		{
             TaskCompletionSource<DocumentResult> completionSource = new TaskCompletionSource<DocumentResult>();
 			
             if (!HasResult(cc))
 			{
-                string configuration = model != null ? JsonConvert.SerializeObject(model) : null;
+                string configuration = configurationParams != null ? JsonConvert.SerializeObject(configurationParams) : null;
 
                 SetResult(cc, null);
 
@@ -394,7 +394,7 @@ namespace Calnenia.API.Digital
 			return completionSource.Task;
 		}
 
-        public DocumentResult GetDocument(eProcessCountryCode cc)
+        public DocumentResult GetDocument(eProcessCountryCode cc = eProcessCountryCode.GR)
 		{
 			if (!string.IsNullOrEmpty(GetJobId()))
 			{
@@ -420,9 +420,12 @@ namespace Calnenia.API.Digital
 
 			switch (quality)
 			{
+				case eDigitalThumbnailQuality.MinimumStorage:
 				case eDigitalThumbnailQuality.Small: thumbnail = GetThumbnail(30, 794); break;
 				case eDigitalThumbnailQuality.Medium: thumbnail = GetThumbnail(60, 1240); break;
+				case eDigitalThumbnailQuality.MaximumQuality:
 				case eDigitalThumbnailQuality.High: thumbnail = GetThumbnail(90, 1240); break;
+				case eDigitalThumbnailQuality.NoResize: thumbnail = GetImage(); break;
 				default: return null;
 			}
 

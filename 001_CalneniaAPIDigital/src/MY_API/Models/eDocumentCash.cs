@@ -4,6 +4,7 @@ namespace Calnenia.API.Digital.Models
 	{
 		Unknown,
 		OnCredit,
-		Cash
+		Cash,
+		ProofOfPayment
 	}
 }

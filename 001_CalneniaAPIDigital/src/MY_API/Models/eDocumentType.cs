@@ -7,6 +7,10 @@ namespace Calnenia.API.Digital.Models
 		Invoice,
 		CashReceipt,
 		PaymentReceipt,
-		CreditInvoice
+		CreditInvoice,
+		Msg,
+		RetailPackingAccount,
+		RetailReceipt,
+		SimplifiedInvoice
 	}
 }

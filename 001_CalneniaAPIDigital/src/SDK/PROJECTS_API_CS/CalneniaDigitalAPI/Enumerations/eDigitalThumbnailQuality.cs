@@ -4,6 +4,9 @@ namespace Calnenia.API.Digital
 	{
 		Small,
 		Medium,
-		High
+		High,
+		NoResize,
+		MaximumQuality,
+		MinimumStorage
 	}
 }

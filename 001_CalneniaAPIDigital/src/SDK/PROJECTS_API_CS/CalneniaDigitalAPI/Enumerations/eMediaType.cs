@@ -7,6 +7,7 @@ namespace Calnenia.API.Digital
 		JPG,
 		PNG,
 		TIFF,
-		BMP
+		BMP,
+		Picture
 	}
 }

@@ -3,6 +3,7 @@ namespace Calnenia.API.Digital
 	public enum eProcessCountryCode
 	{
 		GR,
-		CY
+		CY,
+		AR
 	}
 }
