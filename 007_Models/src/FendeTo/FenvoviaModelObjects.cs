@@ -12,28 +12,28 @@ namespace EvriVex.ModelObjects
         private DateTime? _acActivationDate;
         private Int16? _acStatus;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acKey", true, 50)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKey", true, 50)]
         public string acKey
         {
             get { return _acKey; }
             set { _acKey = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poSqlValue, "acActivationDate", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acActivationDate", true)]
         public DateTime? acActivationDate
         {
             get { return _acActivationDate; }
             set { _acActivationDate = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poSmallInt, poSchemaDbFieldKind.poSqlValue, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
         public Int16? acStatus
         {
             get { return _acStatus; }
@@ -66,21 +66,21 @@ namespace EvriVex.ModelObjects
         private string _acResourceID;
         private string _acOperationID;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acResourceID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acResourceID", true)]
         public string acResourceID
         {
             get { return _acResourceID; }
             set { _acResourceID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acOperationID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acOperationID", true)]
         public string acOperationID
         {
             get { return _acOperationID; }
@@ -115,42 +115,42 @@ namespace EvriVex.ModelObjects
         private string _acDescription;
         private string _acKeywords;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acOriginalUrl", true, 500)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acOriginalUrl", true, 500)]
         public string acOriginalUrl
         {
             get { return _acOriginalUrl; }
             set { _acOriginalUrl = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acNewUrl", true, 500)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acNewUrl", true, 500)]
         public string acNewUrl
         {
             get { return _acNewUrl; }
             set { _acNewUrl = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acTitle", false, int.MaxValue)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acTitle", false, int.MaxValue)]
         public string acTitle
         {
             get { return _acTitle; }
             set { _acTitle = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acDescription", false, int.MaxValue)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acDescription", false, int.MaxValue)]
         public string acDescription
         {
             get { return _acDescription; }
             set { _acDescription = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acKeywords", false, int.MaxValue)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKeywords", false, int.MaxValue)]
         public string acKeywords
         {
             get { return _acKeywords; }
@@ -184,28 +184,28 @@ namespace EvriVex.ModelObjects
         private string _acComments;
         private Int16? _acStatus;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acKey", true, 50)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKey", true, 50)]
         public string acKey
         {
             get { return _acKey; }
             set { _acKey = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acComments", false, 255)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acComments", false, 255)]
         public string acComments
         {
             get { return _acComments; }
             set { _acComments = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poSmallInt, poSchemaDbFieldKind.poSqlValue, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
         public Int16? acStatus
         {
             get { return _acStatus; }
@@ -242,28 +242,28 @@ namespace EvriVex.ModelObjects
         private string _acOperationID;
         private string _acResourceID;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acRoleID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acRoleID", true)]
         public string acRoleID
         {
             get { return _acRoleID; }
             set { _acRoleID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acOperationID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acOperationID", true)]
         public string acOperationID
         {
             get { return _acOperationID; }
             set { _acOperationID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acResourceID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acResourceID", true)]
         public string acResourceID
         {
             get { return _acResourceID; }
@@ -300,42 +300,42 @@ namespace EvriVex.ModelObjects
         private String _acVerificationPin;
         private Int32? _acVerificationTrials;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acUserID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acUserID", true)]
         public string acUserID
         {
             get { return _acUserID; }
             set { _acUserID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acParentUserAccountID", false)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acParentUserAccountID", false)]
         public string acParentUserAccountID
         {
             get { return _acParentUserAccountID; }
             set { _acParentUserAccountID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poSmallInt, poSchemaDbFieldKind.poSqlValue, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acStatus", true, DefaultValue = (Int16)1, MinValue = 0, MaxValue = 1)]
         public Int16? acStatus
         {
             get { return _acStatus; }
             set { _acStatus = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acVerificationPin", false, 25)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acVerificationPin", false, 25)]
         public String acVerificationPin
         {
             get { return _acVerificationPin; }
             set { _acVerificationPin = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poInteger, poSchemaDbFieldKind.poSqlValue, "acVerificationTrials", false)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "acVerificationTrials", false)]
         public Int32? acVerificationTrials
         {
             get { return _acVerificationTrials; }
@@ -381,63 +381,63 @@ namespace EvriVex.ModelObjects
         private AddressTypeEnum? _acAddressType;
         private string _acUserID;
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue = "@@NewGuid")]
         public string acID
         {
             get { return _acID; }
             set { _acID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acAddressLine1", false, 255)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acAddressLine1", false, 255)]
         public string acAddressLine1
         {
             get { return _acAddressLine1; }
             set { _acAddressLine1 = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acAddressLine2", false, 255)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acAddressLine2", false, 255)]
         public string acAddressLine2
         {
             get { return _acAddressLine2; }
             set { _acAddressLine2 = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acPostcode", true, 25)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acPostcode", true, 25)]
         public string acPostcode
         {
             get { return _acPostcode; }
             set { _acPostcode = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acCity", true, 100)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acCity", true, 100)]
         public string acCity
         {
             get { return _acCity; }
             set { _acCity = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poNVarChar, poSchemaDbFieldKind.poSqlValue, "acRegion", false, 100)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acRegion", false, 100)]
         public string acRegion
         {
             get { return _acRegion; }
             set { _acRegion = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acCountryID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acCountryID", true)]
         public string acCountryID
         {
             get { return _acCountryID; }
             set { _acCountryID = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poSmallInt, poSchemaDbFieldKind.poSqlValue, "acAddressType", true, DefaultValue = (Int16)AddressTypeEnum.Main)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acAddressType", true, DefaultValue = (Int16)AddressTypeEnum.Main)]
         public AddressTypeEnum? acAddressType
         {
             get { return _acAddressType; }
             set { _acAddressType = value; }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.poUniqueIdentifier, poSchemaDbFieldKind.poSqlValue, "acUserID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acUserID", true)]
         public string acUserID
         {
             get { return _acUserID; }

@@ -14,16 +14,16 @@ namespace EvriVex.ModelObjects
 		private String _acDescription;
 		private Int16? _acCanChange;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acMethodName", true, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acMethodName", true, 255)]
 		public String acMethodName { get { return _acMethodName; } set { _acMethodName = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acDescription", false, 500)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acDescription", false, 500)]
 		public String acDescription { get { return _acDescription; } set { _acDescription = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acCanChange", false, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acCanChange", false, DefaultValue=(short)1)]
 		public Int16? acCanChange { get { return _acCanChange; } set { _acCanChange = value; } }
 		
 		public static class SchemaDescr

@@ -12,13 +12,13 @@ namespace EvriVex.ModelObjects
 		private String _acKey;
 		private String _acDescription;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acKey", true, 25)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKey", true, 25)]
 		public String acKey { get { return _acKey; } set { _acKey = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acDescription", false, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acDescription", false, 255)]
 		public String acDescription { get { return _acDescription; } set { _acDescription = value; } }
 		
 		public static class SchemaDescr

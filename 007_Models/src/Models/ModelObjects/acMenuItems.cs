@@ -24,43 +24,43 @@ namespace EvriVex.ModelObjects
 		private Int32? _acLevel;
 		private Int16? _acVisible;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acMenuKey", true, 100)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acMenuKey", true, 100)]
 		public String acMenuKey { get { return _acMenuKey; } set { _acMenuKey = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acPath", false, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acPath", false, 255)]
 		public String acPath { get { return _acPath; } set { _acPath = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acController", true, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acController", true, 255)]
 		public String acController { get { return _acController; } set { _acController = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acTemplateUrl", false, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acTemplateUrl", false, 255)]
 		public String acTemplateUrl { get { return _acTemplateUrl; } set { _acTemplateUrl = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acTitle", true, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acTitle", true, 255)]
 		public String acTitle { get { return _acTitle; } set { _acTitle = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poInteger, poSchemaDbFieldKind.poPrimary, "acOrder", true, DefaultValue=0)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "acOrder", true, DefaultValue=0)]
 		public Int32? acOrder { get { return _acOrder; } set { _acOrder = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acParent", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acParent", false)]
 		public String acParent { get { return _acParent; } set { _acParent = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acIcon", false, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acIcon", false, 255)]
 		public String acIcon { get { return _acIcon; } set { _acIcon = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acCssClass", false, 50)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acCssClass", false, 50)]
 		public String acCssClass { get { return _acCssClass; } set { _acCssClass = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acDescription", false, 2147483647)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acDescription", false, 2147483647)]
 		public String acDescription { get { return _acDescription; } set { _acDescription = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poInteger, poSchemaDbFieldKind.poPrimary, "acLevel", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "acLevel", false)]
 		public Int32? acLevel { get { return _acLevel; } set { _acLevel = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acVisible", false, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acVisible", false, DefaultValue=(short)1)]
 		public Int16? acVisible { get { return _acVisible; } set { _acVisible = value; } }
 		
 		public static class SchemaDescr

@@ -12,13 +12,13 @@ namespace EvriVex.ModelObjects
 		private DateTime? _acmsgTimeStamp;
 		private String _acmsgText;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acmsgTimeStamp", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acmsgTimeStamp", true)]
 		public DateTime? acmsgTimeStamp { get { return _acmsgTimeStamp; } set { _acmsgTimeStamp = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acmsgText", true, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acmsgText", true, 255)]
 		public String acmsgText { get { return _acmsgText; } set { _acmsgText = value; } }
 		
 		public static class SchemaDescr

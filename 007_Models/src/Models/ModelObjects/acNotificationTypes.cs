@@ -12,13 +12,13 @@ namespace EvriVex.ModelObjects
 		private String _acKey;
 		private String _acTitle;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acKey", true, 50)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKey", true, 50)]
 		public String acKey { get { return _acKey; } set { _acKey = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acTitle", true, 100)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acTitle", true, 100)]
 		public String acTitle { get { return _acTitle; } set { _acTitle = value; } }
 		
 		public static class SchemaDescr

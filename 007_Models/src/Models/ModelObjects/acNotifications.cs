@@ -21,31 +21,31 @@ namespace EvriVex.ModelObjects
 		private Int16? _acDisplayed;
 		private String _acUserID;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acTypeID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acTypeID", true)]
 		public String acTypeID { get { return _acTypeID; } set { _acTypeID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acParams", false, 500)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acParams", false, 500)]
 		public String acParams { get { return _acParams; } set { _acParams = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acDate", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acDate", true)]
 		public DateTime? acDate { get { return _acDate; } set { _acDate = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acRead", true, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acRead", true, DefaultValue=(short)1)]
 		public Int16? acRead { get { return _acRead; } set { _acRead = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acSticky", true, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acSticky", true, DefaultValue=(short)1)]
 		public Int16? acSticky { get { return _acSticky; } set { _acSticky = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acDeleted", true, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acDeleted", true, DefaultValue=(short)1)]
 		public Int16? acDeleted { get { return _acDeleted; } set { _acDeleted = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acDisplayed", true, DefaultValue=(short)0)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acDisplayed", true, DefaultValue=(short)0)]
 		public Int16? acDisplayed { get { return _acDisplayed; } set { _acDisplayed = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acUserID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acUserID", true)]
 		public String acUserID { get { return _acUserID; } set { _acUserID = value; } }
 		
 		public static class SchemaDescr

@@ -14,19 +14,19 @@ namespace EvriVex.ModelObjects
 		private Int32? _acInteger;
 		private DateTime? _acDatetime;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acKey", true, 100)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acKey", true, 100)]
 		public String acKey { get { return _acKey; } set { _acKey = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acString", false, 255)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acString", false, 255)]
 		public String acString { get { return _acString; } set { _acString = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poInteger, poSchemaDbFieldKind.poPrimary, "acInteger", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "acInteger", false)]
 		public Int32? acInteger { get { return _acInteger; } set { _acInteger = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acDatetime", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acDatetime", false)]
 		public DateTime? acDatetime { get { return _acDatetime; } set { _acDatetime = value; } }
 		
 		public static class SchemaDescr

@@ -18,22 +18,22 @@ namespace EvriVex.ModelObjects
 		private DateTime? _acToDate;
 		private String _acExtras;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true, DefaultValue="@@NewGuid")]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true, DefaultValue="@@NewGuid")]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acUserAccountID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acUserAccountID", true)]
 		public String acUserAccountID { get { return _acUserAccountID; } set { _acUserAccountID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acRoleID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acRoleID", true)]
 		public String acRoleID { get { return _acRoleID; } set { _acRoleID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acFromDate", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acFromDate", false)]
 		public DateTime? acFromDate { get { return _acFromDate; } set { _acFromDate = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poDateTime, poSchemaDbFieldKind.poPrimary, "acToDate", false)]
+		[poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "acToDate", false)]
 		public DateTime? acToDate { get { return _acToDate; } set { _acToDate = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acExtras", false, 2147483647)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acExtras", false, 2147483647)]
 		public String acExtras { get { return _acExtras; } set { _acExtras = value; } }
 		
 		public static class SchemaDescr

@@ -14,16 +14,16 @@ namespace EvriVex.ModelObjects
 		private String _acDescription;
 		private Int16? _acActive;
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acID", true)]
 		public String acID { get { return _acID; } set { _acID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poIdentifier, poSchemaDbFieldKind.poPrimary, "acUserID", true)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "acUserID", true)]
 		public String acUserID { get { return _acUserID; } set { _acUserID = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poString, poSchemaDbFieldKind.poPrimary, "acDescription", true, 150)]
+		[poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "acDescription", true, 150)]
 		public String acDescription { get { return _acDescription; } set { _acDescription = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.poBool, poSchemaDbFieldKind.poPrimary, "acActive", true, DefaultValue=(short)1, MinValue = 0, MaxValue = 1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acActive", true, DefaultValue=(short)1, MinValue = 0, MaxValue = 1)]
 		public Int16? acActive { get { return _acActive; } set { _acActive = value; } }
 		
 		public static class SchemaDescr
