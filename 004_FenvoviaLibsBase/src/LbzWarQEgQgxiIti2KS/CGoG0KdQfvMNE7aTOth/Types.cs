@@ -30,7 +30,8 @@ namespace Fenvovia.Libs.Base
 	public enum poExceptionType
 	{
 		System,
-		Application
+		Application,
+		Fenvovia
 	}
 	public enum poExtMenuSetupItemKind
 	{
