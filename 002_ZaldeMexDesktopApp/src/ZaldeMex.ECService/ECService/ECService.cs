@@ -1,4 +1,4 @@
-using EvriVex.Helpers.Classic.Cache;
+using static EvriVex.Helpers.Classic.Cache;
 using System;
 using System.Collections.Generic;
 using System.Linq;
