@@ -4,7 +4,7 @@ using System.Linq;
 using EvriVex.Security;
 using System.Web;
 
-namespace EvriVex
+namespace EvriVex.Repositories
 {
     /// <summary>
     /// The DualContext is here to avoid missing references to the HttpContext.

@@ -10,7 +10,6 @@ using EvriVex.Config;
 using EvriVex.Helpers;
 using EvriVex.Helpers.Classic;
 using EvriVex.ModelObjects;
-using EvriVex.ModelObjects.Security;
 using EvriVex.Security;
 
 namespace EvriVex.Repositories

@@ -1,4 +1,3 @@
-using EvriVex.Controllers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,12 +6,10 @@ using EvriVex.ModelObjects;
 using System.Net;
 using System.IO;
 using EvriVex.Helpers.Classic;
-using EvriVex.Models;
 using System.Dynamic;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Schema;
-using Fenvovia.Libs.Base.Const;
 using System.Text;
 
 namespace EvriVex.Repositories

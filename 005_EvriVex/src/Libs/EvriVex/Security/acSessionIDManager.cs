@@ -46,6 +46,10 @@ namespace EvriVex.Security
 			}
 			try
 			{
+				if (id == null)
+				{
+					return true;
+				}
 				if (id.Length != 80)
 				{
 					return false;
