@@ -302,7 +302,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             return sql.ToString();
         }
 
-        internal static string RenderOrderByTerm(this ISqlOmRenderer renderer, OrderByTermCollection vr)
+        internal static string RenderSqlExpression(this ISqlOmRenderer renderer, OrderByTermCollection vr)
         {
             StringBuilder sql = new StringBuilder();
             var method = renderer.GetType().GetMethod("OrderByTerms", BindingFlags.Instance | BindingFlags.NonPublic);
