@@ -1,6 +1,7 @@
 #region Επιλογή Εταιρίας & Scanner
 
 using DevExpress.Utils;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using ZaldeMex.DesktopApp.Classes;
