@@ -614,7 +614,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (relations.IsMasterRowEmpty(rowHandle, 0) && !OptionsDetail.AllowExpandEmptyDetails) return;
             if (OptionsDetail.AllowOnlyOneMasterRowExpanded) details.Clear();
             string caption = (relations as IRelationListEx)?.GetRelationDisplayName(rowHandle, 0) ?? relations.GetRelationName(rowHandle, 0);
-            details[rowHandle] = new GridView(this, rowHandle, caption);
+            details[rowHandle] = new GridView(this, rowHandle, caption) { detailList = relations.GetDetailList(rowHandle, 0) };
             MasterRowExpanded?.Invoke(this, new CustomMasterRowEventArgs(rowHandle, 0));
         }
 
