@@ -177,7 +177,7 @@ namespace Fenvovia.Libs.Base.Config
                     Save(item);
                 }
 
-                foreach (var path in sourcePathList)
+                foreach (var path in sysFiles.Where(p => sourcePathList.Contains(p.ToUpper())))
                 {
                     File.SetAttributes(path, FileAttributes.Archive);
                     File.Delete(path);
