@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.AppImports
 {

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Fenvovia.Libs.Base.AppExports;
 using Fenvovia.Libs.Base.Reports;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Helpers
 {

@@ -12,6 +12,7 @@ using Fenvovia.Libs.Base.DataCollector;
 using Fenvovia.Libs.Base.Helpers.Others;
 using System.ComponentModel;
 using Fenvovia.Libs.Base.Helpers.MobileApps;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Schema
 {

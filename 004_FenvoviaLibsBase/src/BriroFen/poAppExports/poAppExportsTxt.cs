@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.AppExports
 {

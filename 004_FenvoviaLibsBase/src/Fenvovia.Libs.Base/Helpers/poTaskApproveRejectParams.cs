@@ -1,4 +1,5 @@
 using System;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Helpers
 {

@@ -6,6 +6,7 @@ using System.Net;
 using FluentFTP;
 using Newtonsoft.Json;
 using Fenvovia.Libs.Base.Mail;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Helpers
 {

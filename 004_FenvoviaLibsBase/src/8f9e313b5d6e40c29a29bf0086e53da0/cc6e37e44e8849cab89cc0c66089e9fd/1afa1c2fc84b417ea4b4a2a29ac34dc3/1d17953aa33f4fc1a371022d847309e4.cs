@@ -7,6 +7,7 @@ using Fenvovia.Libs.Base.SqlOM;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Attributes;
 using Fenvovia.Libs.Base.Helpers;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.TaskManagement
 {

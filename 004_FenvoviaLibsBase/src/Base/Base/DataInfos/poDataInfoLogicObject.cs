@@ -12,6 +12,7 @@ using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.SqlOM;
 using System.Resources;
 using System.Runtime.CompilerServices;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.DataInfos
 {

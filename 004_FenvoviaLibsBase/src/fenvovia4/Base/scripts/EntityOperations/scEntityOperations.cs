@@ -7,6 +7,7 @@ using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Script.Engine;
+using Fenvovia.Libs.GlobalResources;
 
 
 namespace Fenvovia.Libs.Base.Script.EntityOperations

@@ -4,6 +4,7 @@ using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Script.Engine;
 using Fenvovia.Libs.Base.Script.Engine;
+using Fenvovia.Libs.Base.Localization;
 
 namespace Fenvovia.Libs.Base.Script.Wrappers
 {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Script.FileProviders
 {

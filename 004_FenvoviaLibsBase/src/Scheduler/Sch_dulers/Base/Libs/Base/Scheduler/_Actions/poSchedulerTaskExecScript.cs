@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using Fenvovia.Libs.Base;
 using System;
 using System.Collections.Generic;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Scheduler
 {

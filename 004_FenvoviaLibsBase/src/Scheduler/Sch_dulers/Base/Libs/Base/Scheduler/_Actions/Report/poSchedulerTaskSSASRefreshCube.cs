@@ -1,6 +1,7 @@
 using Fenvovia.Libs.Base;
 using System;
 using System.Collections.Generic;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Scheduler
 {

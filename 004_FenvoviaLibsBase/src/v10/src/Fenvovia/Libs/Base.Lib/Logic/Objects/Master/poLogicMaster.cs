@@ -5,6 +5,7 @@ using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.SqlOM;
 using Reeb.SqlOM;
+using Fenvovia.Libs.GlobalResources;
 
 namespace Fenvovia.Libs.Base.Logic
 {
