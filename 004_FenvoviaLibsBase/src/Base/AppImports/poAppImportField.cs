@@ -1,6 +1,5 @@
 using Fenvovia.Libs.Base.Schema;
 using System;
-using static Fenvovia.Libs.Base.EnumDefinitions;
 
 namespace Fenvovia.Libs.Base.AppImports
 {

@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using Fenvovia.Libs.Base.Helpers;
+using Fenvovia.Libs.Base.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;

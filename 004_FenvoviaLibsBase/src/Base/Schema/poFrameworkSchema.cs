@@ -88,7 +88,9 @@ namespace Fenvovia.Libs.Base.Schema
         Physical,
         Virtual,
         Calc,
-        Collection
+        Collection,
+        Normal = Physical,
+        Field = Physical
     }
 
     public enum poSchemaDbFieldType
@@ -119,7 +121,9 @@ namespace Fenvovia.Libs.Base.Schema
         UnknownYesNo = 10,
         SpinEdit = 11,
         ImageComboBoxEdit = 12,
-        PictureEdit = 13
+        PictureEdit = 13,
+        Guid = 14,
+        NA = Unknown
     }
 
     public enum poDbTableDataBehaviorKind

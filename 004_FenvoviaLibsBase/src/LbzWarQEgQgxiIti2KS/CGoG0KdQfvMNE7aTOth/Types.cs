@@ -14,7 +14,8 @@ namespace Fenvovia.Libs.Base
 	{
 		Info,
 		Warning,
-		Exception
+		Exception,
+		Information = Info
 	}
 	public enum poApplicationType
 	{
@@ -133,12 +134,14 @@ namespace Fenvovia.Libs.Base.AppExports
 	{
 		Xlsx,
 		Txt,
-		Csv
+		Csv,
+		DelimFile = Csv
 	}
 	public enum poMasterDetailLayout
 	{
 		SameLevel,
-		NewSheetOrFile
+		NewSheetOrFile,
+		Default = SameLevel
 	}
 	public enum poPaddingType
 	{
@@ -300,7 +303,8 @@ namespace Fenvovia.Libs.Base.Communications
 		Stop,
 		Start,
 		Resume,
-		Pause
+		Pause,
+		Play = Start
 	}
 	public enum poChatComMessageAction
 	{
@@ -498,7 +502,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		Less,
 		Like,
 		In,
-		InLike
+		InLike,
+		Normal = Equal
 	}
 	public enum poFilterModelDatePeriod
 	{
@@ -570,7 +575,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		None,
 		Band,
 		Page,
-		Report
+		Report,
+		Empty = None
 	}
 	public enum poShowConditionEnum
 	{
@@ -590,7 +596,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		Sum,
 		Min,
 		Max,
-		Average
+		Average,
+		Empty = None
 	}
 	public enum poViewerKindEnum
 	{
@@ -613,7 +620,8 @@ namespace Fenvovia.Libs.Base.DataInfos
 		Unchanged,
 		Added,
 		Modified,
-		Deleted
+		Deleted,
+		NoChange = Unchanged
 	}
 	public enum poDropDownEditType
 	{
@@ -806,7 +814,8 @@ namespace Fenvovia.Libs.Base.Filters
 		IsNull = 0x1000,
 		IsNotNull = 0x2000,
 		AnyOf = 0x4000,
-		NoneOf = 0x8000
+		NoneOf = 0x8000,
+		NA = None
 	}
 	[Serializable]
 	public enum poFilterKind
@@ -1037,7 +1046,8 @@ namespace Fenvovia.Libs.Base.Helpers
 	public enum poDataCenterType
 	{
 		NotAvailable,
-		Azure
+		Azure,
+		Remote = Azure
 	}
 	public enum poDataMetadataModelItemKind
 	{

@@ -8,6 +8,7 @@ namespace Fenvovia.Libs.Base.Script.Classes
         Undefined,
         Read,
         Closed,
-        Error
+        Error,
+        Open = Undefined
     }
 }

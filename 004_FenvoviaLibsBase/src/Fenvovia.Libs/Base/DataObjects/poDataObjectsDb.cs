@@ -5,6 +5,7 @@ using Fenvovia.Libs.Base.Interfaces;
 using System.Data;
 using Fenvovia.Libs.Base.SqlOM;
 using Reeb.SqlOM;
+using poDataObjectFieldKind = Fenvovia.Libs.Base.Schema.poSchemaDbFieldKind;
 
 namespace Fenvovia.Libs.Base.DataObjects
 {

@@ -5,6 +5,8 @@ namespace Fenvovia.Libs.Base.Hub
     public enum poHubConnectionStatus
     {
         Offline,
-        Online
+        Online,
+        Connected = Online,
+        Disconnected = Offline
     }
 }

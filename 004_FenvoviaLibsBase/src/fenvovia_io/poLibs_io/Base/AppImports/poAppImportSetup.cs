@@ -6,8 +6,8 @@ namespace Fenvovia.Libs.Base.AppImports
 {
     public class poAppImportSetup
     {
-        public poAppImportKind? ImportType { get; set; }
-        public poAppImportBehaviour? Behaviour { get; set; }
+        public poAppImportStKind? ImportType { get; set; }
+        public poAppImportStBehaviour? Behaviour { get; set; }
         public string KeyField { get; set; }
         public string ObjectField { get; set; }
         public string ExcelFileName { get; set; }
@@ -25,16 +25,16 @@ namespace Fenvovia.Libs.Base.AppImports
         public poDbType? DatabaseType { get; set; }
         public string ConnectionString { get; set; }
         [XmlIgnore]
-        public poAppImportExecMode? ExecutionMode { get; set; }
+        public poAppImportStExecMode? ExecutionMode { get; set; }
         public string SqlText { get; set; }
         public string Series3 { get; set; }
         public string CompanyBranchID { get; set; }
         [XmlIgnore]
-        public poAppImportDrawerKind? BanknoteDrawerKind { get; set; }
+        public poAppImportStDrawerKind? BanknoteDrawerKind { get; set; }
         [XmlIgnore]
-        public poAppImportTransferredToOrPayeeType? BanknoteTransferredTo { get; set; }
+        public poAppImportStTransferredToOrPayeeType? BanknoteTransferredTo { get; set; }
         [XmlIgnore]
-        public poAppImportTransferredToOrPayeeType? BanknotePayeeKind { get; set; }
+        public poAppImportStTransferredToOrPayeeType? BanknotePayeeKind { get; set; }
         public DateTime? OIStartDate { get; set; }
         public string AccSystemID { get; set; }
         public string ItmSearchField { get; set; }

@@ -146,7 +146,7 @@ namespace Fenvovia.Libs.Base.Scheduler
                 }
             }
 
-            if (poDataCenter.Instance.DCType == poDCTypeEnum.Remote)
+            if (poDataCenter.Instance.DCType == Helpers.poDataCenterType.Remote)
             {
                 ob = new Dictionary<string, object>();
                 ob["applicationname"] = connection.Application;
