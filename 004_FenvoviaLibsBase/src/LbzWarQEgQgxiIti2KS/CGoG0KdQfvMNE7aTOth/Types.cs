@@ -14,7 +14,8 @@ namespace Fenvovia.Libs.Base
 	{
 		Info,
 		Warning,
-		Exception
+		Exception,
+		Information = Info
 	}
 	public enum poApplicationType
 	{
@@ -134,12 +135,14 @@ namespace Fenvovia.Libs.Base.AppExports
 	{
 		Xlsx,
 		Txt,
-		Csv
+		Csv,
+		DelimFile = Csv
 	}
 	public enum poMasterDetailLayout
 	{
 		SameLevel,
-		NewSheetOrFile
+		NewSheetOrFile,
+		Default = SameLevel
 	}
 	public enum poPaddingType
 	{
@@ -301,7 +304,8 @@ namespace Fenvovia.Libs.Base.Communications
 		Stop,
 		Start,
 		Resume,
-		Pause
+		Pause,
+		Play = Start
 	}
 	public enum poChatComMessageAction
 	{
@@ -499,7 +503,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		Less,
 		Like,
 		In,
-		InLike
+		InLike,
+		Normal = Equal
 	}
 	public enum poFilterModelDatePeriod
 	{
@@ -571,7 +576,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		None,
 		Band,
 		Page,
-		Report
+		Report,
+		Empty = None
 	}
 	public enum poShowConditionEnum
 	{
@@ -591,7 +597,8 @@ namespace Fenvovia.Libs.Base.DataCollector
 		Sum,
 		Min,
 		Max,
-		Average
+		Average,
+		Empty = None
 	}
 	public enum poViewerKindEnum
 	{
@@ -614,7 +621,8 @@ namespace Fenvovia.Libs.Base.DataInfos
 		Unchanged,
 		Added,
 		Modified,
-		Deleted
+		Deleted,
+		NoChange = Unchanged
 	}
 	public enum poDropDownEditType
 	{
@@ -807,7 +815,8 @@ namespace Fenvovia.Libs.Base.Filters
 		IsNull = 0x1000,
 		IsNotNull = 0x2000,
 		AnyOf = 0x4000,
-		NoneOf = 0x8000
+		NoneOf = 0x8000,
+		NA = None
 	}
 	[Serializable]
 	public enum poFilterKind
@@ -1038,7 +1047,8 @@ namespace Fenvovia.Libs.Base.Helpers
 	public enum poDataCenterType
 	{
 		NotAvailable,
-		Azure
+		Azure,
+		Remote = Azure
 	}
 	public enum poDataMetadataModelItemKind
 	{
