@@ -6,6 +6,7 @@ namespace Fenvovia.Libs.Base.Interfaces
         Oracle = 1,
         Firebird = 2,
         MySQL = 3,
+        PostgreSql = 4,
     }
 
     public enum poDbCommandType

@@ -39,11 +39,7 @@ namespace Reeb.SqlOM.Render
             {
                 query.Validate();
             }
-            Select(sql, query.Distinct);
-            if (query.Top > -1)
-            {
-                sql.AppendFormat("{0} {1} ", TopRecordPrompt, query.Top);
-            }
+            SelectHead(sql, query);
             SelectColumns(sql, query.Columns);
             if (!query.FromClause.IsEmpty)
             {
@@ -68,6 +64,7 @@ namespace Reeb.SqlOM.Render
             WhereClause(sql, query.HavingPhrase);
             OrderBy(sql, query.OrderByTerms);
             OrderByTerms(sql, query.OrderByTerms);
+            SelectTail(sql, query);
             return sql.ToString();
         }
 
@@ -132,6 +129,21 @@ namespace Reeb.SqlOM.Render
         protected virtual void Select(StringBuilder sql, bool distinct)
         {
             sql.Append(distinct ? "select distinct " : "select ");
+        }
+
+        /// <summary>Writes the start of a SELECT up to its columns: select [distinct] and the row limit written there</summary>
+        protected virtual void SelectHead(StringBuilder sql, SelectQuery query)
+        {
+            Select(sql, query.Distinct);
+            if (query.Top > -1)
+            {
+                sql.AppendFormat("{0} {1} ", TopRecordPrompt, query.Top);
+            }
+        }
+
+        /// <summary>Writes what a dialect puts after ORDER BY (a row limit); nothing here</summary>
+        protected virtual void SelectTail(StringBuilder sql, SelectQuery query)
+        {
         }
 
         protected virtual void SelectColumns(StringBuilder sql, SelectColumnCollection columns)

@@ -236,7 +236,7 @@ namespace EvriVex.Libs.Base
                 {
                     case poDbType.PostgreSql:
                         return AppContext.Db.SequenceNext(tableName.ToUpper() + "_RNM", tableName, fieldName);
-                    case poDbType.MsSqlServer:
+                    case poDbType.MsSQL:
                         return AppContext.Db.SequenceNext(tableName.ToUpper() + "_RNM", tableName, fieldName);
 
                     case poDbType.Oracle:
