@@ -19,6 +19,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             Match,
             NotMatched,
             Both,
+            NeedMerge = Match
         }
 
         poMergeCondition _mergeCondition;

@@ -107,7 +107,7 @@ namespace Fenvovia.Libs.Base.SqlOM
                 }
             }
                 
-            InvokeMethodA(renderer, methodA, "Where", sql, vp.WherePhrase);
+            InvokeMethodA(renderer, methodA, "Where", sql, whc);
             sql.Append(renderer.RenderWhereClause(whc));
             InvokeMethodA(renderer, methodA, "GroupBy", sql, vp.GroupByTerms);
             if (vp.GroupByWithCube)
