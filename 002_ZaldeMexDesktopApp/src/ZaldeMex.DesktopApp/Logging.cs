@@ -21,6 +21,7 @@ namespace ZaldeMex.DesktopApp
             string AppPath = AppHelper.Application.ExecutableFolder;
 
             string f = AppPath + "/App_Data/logging.htm";
+            CreatePathIfNotExists(f);
             if (!File.Exists(f))
             {
                 File.AppendAllText(f, "<table border=1>");

@@ -9,7 +9,7 @@ using System.Text.RegularExpressions;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
-    public class SqlDbConnection : DbConnection
+    public partial class SqlDbConnection : DbConnection
     {
         public override String ConnectionString
         {
@@ -142,13 +142,13 @@ namespace ZaldeMex.DesktopApp.Classes
 
                         if(activeSessionsExists) {
                             if(isTaxSystem) {
-                                resultProductType = _productType == ProductTypeEnum.Books ? ConnectionStatusEnum.Ok : ConnectionStatusEnum.WrongConnection;
+                                resultProductType = _productType == ProductTypeEnum.Tax ? ConnectionStatusEnum.OK : ConnectionStatusEnum.WrongConnection;
                             }
                             else if(isLog) {
-                                resultProductType = _productType == ProductTypeEnum.Log ? ConnectionStatusEnum.Ok : ConnectionStatusEnum.WrongConnection;
+                                resultProductType = _productType == ProductTypeEnum.Log ? ConnectionStatusEnum.OK : ConnectionStatusEnum.WrongConnection;
                             }
                             else if(isHrm) {
-                                resultProductType = _productType == ProductTypeEnum.Hrm ? ConnectionStatusEnum.Ok : ConnectionStatusEnum.WrongConnection;
+                                resultProductType = _productType == ProductTypeEnum.Hrm ? ConnectionStatusEnum.OK : ConnectionStatusEnum.WrongConnection;
                             }
                         }
                         else {
@@ -159,7 +159,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 else {
                     String erpVersionStr = new Query("IF EXISTS(SELECT * FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME='ERPVERSION') SELECT '1' ELSE SELECT '0'", this, 10, null).ExecuteScalar();
                     if(erpVersionStr == "1") {
-                        resultProductType = _productType == ProductTypeEnum.XLine ? ConnectionStatusEnum.Ok : ConnectionStatusEnum.WrongConnection;
+                        resultProductType = _productType == ProductTypeEnum.XLine ? ConnectionStatusEnum.OK : ConnectionStatusEnum.WrongConnection;
                     }
                 }
             }

@@ -9,7 +9,7 @@ using EvriVex.Helpers.Classic;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
-    public abstract class DbConnection : NotifyPropertyChangedBase
+    public abstract partial class DbConnection : NotifyPropertyChangedBase
     {
         public abstract string ConnectionString { get; }
 

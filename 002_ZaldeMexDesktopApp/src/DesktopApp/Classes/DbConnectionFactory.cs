@@ -23,12 +23,12 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             switch (productType)
             {
-                case ProductTypeEnum.ScanCasher: return GetDbConnection(DbConnectionType.SqlServer);
-                case ProductTypeEnum.MobileCashier: return GetDbConnection(DbConnectionType.SqlServer);
-                case ProductTypeEnum.Dyter: return GetDbConnection(DbConnectionType.SqlServer);
+                case ProductTypeEnum.Tax: return GetDbConnection(DbConnectionType.SqlServer);
+                case ProductTypeEnum.Hrm: return GetDbConnection(DbConnectionType.SqlServer);
+                case ProductTypeEnum.XLine: return GetDbConnection(DbConnectionType.SqlServer);
                 case ProductTypeEnum.Log: return GetDbConnection(DbConnectionType.SqlServer);
-                case ProductTypeEnum.ScanCasherCS: return GetDbConnection(DbConnectionType.SqlServer);
-                case ProductTypeEnum.ScanPos: return GetDbConnection(DbConnectionType.SqlServer);
+                case ProductTypeEnum.Singular: return GetDbConnection(DbConnectionType.SqlServer);
+                case ProductTypeEnum.SoftOne: return GetDbConnection(DbConnectionType.SqlServer);
                 case ProductTypeEnum.ScanHrm: return GetDbConnection(DbConnectionType.Oracle);
                 default: throw new Exception("Invalid ProductTypeEnum");
             }

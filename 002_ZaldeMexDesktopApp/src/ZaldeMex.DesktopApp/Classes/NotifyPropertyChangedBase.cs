@@ -5,7 +5,7 @@ using System.Linq.Expressions;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
-    public abstract class NotifyPropertyChangedBase : INotifyPropertyChanged
+    public abstract partial class NotifyPropertyChangedBase : INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
 

@@ -1,11 +1,6 @@
 using System;
-using ZaldeMex.DesktopApp.Backup;
-using ZaldeMex.DesktopApp.Classes.Database;
 using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Interfaces;
-using ZaldeMex.DesktopApp.Jobs;
-using ZaldeMex.DesktopApp.Schedulers;
-using ZaldeMex.DesktopApp.Views;
 using EvriVex.Helpers.Classic;
 using EvriVex.ModelObjects;
 using EvriVex.Repositories;

@@ -45,7 +45,7 @@ namespace ZaldeMex.DesktopApp.Repositories
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal bool CheckConnectorVersion(long? currentVersion)
+        internal bool GetCompatibility(long? currentVersion)
         {
             var vr = this.ArrayGetSingle<acParams>();
             if (vr.Status == "OK" && vr.TResult.Count > 0)

@@ -1,4 +1,3 @@
-using EvriVex.ModelObjects.Tables;
 using EvriVex.ModelObjects;
 
 namespace ZaldeMex.DesktopApp.Events

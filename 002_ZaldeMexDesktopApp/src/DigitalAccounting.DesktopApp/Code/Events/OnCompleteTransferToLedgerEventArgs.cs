@@ -1,4 +1,3 @@
-using EvriVex.ModelObjects.Tables;
 
 
 namespace ZaldeMex.DesktopApp.Events

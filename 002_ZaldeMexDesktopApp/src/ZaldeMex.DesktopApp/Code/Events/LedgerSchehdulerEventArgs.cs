@@ -1,5 +1,4 @@
 using System;
-using EvriVex.ModelObjects.Tables;
 
 namespace ZaldeMex.DesktopApp.Events
 {

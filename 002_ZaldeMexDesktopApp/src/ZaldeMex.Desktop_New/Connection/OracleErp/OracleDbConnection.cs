@@ -8,7 +8,7 @@ using ZaldeMex.DesktopApp.Classes;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
-    public class OracleDbConnection : DbConnection
+    public partial class OracleDbConnection : DbConnection
     {
         #region Fields
 

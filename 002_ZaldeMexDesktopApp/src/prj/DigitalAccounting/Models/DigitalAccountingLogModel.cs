@@ -1,5 +1,4 @@
 using DevExpress.XtraEditors.DXErrorProvider;
-using ZaldeMex.Libs.Base.DynamoDB;
 using System;
 using System.ComponentModel;
 
@@ -42,7 +41,7 @@ namespace ZaldeMex.DesktopApp.Models
         {
             get
             {
-                if (Status == DigitalAccountingTaskStatusEnum.NotStarted)
+                if (Status == DigitalAccountingTaskStatusEnum.Created)
                     return null;
 
                 return Started;

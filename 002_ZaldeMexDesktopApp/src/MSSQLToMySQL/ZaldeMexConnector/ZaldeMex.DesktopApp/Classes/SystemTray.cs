@@ -125,7 +125,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 {
                     if (AppHelper.Application.UserManager.IsUserLoggedIn())
                     {
-                        var count_unread = AppHelper.Application.LocalStorage.GetUnReadNotifications();
+                        var count_unread = AppHelper.Application.LocalStorage.GetErrorCount();
                         if (count_unread == 0)
                         {
                             if (AppHelper.Application.SettingsChanged)

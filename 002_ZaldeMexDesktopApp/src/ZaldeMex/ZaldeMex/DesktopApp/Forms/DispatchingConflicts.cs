@@ -28,7 +28,7 @@ namespace ZaldeMex.DesktopApp.Forms
             if (AppHelper.Application.LocalStorage.GetConflictCount() != 0)
             {
                 var l = Controls.Find("dataArea", true).FirstOrDefault() as WebBrowser;
-                if (l != null) l.DocumentText = AppHelper.Application.LocalStorage.GetConflictTable();
+                if (l != null) l.DocumentText = AppHelper.Application.LocalStorage.GetConflictsHTML();
             }
         }
 

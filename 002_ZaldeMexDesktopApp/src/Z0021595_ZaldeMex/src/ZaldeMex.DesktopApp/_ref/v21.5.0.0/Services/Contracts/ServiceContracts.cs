@@ -1,9 +1,6 @@
 using EvriVex;
 using System.Runtime.Serialization;
 using System.ServiceModel;
-using EvriVex.Obj;
-using ZaldeMex.Obj;
-using ZaldeMex.DBs;
 using ZaldeMex.DesktopApp;
 
 namespace ZaldeMex.ECService.Contracts

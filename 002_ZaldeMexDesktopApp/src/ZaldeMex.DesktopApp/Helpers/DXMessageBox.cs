@@ -1,0 +1,56 @@
+using System.Drawing;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+
+namespace ZaldeMex.DesktopApp.Helpers
+{
+    /// <summary>
+    /// Τα μηνύματα της εφαρμογής, μέσω του XtraMessageBox.
+    /// </summary>
+    public static class DXMessageBox
+    {
+        public static DialogResult Show(string text)
+        {
+            return Show(text, "");
+        }
+
+        public static DialogResult Show(string text, string caption)
+        {
+            return Show(text, caption, MessageBoxButtons.OK);
+        }
+
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)
+        {
+            return Show(text, caption, buttons, MessageBoxIcon.None);
+        }
+
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            return XtraMessageBox.Show(text, caption, buttons, icon);
+        }
+
+        /// <summary>
+        /// Μήνυμα σε HTML (π.χ. το "Σχετικά"), σε παράθυρο πλάτους width.
+        /// </summary>
+        public static DialogResult Show(string html, int width)
+        {
+            using (var form = new XtraForm())
+            {
+                form.Text = Consts.Title;
+                form.FormBorderStyle = FormBorderStyle.FixedDialog;
+                form.MaximizeBox = false;
+                form.MinimizeBox = false;
+                form.ShowInTaskbar = false;
+                form.StartPosition = FormStartPosition.CenterScreen;
+                form.ClientSize = new Size(width, width + 40);
+
+                var ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 40 };
+                var browser = new WebBrowser { Dock = DockStyle.Fill, DocumentText = html };
+                form.Controls.Add(browser);
+                form.Controls.Add(ok);
+                form.AcceptButton = ok;
+                return form.ShowDialog();
+            }
+        }
+    }
+}

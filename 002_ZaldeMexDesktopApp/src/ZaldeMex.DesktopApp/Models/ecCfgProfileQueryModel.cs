@@ -1,0 +1,7 @@
+namespace ZaldeMex.DesktopApp.Models
+{
+    public class ecCfgProfileQueryModel
+    {
+        public string ecProfileQueryID { get; set; }
+    }
+}
