@@ -15,7 +15,7 @@ using Fenvovia.Libs.Base.Script.Classes;
 
 namespace Fenvovia.Libs.Base.Script
 {
-    public abstract class poScriptEngineModuleBase: IpoAppContextInit
+    public abstract partial class poScriptEngineModuleBase: IpoAppContextInit
     {
         protected internal abstract string UniqueID { get; }
 
@@ -79,7 +79,7 @@ class Evaluator
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         public Assembly CompiledJScriptType()
         {
-            using (CodeDomProvider DomProvider = CodeDomProvider.CreateProvider("JScript"))
+            using (CodeDomProvider DomProvider = new Microsoft.JScript.JScriptCodeProvider())
             {
                 CompilerParameters totalParams = new CompilerParameters();
                 totalParams.GenerateInMemory = true;
@@ -183,15 +183,15 @@ class Evaluator
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void Init()
         {
-            AddVariable("sc$Context", typeof(scContext), "Context", "Context", "AppContext");
-            AddVariable("sc$Db", typeof(scDatabase), "Database", "Database");
+            AddVariable("sc$Context", typeof(scScriptContext), "Context", "Context", "AppContext");
+            AddVariable("sc$Db", typeof(scDb), "Database", "Database");
 
-            AddVariable(null, typeof(scCommandArgs), null, "Command Args");
+            AddVariable(null, typeof(scDbCommandArgs), null, "Command Args");
             AddVariable(null, typeof(DataSet), null, "DataSet");
             AddVariable(null, typeof(DataTable), null, "DataTable");
             AddVariable(null, typeof(DataRow), null, "DataRow");
-            AddVariable(null, typeof(scDictionaryStringObject), null, "Dictionary<string, object>");
-            AddVariable(null, typeof(scListObject), null, "List<object>");
+            AddVariable(null, typeof(scDictionary), null, "Dictionary<string, object>");
+            AddVariable(null, typeof(scList), null, "List<object>");
             AddVariable(null, typeof(scListString), null, "List<string>");
             AddVariable(null, typeof(scDataObjectsFactory), null, "DataObjects Factory");
             AddVariable(null, typeof(scFileTextProvider), null, "File Text Provider");
@@ -206,15 +206,15 @@ class Evaluator
             AddVariable(null, typeof(scDialogs), null, "Dialogs");
             AddVariable(null, typeof(scReports), null, "Reports");
             AddVariable(null, typeof(scFormArgs), null, "Form Args");
-            AddVariable(null, typeof(scDialogResult), null, "Dialog Result");
+            AddVariable(null, typeof(Helpers.poDialogRes), null, "Dialog Result");
             AddVariable(null, typeof(scDialogComplexResult), null, "Dialog Complex Result");
             AddVariable(null, typeof(scForm), null, "Form");
             AddVariable(null, typeof(scFormsFactory), null, "Forms Factory");
             AddVariable(null, typeof(scActionsFactory), null, "Actions Factory");
             AddVariable(null, typeof(scElementsForm), null, "Elements Form");
-            AddVariable(null, typeof(scElementsFormDialogResult), null, "Elements Form Dialog Result");
+            AddVariable(null, typeof(scFormArgsResult), null, "Elements Form Dialog Result");
             AddVariable(null, typeof(scActionLogger), null, "Action Logger");
-            AddVariable(null, typeof(scFileTextProviderFileMode), null, "FileTextProvider FileMode");
+            AddVariable(null, typeof(scFileMode), null, "FileTextProvider FileMode");
             AddVariable(null, typeof(scExcelColumnAlignment), null, "Excel Column Alignment");
 
         }

@@ -7,7 +7,7 @@ namespace Fenvovia.Libs.Base.Script
     /// <summary>
     /// poScriptContext
     /// </summary>
-    public abstract class poScriptContext : IDisposable
+    public abstract partial class poScriptContext : IDisposable
     {
         #region Private Attributes
 

@@ -7,7 +7,7 @@ namespace Fenvovia.Libs.Base.Script
     /// Fenvovia script engine exception
     /// </summary>
     [Serializable]
-    public class poScriptEngineException : poException
+    public partial class poScriptEngineException : poException
     {
         /// <summary>
         /// Default constructor

@@ -20,8 +20,8 @@ namespace Fenvovia.Libs.Base.Script.AppScript
             {
                 base.Init();
 
-                AddVariable("sc$AppScript", typeof(poScriptAppScriptAccessor), "Application Script", "Application Script", null);
-                AddVariable("sc$FormParams", typeof(poScriptFormParamsContainer), "Current Form Parameters", "Current Form Parameters", null);
+                AddVariable("sc$AppScript", typeof(scAppScript), "Application Script", "Application Script", null);
+                AddVariable("sc$FormParams", typeof(scAppScriptFormParameters), "Current Form Parameters", "Current Form Parameters", null);
 
                 RegisterUIVariables();
             }

@@ -6,6 +6,7 @@ namespace Fenvovia.Libs.Base.Script.Classes
     public enum scServerDataReaderState
     {
         Undefined,
+        Open = Undefined,
         Read,
         Closed,
         Error

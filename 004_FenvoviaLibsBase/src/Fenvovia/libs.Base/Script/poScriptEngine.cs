@@ -3,14 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using Microsoft.JScript.Vsa;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.DataCollector;
 using Fenvovia.Libs.Base.Helpers;
 
 namespace Fenvovia.Libs.Base.Script {
-	public class poScriptEngine {
+	public partial class poScriptEngine {
 
 		private class CScriptEvaluatorContainer {
 			private Assembly m_Ass;

@@ -418,7 +418,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     "sc$HybridServerScript",
-                    typeof(Engine.objEngine_Server),
+                    typeof(scHybridServerScript),
                     "Hybrid Server Script",
                     "Hybrid Server Script",
                     null
@@ -426,7 +426,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     "sc$EntityOperations",
-                    typeof(Engine.objEntities),
+                    typeof(Script.EntityOperations.scEntityOperations),
                     "Entity Operations",
                     "Entity Operations",
                     "EntityOperations"
@@ -434,7 +434,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Engine.objEntityOperationParams),
+                    typeof(Script.EntityOperations.poEntityOperationParams),
                     null,
                     "Entity Operation Params",
                     null
@@ -442,7 +442,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Engine.objEntityOperationResult),
+                    typeof(Script.EntityOperations.poEntityOperationResult),
                     null,
                     "Entity Operation Result",
                     null
@@ -474,7 +474,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Engine.objActionLogger),
+                    typeof(Script.Wrappers.scActionLogger),
                     null,
                     "Action Logger",
                     null

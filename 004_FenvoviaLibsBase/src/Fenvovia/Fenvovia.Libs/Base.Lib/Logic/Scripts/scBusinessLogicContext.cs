@@ -26,7 +26,7 @@ namespace Fenvovia.Libs.Base.Logic
             {
                 base.Init();
                 this.AddVariable("sc$Method", typeof(scMethod), "Current Method", "Method", "CurrentMethod");
-                this.AddVariable("sc$AppScript", typeof(poScriptApplicationScript), "Application Script", "Application Script");
+                this.AddVariable("sc$AppScript", typeof(Script.AppScript.scAppScript), "Application Script", "Application Script");
                 this.AddVariable("sc$UI", typeof(IpoUIContext), "UI", "UI");
             }
 
