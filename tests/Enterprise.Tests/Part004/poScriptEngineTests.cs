@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using Fenvovia.Libs.Base;
+using Fenvovia.Libs.Base.Helpers;
+using Fenvovia.Libs.Base.Interfaces;
+using Fenvovia.Libs.Base.Schema;
+using Fenvovia.Libs.Base.Script;
+using Fenvovia.Libs.Base.Script.AppScript;
+using Xunit;
+
+namespace Enterprise.Tests.Part004
+{
+    /// <summary>
+    /// Application scripts as the program runs them: poScript.GetContext(appContext).Evaluate(args), through poScriptEngine
+    /// (the JScript .NET evaluator class, compiled by the Microsoft.JScript stand-in and run on Jint)
+    /// </summary>
+    public class poScriptEngineTests
+    {
+        [Fact]
+        public void FormulaUsesARegisteredVariable()
+        {
+            var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Code = "sc$Context.DecimalRound(2.345, 2) * 2" };
+
+            Assert.Equal(4.7m, formula.GetContext(new TestAppContext()).Evaluate<decimal>(new Dictionary<string, object>()));
+        }
+
+        [Fact]
+        public void ScriptRunsItsEntryPointWithCallArgsAndImportedTypes()
+        {
+            var script = new poScriptAppScriptScript
+            {
+                ScriptType = poScriptType.Script,
+                Code = "function main() {\n  var list : scList = new scList();\n  list.Add(sc$Context.CallArgs[\"name\"]);\n  list.Add(scFileMode.Append);\n  return list.Count + ' ' + list[0];\n}"
+            };
+            var callArgs = new scDictionary { { "name", "Ann" } };
+
+            Assert.Equal("2 Ann", script.GetContext(new TestAppContext()).Evaluate<string>(new Dictionary<string, object> { { "@@CallArgs", callArgs } }));
+        }
+
+        [Fact]
+        public void ScriptErrorsGiveTheirLine()
+        {
+            var ctx = new TestAppContext();
+            var syntax = new poScriptAppScriptScript { ScriptType = poScriptType.Script, Code = "function main() {\n  var a = 1;\n  var b = ;\n  return a;\n}" };
+            var runtime = new poScriptAppScriptScript { ScriptType = poScriptType.Script, Code = "function main() {\n  return missing.Value;\n}" };
+
+            var ex = Assert.Throws<poScriptEngineException>(() => syntax.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
+            Assert.Contains("Error at Line 3, Column 11:", ex.Message);
+            Assert.EndsWith("var b = ;", ex.Message);
+
+            ex = Assert.Throws<poScriptEngineException>(() => runtime.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
+            Assert.Contains("missing is not defined", ex.Message);
+            Assert.Contains("Error at Line 2,", ex.Message);
+        }
+
+        /// <summary>
+        /// Client context with a plain schema application; nothing else works
+        /// </summary>
+        private class TestAppContext : IpoAppContext
+        {
+            public TestAppContext()
+            {
+                Info = new poAppContextInfo();
+                SchemaApplication = new poSchemaApplication();
+            }
+
+            public poAppContextInfo Info { get; private set; }
+            public bool IsServer { get { return false; } }
+            public object CallObjectMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
+            public object CallObjectProxyMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
+            public T CallObjectMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
+            public T CallObjectProxyMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
+            public IpoObject CreateObject(string domain, string name) { throw new NotSupportedException(); }
+            public IpoObject CreateObject<T>() { throw new NotSupportedException(); }
+            public IpoObject CreateObject(Type t) { throw new NotSupportedException(); }
+            public IpoObject CreateObjectProxy(string domain, string name) { throw new NotSupportedException(); }
+            public IpoObject CreateObjectProxy<T>() { throw new NotSupportedException(); }
+            public IpoObject CreateObjectProxy(Type t) { throw new NotSupportedException(); }
+            public IpoCache Cache { get { return null; } }
+            public IpoDb Db { get { return null; } }
+            public poSystemParams SystemParams { get { return null; } }
+            public poAsyncHandle AsyncHandle { get { return null; } }
+            public bool IsAsync { get { return false; } }
+            public poSchemaApplication SchemaApplication { get; private set; }
+            public IpoAppContext Clone() { throw new NotSupportedException(); }
+            public bool IsClone { get { return false; } }
+            public string PerformanceCounterID { get { return null; } }
+            public T GetService<T>() { return default(T); }
+            public void RegisterService(object obj) { }
+            public void Dispose() { }
+        }
+    }
+}
