@@ -360,13 +360,13 @@ namespace Fenvovia.Libs.Base.ExternalStorage
             if (foo == null)
                 throw new poException(poExceptionType.System, "Invalid ID");
 
-            _baseStorage.DeleteFile(foo.FileID, 0);
+            _baseStorage.Delete(foo.FileID, 0);
 
             poDeleteQuery q = new poDeleteQuery("poExternalStorageFS");
             q.WhereClause.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("POID"), q.ParameterValue(id), CompareOperator.Equal));
             this.AppContext.Db.SqlOmExecuteNonQuery(q);
 
-            _baseStorage.DeleteFile(foo.FileID, 1);
+            _baseStorage.Delete(foo.FileID, 1);
             return;
         }
     }

@@ -31,7 +31,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 			{
 				retVal = new Server.poExternalStorageFSServer();
 			}
-			retVal.Init(Create(appContext), root, key1, key2, key3, key4,historyActive);
+			retVal.Initialize(Create(appContext), root, key1, key2, key3, key4,historyActive);
 			return retVal;
 
 		}

@@ -1,4 +1,3 @@
-using Fenvovia.Libs.Web;
 using System;
 using System.Collections.Generic;
 
@@ -450,7 +449,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Web.Json.Linq.JTokenType),
+                    typeof(Newtonsoft.Json.Linq.JTokenType),
                     "JToken Type",
                     "JToken Type",
                     null
@@ -458,7 +457,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Base.poMasterLookupDefinition),
+                    typeof(poHybridMasterLookupDefinition),
                     "Master Lookup Definition",
                     "Master Lookup Definition",
                     null
@@ -466,7 +465,7 @@ function mainHybridScript() {
 
                 base.AddVariable(
                     null,
-                    typeof(Base.poMasterFilterDefinition),
+                    typeof(poHybridMasterFilterDefinition),
                     "Master Filter Definition",
                     "Master Filter Definition",
                     null

@@ -1,6 +1,6 @@
-namespace ExtStorageC
+namespace Fenvovia.Libs.Base.ExternalStorage.Client
 {
-    class poExternalStorageC : Fenvovia.Libs.Base.ExternalStorage.poExternalStorage
+    class poExternalStorageClient : Fenvovia.Libs.Base.ExternalStorage.poExternalStorage
     {
     }
 }

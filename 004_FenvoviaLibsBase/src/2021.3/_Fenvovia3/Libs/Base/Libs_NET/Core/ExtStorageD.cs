@@ -1,8 +1,8 @@
 using Fenvovia.Libs.Base.ExternalStorage;
 
-namespace ExtStorageD
+namespace Fenvovia.Libs.Base.ExternalStorage.Server
 {
-    class poExternalStorageD : poExternalStorage
+    class poExternalStorageServer : poExternalStorage
     {
     }
 }

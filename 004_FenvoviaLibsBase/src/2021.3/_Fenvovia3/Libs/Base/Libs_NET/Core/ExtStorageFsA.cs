@@ -1,6 +1,6 @@
-namespace ExtStorageFsA
+namespace Fenvovia.Libs.Base.ExternalStorage.Client
 {
-    class poExternalStorageFsA : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
+    class poExternalStorageFSClient : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
     {
     }
 }

@@ -1,6 +1,6 @@
-namespace ExtStorageFsB
+namespace Fenvovia.Libs.Base.ExternalStorage.Server
 {
-    class poExternalStorageFsB : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
+    class poExternalStorageFSServer : Fenvovia.Libs.Base.ExternalStorage.poExternalStorageFS
     {
     }
 }

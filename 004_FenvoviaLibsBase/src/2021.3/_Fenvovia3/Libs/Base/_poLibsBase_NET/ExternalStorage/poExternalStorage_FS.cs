@@ -135,7 +135,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
                 }
                 string subkey = "s" + DateTime.UtcNow.ToString( "yyyyMMdd" );
 
-                service.UploadFile( key, subkey, afileName, filename2, ( value, max ) =>
+                service.UploadFile( afileName, key, subkey, filename2, ( value, max ) =>
                 {
                     if ( callback != null )
                     {
@@ -238,15 +238,15 @@ namespace Fenvovia.Libs.Base.ExternalStorage
             }
         }
 
-        internal virtual IpoService CreateService()
+        internal virtual poExternalStorageLocal CreateService()
         {
-            IpoService service = null;
+            poExternalStorageLocal service = null;
             try
             {
                 switch ( this.StorageKind )
                 {
-                    case 0: service = new poStorageHttp_netdir(); break;
-                    case 1: service = new poStorageHttp_ftp(); break;
+                    case 0: service = new poExternalStorageNetWorkDirectory(); break;
+                    case 1: service = new poExternalStorageFTPNew(); break;
                     case 2: service = new poStorageHttp_calnenia(); break;
                 }
                 if ( service == null )
