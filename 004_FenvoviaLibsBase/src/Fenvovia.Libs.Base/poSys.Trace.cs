@@ -16,7 +16,7 @@ namespace Fenvovia.Libs.Base
 
         static partial void TraceEndWriteLog(object[] data)
         {
-            poTrace.EndWriteLog(data, null);
+            poTrace.EndWriteLog(data, poTrace.LinkedAppContext(data));
         }
     }
 }

@@ -156,17 +156,17 @@ namespace Fenvovia.Libs.Base.Helpers
         public IpoObject CreateObject(string domain, string name)
         {
             Type t = poSchemaManager.Instance.SchemaGetType<poSchemaObjectAttribute>(domain, name);
-            return new poObject(this,t);
+            return new poObjectProxy(this, t);
         }
 
         public IpoObject CreateObject<T>()
         {
-            return new poObject(this, typeof(T));
+            return new poObjectProxy(this, typeof(T));
         }
 
         public IpoObject CreateObject(Type t)
         {
-            return new poObject(this, t);
+            return new poObjectProxy(this, t);
         }
         #endregion
         #region Invoke

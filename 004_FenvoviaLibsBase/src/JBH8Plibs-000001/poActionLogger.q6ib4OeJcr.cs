@@ -6,7 +6,7 @@ using System.Linq;
 namespace Fenvovia.Libs.Base
 {
     [Serializable]
-    public class poActionLogger : List<poActionLoggerItem>
+    public partial class poActionLogger : List<poActionLoggerItem>
     {
         [NonSerialized]
         Dictionary<string, object> _tempObjects;

@@ -29,15 +29,15 @@ namespace Fenvovia.Libs.Base.Schema
 
         protected void RegisterEnumDef(Enum value, string description, int orderID)
         {
-            if (EnumDefinition_Buffer == null)
+            if (__EnumDataTable == null)
             {
-                EnumDefinition_Buffer = new System.Data.DataTable("EnumDef");
-                EnumDefinition_Buffer.Columns.Add("Value", typeof(int));
-                EnumDefinition_Buffer.Columns.Add("Description", typeof(string));
-                EnumDefinition_Buffer.Columns.Add("OrderID", typeof(int));
+                __EnumDataTable = new System.Data.DataTable("EnumDef");
+                __EnumDataTable.Columns.Add("Value", typeof(int));
+                __EnumDataTable.Columns.Add("Description", typeof(string));
+                __EnumDataTable.Columns.Add("OrderID", typeof(int));
             }
 
-            EnumDefinition_Buffer.Rows.Add(new object[] { value, description, orderID });
+            __EnumDataTable.Rows.Add(new object[] { value, description, orderID });
 
         }
     }

@@ -275,7 +275,7 @@ namespace Fenvovia.Libs.Base.Schema
                             {
                                 ApplicationName = AppDomain.CurrentDomain.SetupInformation.ApplicationName
                             };
-                            PropertyMapper.Copier<AppDomainSetup, AppDomainSetup>.Copy(AppDomain.CurrentDomain.SetupInformation, setup);
+                            PropertyCopy.Copy<AppDomainSetup, AppDomainSetup>(AppDomain.CurrentDomain.SetupInformation, setup);
                             appD = AppDomain.CreateDomain("Scan", null, setup);
                             CheckAssetsInDomain(appD);
                             appD.AssemblyResolve += (sender, args) => poZeusAssets.Instance.AssemblyResolve(sender, args);
@@ -528,7 +528,7 @@ namespace Fenvovia.Libs.Base.Schema
                             {
                                 ApplicationName = AppDomain.CurrentDomain.SetupInformation.ApplicationName
                             };
-                            PropertyMapper.Copier<AppDomainSetup, AppDomainSetup>.Copy(AppDomain.CurrentDomain.SetupInformation, setup);
+                            PropertyCopy.Copy<AppDomainSetup, AppDomainSetup>(AppDomain.CurrentDomain.SetupInformation, setup);
                             appD = AppDomain.CreateDomain("Scan Applications", null, setup);
                             CheckAssetsInDomain(appD);
                             appD.AssemblyResolve += (sender, args) => poZeusAssets.Instance.AssemblyResolve(sender, args);
@@ -867,7 +867,7 @@ namespace Fenvovia.Libs.Base.Schema
         /// <typeparam name="T">Based Type of the attribute</typeparam>
         /// <typeparam name="K">Based Type of the object returned</typeparam>
         /// <returns>K</returns>
-        public K Get<T, K>(string domain, string name, IpoAppContext appContext)
+        public K Get<T, K>(string domain, string name, IpoAppContext appContext = null)
         {
             return Get<T, K>(domain, name, appContext, false);
         }
@@ -1101,11 +1101,11 @@ namespace Fenvovia.Libs.Base.Schema
                                 continue;
                             }
 
-                            var si = att.ToSchemaItem(t);
+                            var si = att.CreateAndInit(t);
                             s.SchemaItems.Add(si);
                         }
 
-                        if (t.IsSubclassOf(typeof(poAddIn)))
+                        if (t.IsSubclassOf(typeof(poSchemaAddIn)))
                         {
                             var addInItem = new poSchemaAddInItem
                             {
@@ -1116,7 +1116,7 @@ namespace Fenvovia.Libs.Base.Schema
                             s.AddInItems.Add(addInItem);
                         }
 
-                        if (t.IsSubclassOf(typeof(poDataObjectCollection)) && !t.ContainsGenericParameters)
+                        if (t.IsSubclassOf(typeof(DataObjects.poDataObjectsCollection)) && !t.ContainsGenericParameters)
                         {
                             var tType = (Type)t.GetMethod("GetEntityType", BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy | BindingFlags.InvokeMethod).Invoke(null, new object[] { });
 

@@ -12,7 +12,7 @@ using Fenvovia.Libs.Base.SqlOM;
 
 namespace Fenvovia.Libs.Base.Helpers
 {
-    public class poSystemCounters
+    public partial class poSystemCounters
     {
         private SortedDictionary<string, CallInfo> Calls;
         private object CallsSync;

@@ -11,7 +11,7 @@ using Fenvovia.Libs.Config;
 
 namespace Fenvovia.Libs.Base.Helpers
 {
-    public class poTrace
+    public partial class poTrace
     {
         private Thread workerThread;
 
@@ -563,7 +563,7 @@ namespace Fenvovia.Libs.Base.Helpers
 
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void Write(poTraceLevel level, poTraceKind kind, String text, IpoAppContext appContext)
+        public static void Write(poTraceLevel level, poTraceKind kind, String text, IpoAppContext appContext = null)
         {
             Write(level, kind, text, TimeSpan.Zero, appContext);
         }

@@ -11,7 +11,7 @@ namespace Fenvovia.Libs.Base.Interfaces
     [poServiceObjectServer("Fenvovia", typeof(Kernel.poDbParserQueryArgumentHandler))]
     public interface IpoDbParser
     {
-        DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
+        DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve = null);
         DataSet ExecuteResultSet(IpoDb db, string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
         DataSet SqlOmExecuteResultSet(poSelectQuery selectQuery, Action<poDbParserResolve> resolve);
         string ParseSQL(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);

@@ -91,7 +91,7 @@ namespace Fenvovia.Libs.Base.Extensibility
                         foreach (var item in AddInsItems)
                         {
                             var obj = (poSchemaAddIn)Activator.CreateInstance(poSys.LoadType(item.AssemblyName, item.ClassFullName));
-                            if (obj.BO5LBCUXD8())
+                            if (obj.LicenceIsValid())
                                 addIns.Add(obj);
                         }
                     }

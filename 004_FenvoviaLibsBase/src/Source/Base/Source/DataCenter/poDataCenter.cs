@@ -104,7 +104,7 @@ namespace Fenvovia.Libs.Base.DataCenter
             where TService : poDataCenterServiceBase
         {
             var obj = Activator.CreateInstance(serviceType) as TService;
-            obj.s5qFr4kSUZ(appContext, this);
+            obj.Init(appContext, this);
             return  obj;
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace Fenvovia.Libs.Base.Helpers {
 	public class poCustomizationServiceBase : poCustomizationService {
+		public poCustomizationServiceBase() {}
 		public poCustomizationServiceBase( Guid id, string description ) : base( id, description ) {}
 
 		/// <summary>
@@ -112,7 +113,7 @@ namespace Fenvovia.Libs.Base.Helpers {
 		public List<poCustomizationListItem> GetList() {
 			List<poCustomizationListItem> result = new List<poCustomizationListItem>();
 
-			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetKeys( ID ) ) {
+			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetAll( ID ) ) {
 				result.Add( new poCustomizationListItem {
 					ObjectKey = item.Item1, UserID = item.Item2, GroupID = item.Item3, Key3 = item.Item4, Key4 = item.Item5, Key5 = item.Item6, Name = item.Item7
 				} );
@@ -127,7 +128,7 @@ namespace Fenvovia.Libs.Base.Helpers {
 		public List<poCustomizationListItem> GetList( string objectKey ) {
 			List<poCustomizationListItem> result = new List<poCustomizationListItem>();
 
-			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetKeys( ID, objectKey ) ) {
+			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetByObjectKey( ID, objectKey ) ) {
 				result.Add( new poCustomizationListItem {
 					ObjectKey = item.Item1, UserID = item.Item2, GroupID = item.Item3, Key3 = item.Item4, Key4 = item.Item5, Key5 = item.Item6, Name = item.Item7
 				} );
@@ -142,7 +143,7 @@ namespace Fenvovia.Libs.Base.Helpers {
 		public List<poCustomizationListItem> GetList( string objectKey, string groupID, string userID ) {
 			List<poCustomizationListItem> result = new List<poCustomizationListItem>();
 
-			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetKeys( ID, objectKey, groupID, userID ) ) {
+			foreach( Tuple<string, string, string, string, string, string, string> item in Customization.GetVisible( ID, objectKey, groupID, userID ) ) {
 				result.Add( new poCustomizationListItem {
 					ObjectKey = item.Item1, UserID = item.Item2, GroupID = item.Item3, Key3 = item.Item4, Key4 = item.Item5, Key5 = item.Item6, Name = item.Item7
 				} );
@@ -171,7 +172,7 @@ namespace Fenvovia.Libs.Base.Helpers {
 		/// </summary>
 		/// <param name="objectKey">Object Key that this customization is for.</param>
 		public bool HasAny( string objectKey ) {
-			return Customization.HasAny( ID, objectKey );
+			return Customization.HasObjectKey( ID, objectKey );
 		}
 	}
 }
