@@ -104,7 +104,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         /// </summary>
         protected poDataCollectorTable RegisterTable<T>(string relationParentFieldNames, string relationFieldNames) where T: poDataCollectorTable
         {
-            poDataCollectorTable t = RegisterTable<T>(this);
+            poDataCollectorTable t = AddTable<T>(this);
             t.RelationParentFieldNames = relationParentFieldNames;
             t.RelationFieldNames = relationFieldNames;
             return t;
@@ -239,7 +239,7 @@ namespace Fenvovia.Libs.Base.DataCollector
 
             if (storage != null && storage.Options.LimitData == 1)
             {
-                qry.Top = this.TopLimitRecs;
+                qry.Top = TopLimitRecs;
             }
 
             //Execute query and load results into datatable
@@ -463,7 +463,7 @@ namespace Fenvovia.Libs.Base.DataCollector
             {
                 allFilterItems = storage.FilterItems.FindAll(p => p.CollectorTable == this.Name && p.Behavior == poFilterItemBehavior.Default);
             }
-            else if (this.GetType() == typeof(poTablePivot))
+            else if (this.GetType() == typeof(poReportGeneratorDataCollectorTable))
             {
                 allFilterItems = storage.FilterItems.FindAll(p => p.CollectorTable == this.TableName && p.Behavior == poFilterItemBehavior.Default);
             }
@@ -1243,7 +1243,7 @@ namespace Fenvovia.Libs.Base.DataCollector
             }
 
             // Sorting
-            this.Sorting.ClearSorting();
+            this.Sorting.InternalClear();
 
             foreach (var srt in st.Sorting.OrderBy(p => p.Order).ToArray())
             {

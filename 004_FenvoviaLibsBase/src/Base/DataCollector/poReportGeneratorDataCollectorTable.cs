@@ -110,7 +110,7 @@ namespace Fenvovia.Libs.Base.DataCollector
             {
                 this.ParentDataTable = parentDataTable;
             }
-            this.RunQueryIfNotStored();
+            this.CheckIfDataExists();
             this.Init();
         }
 

@@ -86,7 +86,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         {
             foreach (poDataCollectorTable table in tables)
             {
-                table.SetDefaultTableSchema();
+                table.LoadInfoFromDatabase();
                 InitTableFields(table.Tables);
             }
         }
@@ -178,7 +178,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         protected void GetDataSchema()
         {
             foreach (poDataCollectorTable ptbl in this.Tables)
-                ptbl.GetDataSchema();
+                ptbl.LoadDataTableStructOnly();
         }
         protected virtual void AfterLoadData(poDataCollectorStorage storage, DataSet ds)
         {
@@ -385,7 +385,7 @@ namespace Fenvovia.Libs.Base.DataCollector
 
         protected poDataCollectorTable RegisterTable<T>() where T : poDataCollectorTable
         {
-            return RegisterTableInternal<T>(null);
+            return AddTable<T>(null);
         }
         protected void RegisterFilter<T>(poDataCollectorFilterModelItem filterItem) where T : poDataCollectorTable
         {
@@ -484,7 +484,7 @@ namespace Fenvovia.Libs.Base.DataCollector
             ReportTemplate = custStorage.ReportTemplate;
 
             foreach (poDataCollectorTable collectorTable in Tables)
-                collectorTable.ApplyCustomizationStorage(custStorage);
+                collectorTable.LoadReportLayoutSettings(custStorage);
             AfterApplyCustomizationStorage(custStorage);
         }
 

@@ -4,7 +4,7 @@ namespace Fenvovia.Libs.Base.Interfaces
 {
     public interface IpoDecimalsDriver
     {
-        Nullable<short> GetDecimals(string decimalDriver, DataObjects.poDataObject obj);
+        Nullable<short> GetDecimals(string decimalDriver, DataObjects.poDataObject obj = null);
         
         Nullable<short> GetDecimalsFromString(string decimalDriver, string relativeFieldValue);
     }

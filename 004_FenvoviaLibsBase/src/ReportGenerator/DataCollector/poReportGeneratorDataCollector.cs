@@ -54,7 +54,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         {
             poReportGeneratorDataCollector dc = CreateFromReportGeneratorReport(appContext, reportID);
 
-            dc.ReloadDataFromStorage(appContext, storage);
+            dc.Init(appContext, storage);
 
             return dc;
         }
@@ -241,20 +241,20 @@ namespace Fenvovia.Libs.Base.DataCollector
             {
                 poReportGeneratorDataCollectorTable dcTbl = (poReportGeneratorDataCollectorTable)tbl;
 
-                if (viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.LogicalTableName) == null)
+                if (viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.GetRealTableName()) == null)
                 {
-                    List<poReportGeneratorView> views = poSchemaManager.Instance.GetItems<poSchemaReportGeneratorViewAttribute, poReportGeneratorView>(this.AppContext).Where(p => p.LogicalName == dcTbl.LogicalTableName).ToList();
+                    List<poReportGeneratorView> views = poSchemaManager.Instance.GetItems<poSchemaReportGeneratorViewAttribute, poReportGeneratorView>(this.AppContext).Where(p => p.LogicalName == dcTbl.GetRealTableName()).ToList();
 
                     if (views != null && views.Count > 0)
                     {
                         poReportGeneratorView view = views[0];
                         poSelectQuery q = view.SelectQuery(view.GetViewFieldNames());
 
-                        viewAndQueryList.Add(new Tuple<string, poReportGeneratorView, poSelectQuery>(dcTbl.LogicalTableName, view, q));
+                        viewAndQueryList.Add(new Tuple<string, poReportGeneratorView, poSelectQuery>(dcTbl.GetRealTableName(), view, q));
                     }
                 }
 
-                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.LogicalTableName).Item2;
+                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.GetRealTableName()).Item2;
 
                 if (v != null)
                 {

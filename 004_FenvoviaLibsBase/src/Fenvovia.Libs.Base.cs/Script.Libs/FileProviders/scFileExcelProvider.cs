@@ -634,7 +634,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                 if (horAlignment.HasValue == true)
                 {
-                    this.worksheet.Column(colId).Style.HorizontalAlignment = horAlignment.Value;
+                    this.worksheet.Column(colId).Style.HorizontalAlignment = (ExcelHorizontalAlignment)horAlignment.Value;
                 }
             }
             catch (Exception ex)
@@ -681,7 +681,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                 if (horAlignment.HasValue == true)
                 {
-                    this.worksheet.Row(rowNumber).Style.HorizontalAlignment = horAlignment.Value;
+                    this.worksheet.Row(rowNumber).Style.HorizontalAlignment = (ExcelHorizontalAlignment)horAlignment.Value;
                 }
             }
             catch (Exception ex)
@@ -743,7 +743,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                     if (horAlignment.HasValue == true)
                     {
-                        style.Style.HorizontalAlignment = horAlignment.Value;
+                        style.Style.HorizontalAlignment = (ExcelHorizontalAlignment)horAlignment.Value;
                     }
 
                     excTable.HeaderRowCellStyle = "TableHeader";

@@ -13,6 +13,7 @@ namespace Fenvovia.Libs.Base.DataCollector
     public class poCustomDataCollector : poDataCollector
     {
         private poCustomReportInfo _CustomReport;
+        private string dbType, connectionString;
 
         public string CustomReportID { get; set; }
         

@@ -11,8 +11,8 @@ namespace Fenvovia.Libs.Base.Interfaces
     [poServiceObjectServer("Fenvovia", typeof(Kernel.poDbParserQueryArgumentHandler))]
     public interface IpoDbParser
     {
-        DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
-        DataSet ExecuteResultSet(IpoDb db, string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
+        DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve = null);
+        DataSet ExecuteResultSet(IpoDb db, string text, poDbCommandArgs args, Action<poDbParserResolve> resolve = null);
         DataSet SqlOmExecuteResultSet(poSelectQuery selectQuery, Action<poDbParserResolve> resolve);
         string ParseSQL(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
         string ParseSQL(string text, poDbCommandArgs args, Dictionary<string, Tuple<string, object>> resolvedArgs, Action<poDbParserResolve> resolve, bool resolveValue);

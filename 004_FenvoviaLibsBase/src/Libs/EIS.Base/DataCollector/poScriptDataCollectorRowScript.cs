@@ -29,8 +29,8 @@ namespace Fenvovia.Libs.Base.DataCollector
                 base.Init();
 
                 // Add Variables
-                AddVariable("sc$Row", typeof(System.Data.DataRow), "Current DataRow", "DataRow", "CurrentRow");
-                AddVariable("sc$Filters", typeof(poDataCollectorFilters), "Report Filters", "Filters", "ReportFilters");
+                AddVariable("sc$Row", typeof(Script.Wrappers.scDataRow), "Current DataRow", "DataRow", "CurrentRow");
+                AddVariable("sc$Filters", typeof(Script.Wrappers.scReportFiltes), "Report Filters", "Filters", "ReportFilters");
             }
         }
     }

@@ -17,8 +17,8 @@ namespace Fenvovia.Libs.Base.DataCollector
         {
             var dataCollector = Activator.CreateInstance(poSchemaManager.Instance.SchemaGetType<poSchemaDataCollectorAttribute>(schemaName, collectorName)) as poDataCollector;
 
-            dataCollector.DataLogic_Init(_appContext, null);
-            dataCollector.DataLogicOnCreated();
+            dataCollector.Init(_appContext, null);
+            dataCollector.CheckReportTitle();
 
             return dataCollector;
         }
@@ -27,7 +27,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         {
             var dataCollector = Activator.CreateInstance(poSchemaManager.Instance.SchemaGetType<poSchemaDataCollectorAttribute>(schemaName, collectorName)) as poDataCollector;
 
-            dataCollector.DataLogic_Init(_appContext, dataStorage);
+            dataCollector.Init(_appContext, dataStorage);
 
             return dataCollector;
         }
@@ -36,7 +36,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         {
             var dataCollector = poCustomDataCollector.CreateFromCustomReport(_appContext, guid);
 
-            dataCollector.DataLogic_Init(_appContext, dataStorage);
+            dataCollector.Init(_appContext, dataStorage);
 
             return dataCollector;
         }
