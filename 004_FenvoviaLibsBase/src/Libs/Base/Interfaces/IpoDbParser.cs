@@ -12,11 +12,7 @@ namespace Fenvovia.Libs.Base.Interfaces
     public interface IpoDbParser
     {
         DataSet ExecuteResultSet(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve = null);
-<<<<<<< HEAD
-        DataSet ExecuteResultSet(IpoDb db, string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
-=======
         DataSet ExecuteResultSet(IpoDb db, string text, poDbCommandArgs args, Action<poDbParserResolve> resolve = null);
->>>>>>> reports
         DataSet SqlOmExecuteResultSet(poSelectQuery selectQuery, Action<poDbParserResolve> resolve);
         string ParseSQL(string text, poDbCommandArgs args, Action<poDbParserResolve> resolve);
         string ParseSQL(string text, poDbCommandArgs args, Dictionary<string, Tuple<string, object>> resolvedArgs, Action<poDbParserResolve> resolve, bool resolveValue);
