@@ -9,7 +9,6 @@ namespace Fenvovia.Libs.Base.Script.Classes
         Open = Undefined,
         Read,
         Closed,
-        Error,
-        Open = Undefined
+        Error
     }
 }
