@@ -6,31 +6,31 @@ namespace EvriVex.Obj.CryptoKeys
     [poSchemaObject("EvriVex", "PublicKeys")]
     public class PublicKeys
     {
-        [poObjectMethod("Encrypt4096", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Encrypt4096", poObjectMethodKind.Server, false)]
         public string Encrypt4096(string s)
         {
             return poCryptoAsymmetric.Encrypt(s, Get4096());
         }
 
-        [poObjectMethod("Encrypt2048", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Encrypt2048", poObjectMethodKind.Server, false)]
         public string Encrypt2048(string s)
         {
             return poCryptoAsymmetric.Encrypt(s, Get2048());
         }
 
-        [poObjectMethod("Encrypt1024", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Encrypt1024", poObjectMethodKind.Server, false)]
         public string Encrypt1024(string s)
         {
             return poCryptoAsymmetric.Encrypt(s, Get1024());
         }
 
-        [poObjectMethod("Encrypt512", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Encrypt512", poObjectMethodKind.Server, false)]
         public string Encrypt512(string s)
         {
             return poCryptoAsymmetric.Encrypt(s, Get512());
         }
 
-        [poObjectMethod("Get4096", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Get4096", poObjectMethodKind.Server, false)]
         public string Get4096()
         {
             return @"-----BEGIN PUBLIC KEY-----
@@ -49,7 +49,7 @@ iM/Pu2IqimJDNXXtvM5mxBh6wUNgeVPTp2sFhiqFYO4bEg2F70GeoeOFnzdd1P8r
 -----END PUBLIC KEY-----";
         }
 
-        [poObjectMethod("Get2048", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Get2048", poObjectMethodKind.Server, false)]
         public string Get2048()
         {
             return @"-----BEGIN PUBLIC KEY-----
@@ -63,7 +63,7 @@ cQIDAQAB
 -----END PUBLIC KEY-----";
         }
 
-        [poObjectMethod("Get1024", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Get1024", poObjectMethodKind.Server, false)]
         public string Get1024()
         {
             return @"-----BEGIN PUBLIC KEY-----
@@ -74,7 +74,7 @@ m+WvVfnCHmQF7vixUrZTTg0FuTWvInV5GntES/NyPV6nsd1Mz6X+xw2X3HBIApxH
 -----END PUBLIC KEY-----";
         }
 
-        [poObjectMethod("Get512", poObjectMethodKind.run_as_service, false)]
+        [poObjectMethod("Get512", poObjectMethodKind.Server, false)]
         public string Get512()
         {
             return @"-----BEGIN PUBLIC KEY-----
