@@ -1,5 +1,4 @@
 using Fenvovia.Libs.Base.Attributes;
-using Fenvovia.Libs.Base.Flags;
 using Fenvovia.Libs.Base.Helpers;
 using System;
 using System.Runtime.CompilerServices;

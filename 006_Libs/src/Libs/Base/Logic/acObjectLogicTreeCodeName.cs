@@ -62,7 +62,7 @@ namespace EvriVex.Libs.Base.Logic
       var retVal = new poDataObjectsGetPath("ac" + _KeyName, null);
       T o = poDataObjectsFactory.Create<T>(AppContext, null);
       if (o.Structure.Fields.ContainsKey("COMPID"))
-        retVal.Filters.Add(new poDataObjectsGetPathFilter(poDataObjectsGetPathFilterKind.MinMax, "CompID", -1));
+        retVal.Filters.Add(new poDataObjectsGetPathFilter(poDataObjectsGetPathFilterKind.Equal, "CompID", -1));
       return retVal;
     }
 

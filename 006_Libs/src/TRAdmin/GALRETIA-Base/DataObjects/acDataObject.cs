@@ -61,7 +61,7 @@ namespace EvriVex.Libs.Base.DataObjects
         }
 
 
-        [poSchemaDbTableField(poSchemaDbFieldType.Int, poSchemaDbFieldKind.Normal, "acRevisionNumber", true, DefaultValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Normal, "acRevisionNumber", true, DefaultValue = 1)]
         public int? RevisionNumber
         {
             get
@@ -82,7 +82,7 @@ namespace EvriVex.Libs.Base.DataObjects
         {
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.ArrayAutoCodeField] = "acRevisionNumber";
+            Structure.Flags[poDataObjectFlags.RevisionField] = "acRevisionNumber";
 
         }
     }
@@ -90,7 +90,7 @@ namespace EvriVex.Libs.Base.DataObjects
 
     public class acDataObjectArray : acDataObject
     {
-        [poSchemaDbTableField(poSchemaDbFieldType.Int, poSchemaDbFieldKind.Normal, "acRevisionNumber", true, DefaultValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Normal, "acRevisionNumber", true, DefaultValue = 1)]
         public int? RevisionNumber
         {
             get
@@ -111,7 +111,7 @@ namespace EvriVex.Libs.Base.DataObjects
         {
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.ArrayAutoCodeField] = "acRevisionNumber";
+            Structure.Flags[poDataObjectFlags.RevisionField] = "acRevisionNumber";
         }
     }
 
@@ -124,7 +124,7 @@ namespace EvriVex.Libs.Base.DataObjects
 
     public class acDataObjectArrayCodeName : acDataObjectArray
     {
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Normal, "acCode", true, 15)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Normal, "acCode", true, 15)]
         public string Code
         {
             get
@@ -137,7 +137,7 @@ namespace EvriVex.Libs.Base.DataObjects
             }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Normal, "acName", true, 100)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Normal, "acName", true, 100)]
         public string Name
         {
             get
@@ -158,7 +158,7 @@ namespace EvriVex.Libs.Base.DataObjects
         {
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.ArrayDisplayField] = "Code;Name";
+            Structure.Flags[poDataObjectFlags.SignatureFields] = "Code;Name";
         }
     }
 
@@ -178,7 +178,7 @@ namespace EvriVex.Libs.Base.DataObjects
             }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.Int, poSchemaDbFieldKind.Normal, "acSortNumber", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Normal, "acSortNumber", true)]
         public int? SortNumber
         {
             get
@@ -191,7 +191,7 @@ namespace EvriVex.Libs.Base.DataObjects
             }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Normal, "acInnerCode", true, 255)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Normal, "acInnerCode", true, 255)]
         public string InnerCode
         {
             get

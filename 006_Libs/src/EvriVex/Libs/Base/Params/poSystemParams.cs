@@ -229,7 +229,7 @@ namespace EvriVex.Libs.Base
 
         public class Server : poObject
         {
-            [poObjectMethod("GetRefNumber", poObjectMethodKind.Execute)]
+            [poObjectMethod("GetRefNumber", poObjectMethodKind.Server)]
             public long GetRefNumber(string tableName, string fieldName)
             {
                 switch (AppContext.Db.DbType)

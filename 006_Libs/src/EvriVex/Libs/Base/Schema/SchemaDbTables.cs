@@ -177,17 +177,17 @@ namespace EvriVex.Libs.Base.Schema
             {
                 if (poSys.IsNull(editValue))
                 {
-                    args.OpenMode = poFormOpenMode.New;
+                    args.OpenMode = poFormOpenMode.NewRecord;
                 }
                 else
                 {
-                    args.OpenMode = poFormOpenMode.Edit;
+                    args.OpenMode = poFormOpenMode.LocateRecord;
                     args.EditValue = editValue;
                 }
             }
             else
             {
-                args.OpenMode = poFormOpenMode.Edit;
+                args.OpenMode = poFormOpenMode.LocateRecord;
                 args.EditValue = editValue;
             }
 
@@ -328,7 +328,7 @@ namespace EvriVex.Libs.Base.Schema
 
                 poFormArgs args = new poFormArgs();
 
-                args.OpenMode = poFormOpenMode.Edit;
+                args.OpenMode = poFormOpenMode.LocateRecord;
                 args.EditValue = editValue;
 
                 factory.FormShow("EvriVex", _KeyAlias, args);
@@ -369,7 +369,7 @@ namespace EvriVex.Libs.Base.Schema
             Caption = _Caption;
             RefCaption = _RefCaption;
 
-            DataBehavior = poDbTableDataBehaviorKind.DataDetail;
+            DataBehavior = poDbTableDataBehaviorKind.LookUpArray;
         }
         protected override void UpdateField(poDbTableFieldInfo fld)
         {

@@ -37,12 +37,12 @@ namespace EvriVex.Libs.Base.Logic
                         (item as acDataObjectArray).RevisionNumber = 1;
                         item.EndEdit();
                     }
-                    else if (item.DataObjectState ==poDataObjectState.Changed)
+                    else if (item.DataObjectState ==poDataObjectState.Modified)
                     {
                         (item as acDataObjectArray).RevisionNumber++;
                         item.EndEdit();
                     }
-                    else if (item.DataObjectState == poDataObjectState.None && item.HasAnyChangesInDetails())
+                    else if (item.DataObjectState == poDataObjectState.Unchanged && item.HasAnyChangesInDetails())
                     {
                         (item as acDataObjectArray).RevisionNumber++;
                         item.EndEdit();
@@ -72,7 +72,7 @@ namespace EvriVex.Libs.Base.Logic
                 }
 
                 foreach (poDataObject obj in 
-                    col.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.Changed && System.Convert.ToInt16(p.GetValue("Locked")) == (short)1))
+                    col.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.Modified && System.Convert.ToInt16(p.GetValue("Locked")) == (short)1))
                 {
                     actionLogger.AddError(acResources.sMsg0002, obj.GetSignature());
                 }
