@@ -5,6 +5,9 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Schema;
+using EvriVex.Libs.Base;
+using EvriVex.Libs.Base.DataObjects;
+using EvriVex.Libs.Base.Flags;
 
 namespace ZaldeMex.Libs.Base
 {
@@ -12,7 +15,7 @@ namespace ZaldeMex.Libs.Base
     /// <summary>
     /// Facilities dell'applicazione
     /// </summary>
-    class ecAppFacilities : Fenvovia.Libs.Base.Interfaces.IpoAppContextInit, ZaldeMex.Libs.Base.Interfaces.IecFacilities, Fenvovia.Libs.Base.Interfaces.IpoFacilities
+    class ecAppFacilities : Fenvovia.Libs.Base.Interfaces.IpoAppContextInit, EvriVex.Libs.Base.Interfaces.IacFacilities, Fenvovia.Libs.Base.Interfaces.IpoFacilities
     {
 
         private int maxWarehouses;
@@ -216,12 +219,12 @@ namespace ZaldeMex.Libs.Base.DataObjects
             base.InitValues(appContext);
 
             // imposto il codice temporaneo per la codifica automatica
-            if ((Owner.Structure.Flags).ContainsKey(ecDataObjectsCollectionFlags.ArrayAutoCodeField)
-                && appContext.GetService<ecSystemParams>().IsAutoCodeArray(Owner.Structure.TableName))
-                SetValue(((Owner.Structure.Flags)[ecDataObjectsCollectionFlags.ArrayAutoCodeField]).ToString(), "*");
+            if ((Owner.Structure.Flags).ContainsKey(acDataObjectsCollectionFlags.ArrayAutoCodeField)
+                && appContext.GetService<acSystemParams>().IsAutoCodeArray(Owner.Structure.TableName))
+                SetValue(((Owner.Structure.Flags)[acDataObjectsCollectionFlags.ArrayAutoCodeField]).ToString(), "*");
         }
 
-        [poSchemaDbTableFieldAttribute(poSchemaDbFieldType.ID, poSchemaDbFieldKind.Standard, "ecID", true, DefaultValue = "@@NewGuid")]
+        [poSchemaDbTableFieldAttribute(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "ecID", true, DefaultValue = "@@NewGuid")]
         public string ID
         {
             get { return GetValue<string>("ID"); }
@@ -267,7 +270,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
        /// <summary>
         /// Data creazione
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.Date, poSchemaDbFieldKind.Standard, "ecCreationDate", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "ecCreationDate", true)]
         public DateTime? CreationDate
         {
             get { return GetValue<DateTime?>("CreationDate"); }
@@ -277,7 +280,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Data aggiornamento
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.Date, poSchemaDbFieldKind.Standard, "ecUpdateDate", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.DateTime, poSchemaDbFieldKind.Physical, "ecUpdateDate", true)]
         public DateTime? UpdateDate
         {
             get { return GetValue<DateTime?>("UpdateDate"); }
@@ -287,7 +290,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Utente creazione
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.ID, poSchemaDbFieldKind.Standard, "ecCreationUsrsID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "ecCreationUsrsID", true)]
         public string CreationUsrsID
         {
             get { return GetValue<string>("CreationUsrsID"); }
@@ -297,7 +300,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Utente aggiornamento
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.ID, poSchemaDbFieldKind.Standard, "ecUpdateUsrsID", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "ecUpdateUsrsID", true)]
         public string UpdateUsrsID
         {
             get { return GetValue<string>("UpdateUsrsID"); }
@@ -307,7 +310,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Numero di revisione
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.Integer, poSchemaDbFieldKind.Standard, "ecRevisionNumber", true, DefaultValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "ecRevisionNumber", true, DefaultValue = 1)]
         public int? RevisionNumber
         {
             get { return GetValue<int?>("RevisionNumber"); }
@@ -331,7 +334,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         {
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.ConcurrencyField] = "ecRevisionNumber";
+            Structure.Flags[poDataObjectFlags.RevisionField] = "ecRevisionNumber";
         }
 
     }
@@ -345,7 +348,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Numero di revisione
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.Integer, poSchemaDbFieldKind.Standard, "ecRevisionNumber", true, DefaultValue = 1)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "ecRevisionNumber", true, DefaultValue = 1)]
         public int? RevisionNumber
         {
             get { return GetValue<int?>("RevisionNumber"); }
@@ -367,7 +370,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
 
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.ConcurrencyField] = "ecRevisionNumber";
+            Structure.Flags[poDataObjectFlags.RevisionField] = "ecRevisionNumber";
         }
 
     }
@@ -380,7 +383,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Codice elemento
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Standard, "ecCode", true, 15)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "ecCode", true, 15)]
         public string Code
         {
             get { return GetValue<string>("Code"); }
@@ -390,7 +393,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Descrizione
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Standard, "ecName", true, 100)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "ecName", true, 100)]
         public string Name
         {
             get { return GetValue<string>("Name"); }
@@ -410,7 +413,7 @@ namespace ZaldeMex.Libs.Base.DataObjects
         {
             base.InitDesigner();
 
-            Structure.Flags[poDataObjectFlags.TextFields] = "Code;Name";
+            Structure.Flags[poDataObjectFlags.SignatureFields] = "Code;Name";
         }
 
     }
@@ -423,21 +426,21 @@ namespace ZaldeMex.Libs.Base.DataObjects
         /// <summary>
         /// Campo che identifica una gerarchia
         /// </summary>
-        [poSchemaDbTableField(poSchemaDbFieldType.ID, poSchemaDbFieldKind.Standard, "ecParentID", false)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Guid, poSchemaDbFieldKind.Physical, "ecParentID", false)]
         public string ParentID
         {
             get { return GetValue<string>("ParentID"); }
             set { SetValue("ParentID", value); }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.Integer, poSchemaDbFieldKind.Standard, "ecSortNumber", true)]
+        [poSchemaDbTableField(poSchemaDbFieldType.Int32, poSchemaDbFieldKind.Physical, "ecSortNumber", true)]
         public int? SortNumber
         {
             get { return GetValue<int?>("SortNumber"); }
             set { SetValue("SortNumber", value); }
         }
 
-        [poSchemaDbTableField(poSchemaDbFieldType.String, poSchemaDbFieldKind.Standard, "ecInnerCode", true, 255)]
+        [poSchemaDbTableField(poSchemaDbFieldType.VarChar, poSchemaDbFieldKind.Physical, "ecInnerCode", true, 255)]
         public string InnerCode
         {
             get { return GetValue<string>("InnerCode"); }

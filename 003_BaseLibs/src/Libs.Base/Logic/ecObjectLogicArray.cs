@@ -4,6 +4,7 @@ using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.SqlOM;
 using EvriVex.Libs.Base.Logic;
+using EvriVex.Libs.Base.DataObjects;
 using ZaldeMex.Libs.Base.DataObjects;
 using System.Data;
 using System.Runtime.CompilerServices;
@@ -34,7 +35,7 @@ namespace ZaldeMex.Libs.Base.Logic
                         (row as ecDataObjectArray).RevisionNumber = 1;
                         row.EndEdit();
                     }
-                    else if (row.DataObjectState == poDataObjectState.Changed)
+                    else if (row.DataObjectState == poDataObjectState.Modified)
                     {
                         var arrObj = row as ecDataObjectArray;
                         arrObj.RevisionNumber = arrObj.RevisionNumber + 1;
@@ -69,7 +70,7 @@ namespace ZaldeMex.Libs.Base.Logic
                     }
                 }
 
-                var modDOs = col.DataObjects.FindAll(p => (p.DataObjectState == poDataObjectState.Changed && Convert.ToInt16(p.GetValue("Locked")) == 1));
+                var modDOs = col.DataObjects.FindAll(p => (p.DataObjectState == poDataObjectState.Modified && Convert.ToInt16(p.GetValue("Locked")) == 1));
                 foreach (poDataObject o in modDOs)
                 {
                     actionLogger.AddError(ecResources.sMsg0002, o.GetSignature());
@@ -81,7 +82,7 @@ namespace ZaldeMex.Libs.Base.Logic
         private int GetLastAutoCode(T col)
         {
             var q = new poSelectQuery(col.Structure.TableName);
-            var acField = col.Structure.Fields[col.Structure.Flags[ecDataObjectsCollectionFlags.ArrayAutoCodeField].ToString().ToUpper()];
+            var acField = col.Structure.Fields[col.Structure.Flags[acDataObjectsCollectionFlags.ArrayAutoCodeField].ToString().ToUpper()];
             if (col.Structure.Fields.ContainsKey("LOCKED"))
             {
                 q.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecLocked"), q.ParameterValue(0), CompareOperator.Equal));

@@ -833,7 +833,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         {
                             int InvalidBefore = this.invalidCount;
                             XDocument validationErrors = null;
-                            if (!this.validator.ValidateDocument(ref xml_ecAbstract, out validationErrors))
+                            if (!this.validator.ValidateDocument(ref xml_ecAbstract, ref validationErrors))
                             {
                                 this.valid = false;
                                 finished = true; /* force break */

@@ -1,4 +1,5 @@
 using Fenvovia.Libs.Base;
+using EvriVex.Libs.Base.Helpers;
 
 namespace ZaldeMex.Libs.Base.Helpers
 {
@@ -8,7 +9,7 @@ namespace ZaldeMex.Libs.Base.Helpers
 		public string FieldFactor { get; set; }
 		public decimal ValueToDistribute { get; set; }
 		public short Decs { get; set; }
-		public ecDistributeOperator Operator { get; set; }
+		public acDistributeOperator Operator { get; set; }
 		public ecDistributeDifference DiffsAction { get; set; }
 
 		public string ID { get; private set; }
@@ -16,7 +17,7 @@ namespace ZaldeMex.Libs.Base.Helpers
 		public ecDistributeParam()
 		{
 			ID = poSys.SequentialGuid();
-			Operator = ecDistributeOperator.Replace;
+			Operator = acDistributeOperator.Replace;
 		}
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.DataObjects;
+using EvriVex.Libs.Base.Helpers;
 
 namespace ZaldeMex.Libs.Base.Helpers
 {
@@ -55,13 +56,13 @@ namespace ZaldeMex.Libs.Base.Helpers
 
 						switch (dParam.Operator)
 						{
-							case ecDistributeOperator.Replace:
+							case acDistributeOperator.Replace:
 								obj.SetValue(dParam.FieldToUpd, delta);
 								break;
-							case ecDistributeOperator.Addition:
+							case acDistributeOperator.Addition:
 								obj.SetValue(dParam.FieldToUpd, obj.GetValue<decimal>(dParam.FieldToUpd) + delta);
 								break;
-							case ecDistributeOperator.Deduction:
+							case acDistributeOperator.Deduction:
 								obj.SetValue(dParam.FieldToUpd, obj.GetValue<decimal>(dParam.FieldToUpd) - delta);
 								break;
 

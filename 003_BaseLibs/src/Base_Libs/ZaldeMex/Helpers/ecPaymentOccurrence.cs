@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Fenvovia.Libs.Base;
+using EvriVex.Libs.Base.Helpers;
 
 namespace ZaldeMex.Libs.Base.Helpers
 {
@@ -9,11 +10,11 @@ namespace ZaldeMex.Libs.Base.Helpers
 	public class ecPaymentOccurrence : ICloneable, IComparable<ecPaymentOccurrence>
 	{
 		#region Properties
-		ecPaymentOccurrenceKind _kind;
-		public ecPaymentOccurrenceKind Kind
+		acPaymentOccurrenceKind _kind;
+		public acPaymentOccurrenceKind Kind
 		{
 			get { return _kind; }
-			set { _kind = value; if (value == ecPaymentOccurrenceKind.Days) { DayOfWeek = ecPaymentOccurrenceDayOfWeek.None; WeekNo = 0; DayNo = 0; } }
+			set { _kind = value; if (value == acPaymentOccurrenceKind.Days) { DayOfWeek = acPaymentOccurrenceDayOfWeek.None; WeekNo = 0; DayNo = 0; } }
 		}
 
 		short _number;
@@ -23,11 +24,11 @@ namespace ZaldeMex.Libs.Base.Helpers
 			set { _number = value; }
 		}
 
-		ecPaymentOccurrenceDayOfWeek _dayofweek;
-		public ecPaymentOccurrenceDayOfWeek DayOfWeek
+		acPaymentOccurrenceDayOfWeek _dayofweek;
+		public acPaymentOccurrenceDayOfWeek DayOfWeek
 		{
 			get { return _dayofweek; }
-			set { _dayofweek = value; if (value != ecPaymentOccurrenceDayOfWeek.None) DayNo = 0; }
+			set { _dayofweek = value; if (value != acPaymentOccurrenceDayOfWeek.None) DayNo = 0; }
 		}
 
 		short _weekno;
@@ -41,7 +42,7 @@ namespace ZaldeMex.Libs.Base.Helpers
 		public short DayNo
 		{
 			get { return _dayno; }
-			set { _dayno = value; if (value != 0) { WeekNo = 0; DayOfWeek = ecPaymentOccurrenceDayOfWeek.None; } }
+			set { _dayno = value; if (value != 0) { WeekNo = 0; DayOfWeek = acPaymentOccurrenceDayOfWeek.None; } }
 		}
 
 
@@ -52,9 +53,9 @@ namespace ZaldeMex.Libs.Base.Helpers
 		[System.Diagnostics.DebuggerNonUserCode()]
 		public ecPaymentOccurrence()
 		{
-			Kind = ecPaymentOccurrenceKind.Days;
+			Kind = acPaymentOccurrenceKind.Days;
 			Number = 0;
-			DayOfWeek = ecPaymentOccurrenceDayOfWeek.None;
+			DayOfWeek = acPaymentOccurrenceDayOfWeek.None;
 			WeekNo = 0;
 			DayNo = 0;
 		}
@@ -96,11 +97,11 @@ namespace ZaldeMex.Libs.Base.Helpers
 			short sVal;
 
 			if (short.TryParse(listOfValue[0], out sVal))
-				occ.Kind = (ecPaymentOccurrenceKind)sVal;
+				occ.Kind = (acPaymentOccurrenceKind)sVal;
             if (short.TryParse(listOfValue[1], out sVal))
                 occ.Number = sVal;
             if (short.TryParse(listOfValue[2], out sVal))
-                occ.DayOfWeek = (ecPaymentOccurrenceDayOfWeek)sVal;
+                occ.DayOfWeek = (acPaymentOccurrenceDayOfWeek)sVal;
             if (short.TryParse(listOfValue[3], out sVal))
                 occ.WeekNo = sVal;
             if (short.TryParse(listOfValue[4], out sVal))

@@ -9,7 +9,7 @@ using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.SqlOM;
 using ZaldeMex.Libs.Base.Helpers;
 using EvriVex.Libs.Base.Logic;
-using ZaldeMex.Libs.Base.Types;
+using EvriVex.Libs.Base;
 using ZaldeMex.Libs.Base.DataObjects;
 using Reeb.SqlOM;
 using Fenvovia.Libs.Base.DataObjects;
@@ -65,7 +65,7 @@ namespace ZaldeMex.Libs.Base.Logic
       poSelectQuery parts = new poSelectQuery("ecCodeSetupParts");
       parts.AddColumns("*");
       parts.OrderByTerms.Add(new OrderByTerm("ecPartIndex", OrderByDirection.Ascending));
-      parts.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecCdstID"), parts.ParameterValue(maskID), CompareOperator.Equals));
+      parts.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecCdstID"), parts.ParameterValue(maskID), CompareOperator.Equal));
       DataRow[] partsArr = _appContext.Db.SqlOmExecuteResultSet(parts).Tables[0].Rows.Cast<DataRow>().ToArray();
 
       //Get the contained value
@@ -78,7 +78,7 @@ namespace ZaldeMex.Libs.Base.Logic
       
       // Check total lengh
       int totalLength = 0;
-      foreach (DataRow part in partsArr) totalLength += Convert.ToInt32(part["hePartLength"]);
+      foreach (DataRow part in partsArr) totalLength += Convert.ToInt32(part["ecPartLength"]);
       if (containedValue.Length != totalLength)
         containedValue = containedValue.PadRight(totalLength, ' ');
 
@@ -106,14 +106,14 @@ namespace ZaldeMex.Libs.Base.Logic
             strValue = ",";
             break;
           case "<alphanum>":
-            if (!ecSys.IsAlphaNum(containedValue.Substring(pos, Convert.ToInt32(part["ecPartLength"]))))
+            if (!acSys.Instance.IsAlphaNum(containedValue.Substring(pos, Convert.ToInt32(part["ecPartLength"]))))
             {
               logger.AddError(ecResources.sMaskIsInvalid, dataObject.GetSignature());
               return allValue.ToString();
             }
             break;
           case "<numeric>":
-            if (!ecSys.IsNum(containedValue.Substring(pos, Convert.ToInt32(part["ecPartLength"]))))
+            if (!acSys.Instance.IsNum(containedValue.Substring(pos, Convert.ToInt32(part["ecPartLength"]))))
             {
               logger.AddError(ecResources.sMaskIsInvalid, dataObject.GetSignature());
               return allValue.ToString();
@@ -202,7 +202,7 @@ namespace ZaldeMex.Libs.Base.Logic
 
 
         // Pad string explizitly to specified length
-        if (Convert.ToInt16(part["ecPaddingAction"]) == (short)EnuecCharPadding.Left)
+        if (Convert.ToInt16(part["ecPaddingAction"]) == 0)
           strValue = strValue.PadLeft(Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
         else
           strValue = strValue.PadRight(Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
@@ -242,7 +242,7 @@ namespace ZaldeMex.Libs.Base.Logic
     /// <returns></returns>
     private string GetPartCustom(string partType, string tableName, string fieldName, acDataObject dataObject, Dictionary<string, object> namedArgs)
     {
-      return ecCodeSetupKeys.GetCodeMaskHelper(tableName.ToUpper(), _appContext).GetPartCustom(partType, tableName, fieldName, dataObject, namedArgs);
+      return ecCodeSetupKeys.GetCodeMaskHelper(tableName.ToUpper(), _appContext).GetCodePartValue(partType, tableName, fieldName, dataObject, namedArgs);
     }
 
 
@@ -255,13 +255,13 @@ namespace ZaldeMex.Libs.Base.Logic
     public void GetArrayAutoCodes(poDataObjectsCollection collection)
     {
       // Check if auto code array
-      if (!collection.Structure.Flags.ContainsKey(ecDataObjectsCollectionFlags.ArrayAutoCodeField) ||
-       !_appContext.GetService<ecSystemParams>().IsAutoCodeArray(collection.Structure.TableName))
+      if (!collection.Structure.Flags.ContainsKey(acDataObjectsCollectionFlags.ArrayAutoCodeField) ||
+       !_appContext.GetService<acSystemParams>().IsAutoCodeArray(collection.Structure.TableName))
         return;
 
       // Details
-      short autoCodeArrayLength = _appContext.GetService<ecSystemParams>().AutoCodeArrayLength(collection.Structure.TableName);
-      short autoCodeArrayStep = _appContext.GetService<ecSystemParams>().AutoCodeArrayStep(collection.Structure.TableName);
+      short autoCodeArrayLength = _appContext.GetService<acSystemParams>().AutoCodeArrayLength(collection.Structure.TableName);
+      short autoCodeArrayStep = _appContext.GetService<acSystemParams>().AutoCodeArrayStep(collection.Structure.TableName);
       bool compIDFiled = collection.Structure.Fields.ContainsKey("COMPID");
       bool domainField = collection.Structure.Fields.ContainsKey("DOMAIN");
 
@@ -270,7 +270,7 @@ namespace ZaldeMex.Libs.Base.Logic
       Dictionary<AutoCodeArrayComparar, int> compIDDomainAutoCode = new Dictionary<AutoCodeArrayComparar, int>();
 
       // Go over all new data objects
-      foreach (poDataObject dataObj in collection.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.PersistedNew))
+      foreach (poDataObject dataObj in collection.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.New))
       {
 
         // Only acting on identities
@@ -315,7 +315,7 @@ namespace ZaldeMex.Libs.Base.Logic
         }
 
         string val = lastCode.ToString().PadLeft(autoCodeArrayLength, '0');
-        dataObj.SetValue(collection.Structure.Flags[ecDataObjectsCollectionFlags.ArrayAutoCodeField].ToString(), val);
+        dataObj.SetValue(collection.Structure.Flags[acDataObjectsCollectionFlags.ArrayAutoCodeField].ToString(), val);
         dataObj.EndEdit();
       }
 
@@ -332,16 +332,16 @@ namespace ZaldeMex.Libs.Base.Logic
       poSelectQuery selAccAutoCamp = new poSelectQuery(collection.Structure.TableName);
 
       //get max auto code for CompID or domain
-      string autoCodeFieldNameInDb = collection.Structure.Fields[collection.Structure.Flags[ecDataObjectsCollectionFlags.ArrayAutoCodeField].ToString().ToUpper()].FieldName;
+      string autoCodeFieldNameInDb = collection.Structure.Fields[collection.Structure.Flags[acDataObjectsCollectionFlags.ArrayAutoCodeField].ToString().ToUpper()].FieldName;
 
       // Only non locked lines
       if (collection.Structure.Fields.ContainsKey("LOCKED"))
-        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecLocked"), selAccAutoCamp.ParameterValue(0), CompareOperator.Equals));
+        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecLocked"), selAccAutoCamp.ParameterValue(0), CompareOperator.Equal));
     
       if (compIDFiled && !string.IsNullOrEmpty(compID))
-        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecCompID"), selAccAutoCamp.ParameterValue(compID), CompareOperator.Equals));
+        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecCompID"), selAccAutoCamp.ParameterValue(compID), CompareOperator.Equal));
       if (domainField && domain != null)
-        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecDomain"), selAccAutoCamp.ParameterValue((short)domain), CompareOperator.Equals));
+        selAccAutoCamp.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("ecDomain"), selAccAutoCamp.ParameterValue((short)domain), CompareOperator.Equal));
       
       selAccAutoCamp.Columns.Add(new SelectColumn(SqlExpression.Function(SqlAggregationFunction.Max, SqlExpression.Field(autoCodeFieldNameInDb)), "amax"));
 

@@ -139,17 +139,17 @@ namespace ZaldeMex.Libs.Base.Schema
             {
                 if (poSys.IsNull(editValue))
                 {
-                    args.OpenMode = poFormOpenMode.Registration;
+                    args.OpenMode = poFormOpenMode.NewRecord;
                 }
                 else
                 {
-                    args.OpenMode = poFormOpenMode.Edit;
+                    args.OpenMode = poFormOpenMode.LocateRecord;
                     args.EditValue = editValue;
                 }
             }
             else
             {
-                args.OpenMode = poFormOpenMode.Edit;
+                args.OpenMode = poFormOpenMode.LocateRecord;
                 args.EditValue = editValue;
             }
 

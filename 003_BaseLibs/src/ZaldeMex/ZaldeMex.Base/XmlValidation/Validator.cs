@@ -36,7 +36,7 @@ namespace ZaldeMex.Libs.Base.XmlValidation
 
             foreach (string rootname in GetQualifiedRootNames())
             {
-                var namespaces = doc.Descendants(rootname);
+                var namespaces = doc.Descendants(rootname).ToList();
                 for (int i = 0; i < namespaces.Count(); i++)
                 {
                     XElement validationDocument = namespaces.ElementAt(i);
@@ -62,7 +62,7 @@ namespace ZaldeMex.Libs.Base.XmlValidation
             bool valid_row = true;
             foreach (string rootname in GetQualifiedRootNames())
             {
-                var namespaces = doc.Descendants(rootname);
+                var namespaces = doc.Descendants(rootname).ToList();
                 for (int i = 0; i < namespaces.Count(); i++)
                 {
                     XElement validationDocument = namespaces.ElementAt(i);
@@ -80,7 +80,6 @@ namespace ZaldeMex.Libs.Base.XmlValidation
                     if (!valid_row)
                     {
                         validationDocument.Remove();
-                        i--;
                         valid_row = true;
                     }
                 }
@@ -101,7 +100,7 @@ namespace ZaldeMex.Libs.Base.XmlValidation
             }
             foreach (string rootname in lst)
             {
-                var namespaces = doc.Descendants(rootname);
+                var namespaces = doc.Descendants(rootname).ToList();
                 for (int i = 0; i < namespaces.Count(); i++)
                 {
                     XElement validationDocument = namespaces.ElementAt(i);

@@ -36,7 +36,7 @@ namespace ZaldeMex.Libs.Base.Schema
             base.Init();
             Caption = fCaption;
             RefCaption = fRefCaption;
-            DataBehavior = poDbTableDataBehaviorKind.Static;
+            DataBehavior = poDbTableDataBehaviorKind.LookUpArray;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -167,7 +167,7 @@ namespace ZaldeMex.Libs.Base.Schema
             [MethodImpl(MethodImplOptions.NoInlining)]
             public override void OpenEditForm(object editValue)
             {
-                AppContext.GetService<IpoActionsFactory>().FormShow("ZaldeMex", fKeyName, new poFormArgs() { OpenMode = poFormOpenMode.Edit, EditValue = editValue });
+                AppContext.GetService<IpoActionsFactory>().FormShow("ZaldeMex", fKeyName, new poFormArgs() { OpenMode = poFormOpenMode.LocateRecord, EditValue = editValue });
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]

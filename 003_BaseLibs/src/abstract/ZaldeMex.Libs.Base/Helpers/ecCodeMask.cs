@@ -237,10 +237,10 @@ namespace ZaldeMex.Libs.Base.Helpers
 
                 mp.Add(new MaskPartType()
                 {
-                    Index = System.Convert.ToInt16(dataRow["HEPARTINDEX"]),
-                    Type = System.Convert.ToString(dataRow["HEPARTTYPE"]),
-                    Length = System.Convert.ToInt16(dataRow["HEPARTLENGTH"]),
-                    Constant = System.Convert.ToString(dataRow["HEPARTCONST"])
+                    Index = System.Convert.ToInt16(dataRow["ecPartIndex"]),
+                    Type = System.Convert.ToString(dataRow["ecPartType"]),
+                    Length = System.Convert.ToInt16(dataRow["ecPartLength"]),
+                    Constant = System.Convert.ToString(dataRow["ecPartConst"])
                 });
             }
 

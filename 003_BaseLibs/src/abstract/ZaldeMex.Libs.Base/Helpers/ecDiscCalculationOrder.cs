@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.SqlOM;
-using ZaldeMex.Libs.Base.Flags;
+using EvriVex.Libs.Base.Flags;
 
 namespace ZaldeMex.Libs.Base.Helpers
 {
