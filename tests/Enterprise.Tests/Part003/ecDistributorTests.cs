@@ -63,14 +63,14 @@ namespace Enterprise.Tests.Part003
 
             ecDistributor.Execute(rows.Cast<poDataObject>().ToList(), new List<ecDistributeParam>
             {
-                // 2.5 and 7.5 round up to 3 and 8: the extra 1 comes off the row with the larger factor
+                // 2.5 and 7.5 round up to 3 and 8: the extra 1 is taken back on the row with the larger factor
                 new ecDistributeParam { FieldToUpd = "Value", FieldFactor = "Qty", ValueToDistribute = 10, Decs = 0, Operator = acDistributeOperator.Addition },
-                new ecDistributeParam { FieldToUpd = "Cost", FieldFactor = "Qty", ValueToDistribute = 4, Decs = 2, Operator = acDistributeOperator.Deduction }
+                new ecDistributeParam { FieldToUpd = "Cost", FieldFactor = "Qty", ValueToDistribute = 10, Decs = 0, Operator = acDistributeOperator.Deduction }
             }, false, (field, obj) => updated.Add(field));
 
             Assert.Equal(new decimal?[] { 13, 17 }, rows.Select(p => p.Value));
-            Assert.Equal(new decimal?[] { 49, 47 }, rows.Select(p => p.Cost));
-            Assert.Equal(new[] { "Value", "Cost", "Value", "Cost", "Value" }, updated);
+            Assert.Equal(new decimal?[] { 47, 43 }, rows.Select(p => p.Cost));
+            Assert.Equal(new[] { "Value", "Cost", "Value", "Cost", "Value", "Cost" }, updated);
         }
     }
 }

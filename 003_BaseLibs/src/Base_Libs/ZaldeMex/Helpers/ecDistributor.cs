@@ -106,7 +106,7 @@ namespace ZaldeMex.Libs.Base.Helpers
 
 					if (toUpdObj != null)
 					{
-						toUpdObj.SetValue(dParam.FieldToUpd, toUpdObj.GetValue<decimal>(dParam.FieldToUpd) + rstVal);
+						toUpdObj.SetValue(dParam.FieldToUpd, toUpdObj.GetValue<decimal>(dParam.FieldToUpd) + (dParam.Operator == acDistributeOperator.Deduction ? -rstVal : rstVal));
 
 						if (onUpdAction != null)
 						{
