@@ -18,7 +18,6 @@ using Fenvovia.Libs.Base.SqlOM;
 using Newtonsoft.Json;
 using Fenvovia.Libs.Base.AppImports;
 using Newtonsoft.Json.Linq;
-using Fenvovia.Libs.Base.Web;
 
 #endregion
 

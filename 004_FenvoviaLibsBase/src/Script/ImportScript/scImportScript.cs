@@ -17,7 +17,6 @@ using Fenvovia.Libs.Base.Script.FileProviders;
 using Fenvovia.Libs.Base.SqlOM;
 using Fenvovia.Libs.Base.AppImports;
 using Newtonsoft.Json;
-using Fenvovia.Libs.Base.Web;
 using Fenvovia.Libs.Base.Script.AppScript;
 #endregion
 
