@@ -14,7 +14,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         /// </summary>
         /// <param name="tableName">The table name associated with the path definition (usually, first level).</param>
         /// <param name="callbackDetails">A method delegate for defining further sublevels of the path tree.</param>
-        public poDataObjectsGetPath(string tableName, Action<poDataObjectsGetPath> callbackDetails)
+        public poDataObjectsGetPath(string tableName, Action<poDataObjectsGetPath> callbackDetails = null)
         {
             TableName = tableName;
             Details = new List<poDataObjectsGetPath>();

@@ -10,6 +10,7 @@ using Fenvovia.Libs.Base.Customization;
 using Fenvovia.Libs.Base.ExtRules;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Extensibility;
+using Fenvovia.Libs.Base.DataObjects.Descriptors;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -19,7 +20,7 @@ namespace Fenvovia.Libs.Base.DataObjects {
   /// A base class for a derived collections of our BusinessObjects
   /// </summary>
   [System.ComponentModel.Browsable(false)]
-  public abstract class poDataObjectsCollection : CollectionBase, ITypedList {
+  public abstract partial class poDataObjectsCollection : CollectionBase, ITypedList {
     private static object _itemCtorLock = new object();
     private static SortedDictionary<string, Func<object>> _itemCtors = new SortedDictionary<string, Func<object>>();
     private Hashtable _cachedProperties;
@@ -203,14 +204,14 @@ namespace Fenvovia.Libs.Base.DataObjects {
             if (att is Attribute) { attList.Add(att as Attribute); }
           }
           if (tableFieldAttr.Bindable) {
-            newProps.Add(new CustomWrappedProperty(propertyDesc.ComponentType, propertyDesc.PropertyType, propertyDesc.Name, attList.ToArray()));
+            newProps.Add(new poInstanceDescriptor(propertyDesc.ComponentType, propertyDesc.PropertyType, propertyDesc.Name, attList.ToArray()));
           }
         }
         if (propertyDesc.Attributes[typeof(poSchemaDbTableCollectionFieldAttribute)] is poSchemaDbTableCollectionFieldAttribute) {
           PropertyDescriptor childProp = TypeDescriptor.GetProperties(propertyDesc.PropertyType)["DefaultView"];
           Attribute[] atts = new Attribute[childProp.Attributes.Count];
           childProp.Attributes.CopyTo(atts, 0);
-          newProps.Add(new CustomWrappedProperty(propertyDesc.PropertyType, propertyDesc.PropertyType, propertyDesc.Name, atts));
+          newProps.Add(new poDataObjectCollectionDescriptor(propertyDesc.PropertyType, propertyDesc.PropertyType, propertyDesc.Name, atts));
         }
       }
       if (poSys.RunTime && structure != null && storage != null) {
@@ -219,7 +220,7 @@ namespace Fenvovia.Libs.Base.DataObjects {
           var t = storage.Data.Tables[struc.TableName];
           foreach (var field in struc.DbFields) {
             if (field.Value.IsUserDefined == 1) {
-              newProps.Add(new poUserDefPropertyDescriptor(dataObjectType, t.Columns[field.Value.FieldName].DataType, field.Value.FieldName));
+              newProps.Add(new poRelativePropertyDescriptor(dataObjectType, t.Columns[field.Value.FieldName].DataType, field.Value.FieldName, new Attribute[0]));
             }
           }
         }
@@ -263,7 +264,7 @@ namespace Fenvovia.Libs.Base.DataObjects {
     protected virtual void OnInitDataObject(poDataObject dataObject) {
     }
 
-    internal void NotifyPropertyChanged(poDataObject parent, string propertyName, object value, object oldValue) {
+    internal void SendPropertyChanged(poDataObject parent, string propertyName, object value, object oldValue) {
       foreach (var view in Views) {
         view.PropertyChanged(parent, propertyName);
       }

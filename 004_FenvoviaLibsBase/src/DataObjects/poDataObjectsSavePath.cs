@@ -14,7 +14,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         /// </summary>
         /// <param name="tableName">The object table name.</param>
         /// <param name="callbackDetails">Optional another structure for querying sub levels of detailed objects.</param>
-        public poDataObjectsSavePath(string tableName, Action<poDataObjectsSavePath> callbackDetails)
+        public poDataObjectsSavePath(string tableName, Action<poDataObjectsSavePath> callbackDetails = null)
         {
             TableName = tableName;
             Details = new List<poDataObjectsSavePath>();

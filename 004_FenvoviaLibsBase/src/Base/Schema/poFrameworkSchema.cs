@@ -88,7 +88,9 @@ namespace Fenvovia.Libs.Base.Schema
         Physical,
         Virtual,
         Calc,
-        Collection
+        Collection,
+        Normal = Physical,
+        Field = Physical
     }
 
     public enum poSchemaDbFieldType

@@ -7,7 +7,7 @@ using Fenvovia.Libs.Base.Schema;
 
 namespace Fenvovia.Libs.Base.DataObjects
 {
-	public class poDataObjectsCollection<T> : poDataObjectsCollection, IEnumerable<T> where T : poDataObject
+	public partial class poDataObjectsCollection<T> : poDataObjectsCollection, IEnumerable<T> where T : poDataObject
 	{
 		public poDataObjectsCollectionView<T> DefaultView => (poDataObjectsCollectionView<T>) BaseView;
 
@@ -16,7 +16,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 			return poDataObjectsFactory.CreateView<T>(this);
 		}
 
-	    internal static Type GetDataObjectType()
+	    internal static Type GetEntityType()
 	    {
 	        return typeof (T);
 	    }

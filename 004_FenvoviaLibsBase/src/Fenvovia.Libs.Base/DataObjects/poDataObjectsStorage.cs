@@ -9,7 +9,7 @@ using Fenvovia.Libs.GlobalResources;
 namespace Fenvovia.Libs.Base.DataObjects
 {
 	[Serializable]
-	public class poDataObjectsStorage
+	public partial class poDataObjectsStorage
 	{
 		DataSet _data;
 

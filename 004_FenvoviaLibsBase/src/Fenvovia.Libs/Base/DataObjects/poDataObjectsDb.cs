@@ -5,6 +5,7 @@ using Fenvovia.Libs.Base.Interfaces;
 using System.Data;
 using Fenvovia.Libs.Base.SqlOM;
 using Reeb.SqlOM;
+using poDataObjectFieldKind = Fenvovia.Libs.Base.Schema.poSchemaDbFieldKind;
 
 namespace Fenvovia.Libs.Base.DataObjects
 {
@@ -15,7 +16,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         {
         }
 
-        public static void Fill(poDataObjectsCollection col, poDataObjectsGetPath path, bool clear)
+        public static void Fill(poDataObjectsCollection col, poDataObjectsGetPath path, bool clear = false)
         {
             DataSet tempDataSet = new DataSet();
             tempDataSet.Merge(col.Storage.Data);

@@ -8,7 +8,7 @@ using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
 
 namespace Fenvovia.Libs.Base.DataObjects {
-    public class poDataObjectsLogic {
+    public partial class poDataObjectsLogic {
         /// <summary>
         /// Event: PropertyChanged
         /// 

@@ -54,7 +54,7 @@ namespace Fenvovia.Libs.Base.DataObjects
             poDataObjectsCollection c;
 
             c = Activator.CreateInstance(t) as poDataObjectsCollection;
-            c.Init(appContext, parent, foreignName, parent.Owner.Storage, parent.Owner.StorageStructure, parent.Owner.Logic);
+            c.InitInternal(appContext, parent, foreignName, parent.Owner.Storage, parent.Owner.StorageStructure, parent.Owner.Logic);
             c.EndInit();
 
             return c;
@@ -112,7 +112,7 @@ namespace Fenvovia.Libs.Base.DataObjects
             mstorage.DataObjects = r;
 
             logic.ItemsColl = r;
-            r.Init(appContext, null, null, mstorage, datastructure, logic);
+            r.InitInternal(appContext, null, null, mstorage, datastructure, logic);
 
             // if we are deriving this from another table, then try to transfer it
             if (storage != null)
@@ -124,7 +124,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static T Create<T>(Interfaces.IpoAppContext appContext, poDataObjectsStorage storage) where T : poDataObjectsCollection
+        public static T Create<T>(Interfaces.IpoAppContext appContext, poDataObjectsStorage storage = null) where T : poDataObjectsCollection
         {
             return (T)Create(appContext, typeof(T), storage);
         }

@@ -14,7 +14,7 @@ using Fenvovia.Libs.Base.Schema;
 namespace Fenvovia.Libs.Base.DataObjects
 {
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE1006:Estilos de nombcódigo", Justification = "<pendiente>")]
-    public class poDataObject : System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.IDataErrorInfo, System.ComponentModel.ICustomTypeDescriptor, Interfaces.IpoDataObjectLocator, IpoDataObject
+    public partial class poDataObject : System.ComponentModel.IEditableObject, System.ComponentModel.INotifyPropertyChanged, System.ComponentModel.IDataErrorInfo, System.ComponentModel.ICustomTypeDescriptor, Interfaces.IpoDataObjectLocator, IpoDataObject
     {
         private bool _deleted;
         private Dictionary<string, poDataObjectsCollection> _children;
@@ -541,7 +541,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Style", "IDE1006:Estilos de nombcódigo", Justification = "<pendiente>")]
-        internal void __Init(poDataObjectsCollection owner, DataRow DataRow)
+        internal void SetInternal(poDataObjectsCollection owner, DataRow DataRow)
         {
             this.Owner = owner;
             this.DataRow = DataRow;
@@ -822,11 +822,11 @@ namespace Fenvovia.Libs.Base.DataObjects
                     }
                 }
 
-                if (!this.Owner.pGetRules().TryGetValue(columnName.ToUpper(), out poDataObjectFieldRuleBase[] rules))
+                if (!this.Owner.GetFieldRules().TryGetValue(columnName.ToUpper(), out poDataObjectFieldRuleBase[] rules))
                 {
                     // "Check field with Rules
                     rules = this.Owner.Rules.Where(p => string.Compare(p.PropertyName, columnName, true) == 0).ToArray();
-                    this.Owner.pGetRules()[columnName.ToUpper()] = rules;
+                    this.Owner.GetFieldRules()[columnName.ToUpper()] = rules;
                 }
 
 
@@ -933,7 +933,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         }
         #endregion
 
-        internal void __InitValues()
+        internal void InitAllReadOnlyOutPropInternal()
         {
             // Set the default values defined in the schema
             foreach (System.Data.DataColumn dc in this.DataRow.Table.Columns)
@@ -1124,7 +1124,7 @@ namespace Fenvovia.Libs.Base.DataObjects
             return new DataRow[] { };
         }
 
-        internal void __ExecuteCreateSchemaDbTable(IpoAppContext appContext, Fenvovia.Libs.Base.Schema.poSchemaDbTable table)
+        internal void BuildConstraints(IpoAppContext appContext, Fenvovia.Libs.Base.Schema.poSchemaDbTable table)
         {
             poSys.ExtensionCall(appContext, () =>
             {

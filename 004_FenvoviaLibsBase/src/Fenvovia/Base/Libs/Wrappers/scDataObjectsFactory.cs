@@ -92,7 +92,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
         public Fenvovia.Libs.Base.DataObjects.poDataObjectsCollection GetMasterByID (string domain, string name, string id)
         {
             Type t = Schema.poSchemaManager.Instance.SchemaGetType<poSchemaObjectAttribute>(domain, name);
-            if (!typeof(poDataObjectsCollectionMaster).IsAssignableFrom(t))
+            if (!typeof(IpoObjectLogicMaster).IsAssignableFrom(t))
             {
                 throw new poException(poExceptionType.System, "Not supported master logic from bussiness object");
             }
@@ -111,7 +111,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
         public Fenvovia.Libs.Base.DataObjects.poDataObjectsCollection GetArray (string domain, string name)
         {
             Type t = Schema.poSchemaManager.Instance.SchemaGetType<poSchemaObjectAttribute>(domain, name);
-            if (!typeof(poDataObjectsCollectionArray).IsAssignableFrom(t))
+            if (!typeof(IpoObjectLogicArray).IsAssignableFrom(t))
             {
                 throw new poException(poExceptionType.System, "Not supported array logic from bussiness object");
             }

@@ -14,7 +14,7 @@ namespace Fenvovia.Libs.Base.Logic
             if (col.Count == 0)
             {
                 col.Logic.DisableConstraints();
-                col.Add(col.CreateDefaultRow());
+                col.BaseAdd(col.BaseNew());
             }
         }
     }

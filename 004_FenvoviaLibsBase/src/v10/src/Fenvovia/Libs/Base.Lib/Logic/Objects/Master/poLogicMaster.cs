@@ -98,7 +98,7 @@ namespace Fenvovia.Libs.Base.Logic
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected virtual void csDoNew(T col, Dictionary<string, object> namedArgs)
         {
-            col.DataObjectsDbAdd(col.CreateDataObject());
+            col.BaseAdd(col.BaseNew());
         }
 
 
