@@ -163,6 +163,7 @@ namespace Enterprise.Tests.Part004
             properties["Qty"].SetValue(view[1], 7);
             Assert.Equal(7, orders[1].Qty);
             Assert.Single((IList)properties["Lines"].GetValue(view[0]));
+            Assert.NotNull(((ITypedList)view).GetItemProperties(new[] { properties["Lines"] })["Item"]);
 
             var added = (poDataObjectView<TstOrder>)((IBindingList)view).AddNew();
             added.DataObject.Name = "Tape";
