@@ -5,6 +5,7 @@ using Fenvovia.Libs.Base.DataObjects;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Logic;
 using Fenvovia.Libs.Base.Script;
+using IpoUIContext = Fenvovia.Libs.Base.Script.Wrappers.scUI;
 
 namespace Fenvovia.Libs.Base.Logic
 {
