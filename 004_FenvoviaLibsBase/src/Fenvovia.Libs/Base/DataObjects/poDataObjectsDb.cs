@@ -16,7 +16,7 @@ namespace Fenvovia.Libs.Base.DataObjects
         {
         }
 
-        public static void Fill(poDataObjectsCollection col, poDataObjectsGetPath path, bool clear)
+        public static void Fill(poDataObjectsCollection col, poDataObjectsGetPath path, bool clear = false)
         {
             DataSet tempDataSet = new DataSet();
             tempDataSet.Merge(col.Storage.Data);
