@@ -37,7 +37,7 @@ namespace Enterprise.Tests.Part004
                 using (var db = new SqliteTestDb(Tables))
                 {
                     db.ExecuteNonQuery("insert into poSystemParams values ('NETDIR', @dir)", new poDbCommandArgs("@dir", storage));
-                    poExternalStorageFS fs = poExternalStorageFactory.CreateFS(new TestAppContext(db), "Docs", "k1", "k2", "k3", "k4", false);
+                    poExternalStorageFS fs = poExternalStorageFactory.CreateFS(ServerContext(db), "Docs", "k1", "k2", "k3", "k4", false);
 
                     string id;
                     fs.UploadFile(null, null, src, null, out id, null);
@@ -69,44 +69,16 @@ namespace Enterprise.Tests.Part004
         }
 
         /// <summary>
-        /// Server context with a database and the framework's cache and system params; nothing else works
+        /// Server context with a database and the framework's cache and system params
         /// </summary>
-        private class TestAppContext : IpoAppContext
+        private static TestAppContext ServerContext(IpoDb db)
         {
-            public TestAppContext(IpoDb db)
-            {
-                Db = db;
-                Info = new poAppContextInfo();
-                Info.DatabaseAlias = Guid.NewGuid().ToString("N");
-                Info.UserID = poSys.SequentialGuid();
-                Cache = poSys.Create<poCache>(this);
-                SystemParams = poSys.Create<poSystemParams>(this);
-            }
-
-            public poAppContextInfo Info { get; private set; }
-            public bool IsServer { get { return true; } }
-            public IpoCache Cache { get; private set; }
-            public IpoDb Db { get; private set; }
-            public poSystemParams SystemParams { get; private set; }
-            public T GetService<T>() { return Db is T ? (T)Db : default(T); }
-            public object CallObjectMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public object CallObjectProxyMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectProxyMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public IpoObject CreateObject(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObject<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObject(Type t) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(Type t) { throw new NotSupportedException(); }
-            public poAsyncHandle AsyncHandle { get { return null; } }
-            public bool IsAsync { get { return false; } }
-            public poSchemaApplication SchemaApplication { get { return null; } }
-            public IpoAppContext Clone() { throw new NotSupportedException(); }
-            public bool IsClone { get { return false; } }
-            public string PerformanceCounterID { get { return null; } }
-            public void RegisterService(object obj) { }
-            public void Dispose() { }
+            var ctx = new TestAppContext { Db = db };
+            ctx.Info.DatabaseAlias = Guid.NewGuid().ToString("N");
+            ctx.Info.UserID = poSys.SequentialGuid();
+            ctx.Cache = poSys.Create<poCache>(ctx);
+            ctx.SystemParams = poSys.Create<poSystemParams>(ctx);
+            return ctx;
         }
     }
 }

@@ -15,44 +15,16 @@ namespace Enterprise.Tests.Part004
     /// <summary>
     /// Server context for data objects: its database is a TestDb, its customization a TestCustomization
     /// </summary>
-    internal class TestDataContext : IpoAppContext
+    internal class TestDataContext : TestAppContext
     {
-        private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
-
         public TestDataContext(TestDb db)
         {
-            Info = new poAppContextInfo();
             Info.Domains.Add("Fenvovia");
-            services[typeof(IpoDb)] = db;
-            services[typeof(IpoDbSchemaFactory)] = new NoExtensionFields();
-            services[typeof(IpoCustomization)] = poSys.Create<TestCustomization>(this);
+            Db = db;
+            AddService<IpoDbSchemaFactory>(new NoExtensionFields());
+            AddService<IpoCustomization>(poSys.Create<TestCustomization>(this));
             SystemParams = poSys.Create<poSystemParams>(this);
         }
-
-        public poAppContextInfo Info { get; private set; }
-        public bool IsServer { get { return true; } }
-        public poSystemParams SystemParams { get; private set; }
-        public IpoDb Db { get { return GetService<IpoDb>(); } }
-        public T GetService<T>() { object s; return services.TryGetValue(typeof(T), out s) ? (T)s : default(T); }
-        public void RegisterService(object obj) { }
-        public object CallObjectMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-        public object CallObjectProxyMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-        public T CallObjectMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-        public T CallObjectProxyMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-        public IpoObject CreateObject(string domain, string name) { throw new NotSupportedException(); }
-        public IpoObject CreateObject<T>() { throw new NotSupportedException(); }
-        public IpoObject CreateObject(Type t) { throw new NotSupportedException(); }
-        public IpoObject CreateObjectProxy(string domain, string name) { throw new NotSupportedException(); }
-        public IpoObject CreateObjectProxy<T>() { throw new NotSupportedException(); }
-        public IpoObject CreateObjectProxy(Type t) { throw new NotSupportedException(); }
-        public IpoCache Cache { get { return null; } }
-        public poAsyncHandle AsyncHandle { get { return null; } }
-        public bool IsAsync { get { return false; } }
-        public poSchemaApplication SchemaApplication { get { return null; } }
-        public IpoAppContext Clone() { throw new NotSupportedException(); }
-        public bool IsClone { get { return false; } }
-        public string PerformanceCounterID { get { return null; } }
-        public void Dispose() { }
 
         /// <summary>
         /// The host scans the schema at start; in the tests the scan finds no table information

@@ -16,7 +16,7 @@ namespace Enterprise.Tests.Part004
         [Fact]
         public void CreateInitialisesThroughIpoAppContextInit()
         {
-            var ctx = new TestAppContext(false);
+            var ctx = FenvoviaContext(false);
 
             Assert.Same(ctx, poSys.Create<InitProbe>(ctx).AppContext);
             Assert.Same(ctx, ((InitProbe)poSys.Create(typeof(InitProbe), ctx)).AppContext);
@@ -32,8 +32,8 @@ namespace Enterprise.Tests.Part004
         [Fact]
         public void ObjectServicesPickTheClientOrServerImplementation()
         {
-            var client = new TestAppContext(false);
-            var server = new TestAppContext(true);
+            var client = FenvoviaContext(false);
+            var server = FenvoviaContext(true);
 
             IpoTouchCustomization onClient = new poObjectServices(client).GetService<IpoTouchCustomization>();
             IpoTouchCustomization onServer = new poObjectServices(server).GetService<IpoTouchCustomization>();
@@ -46,9 +46,16 @@ namespace Enterprise.Tests.Part004
             // one instance per context; a context without the service's domain gets none
             var services = new poObjectServices(client);
             Assert.Same(services.GetService<IpoTouchCustomization>(), services.GetService<IpoTouchCustomization>());
-            var other = new TestAppContext(false);
+            var other = FenvoviaContext(false);
             other.Info.Domains.Clear();
             Assert.Null(new poObjectServices(other).GetService<IpoTouchCustomization>());
+        }
+
+        private static TestAppContext FenvoviaContext(bool isServer)
+        {
+            var ctx = new TestAppContext(isServer);
+            ctx.Info.Domains.Add("Fenvovia");
+            return ctx;
         }
 
         private static object AppContextOf(object obj)
@@ -70,44 +77,6 @@ namespace Enterprise.Tests.Part004
                 AppContext = appContext;
                 Initialised = true;
             }
-        }
-
-        /// <summary>
-        /// Context with the "Fenvovia" domain, on the client or the server side; nothing else works
-        /// </summary>
-        private class TestAppContext : IpoAppContext
-        {
-            public TestAppContext(bool isServer)
-            {
-                IsServer = isServer;
-                Info = new poAppContextInfo();
-                Info.Domains.Add("Fenvovia");
-            }
-
-            public poAppContextInfo Info { get; private set; }
-            public bool IsServer { get; private set; }
-            public object CallObjectMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public object CallObjectProxyMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectProxyMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public IpoObject CreateObject(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObject<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObject(Type t) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(Type t) { throw new NotSupportedException(); }
-            public IpoCache Cache { get { return null; } }
-            public IpoDb Db { get { return null; } }
-            public poSystemParams SystemParams { get { return null; } }
-            public poAsyncHandle AsyncHandle { get { return null; } }
-            public bool IsAsync { get { return false; } }
-            public poSchemaApplication SchemaApplication { get { return null; } }
-            public IpoAppContext Clone() { throw new NotSupportedException(); }
-            public bool IsClone { get { return false; } }
-            public string PerformanceCounterID { get { return null; } }
-            public T GetService<T>() { return default(T); }
-            public void RegisterService(object obj) { }
-            public void Dispose() { }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Enterprise.Tests.Part004
         {
             var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Code = "sc$Context.DecimalRound(2.345, 2) * 2" };
 
-            Assert.Equal(4.7m, formula.GetContext(new TestAppContext()).Evaluate<decimal>(new Dictionary<string, object>()));
+            Assert.Equal(4.7m, formula.GetContext(new TestAppContext(false) { SchemaApplication = new poSchemaApplication() }).Evaluate<decimal>(new Dictionary<string, object>()));
         }
 
         [Fact]
@@ -34,13 +34,13 @@ namespace Enterprise.Tests.Part004
             };
             var callArgs = new scDictionary { { "name", "Ann" } };
 
-            Assert.Equal("2 Ann", script.GetContext(new TestAppContext()).Evaluate<string>(new Dictionary<string, object> { { "@@CallArgs", callArgs } }));
+            Assert.Equal("2 Ann", script.GetContext(new TestAppContext(false) { SchemaApplication = new poSchemaApplication() }).Evaluate<string>(new Dictionary<string, object> { { "@@CallArgs", callArgs } }));
         }
 
         [Fact]
         public void ScriptErrorsGiveTheirLine()
         {
-            var ctx = new TestAppContext();
+            var ctx = new TestAppContext(false) { SchemaApplication = new poSchemaApplication() };
             var syntax = new poScriptAppScriptScript { ScriptType = poScriptType.Script, Code = "function main() {\n  var a = 1;\n  var b = ;\n  return a;\n}" };
             var runtime = new poScriptAppScriptScript { ScriptType = poScriptType.Script, Code = "function main() {\n  return missing.Value;\n}" };
 
@@ -51,43 +51,6 @@ namespace Enterprise.Tests.Part004
             ex = Assert.Throws<poScriptEngineException>(() => runtime.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
             Assert.Contains("missing is not defined", ex.Message);
             Assert.Contains("Error at Line 2,", ex.Message);
-        }
-
-        /// <summary>
-        /// Client context with a plain schema application; nothing else works
-        /// </summary>
-        private class TestAppContext : IpoAppContext
-        {
-            public TestAppContext()
-            {
-                Info = new poAppContextInfo();
-                SchemaApplication = new poSchemaApplication();
-            }
-
-            public poAppContextInfo Info { get; private set; }
-            public bool IsServer { get { return false; } }
-            public object CallObjectMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public object CallObjectProxyMethod(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public T CallObjectProxyMethod<T>(string domain, string name, string methodName, params object[] args) { throw new NotSupportedException(); }
-            public IpoObject CreateObject(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObject<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObject(Type t) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(string domain, string name) { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy<T>() { throw new NotSupportedException(); }
-            public IpoObject CreateObjectProxy(Type t) { throw new NotSupportedException(); }
-            public IpoCache Cache { get { return null; } }
-            public IpoDb Db { get { return null; } }
-            public poSystemParams SystemParams { get { return null; } }
-            public poAsyncHandle AsyncHandle { get { return null; } }
-            public bool IsAsync { get { return false; } }
-            public poSchemaApplication SchemaApplication { get; private set; }
-            public IpoAppContext Clone() { throw new NotSupportedException(); }
-            public bool IsClone { get { return false; } }
-            public string PerformanceCounterID { get { return null; } }
-            public T GetService<T>() { return default(T); }
-            public void RegisterService(object obj) { }
-            public void Dispose() { }
         }
     }
 }
