@@ -29,6 +29,16 @@ namespace ZaldeMex.DesktopApp.Classes
             public string ResponseDescription { get; set; }
         }
 
+        /// <summary>
+        /// Values of Response.Status
+        /// </summary>
+        public static class enumUpdateErrors
+        {
+            public const int NoErrors = 0;
+            public const int NewUpdateAvailable = 1;
+            public const int ServerUnavailable = 10;
+        }
+
         public class DownloadProgressInfo
         {
             public int BytesRead;
@@ -499,7 +509,7 @@ namespace ZaldeMex.DesktopApp.Classes
          * */
         private string getApiUrl()
         {
-            return "http://updates.example/es3";
+            return Consts.UpdateServiceURL;
         }
 
         /**

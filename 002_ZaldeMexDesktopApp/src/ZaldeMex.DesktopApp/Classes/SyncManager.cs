@@ -1,4 +1,3 @@
-using Calnenia.Api.Digital;
 using System;
 using System.Collections.Generic;
 using System.Linq;

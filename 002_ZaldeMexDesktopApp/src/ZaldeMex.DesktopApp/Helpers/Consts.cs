@@ -28,6 +28,9 @@ namespace ZaldeMex.DesktopApp.Helpers
         public const string ZaldeMex = "ZaldeMex";
         public const string appInfo = ZaldeMex;
 
+        /// <summary>Ο διακομιστής αναβαθμίσεων (Updater).</summary>
+        public static readonly string UpdateServiceURL = Setting("updateServiceURL", "http://localhost:7002/es3");
+
         /// <summary>"SOL" για την έκδοση SOL της εφαρμογής.</summary>
         public static readonly string SPEC_PRODUCT = Setting("SPEC_PRODUCT", "");
 

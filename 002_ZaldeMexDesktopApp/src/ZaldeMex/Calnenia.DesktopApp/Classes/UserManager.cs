@@ -54,6 +54,21 @@ namespace ZaldeMex.DesktopApp.Classes
             }
         }
 
+        internal bool IsLoggedIn()
+        {
+            return IsLoggedin;
+        }
+
+        internal bool IsUserLoggedIn()
+        {
+            return IsLoggedin;
+        }
+
+        internal bool Authenticate()
+        {
+            return IsLoggedin;
+        }
+
         internal string CurrentUserID
         {
             get
@@ -168,6 +183,15 @@ namespace ZaldeMex.DesktopApp.Classes
                 }
             }
             return LoginState.Fail;
+        }
+
+        /// <summary>
+        /// Logins the user with the stored credentials (start-up).
+        /// </summary>
+        /// <returns>The resulting login state.</returns>
+        internal LoginState Login()
+        {
+            return LoginUser2();
         }
 
         /// <summary>

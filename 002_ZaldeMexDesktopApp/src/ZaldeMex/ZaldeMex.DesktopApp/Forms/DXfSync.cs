@@ -6,7 +6,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using ZaldeMex.DesktopApp.Classes;
-using ZaldeMex.DesktopApp.Classes.Importer;
+using static ZaldeMex.DesktopApp.Classes.Importer;
 using ZaldeMex.DesktopApp.Helpers;
 using System;
 using System.Drawing;
