@@ -227,7 +227,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnLogs.Size = new System.Drawing.Size(154, 33);
             this.btnLogs.TabIndex = 89;
             this.btnLogs.Text = "Εργασίες";
-            this.btnLogs.Click += new System.EventHandler(this.btnLogs_Click);
+            this.btnLogs.Click += new System.EventHandler(this.FourthPageNavigation_Click);
             // 
             // btnLedgerScheduler
             // 
@@ -249,7 +249,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnLedgerScheduler.Size = new System.Drawing.Size(174, 33);
             this.btnLedgerScheduler.TabIndex = 87;
             this.btnLedgerScheduler.Text = "Χρονοπρογραμματισμός";
-            this.btnLedgerScheduler.Click += new System.EventHandler(this.btnLedgerScheduler_Click);
+            this.btnLedgerScheduler.Click += new System.EventHandler(this.SecondPageNavigation_Click);
             // 
             // btnSyncServices
             // 
@@ -271,7 +271,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnSyncServices.Size = new System.Drawing.Size(174, 33);
             this.btnSyncServices.TabIndex = 88;
             this.btnSyncServices.Text = "Υπηρεσίες Συγχρονισμού";
-            this.btnSyncServices.Click += new System.EventHandler(this.btnSyncServices_Click);
+            this.btnSyncServices.Click += new System.EventHandler(this.ThirdPageNavigation_Click);
             // 
             // btnTransferToLedger
             // 
@@ -293,7 +293,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnTransferToLedger.Size = new System.Drawing.Size(174, 33);
             this.btnTransferToLedger.TabIndex = 86;
             this.btnTransferToLedger.Text = "Μεταφορά στη Λογιστική";
-            this.btnTransferToLedger.Click += new System.EventHandler(this.btnTransferToLedger_Click);
+            this.btnTransferToLedger.Click += new System.EventHandler(this.FirstPageNavigation_Click);
             // 
             // tabControlDigitalAccounting
             // 
@@ -375,7 +375,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.panelMsServices.Name = "panelMsServices";
             this.panelMsServices.Size = new System.Drawing.Size(111, 33);
             this.panelMsServices.TabIndex = 72;
-            this.panelMsServices.Click += new System.EventHandler(this.bntMsServices_Click);
+            this.panelMsServices.Click += new System.EventHandler(this.MicrosoftSettingsItem_Click);
             // 
             // labelControl10
             // 
@@ -388,7 +388,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.labelControl10.Size = new System.Drawing.Size(56, 14);
             this.labelControl10.TabIndex = 74;
             this.labelControl10.Text = "Microsoft";
-            this.labelControl10.Click += new System.EventHandler(this.bntMsServices_Click);
+            this.labelControl10.Click += new System.EventHandler(this.MicrosoftSettingsItem_Click);
             // 
             // pictureBox3
             // 
@@ -399,7 +399,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.pictureBox3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
             this.pictureBox3.TabIndex = 72;
             this.pictureBox3.TabStop = false;
-            this.pictureBox3.Click += new System.EventHandler(this.bntMsServices_Click);
+            this.pictureBox3.Click += new System.EventHandler(this.MicrosoftSettingsItem_Click);
             // 
             // btnMicrosoftServices
             // 
@@ -425,7 +425,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnMicrosoftServices.TabIndex = 40;
             this.btnMicrosoftServices.Text = "Microsoft";
             this.btnMicrosoftServices.Visible = false;
-            this.btnMicrosoftServices.Click += new System.EventHandler(this.bntMsServices_Click);
+            this.btnMicrosoftServices.Click += new System.EventHandler(this.MicrosoftSettingsItem_Click);
             // 
             // btnGoogleServices
             // 
@@ -448,7 +448,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnGoogleServices.Size = new System.Drawing.Size(111, 33);
             this.btnGoogleServices.TabIndex = 41;
             this.btnGoogleServices.Text = "Google";
-            this.btnGoogleServices.Click += new System.EventHandler(this.btnGoogleServices_Click);
+            this.btnGoogleServices.Click += new System.EventHandler(this.GoogleSettingsItem_Click);
             // 
             // btnSettingsSave
             // 
@@ -476,7 +476,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnSettingsSave.Size = new System.Drawing.Size(170, 38);
             this.btnSettingsSave.TabIndex = 39;
             this.btnSettingsSave.Text = "Αποθήκευση";
-            this.btnSettingsSave.Click += new System.EventHandler(this.btnSettingsSave_Click);
+            this.btnSettingsSave.Click += new System.EventHandler(this.SaveSyncSettingsButton_Click);
             // 
             // pageServices
             // 
@@ -561,8 +561,8 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkEnableOneDrive.TabIndex = 67;
             this.chkEnableOneDrive.Text = "Συγχρονισμός με OneDrive";
             this.chkEnableOneDrive.UseVisualStyleBackColor = true;
-            this.chkEnableOneDrive.CheckedChanged += new System.EventHandler(this.chkEnableOneDrive_CheckedChanged);
-            this.chkEnableOneDrive.Click += new System.EventHandler(this.chkEnableOneDrive_Click);
+            this.chkEnableOneDrive.CheckedChanged += new System.EventHandler(this.cbOneDriveEnabled_CheckedChanged);
+            this.chkEnableOneDrive.Click += new System.EventHandler(this.cbOneDriveEnabled_CheckedChanging);
             // 
             // btnConnectMicrosoftAccount
             // 
@@ -590,7 +590,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnConnectMicrosoftAccount.Size = new System.Drawing.Size(190, 38);
             this.btnConnectMicrosoftAccount.TabIndex = 43;
             this.btnConnectMicrosoftAccount.Text = "Σύνδεση με Microsoft";
-            this.btnConnectMicrosoftAccount.Click += new System.EventHandler(this.btnConnectMicrosoftAccount_Click);
+            this.btnConnectMicrosoftAccount.Click += new System.EventHandler(this.MicrosoftConnectButton_Click);
             // 
             // groupOneDrive
             // 
@@ -653,7 +653,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.edtOneDriveDigitalFolder.Properties.Appearance.Options.UseFont = true;
             this.edtOneDriveDigitalFolder.Size = new System.Drawing.Size(298, 22);
             this.edtOneDriveDigitalFolder.TabIndex = 66;
-            this.edtOneDriveDigitalFolder.EditValueChanged += new System.EventHandler(this.edtOneDriveDigitalFolder_EditValueChanged);
+            this.edtOneDriveDigitalFolder.EditValueChanged += new System.EventHandler(this.OneDriveAccountSettings_ButtonClick);
             // 
             // labelControl7
             // 
@@ -691,7 +691,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnStartStopOneDrive.Size = new System.Drawing.Size(152, 38);
             this.btnStartStopOneDrive.TabIndex = 64;
             this.btnStartStopOneDrive.Text = "Συγχρονισμός τώρα";
-            this.btnStartStopOneDrive.Click += new System.EventHandler(this.btnStartStopOneDrive_Click);
+            this.btnStartStopOneDrive.Click += new System.EventHandler(this.OneDriveSyncButton_Click);
             // 
             // oneDriveIntervalTimeSpan
             // 
@@ -713,7 +713,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.oneDriveIntervalTimeSpan.Properties.MinMinutes = 1;
             this.oneDriveIntervalTimeSpan.Size = new System.Drawing.Size(64, 22);
             this.oneDriveIntervalTimeSpan.TabIndex = 63;
-            this.oneDriveIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.olneDriveIntervalTimeSpan_EditValueChanged);
+            this.oneDriveIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.OneDriveAccountSettings_ButtonClick);
             // 
             // lblOneDriveNextRun
             // 
@@ -817,7 +817,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnConnectGoogleAccount.Size = new System.Drawing.Size(190, 38);
             this.btnConnectGoogleAccount.TabIndex = 52;
             this.btnConnectGoogleAccount.Text = "Σύνδεση με Google";
-            this.btnConnectGoogleAccount.Click += new System.EventHandler(this.btnConnectGoogleAccount_Click);
+            this.btnConnectGoogleAccount.Click += new System.EventHandler(this.GoogleConnectButton_Click);
             // 
             // chkEnableGoogleMail
             // 
@@ -831,8 +831,8 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkEnableGoogleMail.TabIndex = 51;
             this.chkEnableGoogleMail.Text = "Συγχρονισμός με Google Mail";
             this.chkEnableGoogleMail.UseVisualStyleBackColor = true;
-            this.chkEnableGoogleMail.CheckedChanged += new System.EventHandler(this.chkEnableGoogleMail_CheckedChanged);
-            this.chkEnableGoogleMail.Click += new System.EventHandler(this.chkEnableGoogleMail_Click);
+            this.chkEnableGoogleMail.CheckedChanged += new System.EventHandler(this.GMailEnabledCheck_CheckedChanged);
+            this.chkEnableGoogleMail.Click += new System.EventHandler(this.GMailAccountSettings_ButtonClick);
             // 
             // chkEnableGoogleDrive
             // 
@@ -846,8 +846,8 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkEnableGoogleDrive.TabIndex = 50;
             this.chkEnableGoogleDrive.Text = "Συγχρονισμός με Google Drive";
             this.chkEnableGoogleDrive.UseVisualStyleBackColor = true;
-            this.chkEnableGoogleDrive.CheckedChanged += new System.EventHandler(this.chkEnableGoogleDrive_CheckedChanged);
-            this.chkEnableGoogleDrive.Click += new System.EventHandler(this.chkEnableGoogleDrive_Click);
+            this.chkEnableGoogleDrive.CheckedChanged += new System.EventHandler(this.GDriveEnabledCheck_CheckedChanged);
+            this.chkEnableGoogleDrive.Click += new System.EventHandler(this.GDriveAccountSettings_ButtonClick);
             // 
             // groupGoogleMail
             // 
@@ -904,7 +904,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.edtGMailDigitalFolder.Properties.Appearance.Options.UseFont = true;
             this.edtGMailDigitalFolder.Size = new System.Drawing.Size(297, 22);
             this.edtGMailDigitalFolder.TabIndex = 62;
-            this.edtGMailDigitalFolder.EditValueChanged += new System.EventHandler(this.edtGMailDigitalFolder_EditValueChanged);
+            this.edtGMailDigitalFolder.EditValueChanged += new System.EventHandler(this.GMailSettings_Changed);
             // 
             // labelControl6
             // 
@@ -992,7 +992,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnStartStopGMail.Size = new System.Drawing.Size(152, 38);
             this.btnStartStopGMail.TabIndex = 48;
             this.btnStartStopGMail.Text = "Συγχρονισμός τώρα";
-            this.btnStartStopGMail.Click += new System.EventHandler(this.btnStartStopGMail_Click);
+            this.btnStartStopGMail.Click += new System.EventHandler(this.GMailSyncButton_Click);
             // 
             // gMailIntervalTimeSpan
             // 
@@ -1014,7 +1014,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.gMailIntervalTimeSpan.Properties.MinMinutes = 1;
             this.gMailIntervalTimeSpan.Size = new System.Drawing.Size(64, 22);
             this.gMailIntervalTimeSpan.TabIndex = 47;
-            this.gMailIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.gMailIntervalTimeSpan_EditValueChanged);
+            this.gMailIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.GMailSettings_Changed);
             // 
             // groupGoogleDrive
             // 
@@ -1071,7 +1071,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.edtGDriveDigitalFolder.Properties.Appearance.Options.UseFont = true;
             this.edtGDriveDigitalFolder.Size = new System.Drawing.Size(297, 22);
             this.edtGDriveDigitalFolder.TabIndex = 58;
-            this.edtGDriveDigitalFolder.EditValueChanged += new System.EventHandler(this.edtGDriveDigitalFolder_EditValueChanged);
+            this.edtGDriveDigitalFolder.EditValueChanged += new System.EventHandler(this.GDriveSettings_Changed);
             // 
             // labelControl4
             // 
@@ -1159,7 +1159,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnStartStopGDrive.Size = new System.Drawing.Size(152, 38);
             this.btnStartStopGDrive.TabIndex = 50;
             this.btnStartStopGDrive.Text = "Συγχρονισμός τώρα";
-            this.btnStartStopGDrive.Click += new System.EventHandler(this.btnStartStopGDrive_Click);
+            this.btnStartStopGDrive.Click += new System.EventHandler(this.GDriveSyncButton_Click);
             // 
             // gDriveIntervalTimeSpan
             // 
@@ -1181,7 +1181,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.gDriveIntervalTimeSpan.Properties.MinMinutes = 1;
             this.gDriveIntervalTimeSpan.Size = new System.Drawing.Size(64, 22);
             this.gDriveIntervalTimeSpan.TabIndex = 49;
-            this.gDriveIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.gDrveIntervalTimeSpan_EditValueChanged);
+            this.gDriveIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.GDriveSettings_Changed);
             // 
             // tabTransferLedger
             // 
@@ -1270,7 +1270,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnDbEdit.Name = "btnDbEdit";
             this.btnDbEdit.Size = new System.Drawing.Size(24, 24);
             this.btnDbEdit.TabIndex = 7;
-            this.btnDbEdit.Click += new System.EventHandler(this.btnDbEdit_Click);
+            this.btnDbEdit.Click += new System.EventHandler(this.BtnEditDb_Click);
             // 
             // btnDbSave
             // 
@@ -1292,7 +1292,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnDbSave.Size = new System.Drawing.Size(24, 24);
             this.btnDbSave.TabIndex = 5;
             this.btnDbSave.Visible = false;
-            this.btnDbSave.Click += new System.EventHandler(this.btnDbSave_Click);
+            this.btnDbSave.Click += new System.EventHandler(this.BtnSaveDb_Click);
             // 
             // lblScanTitle
             // 
@@ -1326,7 +1326,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnDbCancel.Size = new System.Drawing.Size(24, 24);
             this.btnDbCancel.TabIndex = 6;
             this.btnDbCancel.Visible = false;
-            this.btnDbCancel.Click += new System.EventHandler(this.btnDbCancel_Click);
+            this.btnDbCancel.Click += new System.EventHandler(this.BtnUpdateDb_Click);
             // 
             // pnlDatabase
             // 
@@ -1477,7 +1477,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkPreProcess.Properties.LookAndFeel.UseDefaultLookAndFeel = false;
             this.chkPreProcess.Size = new System.Drawing.Size(112, 32);
             this.chkPreProcess.TabIndex = 105;
-            this.chkPreProcess.CheckedChanged += new System.EventHandler(this.chkPreProcess_CheckedChanged);
+            this.chkPreProcess.CheckedChanged += new System.EventHandler(this.cb_CheckedChanged);
             // 
             // pbSelectFolder
             // 
@@ -1490,7 +1490,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.pbSelectFolder.Size = new System.Drawing.Size(44, 27);
             this.pbSelectFolder.TabIndex = 16;
             this.pbSelectFolder.TabStop = false;
-            this.pbSelectFolder.Click += new System.EventHandler(this.pbSelectFolder_Click);
+            this.pbSelectFolder.Click += new System.EventHandler(this.btnFolder_Click);
             // 
             // txtSelectFolder
             // 
@@ -1731,7 +1731,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnDoOcr.Size = new System.Drawing.Size(250, 47);
             this.btnDoOcr.TabIndex = 9;
             this.btnDoOcr.Text = "ΜΕΤΑΦΟΡΑ ΣΤΗ ΛΟΓΙΣΤΙΚΗ";
-            this.btnDoOcr.Click += new System.EventHandler(this.btnDoOcr_Click);
+            this.btnDoOcr.Click += new System.EventHandler(this.ScanOcr_Click);
             // 
             // btnStart
             // 
@@ -1780,7 +1780,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkSchedulerEnabled.TabIndex = 107;
             this.chkSchedulerEnabled.Text = "Προγραμματισμένη μεταφορά στη λογιστική";
             this.chkSchedulerEnabled.UseVisualStyleBackColor = true;
-            this.chkSchedulerEnabled.CheckedChanged += new System.EventHandler(this.chkSchedulerEnabled_CheckedChanged);
+            this.chkSchedulerEnabled.CheckedChanged += new System.EventHandler(this.LedgerSchedulerService_CheckedChanged);
             // 
             // btnSchedulerSettingsSave
             // 
@@ -1808,7 +1808,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnSchedulerSettingsSave.Size = new System.Drawing.Size(170, 38);
             this.btnSchedulerSettingsSave.TabIndex = 86;
             this.btnSchedulerSettingsSave.Text = "Αποθήκευση";
-            this.btnSchedulerSettingsSave.Click += new System.EventHandler(this.btnSchedulerSettingsSave_Click);
+            this.btnSchedulerSettingsSave.Click += new System.EventHandler(this.SaveLedgerSchedulerButton_Click);
             // 
             // groupLedgerScheduler
             // 
@@ -1873,7 +1873,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.cmbFromInit.Name = "cmbFromInit";
             this.cmbFromInit.Size = new System.Drawing.Size(90, 24);
             this.cmbFromInit.TabIndex = 108;
-            this.cmbFromInit.SelectedIndexChanged += new System.EventHandler(this.cmbFromInit_SelectedIndexChanged);
+            this.cmbFromInit.SelectedIndexChanged += new System.EventHandler(this.cbLedgerInterval_SelectedIndexChanged);
             // 
             // labelControl3
             // 
@@ -1917,7 +1917,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkSunday.TabIndex = 103;
             this.chkSunday.Text = "Κυριακή";
             this.chkSunday.UseVisualStyleBackColor = true;
-            this.chkSunday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkSunday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkSaturday
             // 
@@ -1931,7 +1931,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkSaturday.TabIndex = 102;
             this.chkSaturday.Text = "Σάββατο";
             this.chkSaturday.UseVisualStyleBackColor = true;
-            this.chkSaturday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkSaturday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkFriday
             // 
@@ -1945,7 +1945,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkFriday.TabIndex = 101;
             this.chkFriday.Text = "Παρασκευή";
             this.chkFriday.UseVisualStyleBackColor = true;
-            this.chkFriday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkFriday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkThursday
             // 
@@ -1959,7 +1959,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkThursday.TabIndex = 100;
             this.chkThursday.Text = "Πέμπτη";
             this.chkThursday.UseVisualStyleBackColor = true;
-            this.chkThursday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkThursday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkWednesday
             // 
@@ -1973,7 +1973,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkWednesday.TabIndex = 99;
             this.chkWednesday.Text = "Τετάρτη";
             this.chkWednesday.UseVisualStyleBackColor = true;
-            this.chkWednesday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkWednesday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkTuesday
             // 
@@ -1987,7 +1987,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkTuesday.TabIndex = 98;
             this.chkTuesday.Text = "Τρίτη";
             this.chkTuesday.UseVisualStyleBackColor = true;
-            this.chkTuesday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkTuesday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // chkMonday
             // 
@@ -2001,7 +2001,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.chkMonday.TabIndex = 97;
             this.chkMonday.Text = "Δευτέρα";
             this.chkMonday.UseVisualStyleBackColor = true;
-            this.chkMonday.CheckedChanged += new System.EventHandler(this.chkSunday_CheckedChanged);
+            this.chkMonday.CheckedChanged += new System.EventHandler(this.LedgerSchedulerSetting_Changed);
             // 
             // schedulerIntervalTimeSpan
             // 
@@ -2022,7 +2022,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.schedulerIntervalTimeSpan.Properties.Mask.UseMaskAsDisplayFormat = true;
             this.schedulerIntervalTimeSpan.Size = new System.Drawing.Size(90, 22);
             this.schedulerIntervalTimeSpan.TabIndex = 87;
-            this.schedulerIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.schedulerIntervalTimeSpan_EditValueChanged);
+            this.schedulerIntervalTimeSpan.EditValueChanged += new System.EventHandler(this.LedgerSchedulerSettings_Changed);
             // 
             // tabLog
             // 
@@ -2105,9 +2105,9 @@ namespace ZaldeMex.DesktopApp.Forms
             this.DoubleBuffered = true;
             this.Name = "DXfDigitalAccounting";
             this.Text = "DXfDigitalAccounting";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.DXfDigitalAccounting_FormClosed);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OCWForm_FormClosed);
             this.Load += new System.EventHandler(this.DXfDigitalAccounting_Load);
-            this.Shown += new System.EventHandler(this.DXfDigitalAccounting_Shown);
+            this.Shown += new System.EventHandler(this.DXfDigitalAccounting_Activated);
             this.pnlDigitalAccounting.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.tabControlDigitalAccounting)).EndInit();
             this.tabControlDigitalAccounting.ResumeLayout(false);

@@ -18,7 +18,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
         void cbOneDriveEnabled_CheckedChanged(object sender, EventArgs e)
         {
-            AppHelper.Application.OneDriveSettingsChanged = !(qfQN2NYJWV.Enabled == bqKN5yo98Y.Checked);
+            AppHelper.Application.OneDriveSettingsChanged = !(groupOneDrive.Enabled == chkEnableOneDrive.Checked);
 
             CheckServicesStatus();
         }
@@ -57,7 +57,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
         void cb_CheckedChanged(object sender, EventArgs e)
         {
-            AppHelper.Application.PreProcessEnabled = SkLJTPZIyD.Checked;
+            AppHelper.Application.PreProcessEnabled = chkPreProcess.Checked;
 
             AppHelper.Application.SetScanFolderSettings();
 
@@ -101,7 +101,7 @@ namespace ZaldeMex.DesktopApp.Forms
         /// <param name="e">Action to execute if user chooses to discard any changes</param>
         void ConfirmDiscardChanges(Action e, Action d = null)
         {
-            if (AppHelper.Application.DASyncSettingsChanged && TJwQouuBrK.SelectedTabPage == Y5ZN7FBKLI)
+            if (AppHelper.Application.DASyncSettingsChanged && tabControlDigitalAccounting.SelectedTabPage == tabPageServices)
             {
                 if (DXMessageBox.Show(Consts.DiscardChangesConfirmation, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -113,7 +113,7 @@ namespace ZaldeMex.DesktopApp.Forms
                     d?.Invoke();
                 }
             }
-            else if (AppHelper.Application.DALedgerSchedulerSettingsHasChanged && TJwQouuBrK.SelectedTabPage == iTINNlOoHo)
+            else if (AppHelper.Application.DALedgerSchedulerSettingsHasChanged && tabControlDigitalAccounting.SelectedTabPage == tabLedgerScheduler)
             {
                 if (DXMessageBox.Show(Consts.DiscardChangesConfirmation, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -147,7 +147,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
                 if (AppHelper.Application.GDriveEnabled)
                 {
-                    if (Oi2QmTpLje)
+                    if (rescheduleGDrive)
                         AppHelper.Application.DigitalAccountingManager.ScheduleGDriveWorker();
                 }
                 else
@@ -164,7 +164,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
                 if (AppHelper.Application.GMailEnabled)
                 {
-                    if (l5EQORfiub)
+                    if (rescheduleGMail)
                         AppHelper.Application.DigitalAccountingManager.ScheduleGMailWorker();
                 }
                 else
@@ -175,110 +175,110 @@ namespace ZaldeMex.DesktopApp.Forms
                 //Services have been enabled so buttons t connect
                 //should be changed
 
-                mbeNyWENVe.Text = "Αποσύνδεση από Google";
-                mbeNyWENVe.Appearance.BackColor = Color.FromArgb(225, 77, 67);
-                mbeNyWENVe.Appearance.BackColor2 = Color.FromArgb(225, 77, 67);
-                mbeNyWENVe.Appearance.BorderColor = Color.MistyRose;
+                btnConnectGoogleAccount.Text = "Αποσύνδεση από Google";
+                btnConnectGoogleAccount.Appearance.BackColor = Color.FromArgb(225, 77, 67);
+                btnConnectGoogleAccount.Appearance.BackColor2 = Color.FromArgb(225, 77, 67);
+                btnConnectGoogleAccount.Appearance.BorderColor = Color.MistyRose;
 
                 //Top service settings
-                rbMNbGIFpl.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
-                Rq8N1EkxcV.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
-                G8JJJI3kfs.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
+                chkEnableGoogleDrive.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
+                gDriveIntervalTimeSpan.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
+                edtGDriveDigitalFolder.Enabled = !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning();
 
-                B6SNcHXL3S.Enabled = AppHelper.Application.GDriveEnabled && !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsCancelling();
+                btnStartStopGDrive.Enabled = AppHelper.Application.GDriveEnabled && !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsCancelling();
 
                 ////Bottom service settings
-                n0UNRVl2d6.Enabled = rbMNbGIFpl.Checked;
+                groupGoogleDrive.Enabled = chkEnableGoogleDrive.Checked;
 
-                B6SNcHXL3S.Enabled = rbMNbGIFpl.Checked && AppHelper.Application.GDriveEnabled;
+                btnStartStopGDrive.Enabled = chkEnableGoogleDrive.Checked && AppHelper.Application.GDriveEnabled;
 
                 //Top service settings
-                LGDN80JEah.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
-                udTNYBRgeI.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
-                VA5JQAyDbf.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
+                chkEnableGoogleMail.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
+                gMailIntervalTimeSpan.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
+                edtGMailDigitalFolder.Enabled = !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning();
 
-                V92Nt4NllF.Enabled = AppHelper.Application.GMailEnabled && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsCancelling();
+                btnStartStopGMail.Enabled = AppHelper.Application.GMailEnabled && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsCancelling();
 
                 //Bottom service setttings
-                nbrNHHFXsG.Enabled = LGDN80JEah.Checked;
+                groupGoogleMail.Enabled = chkEnableGoogleMail.Checked;
 
-                V92Nt4NllF.Enabled = LGDN80JEah.Checked && AppHelper.Application.GMailEnabled;
+                btnStartStopGMail.Enabled = chkEnableGoogleMail.Checked && AppHelper.Application.GMailEnabled;
 
-                evqNFwatkI.Text = AppHelper.Application.GDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblGDriveLastRun.Text = AppHelper.Application.GDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
 
                 if (AppHelper.Application.GDriveEnabled)
                 {
                     if (AppHelper.Application.GDriveNextRun != DateTime.MinValue)
-                        BxMNx8TF7E.Text = AppHelper.Application.GDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblGDriveNextRun.Text = AppHelper.Application.GDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     else
                     {
                         AppHelper.Application.GDriveNextRun = DateTime.Now.AddMilliseconds(AppHelper.Application.GDriveInterval);
 
-                        BxMNx8TF7E.Text = AppHelper.Application.GDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblGDriveNextRun.Text = AppHelper.Application.GDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     }
 
                 }
                 else
                 {
-                    BxMNx8TF7E.Text = "-/-/- -:-:-";
+                    lblGDriveNextRun.Text = "-/-/- -:-:-";
                 }
 
-                n1YNomDPDp.Text = AppHelper.Application.GMailLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblGMailLastRun.Text = AppHelper.Application.GMailLastRun.ToString("dd/MM/yyyy HH:mm:ss");
 
                 if (AppHelper.Application.GMailEnabled)
                 {
                     if (AppHelper.Application.GMailNextRun != DateTime.MinValue)
-                        hSINAw5bgV.Text = AppHelper.Application.GMailNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblGMailNextRun.Text = AppHelper.Application.GMailNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     else
                     {
                         AppHelper.Application.GMailNextRun = DateTime.Now.AddMilliseconds(AppHelper.Application.GMailInterval);
 
-                        hSINAw5bgV.Text = AppHelper.Application.GMailNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblGMailNextRun.Text = AppHelper.Application.GMailNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     }
 
                 }
                 else
                 {
-                    hSINAw5bgV.Text = "-/-/- -:-:-";
+                    lblGMailNextRun.Text = "-/-/- -:-:-";
                 }
             }
             else
             {
-                mbeNyWENVe.Text = "Σύνδεση με Google";
-                mbeNyWENVe.Appearance.BackColor = Color.DodgerBlue;
-                mbeNyWENVe.Appearance.BackColor2 = Color.DodgerBlue;
-                mbeNyWENVe.Appearance.BorderColor = Color.LightCyan;
+                btnConnectGoogleAccount.Text = "Σύνδεση με Google";
+                btnConnectGoogleAccount.Appearance.BackColor = Color.DodgerBlue;
+                btnConnectGoogleAccount.Appearance.BackColor2 = Color.DodgerBlue;
+                btnConnectGoogleAccount.Appearance.BorderColor = Color.LightCyan;
 
                 //Top service settings
-                rbMNbGIFpl.Enabled = false;
-                rbMNbGIFpl.Checked = false;
-                Rq8N1EkxcV.Enabled = false;
-                G8JJJI3kfs.Enabled = false;
+                chkEnableGoogleDrive.Enabled = false;
+                chkEnableGoogleDrive.Checked = false;
+                gDriveIntervalTimeSpan.Enabled = false;
+                edtGDriveDigitalFolder.Enabled = false;
 
-                B6SNcHXL3S.Enabled = false;
+                btnStartStopGDrive.Enabled = false;
 
                 //Bottom service setttings
-                n0UNRVl2d6.Enabled = false;
+                groupGoogleDrive.Enabled = false;
 
-                B6SNcHXL3S.Enabled = false;
+                btnStartStopGDrive.Enabled = false;
 
                 //Top service settings
-                LGDN80JEah.Enabled = false;
-                LGDN80JEah.Checked = false;
-                udTNYBRgeI.Enabled = false;
-                VA5JQAyDbf.Enabled = false;
+                chkEnableGoogleMail.Enabled = false;
+                chkEnableGoogleMail.Checked = false;
+                gMailIntervalTimeSpan.Enabled = false;
+                edtGMailDigitalFolder.Enabled = false;
 
-                V92Nt4NllF.Enabled = false;
+                btnStartStopGMail.Enabled = false;
 
                 //Bottom service setttings
-                nbrNHHFXsG.Enabled = false;
+                groupGoogleMail.Enabled = false;
 
-                V92Nt4NllF.Enabled = false;
+                btnStartStopGMail.Enabled = false;
 
-                evqNFwatkI.Text = AppHelper.Application.GDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
-                BxMNx8TF7E.Text = "-/-/- -:-:-";
-                n1YNomDPDp.Text = AppHelper.Application.GMailLastRun.ToString("dd/MM/yyyy HH:mm:ss");
-                hSINAw5bgV.Text = "-/-/- -:-:-";
+                lblGDriveLastRun.Text = AppHelper.Application.GDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblGDriveNextRun.Text = "-/-/- -:-:-";
+                lblGMailLastRun.Text = AppHelper.Application.GMailLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblGMailNextRun.Text = "-/-/- -:-:-";
 
                 //if we are not connected to google discard
                 //google services manually
@@ -293,8 +293,8 @@ namespace ZaldeMex.DesktopApp.Forms
             }
 
             //Check Microsoft connection status
-            wRRJe3Vs2c.Enabled = true;
-            HxLJshMRAG.Enabled = false;
+            lblMsConnectedAccountTitle.Enabled = true;
+            lblMicrosoftConnectedAccount.Enabled = false;
 
             if (AppHelper.Application.MicrosoftAuthHelper.IsConnected())
             {
@@ -306,12 +306,12 @@ namespace ZaldeMex.DesktopApp.Forms
                 //else
                 //we should deschedule it and stop it
 
-                wRRJe3Vs2c.Text = "Λογ.Σύνδεσης";
-                HxLJshMRAG.Text = AppHelper.Application.OneDriveUsername;
+                lblMsConnectedAccountTitle.Text = "Λογ.Σύνδεσης";
+                lblMicrosoftConnectedAccount.Text = AppHelper.Application.OneDriveUsername;
 
                 if (AppHelper.Application.OneDriveEnabled)
                 {
-                    if (jr5QRMwglT)
+                    if (rescheduleOneDrive)
                         AppHelper.Application.DigitalAccountingManager.ScheduleOneDriveWorker();
                 }
                 else
@@ -322,64 +322,64 @@ namespace ZaldeMex.DesktopApp.Forms
                 //Services have been enabled so buttons t connect
                 //should be changed
 
-                eIHNvvgS1J.Text = "Αποσύνδεση από Microsoft";
-                eIHNvvgS1J.Appearance.BackColor = Color.FromArgb(225, 77, 67);
-                eIHNvvgS1J.Appearance.BackColor2 = Color.FromArgb(225, 77, 67);
-                eIHNvvgS1J.Appearance.BorderColor = Color.MistyRose;
+                btnConnectMicrosoftAccount.Text = "Αποσύνδεση από Microsoft";
+                btnConnectMicrosoftAccount.Appearance.BackColor = Color.FromArgb(225, 77, 67);
+                btnConnectMicrosoftAccount.Appearance.BackColor2 = Color.FromArgb(225, 77, 67);
+                btnConnectMicrosoftAccount.Appearance.BorderColor = Color.MistyRose;
 
                 //Top service settings
-                bqKN5yo98Y.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
-                QipNqkRBKF.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
-                WBnJwVE14u.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
+                chkEnableOneDrive.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
+                oneDriveIntervalTimeSpan.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
+                edtOneDriveDigitalFolder.Enabled = !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning();
 
                 ////Bottom service settings
-                qfQN2NYJWV.Enabled = bqKN5yo98Y.Checked;
+                groupOneDrive.Enabled = chkEnableOneDrive.Checked;
 
-                nAHNa4YHio.Enabled = bqKN5yo98Y.Checked && AppHelper.Application.OneDriveEnabled && !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsCancelling();
+                btnStartStopOneDrive.Enabled = chkEnableOneDrive.Checked && AppHelper.Application.OneDriveEnabled && !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsCancelling();
 
-                cTlNUORNAN.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblOneDriveLastRun.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
 
                 if (AppHelper.Application.OneDriveEnabled)
                 {
                     if (AppHelper.Application.OneDriveNextRun != DateTime.MinValue)
-                        AprNLonwE7.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblOneDriveNextRun.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     else
                     {
                         AppHelper.Application.OneDriveNextRun = DateTime.Now.AddMilliseconds(AppHelper.Application.OneDriveInterval);
 
-                        AprNLonwE7.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                        lblOneDriveNextRun.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     }
 
                 }
                 else
                 {
-                    AprNLonwE7.Text = "-/-/- -:-:-";
+                    lblOneDriveNextRun.Text = "-/-/- -:-:-";
                 }
             }
             else
             {
 
-                wRRJe3Vs2c.Text = string.Empty;
-                HxLJshMRAG.Text = string.Empty;
+                lblMsConnectedAccountTitle.Text = string.Empty;
+                lblMicrosoftConnectedAccount.Text = string.Empty;
 
-                eIHNvvgS1J.Text = "Σύνδεση με Microsoft";
-                eIHNvvgS1J.Appearance.BackColor = Color.DodgerBlue;
-                eIHNvvgS1J.Appearance.BackColor2 = Color.DodgerBlue;
-                eIHNvvgS1J.Appearance.BorderColor = Color.LightCyan;
+                btnConnectMicrosoftAccount.Text = "Σύνδεση με Microsoft";
+                btnConnectMicrosoftAccount.Appearance.BackColor = Color.DodgerBlue;
+                btnConnectMicrosoftAccount.Appearance.BackColor2 = Color.DodgerBlue;
+                btnConnectMicrosoftAccount.Appearance.BorderColor = Color.LightCyan;
 
                 //Top service settings
-                bqKN5yo98Y.Enabled = false;
-                bqKN5yo98Y.Checked = false;
-                QipNqkRBKF.Enabled = false;
-                WBnJwVE14u.Enabled = false;
+                chkEnableOneDrive.Enabled = false;
+                chkEnableOneDrive.Checked = false;
+                oneDriveIntervalTimeSpan.Enabled = false;
+                edtOneDriveDigitalFolder.Enabled = false;
 
                 //Bottom service setttings
-                qfQN2NYJWV.Enabled = false;
+                groupOneDrive.Enabled = false;
 
-                nAHNa4YHio.Enabled = false;
+                btnStartStopOneDrive.Enabled = false;
 
-                cTlNUORNAN.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
-                AprNLonwE7.Text = "-/-/- -:-:-";
+                lblOneDriveLastRun.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                lblOneDriveNextRun.Text = "-/-/- -:-:-";
 
                 //if we are not connected to OneDrive discard
                 //OneDrive service manually
@@ -391,11 +391,11 @@ namespace ZaldeMex.DesktopApp.Forms
                 AppHelper.Application.DigitalAccountingManager.DescheduleOneDriveWorker();
             }
 
-            Oi2QmTpLje =  AppHelper.Application.GoogleAuthHelper.IsConnected() && (AppHelper.Application.GDriveEnabled != rbMNbGIFpl.Checked || AppHelper.Application.GDriveInterval != Rq8N1EkxcV.TimeSpan.TotalMilliseconds);
+            rescheduleGDrive =  AppHelper.Application.GoogleAuthHelper.IsConnected() && (AppHelper.Application.GDriveEnabled != chkEnableGoogleDrive.Checked || AppHelper.Application.GDriveInterval != gDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds);
 
-            l5EQORfiub = AppHelper.Application.GoogleAuthHelper.IsConnected() && (AppHelper.Application.GMailEnabled != LGDN80JEah.Checked || AppHelper.Application.GMailInterval != udTNYBRgeI.TimeSpan.TotalMilliseconds);
+            rescheduleGMail = AppHelper.Application.GoogleAuthHelper.IsConnected() && (AppHelper.Application.GMailEnabled != chkEnableGoogleMail.Checked || AppHelper.Application.GMailInterval != gMailIntervalTimeSpan.TimeSpan.TotalMilliseconds);
 
-            jr5QRMwglT = AppHelper.Application.MicrosoftAuthHelper.IsConnected() && (AppHelper.Application.OneDriveEnabled != bqKN5yo98Y.Checked || AppHelper.Application.OneDriveInterval != QipNqkRBKF.TimeSpan.TotalMilliseconds);
+            rescheduleOneDrive = AppHelper.Application.MicrosoftAuthHelper.IsConnected() && (AppHelper.Application.OneDriveEnabled != chkEnableOneDrive.Checked || AppHelper.Application.OneDriveInterval != oneDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds);
 
             //Check whether we can save settings or upload
             //files manually, if any background service is running
@@ -405,43 +405,43 @@ namespace ZaldeMex.DesktopApp.Forms
             //mean that no action should be prompted nor allowed at this
             //point
 
-            VIoNpmX9Tu.Enabled = AppHelper.Application.DASyncSettingsChanged;
-            B6SNcHXL3S.Enabled = B6SNcHXL3S.Enabled && !AppHelper.Application.GDriveSettingsChanged && !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsCancelling();
-            V92Nt4NllF.Enabled = V92Nt4NllF.Enabled && !AppHelper.Application.GMailSettingsChanged && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsCancelling();
-            nAHNa4YHio.Enabled = nAHNa4YHio.Enabled && !AppHelper.Application.OneDriveSettingsChanged && !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsCancelling();
+            btnSettingsSave.Enabled = AppHelper.Application.DASyncSettingsChanged;
+            btnStartStopGDrive.Enabled = btnStartStopGDrive.Enabled && !AppHelper.Application.GDriveSettingsChanged && !AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsCancelling();
+            btnStartStopGMail.Enabled = btnStartStopGMail.Enabled && !AppHelper.Application.GMailSettingsChanged && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsCancelling();
+            btnStartStopOneDrive.Enabled = btnStartStopOneDrive.Enabled && !AppHelper.Application.OneDriveSettingsChanged && !AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsCancelling();
         }
 
         void CheckLedgerSchedulerContainer()
         {
-            QTQNZc4767.Enabled = As8Ndc3wKJ.Checked;
+            groupLedgerScheduler.Enabled = chkSchedulerEnabled.Checked;
 
             //If setings have changed then we should be able to save them
-            XdnNK9UUxN.Enabled = AppHelper.Application.DALedgerSchedulerSettingsHasChanged;
+            btnSchedulerSettingsSave.Enabled = AppHelper.Application.DALedgerSchedulerSettingsHasChanged;
 
             //If Ledger scheduler is enabled then we should
             //make sure that at least one generation service
             //is enabled else we cannot save a ledger scheduler
             //without a service enabled
 
-            if (QTQNZc4767.Enabled && !o4CNlxE56r.Checked && !GWQJnpkYjD.Checked && !f5LJBt5yJM.Checked &&
-                !xgmJ6Wb5d3.Checked && !qrDJrBl69P.Checked  && !Q8jJkK1kdd.Checked  && !sb4NzsoDVQ.Checked)
+            if (groupLedgerScheduler.Enabled && !chkMonday.Checked && !chkTuesday.Checked && !chkWednesday.Checked &&
+                !chkThursday.Checked && !chkFriday.Checked  && !chkSaturday.Checked  && !chkSunday.Checked)
             {
-                XdnNK9UUxN.Enabled = false;
+                btnSchedulerSettingsSave.Enabled = false;
             }
             else
             {
-                XdnNK9UUxN.Enabled = true;
+                btnSchedulerSettingsSave.Enabled = true;
             }
         }
 
         void LoadTasks()
         {
-            SSmJgcpIOD.Dock = DockStyle.Fill;
-            SSmJgcpIOD.Visible = true;
+            gridProgressPanel.Dock = DockStyle.Fill;
+            gridProgressPanel.Visible = true;
 
-            HVwNwa1hH3.BeginDataUpdate();
+            gridViewTaskLogger.BeginDataUpdate();
 
-            DigitalAccountingLogger.Get().FillTasks(OnTasksFilled);
+            DigitalAccountingLogger.Get().FillTasks(bBackupDB_UpdateFinished);
         }
 
         void Scanner_ScanToFile(object sender, AxFiScnLib._DFiScnEvents_ScanToFileEvent e)
@@ -459,9 +459,9 @@ namespace ZaldeMex.DesktopApp.Forms
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (aWTQbScCxC != null))
+            if (disposing && (components != null))
             {
-                aWTQbScCxC.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -11,19 +11,12 @@ using DevExpress.XtraTab.Drawing;
 using DevExpress.XtraTab.Registrator;
 using DevExpress.XtraTab.ViewInfo;
 using DevExpress.XtraWaitForm;
-using ZaldeMex.Classes;
-using ZaldeMex.DesktopApp.ClassesHelper;
 using ZaldeMex.DesktopApp.Classes;
-using ZaldeMex.DesktopApp.Collections;
 using ZaldeMex.DesktopApp.Events;
-using ZaldeMex.DesktopApp.Extensions;
 using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
 using EvriVex;
 using EvriVex.Helpers;
-using EvriVex.Modules.MSGraph.OneDrive.Classes;
-using EvriVex.Services.OneDrive;
-using EvriVex.Services.OneDrive.Classes;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -40,17 +33,17 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void bBackupDB_ProgressChanged(DXfMain e)
         {
-            ScENnSYGKE.Text = Convert.ToInt32(pVPQXeBJgp.Elapsed.TotalMinutes) < 60 ? pVPQXeBJgp.Elapsed.ToString(@"mm\:ss") : pVPQXeBJgp.Elapsed.ToString(@"hh\:mm\:ss");
+            lblStatsTotalTime.Text = Convert.ToInt32(stopwatch.Elapsed.TotalMinutes) < 60 ? stopwatch.Elapsed.ToString(@"mm\:ss") : stopwatch.Elapsed.ToString(@"hh\:mm\:ss");
         }
 
         private void bCleanUpFats_RunWorkerCompleted(DXfMain e)
         {
-            CheckStatus();
+            CheckServicesStatus();
         }
 
         private void bRecalcPoints_RunWorkerCompleted(DXfMain e)
         {
-            CheckStatus();
+            CheckServicesStatus();
         }
 
         private void gvResults_CustomDrawGroupRow(object sender, EventArgs e)
@@ -61,7 +54,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 {
                     if (view != null && view.IsZoomedView == false)
                     {
-                        HVwNwa1hH3.CollapseAllDetails();
+                        gridViewTaskLogger.CollapseAllDetails();
                     }
                 }
             }
@@ -76,7 +69,7 @@ namespace ZaldeMex.DesktopApp.Forms
                     if (e.Handled)
                         return;
 
-                    var currentRow = HVwNwa1hH3.GetRow(e.RowHandle) as DigitalAccountingLogModel;
+                    var currentRow = gridViewTaskLogger.GetRow(e.RowHandle) as DigitalAccountingLogModel;
                     if (currentRow.Error == null)
                         return;
 
@@ -128,9 +121,9 @@ namespace ZaldeMex.DesktopApp.Forms
                         }
                     }
 
-                    if(HVwNwa1hH3.IsZoomedView == false)
+                    if(gridViewTaskLogger.IsZoomedView == false)
                     {
-                        HVwNwa1hH3.SetMasterRowExpanded(e.RowHandle, true);
+                        gridViewTaskLogger.SetMasterRowExpanded(e.RowHandle, true);
                     }
                     
                     e.Handled = true;
@@ -140,10 +133,10 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void gvResults_MasterRowExpanded(object sender, CustomMasterRowEventArgs e)
         {
-            var view = HVwNwa1hH3.GetDetailView(e.RowHandle, e.RelationIndex) as GridView;
+            var view = gridViewTaskLogger.GetDetailView(e.RowHandle, e.RelationIndex) as GridView;
             if (view != null && view.IsZoomedView == false)
             {
-                var row = HVwNwa1hH3.GetRow(e.RowHandle);
+                var row = gridViewTaskLogger.GetRow(e.RowHandle);
                 if (row != null)
                 {
                     var oRow = row as DigitalAccountingLogModel;
@@ -164,50 +157,15 @@ namespace ZaldeMex.DesktopApp.Forms
                 {                    
                     if(XtraMessageBox.Show(Properties.Resources.Resource.replies_delete, "Ερώτηση", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
-                        if (HVwNwa1hH3.GetFocusedRow() is DigitalAccountingLogModel row)
+                        if (gridViewTaskLogger.GetFocusedRow() is DigitalAccountingLogModel row)
                         {
-                            var logger = DigitalAccountingLogger.Get();
-                            logger.AddOrUpdateRow(list =>
-                            {
-                                Func<DigitalAccountingLogModel, bool> predicate = null;
-                                if (row.FolderType == AppHelper.Application.GMailProvider.ToString())
-                                {
-                                    predicate = m => m.FolderPath == row.FolderPath;
-                                }else if(row.FolderType == AppHelper.Application.GDriveProvider.ToString())
-                                {
-                                    predicate = m => m.FolderPath == row.FolderPath;
-                                }else if(row.FolderType == AppHelper.Application.OneDriveProvider.ToString())
-                                {
-                                    predicate = m => m.FolderPath == row.FolderPath;
-                                }
-                                else if (row.FolderType == nameof(DigitalAccountingRunTypes.Reanalyze))
-                                {
-                                    predicate = m => m.FolderProvider == row.FolderProvider;
-                                }
-                                else if (row.FolderType == nameof(DigitalAccountingRunTypes.PrintoutCreation))
-                                {
-                                    predicate = m => m.RunId == row.RunId;
-                                }
-                                else if (row.FolderType == nameof(DigitalAccountingRunTypes.FilesRename))
-                                {
-                                    predicate = m => m.RunId == row.RunId;
-                                }
-                                else
-                                {
-                                    predicate = m => m.FolderPath == row.FolderPath;
-                                }
-
-                                list.RemoveAll(x => predicate(x) &&
-                                    x.ProcessID == row.ProcessID &&
-                                    x.ProcessStart ==row.ProcessStart);
-                            });
-                            DigitalAccountingLogger.Get().Write();
+                            DigitalAccountingLogger.Get().DeleteTask(row.Id);
                         }
                     }
                 }));
                 e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Αντιγραφή σφάλματος", (ss, ee) => 
                 {
-                    if (HVwNwa1hH3.GetFocusedRow() is DigitalAccountingLogModel row)
+                    if (gridViewTaskLogger.GetFocusedRow() is DigitalAccountingLogModel row)
                     {
                         Clipboard.SetText(row.Error.ToString());
                     }
@@ -216,26 +174,22 @@ namespace ZaldeMex.DesktopApp.Forms
                 {
                     Task.Factory.StartNew(() =>
                     {
-                        AppHelper.Application.SafeInvoke2(() =>
+                        AppHelper.Application.MainForm.SafeInvoke(f =>
                         {
-                            this.HVwNwa1hH3.BeginDataUpdate();
-                            this.gcResults.Visible = false;                            
+                            this.gridViewTaskLogger.BeginDataUpdate();
+                            this.gridControlTaskLogger.Visible = false;                            
                         });
 
                         string fileName = Consts.ExportsFilename;
                         string directory = Path.Combine(Path.GetTempPath(), fileName);
 
-                        using (var package = ExcelHelper.CreateExcelPackage())
+                        AppHelper.Application.MainForm.SafeInvoke(f =>
                         {
-                            ExcelHelper.SaveGridToPackage(package, HVwNwa1hH3, new List<GridColumn>());
-                            ExcelHelper.OpenPackage(TempFileHelper.Instance.Create(package, directory));
-
-                            AppHelper.Application.SafeInvoke2(() =>
-                            {
-                                this.HVwNwa1hH3.EndDataUpdate();
-                                this.gcResults.Visible = true;                                
-                            });
-                        }
+                            this.gridViewTaskLogger.EndDataUpdate();
+                            this.gridControlTaskLogger.Visible = true;
+                            this.ExportTaskLogger(directory);
+                        });
+                        System.Diagnostics.Process.Start(directory);
                     });
                 }));
             }
@@ -243,72 +197,72 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void bDeleteDB_ProgressChanged()
         {
-            HVwNwa1hH3.EndDataUpdate();
-            this.SSmJgcpIOD.Visible = false;
+            gridViewTaskLogger.EndDataUpdate();
+            this.gridProgressPanel.Visible = false;
         }
 
         private void bFixDB_UpdateFinished()
         {
-            EnableCancelButton(true);
-            this.mbeNyWENVe.Enabled = true;
+            UpdateGoogleServices(true);
+            this.btnConnectGoogleAccount.Enabled = true;
         }
 
         private void bHealthCheck_UpdateFinished()
         {
-            DisableSavedData(true);
-            this.eIHNvvgS1J.Enabled = true;
+            UpdateMicrosoftServices(true);
+            this.btnConnectMicrosoftAccount.Enabled = true;
         }
 
         private void bMaintenance_UpdateStarted()
         {
-            this.VIoNpmX9Tu.Enabled = false;
-            this.XdnNK9UUxN.Enabled = false;
-            this.TJwQouuBrK.SelectedTabPage = R9AQGkvunA;
-            EnableDuringProcess();
+            this.btnSettingsSave.Enabled = false;
+            this.btnSchedulerSettingsSave.Enabled = false;
+            this.tabControlDigitalAccounting.SelectedTabPage = tabTransferLedger;
+            UpdateMainTabButtons();
         }
 
         private void bMessages_UpdateStarted()
         {
-            this.VIoNpmX9Tu.Enabled = false;
-            this.XdnNK9UUxN.Enabled = false;
-            this.TJwQouuBrK.SelectedTabPage = Y5ZN7FBKLI;
-            EnableDuringProcess();
+            this.btnSettingsSave.Enabled = false;
+            this.btnSchedulerSettingsSave.Enabled = false;
+            this.tabControlDigitalAccounting.SelectedTabPage = tabPageServices;
+            UpdateMainTabButtons();
 
             if (AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning() == false &&
                 AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning() == false &&
                 AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning() == false)
             {
-                EnableCancelButton(false);
-                DisableSavedData(false);
+                UpdateGoogleServices(false);
+                UpdateMicrosoftServices(false);
             }
         }
 
         private void bPrintouts_UpdateStarted()
         {
-            this.VIoNpmX9Tu.Enabled = false;
-            this.XdnNK9UUxN.Enabled = false;
-            this.TJwQouuBrK.SelectedTabPage = iTINNlOoHo;
-            EnableDuringProcess();
+            this.btnSettingsSave.Enabled = false;
+            this.btnSchedulerSettingsSave.Enabled = false;
+            this.tabControlDigitalAccounting.SelectedTabPage = tabLedgerScheduler;
+            UpdateMainTabButtons();
         }
 
         private void bResults_UpdateStarted()
         {
-            if (HVwNwa1hH3.RowCount > 0)
+            if (gridViewTaskLogger.RowCount > 0)
             {
-                this.HVwNwa1hH3.FocusedRowHandle = 0; //To prevent: https://www.devexpress.com/Support/Center/Question/Details/Q584319 / DevEx.GrDetailHandler.cs:244/DevEx.ParserHelpers.cs:4066
+                this.gridViewTaskLogger.FocusedRowHandle = 0; //To prevent: https://www.devexpress.com/Support/Center/Question/Details/Q584319 / DevEx.GrDetailHandler.cs:244/DevEx.ParserHelpers.cs:4066
             }
 
-            ApplyButtonCaption();            
-            this.VIoNpmX9Tu.Enabled = false;
-            this.XdnNK9UUxN.Enabled = false;
-            this.TJwQouuBrK.SelectedTabPage = RWuNJuSBRn;
-            EnableDuringProcess();
+            LoadTasks();            
+            this.btnSettingsSave.Enabled = false;
+            this.btnSchedulerSettingsSave.Enabled = false;
+            this.tabControlDigitalAccounting.SelectedTabPage = tabLog;
+            UpdateMainTabButtons();
         }
 
         private void bBackupDB_UpdateFinished()
         {
-            HVwNwa1hH3.EndDataUpdate();
-            this.SSmJgcpIOD.Visible = false;
+            gridViewTaskLogger.EndDataUpdate();
+            this.gridProgressPanel.Visible = false;
         }
 
         #endregion

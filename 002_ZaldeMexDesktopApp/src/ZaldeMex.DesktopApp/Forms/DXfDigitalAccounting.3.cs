@@ -5,20 +5,16 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using Calnenia.Libs.Base;
 using ZaldeMex.DesktopApp.Classes;
 using ZaldeMex.DesktopApp.Events;
 using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
-using ZaldeMex.DesktopApp.UserControls;
 using ZaldeMex.Libs.Base;
 using EvriVex.Helpers;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Views.Grid;
-using ZaldeMex.DesktopApp.Listeners;
-using Google.Apis.Drive.v3.Data;
 
 namespace ZaldeMex.DesktopApp.Forms
 {
@@ -33,25 +29,20 @@ namespace ZaldeMex.DesktopApp.Forms
                 #region One Drive
                 if (AppHelper.Application.OneDriveEnabled)
                 {
-                    this.labelOneDriveLastRun.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
-                    this.labelOneDriveNextRun.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
+                    this.lblOneDriveLastRun.Text = AppHelper.Application.OneDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                    this.lblOneDriveNextRun.Text = AppHelper.Application.OneDriveNextRun.ToString("dd/MM/yyyy HH:mm:ss");
                     if (!args.IsCancelling)
                     {
-                        this.btnOneDriveStart.Text = args.IsRunning ? "Διακοπή" : "Συγχρονισμός τώρα";
-                        this.btnOneDriveStart.Appearance.BackColor = args.IsRunning ? Color.FromArgb(225, 77, 67) : Color.DodgerBlue;
-                        this.btnOneDriveStart.Appearance.BackColor2 = args.IsRunning ? Color.FromArgb(225, 77, 67) : Color.DodgerBlue;
-                        this.btnOneDriveStart.Appearance.BorderColor = args.IsRunning ? Color.MistyRose : Color.LightCyan;
-                        this.btnOneDriveStart.Enabled = true;
-
-                        this.btnRefreshLogger.Enabled = !args.IsRunning;
-                        this.btnDeleteAllLogger.Enabled = !args.IsRunning;
-                        this.btnTaskLoggerExport.Enabled = !args.IsRunning;
-
+                        this.btnStartStopOneDrive.Text = args.IsRunning ? "Διακοπή" : "Συγχρονισμός τώρα";
+                        this.btnStartStopOneDrive.Appearance.BackColor = args.IsRunning ? Color.FromArgb(225, 77, 67) : Color.DodgerBlue;
+                        this.btnStartStopOneDrive.Appearance.BackColor2 = args.IsRunning ? Color.FromArgb(225, 77, 67) : Color.DodgerBlue;
+                        this.btnStartStopOneDrive.Appearance.BorderColor = args.IsRunning ? Color.MistyRose : Color.LightCyan;
+                        this.btnStartStopOneDrive.Enabled = true;
                     }
                     else
                     {
-                        this.btnOneDriveStart.Enabled = false;
-                        this.btnOneDriveStart.Text = "Περιμένετε...";
+                        this.btnStartStopOneDrive.Enabled = false;
+                        this.btnStartStopOneDrive.Text = "Περιμένετε...";
                     }
                 }
                 #endregion
@@ -62,10 +53,7 @@ namespace ZaldeMex.DesktopApp.Forms
             Util.ExecuteOnMainThread((d) =>
             {
 
-                this.btnClearErrorsLogger.Enabled = args.TransferToLedgerEnabled;
-                this.btnDoNotUploadLogger.Enabled = args.TransferToLedgerEnabled;
-                this.btnRetryOnFailureLogger.Enabled = args.TransferToLedgerEnabled;
-                this.btnPublishOfflineLogger.Enabled = args.TransferToLedgerEnabled;
+                this.btnDoOcr.Enabled = args.TransferToLedgerEnabled;
 
             });
         }
@@ -75,7 +63,9 @@ namespace ZaldeMex.DesktopApp.Forms
             Util.ExecuteOnMainThread((d) =>
             {
                 if (args.StartTransfer)
-                    this.bbtnTransferToLedger1_ItemClick_1(true);
+                    this.BeginTransferToLedger(true);
+                else
+                    this.HandleProcess(false);
             });
         }
 
@@ -83,14 +73,9 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             Util.ExecuteOnMainThread((d) =>
             {
-                SetControlVisible(sideTabItemProcessGoogle, args.IsRunning);
-
-
-                this.processingGoogleTextEdit.Text = args.ReadAlready;
-
-                this.navCheckRepository.Visible = args.IsFTPSend;
-                this.bbGoogleFile.Enabled = args.ButtonEnabled;
-                this.navRefreshRepository.Enabled = args.ButtonEnabled;
+                this.btnStartStopGDrive.Text = args.IsCancelling ? "Περιμένετε..." : args.IsRunning ? "Διακοπή" : "Συγχρονισμός τώρα";
+                this.lblGDriveLastRun.Text = AppHelper.Application.GDriveLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                this.btnStartStopGDrive.Enabled = !args.IsCancelling;
             });
         }
 
@@ -98,8 +83,9 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             Util.ExecuteOnMainThread((d) =>
             {
-                SetControlVisible(sideTabItemProcessGMail, args.IsRunning);
-                this.processingGMailTextEdit.Text = args.ReadAlready;
+                this.btnStartStopGMail.Text = args.IsCancelling ? "Περιμένετε..." : args.IsRunning ? "Διακοπή" : "Συγχρονισμός τώρα";
+                this.lblGMailLastRun.Text = AppHelper.Application.GMailLastRun.ToString("dd/MM/yyyy HH:mm:ss");
+                this.btnStartStopGMail.Enabled = !args.IsCancelling;
             });
         }
         

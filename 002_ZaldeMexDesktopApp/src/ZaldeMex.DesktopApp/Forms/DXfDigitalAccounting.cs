@@ -42,7 +42,6 @@ namespace ZaldeMex.DesktopApp.Forms
 
         AxFiScnLib.AxFiScn axFiScan;
 
-        IContainer components;
         Panel panel1;
         Label label1;
         XtraTabControl xtraTabControl1;
@@ -55,13 +54,10 @@ namespace ZaldeMex.DesktopApp.Forms
         SimpleButton cbSyncDb;
         Panel panel3;
         TextEdit txtDbUser;
-        TextEdit txtDbHost;
-        TextEdit txtDbName;
         TextEdit txtDbPass;
         Label label3;
         Label label4;
         Label label5;
-        Label label6;
         Panel panel4;
         PictureBox pictureBox1;
         TextBox txtScanFolder;
@@ -70,7 +66,6 @@ namespace ZaldeMex.DesktopApp.Forms
         Label label8;
         Label lblProgress;
         PictureBox pictureBox2;
-        PictureBox pictureBox3;
         Label label9;
         Label label10;
         Label label11;
@@ -100,38 +95,23 @@ namespace ZaldeMex.DesktopApp.Forms
         SimpleButton simpleButton8;
         SimpleButton simpleButton9;
         GroupControl groupControl1;
-        LabelControl labelControl1;
         SimpleButton simpleButton10;
         TimeSpanEdit timeSpanEdit1;
         GroupControl groupControl2;
         CheckBox checkBox1;
         CheckBox checkBox2;
-        LabelControl labelControl2;
-        LabelControl labelControl3;
-        LabelControl labelControl4;
-        LabelControl labelControl5;
-        LabelControl labelControl6;
         SimpleButton simpleButton11;
         TimeSpanEdit timeSpanEdit2;
-        LabelControl labelControl7;
-        LabelControl labelControl8;
-        LabelControl labelControl9;
-        LabelControl labelControl10;
         GroupControl groupControl3;
         SimpleButton simpleButton12;
         TimeSpanEdit timeSpanEdit3;
         LabelControl labelControl11;
-        LabelControl labelControl12;
-        LabelControl labelControl13;
-        LabelControl labelControl14;
-        LabelControl labelControl15;
         SimpleButton simpleButton13;
         SimpleButton simpleButton14;
         CheckBox checkBox3;
         CheckBox checkBox4;
         SimpleButton simpleButton15;
         GroupControl groupControl4;
-        LabelControl labelControl16;
         CheckBox checkBox5;
         CheckBox checkBox6;
         CheckBox checkBox7;
@@ -142,7 +122,6 @@ namespace ZaldeMex.DesktopApp.Forms
         TimeSpanEdit timeSpanEdit4;
         LabelControl labelControl17;
         LabelControl labelControl18;
-        DevExpress.Utils.ToolTipController toolTipController1;
         DevExpress.XtraWaitForm.ProgressPanel progressPanel1;
         TextEdit textEdit1;
         LabelControl labelControl19;
@@ -150,10 +129,7 @@ namespace ZaldeMex.DesktopApp.Forms
         LabelControl labelControl20;
         TextEdit textEdit3;
         LabelControl labelControl21;
-        PictureEdit pictureEdit1;
-        PictureEdit pictureEdit2;
         PictureEdit pictureEdit3;
-        CheckEdit chkPreProcess;
         LabelControl labelControl22;
         LabelControl labelControl23;
         ComboBox comboBox1;
@@ -185,28 +161,27 @@ namespace ZaldeMex.DesktopApp.Forms
                         axFiScan = new AxFiScnLib.AxFiScn();
                         this.axFiScan.Name = "fjScan";
                         this.axFiScan.OcxState = ((System.Windows.Forms.AxHost.State)(new System.ComponentModel.ComponentResourceManager(typeof(DXfDigitalAccounting)).GetObject("fjScan.OcxState")));
-                        this.axFiScan.ScanToFile += AxFiScan_ScanToFile;
+                        this.axFiScan.ScanToFile += Scanner_ScanToFile;
                     }
                     catch
                     {
                     }
                 }
             }
-            Load();
+            LoadDbAndScanSettings();
         }
 
-        private void Load()
+        private void LoadDbAndScanSettings()
         {
             LoadSettings();
-            LoadScanners();
 
             if (AppHelper.Application.ScanFolder.Trim().Length > 0)
             {
-                txtScanFolder.Text = AppHelper.Application.ScanFolder;
+                txtSelectFolder.Text = AppHelper.Application.ScanFolder;
             }
             else
             {
-                txtScanFolder.Text = Consts.DefaultScanFolder;
+                txtSelectFolder.Text = Consts.DefaultScanFolder;
             }
             chkPreProcess.Checked = AppHelper.Application.PreProcessEnabled;
         }
@@ -217,7 +192,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
             if (save == true)
             {
-                if (!string.IsNullOrEmpty(txtDbHost.Text.Trim()) && !string.IsNullOrEmpty(txtDbName.Text.Trim()) && !string.IsNullOrEmpty(txtDbUser.Text.Trim()))
+                if (!string.IsNullOrEmpty(txtDbHost.Text.Trim()) && !string.IsNullOrEmpty(txtDbName.Text.Trim()) && !string.IsNullOrEmpty(txtDbUsername.Text.Trim()))
                 {
                     bool? sync = null;
                     if (AppHelper.AppContext.GetMembership.Member().IsLoggedIn) {
@@ -227,8 +202,8 @@ namespace ZaldeMex.DesktopApp.Forms
                     {
                         ecHost = txtDbHost.Text.Trim(),
                         ecDatabase = txtDbName.Text.Trim(),
-                        ecUsername = txtDbUser.Text.Trim(),
-                        ecPassword = txtDbPass.Text.Trim(),
+                        ecUsername = txtDbUsername.Text.Trim(),
+                        ecPassword = txtDbPassword.Text.Trim(),
                         ecProductCode = ProductTypeEnum.Log,
                         ecAllowSync = sync
                     }, true, true);
@@ -239,8 +214,8 @@ namespace ZaldeMex.DesktopApp.Forms
 
                         AppHelper.Application.DbHost = txtDbHost.Text.Trim();
                         AppHelper.Application.DbName = txtDbName.Text.Trim();
-                        AppHelper.Application.DbUser = txtDbUser.Text.Trim();
-                        AppHelper.Application.DbPass = txtDbPass.Text.Trim();
+                        AppHelper.Application.DbUser = txtDbUsername.Text.Trim();
+                        AppHelper.Application.DbPass = txtDbPassword.Text.Trim();
                         AppHelper.Application.DbType = '2'.ToString();
                     }
                     else
@@ -279,8 +254,8 @@ namespace ZaldeMex.DesktopApp.Forms
 
             txtDbHost.Text = AppHelper.Application.DbHost;
             txtDbName.Text = AppHelper.Application.DbName;
-            txtDbUser.Text = AppHelper.Application.DbUser;
-            txtDbPass.Text = AppHelper.Application.DbPass;
+            txtDbUsername.Text = AppHelper.Application.DbUser;
+            txtDbPassword.Text = AppHelper.Application.DbPass;
             AppHelper.Application.DbType = '2'.ToString();
             AppHelper.Application.SetScanDbSettings("", "", "", "", "");
 
@@ -303,12 +278,12 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             txtDbHost.Enabled = true;
             txtDbName.Enabled = true;
-            txtDbUser.Enabled = true;
-            txtDbPass.Enabled = true;
+            txtDbUsername.Enabled = true;
+            txtDbPassword.Enabled = true;
 
-            cbSaveDb.Visible = false;
-            cbUpdateDb.Visible = true;
-            cbSyncDb.Visible = true;
+            btnDbEdit.Visible = false;
+            btnDbSave.Visible = true;
+            btnDbCancel.Visible = true;
         }
 
         private void BtnSaveDb_Click(object sender, EventArgs e)
@@ -317,12 +292,12 @@ namespace ZaldeMex.DesktopApp.Forms
 
             txtDbHost.Enabled = false;
             txtDbName.Enabled = false;
-            txtDbUser.Enabled = false;
-            txtDbPass.Enabled = false;
+            txtDbUsername.Enabled = false;
+            txtDbPassword.Enabled = false;
             
-            cbSaveDb.Visible = true;
-            cbUpdateDb.Visible = false;
-            cbSyncDb.Visible = false;
+            btnDbEdit.Visible = true;
+            btnDbSave.Visible = false;
+            btnDbCancel.Visible = false;
 
             if (result)
             {
@@ -338,13 +313,13 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             txtDbHost.Enabled = false;
             txtDbName.Enabled = false;
-            txtDbUser.Enabled = false;
-            txtDbPass.Enabled = false;
+            txtDbUsername.Enabled = false;
+            txtDbPassword.Enabled = false;
             
             LoadSettings();
-            cbSaveDb.Visible = true;
-            cbUpdateDb.Visible = false;
-            cbSyncDb.Visible = false;
+            btnDbEdit.Visible = true;
+            btnDbSave.Visible = false;
+            btnDbCancel.Visible = false;
         }
 
         private void btnTestConnDb_Click(object sender, EventArgs e)
@@ -404,7 +379,7 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 WIA.ScannerHelper scanner = WIA.ScannerHelper.Get();
 
-                var destination = txtScanFolder.Text.Trim() + "\\" + cmpid + "\\";
+                var destination = txtSelectFolder.Text.Trim() + "\\" + cmpid + "\\";
 
                 if (!System.IO.Directory.Exists(destination))
                 {
@@ -484,7 +459,7 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 if (!string.IsNullOrWhiteSpace(folderDialog.SelectedPath))
                 {
-                    txtScanFolder.Text = " " + folderDialog.SelectedPath;
+                    txtSelectFolder.Text = " " + folderDialog.SelectedPath;
                     AppHelper.Application.ScanFolder = folderDialog.SelectedPath;
                     AppHelper.Application.SetScanFolderSettings();
                 }
@@ -498,17 +473,11 @@ namespace ZaldeMex.DesktopApp.Forms
 
             ZaldeMex.DesktopApp.Helpers.AppHelper.Application.MainForm.SafeInvoke(frm =>
             {
-                DevExpress.XtraBars.BarItem btn = null;
+                Control btn = null;
                 switch (Models.ProductTypeEnum.Log)
                 {
                     case ProductTypeEnum.Log:
-                        btn = ((DXfMain)frm).eAccess;
-                        break;
-                    case ProductTypeEnum.Lite:
-                        btn = ((DXfMain)frm).eAccessLite;
-                        break;
-                    case ProductTypeEnum.Link:
-                        btn = ((DXfMain)frm).eAccessLink;
+                        btn = this;
                         break;
                     default:
                         break;
@@ -526,14 +495,6 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 _ocrHelper.OCRUserDisconnect(19771990);
             }
-        }
-
-        private void HideProgress()
-        {
-            progressScan.Hide();
-            pictureBox3.Hide();
-            pictureBox2.Hide();
-            lblProgress.Hide();
         }
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors.Controls;
 using System.ServiceModel;
-using System.Data.SQLite;
 using Microsoft.Win32;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraEditors;
@@ -14,26 +13,11 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraGrid.Views.Layout;
 using System.Security.Principal;
-using Google.Apis.Drive.v3;
-using Google.Apis.Drive.v3.Data;
-using Google.Apis.Gmail.v1;
-using Microsoft.Graph;
-using Microsoft.Identity.Client;
 
-using Google.Apis.Services;
-using Fenvovia.Base.Framework;
-using Fenvovia.Base.Framework.Results;
-using Fenvovia.Base.System;
 
-using ZaldeMex.Storage;
-using ZaldeMex.Storage.Azure;
-using ZaldeMex.Resources;
 
-using ZaldeMex.Libs.DigitalAccounting;
-using ZaldeMex.Libs.Integra;
 
 using ZaldeMex.DesktopApp.Helpers;
-using ZaldeMex.DesktopApp.ManagementClasses;
 using ZaldeMex.DesktopApp.Events;
 using DevExpress.XtraTab;
 using DevExpress.XtraTab.Registrator;
@@ -71,46 +55,46 @@ namespace ZaldeMex.DesktopApp.Forms
             AppHelper.Application.MicrosoftAuthHelper.MicrosoftScopeErrorEvent += new EventHandler<MicrosoftEventArgs>(HandleMicrosoftErrorEvent);
             AppHelper.Application.MicrosoftAuthHelper.MicrosoftAuthTokenStoredEvent += new EventHandler<MicrosoftEventArgs>(HandleMicrosoftAuthTokenStoredEvent);
 
-            btnGDriveSyncNow.Text = "Συγχρονισμός τώρα";
-            btnGDriveSyncNow.Appearance.BackColor = Color.DodgerBlue;
-            btnGDriveSyncNow.Appearance.BackColor2 = Color.DodgerBlue;
-            btnGDriveSyncNow.Appearance.BorderColor = Color.LightCyan;
-            btnGMailSyncNow.Text = "Συγχρονισμός τώρα";
-            btnGMailSyncNow.Appearance.BackColor = Color.DodgerBlue;
-            btnGMailSyncNow.Appearance.BackColor2 = Color.DodgerBlue;
-            btnGMailSyncNow.Appearance.BorderColor = Color.LightCyan;
-            btnOneDriveSyncNow.Text = "Συγχρονισμός τώρα";
-            btnOneDriveSyncNow.Appearance.BackColor = Color.DodgerBlue;
-            btnOneDriveSyncNow.Appearance.BackColor2 = Color.DodgerBlue;
-            btnOneDriveSyncNow.Appearance.BorderColor = Color.LightCyan;
+            btnStartStopGDrive.Text = "Συγχρονισμός τώρα";
+            btnStartStopGDrive.Appearance.BackColor = Color.DodgerBlue;
+            btnStartStopGDrive.Appearance.BackColor2 = Color.DodgerBlue;
+            btnStartStopGDrive.Appearance.BorderColor = Color.LightCyan;
+            btnStartStopGMail.Text = "Συγχρονισμός τώρα";
+            btnStartStopGMail.Appearance.BackColor = Color.DodgerBlue;
+            btnStartStopGMail.Appearance.BackColor2 = Color.DodgerBlue;
+            btnStartStopGMail.Appearance.BorderColor = Color.LightCyan;
+            btnStartStopOneDrive.Text = "Συγχρονισμός τώρα";
+            btnStartStopOneDrive.Appearance.BackColor = Color.DodgerBlue;
+            btnStartStopOneDrive.Appearance.BackColor2 = Color.DodgerBlue;
+            btnStartStopOneDrive.Appearance.BorderColor = Color.LightCyan;
 
-            InitializeControls();
+            InitializeTasksGrid();
 
             PaintStyleCollection.DefaultPaintStyles.Add(new CustomFlatViewInfoRegistrator());
 
-            tabControlMain.SelectedTabPage = tabPageMain1;
-            tabControlSub.SelectedTabPage = tabPageSub2;
+            tabControlDigitalAccounting.SelectedTabPage = tabTransferLedger;
+            pageServices.SelectedTabPage = tabServicesMicrosoft;
             SetupMainTabControl();
             SetupSubTabControl();
             UpdateMainTabButtons();
             UpdateSubTabButtons();
 
-            btnTabSub2.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
-            btnTabSub2.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-            btnTabSub2.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
-            pnlTabSub2.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
-            pnlTabSub2.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-            pnlTabSub2.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
-            btnTabSub1.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabSub1.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabSub1.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnMicrosoftServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
+            btnMicrosoftServices.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+            btnMicrosoftServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+            panelMsServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
+            panelMsServices.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+            panelMsServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+            btnGoogleServices.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnGoogleServices.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnGoogleServices.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
 
             LoadSyncServicesSettings();
             LoadLedgerSchedulerSettings();
 
-            grpGDrive.Enabled = false;
-            grpGMail.Enabled = false;
-            btnTabSub1.Visible = false;
+            groupGoogleDrive.Enabled = false;
+            groupGoogleMail.Enabled = false;
+            btnGoogleServices.Visible = false;
             AppHelper.Application.GDriveEnabled = false;
             AppHelper.Application.GMailEnabled = false;
         }
@@ -165,31 +149,31 @@ namespace ZaldeMex.DesktopApp.Forms
             }
             else lblOneDriveNextRun.Text = "-/-/- -:-:-";
 
-            txtGDriveDigitalFolder.Text = AppHelper.Application.GDriveDigitalFolder;
-            txtGMailDigitalFolder.Text = AppHelper.Application.GMailDigitalFolder;
-            txtOneDriveDigitalFolder.Text = AppHelper.Application.OneDriveDigitalFolder;
+            edtGDriveDigitalFolder.Text = AppHelper.Application.GDriveDigitalFolder;
+            edtGMailDigitalFolder.Text = AppHelper.Application.GMailDigitalFolder;
+            edtOneDriveDigitalFolder.Text = AppHelper.Application.OneDriveDigitalFolder;
 
-            tsGDriveInterval.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.GDriveInterval);
-            tsGMailInterval.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.GMailInterval);
-            tsOneDriveInterval.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.OneDriveInterval);
+            gDriveIntervalTimeSpan.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.GDriveInterval);
+            gMailIntervalTimeSpan.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.GMailInterval);
+            oneDriveIntervalTimeSpan.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.OneDriveInterval);
 
-            chkGDriveEnabled.Checked = AppHelper.Application.GDriveEnabled;
-            chkGMailEnabled.Checked = AppHelper.Application.GMailEnabled;
-            chkOneDriveEnabled.Checked = AppHelper.Application.OneDriveEnabled;
+            chkEnableGoogleDrive.Checked = AppHelper.Application.GDriveEnabled;
+            chkEnableGoogleMail.Checked = AppHelper.Application.GMailEnabled;
+            chkEnableOneDrive.Checked = AppHelper.Application.OneDriveEnabled;
 
             AppHelper.Application.GDriveSettingsChanged = false;
             AppHelper.Application.GMailSettingsChanged = false;
             AppHelper.Application.OneDriveSettingsChanged = false;
 
-            RefreshSyncServicesState();
+            CheckServicesStatus();
         }
 
         private void LoadLedgerSchedulerSettings()
         {
-            cmbLedgerSchedulerStartTime.SelectedIndex = AppHelper.Application.LedgerSchedulerStartTime;
-            chkLedgerSchedulerEnabled.Checked = AppHelper.Application.LedgerSchedulerEnabled;
-            pnlLedgerScheduler.Enabled = chkLedgerSchedulerEnabled.Checked;
-            tsLedgerSchedulerInterval.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.LedgerSchedulerInterval);
+            cmbFromInit.SelectedIndex = AppHelper.Application.LedgerSchedulerStartTime;
+            chkSchedulerEnabled.Checked = AppHelper.Application.LedgerSchedulerEnabled;
+            groupLedgerScheduler.Enabled = chkSchedulerEnabled.Checked;
+            schedulerIntervalTimeSpan.TimeSpan = System.TimeSpan.FromMilliseconds(AppHelper.Application.LedgerSchedulerInterval);
             chkMonday.Checked = AppHelper.Application.LedgerSchedulerEnabledOnDays[1] == 1 ? true : false;
             chkTuesday.Checked = AppHelper.Application.LedgerSchedulerEnabledOnDays[2] == 1 ? true : false;
             chkWednesday.Checked = AppHelper.Application.LedgerSchedulerEnabledOnDays[3] == 1 ? true : false;
@@ -200,99 +184,99 @@ namespace ZaldeMex.DesktopApp.Forms
 
             AppHelper.Application.DALedgerSchedulerSettingsHasChanged = false;
 
-            RefreshLedgerSchedulerState();
+            CheckLedgerSchedulerContainer();
         }
         
         private void SetupMainTabControl()
         {
-            DevExpress.Skins.TabSkins.GetSkin(tabControlMain.LookAndFeel.ActiveLookAndFeel)[DevExpress.Skins.TabSkins.SkinTabHeader].ContentMargins.All = 5;
-            tabControlMain.LookAndFeel.UseDefaultLookAndFeel = true;
-            tabControlMain.AppearancePage.Header.BorderColor = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.Header.BackColor = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.Header.BackColor2 = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.Header.ForeColor = Color.FromArgb(164, 165, 167);
-            tabControlMain.AppearancePage.HeaderHotTracked.BorderColor = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.HeaderHotTracked.BackColor = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.HeaderHotTracked.BackColor2 = Color.FromArgb(215, 216, 219);
-            tabControlMain.AppearancePage.HeaderHotTracked.ForeColor = Color.FromArgb(164, 165, 167);
-            tabControlMain.AppearancePage.HeaderActive.BorderColor = Color.FromArgb(77, 79, 82);
-            tabControlMain.AppearancePage.HeaderActive.BackColor = Color.FromArgb(77, 79, 82);
-            tabControlMain.AppearancePage.HeaderActive.BackColor2 = Color.FromArgb(77, 79, 82);
-            tabControlMain.AppearancePage.HeaderActive.ForeColor = Color.White;
-            tabControlMain.PaintStyleName = "MyFlat";
-            tabControlMain.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
-            tabControlMain.LayoutChanged();
+            DevExpress.Skins.TabSkins.GetSkin(tabControlDigitalAccounting.LookAndFeel.ActiveLookAndFeel)[DevExpress.Skins.TabSkins.SkinTabHeader].ContentMargins.All = 5;
+            tabControlDigitalAccounting.LookAndFeel.UseDefaultLookAndFeel = true;
+            tabControlDigitalAccounting.AppearancePage.Header.BorderColor = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.Header.BackColor = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.Header.BackColor2 = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.Header.ForeColor = Color.FromArgb(164, 165, 167);
+            tabControlDigitalAccounting.AppearancePage.HeaderHotTracked.BorderColor = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.HeaderHotTracked.BackColor = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.HeaderHotTracked.BackColor2 = Color.FromArgb(215, 216, 219);
+            tabControlDigitalAccounting.AppearancePage.HeaderHotTracked.ForeColor = Color.FromArgb(164, 165, 167);
+            tabControlDigitalAccounting.AppearancePage.HeaderActive.BorderColor = Color.FromArgb(77, 79, 82);
+            tabControlDigitalAccounting.AppearancePage.HeaderActive.BackColor = Color.FromArgb(77, 79, 82);
+            tabControlDigitalAccounting.AppearancePage.HeaderActive.BackColor2 = Color.FromArgb(77, 79, 82);
+            tabControlDigitalAccounting.AppearancePage.HeaderActive.ForeColor = Color.White;
+            tabControlDigitalAccounting.PaintStyleName = "MyFlat";
+            tabControlDigitalAccounting.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
+            tabControlDigitalAccounting.LayoutChanged();
         }
 
         private void SetupSubTabControl()
         {
-            DevExpress.Skins.TabSkins.GetSkin(tabControlSub.LookAndFeel.ActiveLookAndFeel)[DevExpress.Skins.TabSkins.SkinTabHeader].ContentMargins.All = 5;
-            tabControlSub.LookAndFeel.UseDefaultLookAndFeel = true;
-            tabControlSub.AppearancePage.Header.BorderColor = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.Header.BackColor = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.Header.BackColor2 = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.Header.ForeColor = Color.FromArgb(164, 165, 167);
-            tabControlSub.AppearancePage.HeaderHotTracked.BorderColor = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.HeaderHotTracked.BackColor = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.HeaderHotTracked.BackColor2 = Color.FromArgb(215, 216, 219);
-            tabControlSub.AppearancePage.HeaderHotTracked.ForeColor = Color.FromArgb(164, 165, 167);
-            tabControlSub.AppearancePage.HeaderActive.BorderColor = Color.FromArgb(77, 79, 82);
-            tabControlSub.AppearancePage.HeaderActive.BackColor = Color.FromArgb(77, 79, 82);
-            tabControlSub.AppearancePage.HeaderActive.BackColor2 = Color.FromArgb(77, 79, 82);
-            tabControlSub.AppearancePage.HeaderActive.ForeColor = Color.White;
-            tabControlSub.PaintStyleName = "MyFlat";
-            tabControlSub.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
-            tabControlSub.LayoutChanged();
+            DevExpress.Skins.TabSkins.GetSkin(pageServices.LookAndFeel.ActiveLookAndFeel)[DevExpress.Skins.TabSkins.SkinTabHeader].ContentMargins.All = 5;
+            pageServices.LookAndFeel.UseDefaultLookAndFeel = true;
+            pageServices.AppearancePage.Header.BorderColor = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.Header.BackColor = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.Header.BackColor2 = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.Header.ForeColor = Color.FromArgb(164, 165, 167);
+            pageServices.AppearancePage.HeaderHotTracked.BorderColor = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.HeaderHotTracked.BackColor = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.HeaderHotTracked.BackColor2 = Color.FromArgb(215, 216, 219);
+            pageServices.AppearancePage.HeaderHotTracked.ForeColor = Color.FromArgb(164, 165, 167);
+            pageServices.AppearancePage.HeaderActive.BorderColor = Color.FromArgb(77, 79, 82);
+            pageServices.AppearancePage.HeaderActive.BackColor = Color.FromArgb(77, 79, 82);
+            pageServices.AppearancePage.HeaderActive.BackColor2 = Color.FromArgb(77, 79, 82);
+            pageServices.AppearancePage.HeaderActive.ForeColor = Color.White;
+            pageServices.PaintStyleName = "MyFlat";
+            pageServices.ShowTabHeader = DevExpress.Utils.DefaultBoolean.False;
+            pageServices.LayoutChanged();
         }
 
         private void UpdateMainTabButtons()
         {
-            XtraTabPage selectedTabPage = tabControlMain.SelectedTabPage;
-            btnTabMain1.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabMain1.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabMain1.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            btnTabMain2.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabMain2.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabMain2.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            btnTabMain3.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabMain3.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabMain3.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            btnTabMain4.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabMain4.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabMain4.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            if (selectedTabPage == tabPageMain1) { btnTabMain1.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnTabMain1.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnTabMain1.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
-            if (selectedTabPage == tabPageMain2) { btnTabMain2.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnTabMain2.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnTabMain2.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
-            if (selectedTabPage == tabPageMain3) { btnTabMain3.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnTabMain3.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnTabMain3.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
-            if (selectedTabPage == tabPageMain4) { btnTabMain4.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnTabMain4.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnTabMain4.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
+            XtraTabPage selectedTabPage = tabControlDigitalAccounting.SelectedTabPage;
+            btnTransferToLedger.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnTransferToLedger.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnTransferToLedger.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnLedgerScheduler.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnLedgerScheduler.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnLedgerScheduler.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnSyncServices.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnSyncServices.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnSyncServices.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnLogs.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnLogs.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnLogs.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            if (selectedTabPage == tabTransferLedger) { btnTransferToLedger.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnTransferToLedger.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnTransferToLedger.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
+            if (selectedTabPage == tabLedgerScheduler) { btnLedgerScheduler.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnLedgerScheduler.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnLedgerScheduler.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
+            if (selectedTabPage == tabPageServices) { btnSyncServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnSyncServices.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnSyncServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
+            if (selectedTabPage == tabLog) { btnLogs.Appearance.ForeColor = Color.FromArgb(255, 255, 255); btnLogs.Appearance.BackColor = Color.FromArgb(77, 79, 82); btnLogs.Appearance.BackColor2 = Color.FromArgb(77, 79, 82); }
         }
 
         private void UpdateSubTabButtons()
         {
-            XtraTabPage selectedTabPage = tabControlSub.SelectedTabPage;
-            btnTabSub1.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabSub1.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabSub1.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            btnTabSub2.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            btnTabSub2.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            btnTabSub2.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
-            pnlTabSub2.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
-            pnlTabSub2.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            pnlTabSub2.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            XtraTabPage selectedTabPage = pageServices.SelectedTabPage;
+            btnGoogleServices.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnGoogleServices.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnGoogleServices.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnMicrosoftServices.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            btnMicrosoftServices.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnMicrosoftServices.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            panelMsServices.Appearance.ForeColor = Color.FromArgb(164, 165, 167);
+            panelMsServices.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            panelMsServices.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
 
-            if (selectedTabPage == tabPageSub1)
+            if (selectedTabPage == tabServicesGoogle)
             {
-                btnTabSub1.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
-                btnTabSub1.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-                btnTabSub1.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+                btnGoogleServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
+                btnGoogleServices.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+                btnGoogleServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
             }
-            if (selectedTabPage == tabPageSub2)
+            if (selectedTabPage == tabServicesMicrosoft)
             {
-                btnTabSub2.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
-                btnTabSub2.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-                btnTabSub2.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
-                pnlTabSub2.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
-                pnlTabSub2.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-                pnlTabSub2.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+                btnMicrosoftServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
+                btnMicrosoftServices.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+                btnMicrosoftServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+                panelMsServices.Appearance.ForeColor = Color.FromArgb(255, 255, 255);
+                panelMsServices.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+                panelMsServices.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
 
             }
         }

@@ -15,11 +15,9 @@ using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
 using Calnenia.API.Digital.Models;
 using Newtonsoft.Json;
-using Fenvovia.Libs.Base.Enums;
 using EvriVex;
 using EvriVex.Helpers;
 using EvriVex.ModelObjects;
-using EvriVex.Obj.PublicKeys;
 using System;
 using System.Windows.Forms;
 using CheckButton = DevExpress.XtraEditors.CheckButton;
@@ -30,41 +28,41 @@ namespace ZaldeMex.DesktopApp.Forms
     {
         private void InitializeTasksGrid()
         {
-            if (tasksGrid.DataSource != null)
+            if (gridControlTaskLogger.DataSource != null)
             {
                 return;
             }
 
-            tasksGrid.BeginInit();
-            tasksGrid.BeginUpdate();
-            tasksView.BeginInit();
-            tasksView.BeginUpdate();
+            gridControlTaskLogger.BeginInit();
+            gridControlTaskLogger.BeginUpdate();
+            gridViewTaskLogger.BeginInit();
+            gridViewTaskLogger.BeginUpdate();
             try
             {
-                tasksView.OptionsBehavior.AutoPopulateColumns = false;
-                tasksView.OptionsBehavior.Editable = false;
-                tasksView.OptionsBehavior.ReadOnly = true;
-                tasksView.OptionsBehavior.AllowAddRows = DefaultBoolean.False;
-                tasksView.OptionsBehavior.AllowDeleteRows = DefaultBoolean.False;
-                tasksView.OptionsView.NewItemRowPosition = NewItemRowPosition.None;
-                tasksView.OptionsView.ShowAutoFilterRow = false;
-                tasksView.OptionsView.ShowButtonMode = ShowButtonModeEnum.ShowOnlyInEditor;
-                tasksView.OptionsView.ShowFilterPanelMode = ShowFilterPanelMode.Never;
-                tasksView.OptionsView.ShowFooter = false;
-                tasksView.OptionsView.ShowGroupPanel = false;
-                tasksView.OptionsView.ShowIndicator = true;
-                tasksView.OptionsCustomization.AllowColumnMoving = false;
-                tasksView.OptionsCustomization.AllowColumnResizing = true;
-                tasksView.OptionsCustomization.AllowGroup = false;
-                tasksView.OptionsCustomization.AllowSort = true;
-                tasksView.OptionsCustomization.AllowQuickHideColumns = false;
-                tasksView.OptionsSelection.EnableAppearanceFocusedCell = false;
-                tasksView.OptionsSelection.EnableAppearanceFocusedRow = false;
-                tasksView.OptionsView.ColumnAutoWidth = false;
-                tasksView.OptionsView.AnimationType = GridAnimationType.AnimateAllContent;
-                tasksView.OptionsDetail.ShowDetailTabs = true;
-                tasksView.OptionsDetail.AllowOnlyOneMasterRowExpanded = true;
-                tasksView.OptionsDetail.AllowExpandEmptyDetails = true;
+                gridViewTaskLogger.OptionsBehavior.AutoPopulateColumns = false;
+                gridViewTaskLogger.OptionsBehavior.Editable = false;
+                gridViewTaskLogger.OptionsBehavior.ReadOnly = true;
+                gridViewTaskLogger.OptionsBehavior.AllowAddRows = DefaultBoolean.False;
+                gridViewTaskLogger.OptionsBehavior.AllowDeleteRows = DefaultBoolean.False;
+                gridViewTaskLogger.OptionsView.NewItemRowPosition = NewItemRowPosition.None;
+                gridViewTaskLogger.OptionsView.ShowAutoFilterRow = false;
+                gridViewTaskLogger.OptionsView.ShowButtonMode = ShowButtonModeEnum.ShowOnlyInEditor;
+                gridViewTaskLogger.OptionsView.ShowFilterPanelMode = ShowFilterPanelMode.Never;
+                gridViewTaskLogger.OptionsView.ShowFooter = false;
+                gridViewTaskLogger.OptionsView.ShowGroupPanel = false;
+                gridViewTaskLogger.OptionsView.ShowIndicator = true;
+                gridViewTaskLogger.OptionsCustomization.AllowColumnMoving = false;
+                gridViewTaskLogger.OptionsCustomization.AllowColumnResizing = true;
+                gridViewTaskLogger.OptionsCustomization.AllowGroup = false;
+                gridViewTaskLogger.OptionsCustomization.AllowSort = true;
+                gridViewTaskLogger.OptionsCustomization.AllowQuickHideColumns = false;
+                gridViewTaskLogger.OptionsSelection.EnableAppearanceFocusedCell = false;
+                gridViewTaskLogger.OptionsSelection.EnableAppearanceFocusedRow = false;
+                gridViewTaskLogger.OptionsView.ColumnAutoWidth = false;
+                gridViewTaskLogger.OptionsView.AnimationType = GridAnimationType.AnimateAllContent;
+                gridViewTaskLogger.OptionsDetail.ShowDetailTabs = true;
+                gridViewTaskLogger.OptionsDetail.AllowOnlyOneMasterRowExpanded = true;
+                gridViewTaskLogger.OptionsDetail.AllowExpandEmptyDetails = true;
 
                 RepositoryItemImageComboBox taskTypeRepo = new RepositoryItemImageComboBox();
                 taskTypeRepo.ShowDropDown = ShowDropDown.Never;
@@ -74,7 +72,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 taskTypeRepo.Items.Add("GMail", DigitalAccountingTaskTypeEnum.SyncFromGMail, 2);
                 taskTypeRepo.Items.Add("Google Drive", DigitalAccountingTaskTypeEnum.SyncFromGDrive, 3);
                 taskTypeRepo.Items.Add("One Drive", DigitalAccountingTaskTypeEnum.SyncFromΟneDrive, 4);
-                tasksGrid.RepositoryItems.Add(taskTypeRepo);
+                gridControlTaskLogger.RepositoryItems.Add(taskTypeRepo);
 
                 RepositoryItemImageComboBox taskStatusRepo = new RepositoryItemImageComboBox();
                 taskStatusRepo.ShowDropDown = ShowDropDown.Never;
@@ -83,37 +81,37 @@ namespace ZaldeMex.DesktopApp.Forms
                 taskStatusRepo.Items.Add("Σε εξέλιξη", DigitalAccountingTaskStatusEnum.Running, 1);
                 taskStatusRepo.Items.Add("Ολοκληρώθηκε", DigitalAccountingTaskStatusEnum.Completed, 2);
                 taskStatusRepo.Items.Add("Ακυρώθηκε", DigitalAccountingTaskStatusEnum.Cancelled, 3);
-                tasksGrid.RepositoryItems.Add(taskStatusRepo);
+                gridControlTaskLogger.RepositoryItems.Add(taskStatusRepo);
 
-                RepositoryItemProgressBar taskProgressRepo = new RepositoryItemProgressBar();
+                taskProgressRepo = new RepositoryItemProgressBar();
                 taskProgressRepo.PercentView = true;
                 taskProgressRepo.ShowTitle = true;
-                tasksGrid.RepositoryItems.Add(taskProgressRepo);
+                gridControlTaskLogger.RepositoryItems.Add(taskProgressRepo);
 
-                RepositoryItemMarqueeProgressBar taskMarqueeProgressRepo = new RepositoryItemMarqueeProgressBar();
+                taskMarqueeProgressRepo = new RepositoryItemMarqueeProgressBar();
                 taskMarqueeProgressRepo.ProgressAnimationMode = ProgressAnimationMode.Cycle;
                 taskMarqueeProgressRepo.MarqueeAnimationSpeed = 100;
                 taskMarqueeProgressRepo.MarqueeWidth = 60;
-                tasksGrid.RepositoryItems.Add(taskMarqueeProgressRepo);
+                gridControlTaskLogger.RepositoryItems.Add(taskMarqueeProgressRepo);
 
                 RepositoryItemCenteredTextEdit errorRepo = new RepositoryItemCenteredTextEdit();
                 errorRepo.CustomDisplayText += FormatErrorDisplayText;
-                tasksGrid.RepositoryItems.Add(errorRepo);
+                gridControlTaskLogger.RepositoryItems.Add(errorRepo);
 
-                tasksGrid.DefaultViewChanged += TasksGrid_DefaultViewChanged;
-                tasksView.CustomRowCellEdit += (sender, args) => SetTaskProgressEditor(args, taskProgressRepo, taskMarqueeProgressRepo);
-                tasksView.RowCellClick += TasksView_RowCellClick;
-                tasksView.RowClick += TasksView_RowClick;
-                tasksView.MasterRowExpanded += TasksView_MasterRowExpanded;
-                tasksView.PopupMenuShowing += TasksView_PopupMenuShowing;
+                gridControlTaskLogger.DefaultViewChanged += gvResults_CustomDrawGroupRow;
+                gridViewTaskLogger.CustomRowCellEdit += taskLoggerView_CustomRowCellEdit;
+                gridViewTaskLogger.RowCellClick += gvResults_RowCellClick;
+                gridViewTaskLogger.RowClick += gvResults_MasterRowClick;
+                gridViewTaskLogger.MasterRowExpanded += gvResults_MasterRowExpanded;
+                gridViewTaskLogger.PopupMenuShowing += columnViewSettings_PopupMenuShowing;
 
-                GridColumn taskTypeColumn = tasksView.Columns.AddVisible("TaskType", "Εργασία");
+                GridColumn taskTypeColumn = gridViewTaskLogger.Columns.AddVisible("TaskType", "Εργασία");
                 taskTypeColumn.ColumnEdit = taskTypeRepo;
                 taskTypeColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 taskTypeColumn.OptionsColumn.AllowSize = false;
                 taskTypeColumn.Width = 150;
 
-                GridColumn hasErrorColumn = tasksView.Columns.AddVisible("HasError", "Σφάλμα");
+                GridColumn hasErrorColumn = gridViewTaskLogger.Columns.AddVisible("HasError", "Σφάλμα");
                 hasErrorColumn.DisplayFormat.FormatType = FormatType.None;
                 hasErrorColumn.OptionsColumn.AllowSort = DefaultBoolean.True;
                 hasErrorColumn.OptionsColumn.ShowCaption = false;
@@ -121,56 +119,56 @@ namespace ZaldeMex.DesktopApp.Forms
                 hasErrorColumn.Width = 24;
                 hasErrorColumn.ColumnEdit = errorRepo;
 
-                GridColumn errorColumn = tasksView.Columns.AddField("Error");
+                GridColumn errorColumn = gridViewTaskLogger.Columns.AddField("Error");
                 errorColumn.Caption = "Σφάλμα";
                 errorColumn.Visible = false;
 
-                GridColumn scheduledColumn = tasksView.Columns.AddVisible("Scheduled", "Χρονοπρογ/μένη");
+                GridColumn scheduledColumn = gridViewTaskLogger.Columns.AddVisible("Scheduled", "Χρονοπρογ/μένη");
                 scheduledColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 scheduledColumn.OptionsColumn.AllowSize = false;
                 scheduledColumn.Width = 90;
 
-                GridColumn statusColumn = tasksView.Columns.AddVisible("Status", "Κατάσταση");
+                GridColumn statusColumn = gridViewTaskLogger.Columns.AddVisible("Status", "Κατάσταση");
                 statusColumn.ColumnEdit = taskStatusRepo;
                 statusColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 statusColumn.OptionsColumn.AllowSize = false;
                 statusColumn.Width = 100;
 
-                GridColumn progressColumn = tasksView.Columns.AddVisible("Progress", "Πρόοδος");
+                GridColumn progressColumn = gridViewTaskLogger.Columns.AddVisible("Progress", "Πρόοδος");
                 progressColumn.ColumnEdit = taskProgressRepo;
                 progressColumn.OptionsFilter.AllowFilter = false;
                 progressColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 progressColumn.OptionsColumn.AllowSize = false;
                 progressColumn.Width = 60;
 
-                GridColumn durationColumn = tasksView.Columns.AddVisible("DurationDisplay", "Διάρκεια");
+                GridColumn durationColumn = gridViewTaskLogger.Columns.AddVisible("DurationDisplay", "Διάρκεια");
                 durationColumn.DisplayFormat.FormatType = FormatType.DateTime;
                 durationColumn.DisplayFormat.FormatString = "HH:mm:ss";
                 durationColumn.OptionsColumn.AllowSize = false;
                 durationColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 durationColumn.Width = 60;
 
-                GridColumn startedColumn = tasksView.Columns.AddVisible("StartedDisplay", "Ξεκίνησε");
+                GridColumn startedColumn = gridViewTaskLogger.Columns.AddVisible("StartedDisplay", "Ξεκίνησε");
                 startedColumn.DisplayFormat.FormatString = "dd/MM/yyyy h:mm:ss tt";
                 startedColumn.DisplayFormat.FormatType = FormatType.DateTime;
                 startedColumn.OptionsColumn.AllowSort = DefaultBoolean.False;
                 startedColumn.OptionsColumn.AllowSize = false;
                 startedColumn.Width = 125;
 
-                tasksGrid.DataSource = DigitalAccountingLogger.Get().Tasks;
+                gridControlTaskLogger.DataSource = DigitalAccountingLogger.Get().Tasks;
             }
             finally
             {
-                tasksView.EndUpdate();
-                tasksView.EndInit();
-                tasksGrid.EndUpdate();
-                tasksGrid.EndInit();
+                gridViewTaskLogger.EndUpdate();
+                gridViewTaskLogger.EndInit();
+                gridControlTaskLogger.EndUpdate();
+                gridControlTaskLogger.EndInit();
             }
 
-            tasksContainer.Dock = DockStyle.Fill;
-            tasksContainer.Visible = true;
-            tasksView.BeginDataUpdate();
-            DigitalAccountingLogger.Get().FillTasks(OnTasksFilled);
+            gridProgressPanel.Dock = DockStyle.Fill;
+            gridProgressPanel.Visible = true;
+            gridViewTaskLogger.BeginDataUpdate();
+            DigitalAccountingLogger.Get().FillTasks(bBackupDB_UpdateFinished);
         }
 
         private void UpdateGoogleServices(bool saveSettings = true)
@@ -178,12 +176,12 @@ namespace ZaldeMex.DesktopApp.Forms
             bool connected = AppHelper.Application.GoogleAuthHelper.IsConnected();
             if (saveSettings)
             {
-                AppHelper.Application.GDriveEnabled = gDriveEnabledCheck.Checked & connected;
-                AppHelper.Application.GMailEnabled = gMailEnabledCheck.Checked & connected;
+                AppHelper.Application.GDriveEnabled = chkEnableGoogleDrive.Checked & connected;
+                AppHelper.Application.GMailEnabled = chkEnableGoogleMail.Checked & connected;
                 AppHelper.Application.SetSyncServicesSettings();
                 LoadSyncServicesSettings();
             }
-            RefreshSyncServicesState();
+            CheckServicesStatus();
         }
 
         private void UpdateMicrosoftServices(bool saveSettings = true)
@@ -191,22 +189,22 @@ namespace ZaldeMex.DesktopApp.Forms
             bool connected = AppHelper.Application.MicrosoftAuthHelper.IsConnected();
             if (saveSettings)
             {
-                AppHelper.Application.OneDriveEnabled = oneDriveEnabledCheck.Checked & connected;
+                AppHelper.Application.OneDriveEnabled = chkEnableOneDrive.Checked & connected;
                 AppHelper.Application.SetSyncServicesSettings();
                 LoadSyncServicesSettings();
             }
-            RefreshSyncServicesState();
+            CheckServicesStatus();
         }
 
         private void GoogleConnectButton_Click(object sender, EventArgs e)
         {
-            RefreshSyncServicesState();
+            CheckServicesStatus();
             if (!AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning() && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning())
             {
                 if (!AppHelper.Application.GoogleAuthHelper.IsConnected())
                 {
-                    googleConnectButton.Enabled = false;
-                    AppHelper.Application.GoogleAuthHelper.Connect(OnGoogleConnected);
+                    btnConnectGoogleAccount.Enabled = false;
+                    AppHelper.Application.GoogleAuthHelper.Connect(bFixDB_UpdateFinished);
                     return;
                 }
                 if (DXMessageBox.Show("Θέλετε να αποσυνδεθείτε από τις υπηρεσίες της Google;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
@@ -223,34 +221,34 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void SaveSyncSettingsButton_Click(object sender, EventArgs e)
         {
-            AppHelper.Application.GDriveDigitalFolder = !gDriveFolderEdit.Text.Equals(string.Empty) ? gDriveFolderEdit.Text : "digital";
-            AppHelper.Application.GMailDigitalFolder = !gMailFolderEdit.Text.Equals(string.Empty) ? gMailFolderEdit.Text : "digital";
-            AppHelper.Application.OneDriveDigitalFolder = !oneDriveFolderEdit.Text.Equals(string.Empty) ? oneDriveFolderEdit.Text : "digital";
-            AppHelper.Application.GDriveEnabled = gDriveEnabledCheck.Checked;
-            AppHelper.Application.GDriveInterval = gDriveIntervalEdit.TimeSpan.TotalMilliseconds >= 60000d ? gDriveIntervalEdit.TimeSpan.TotalMilliseconds : 60000d;
-            AppHelper.Application.GMailEnabled = gMailEnabledCheck.Checked;
-            AppHelper.Application.GMailInterval = gMailIntervalEdit.TimeSpan.TotalMilliseconds >= 60000d ? gMailIntervalEdit.TimeSpan.TotalMilliseconds : 60000d;
-            AppHelper.Application.OneDriveEnabled = oneDriveEnabledCheck.Checked;
-            AppHelper.Application.OneDriveInterval = oneDriveIntervalEdit.TimeSpan.TotalMilliseconds >= 60000d ? oneDriveIntervalEdit.TimeSpan.TotalMilliseconds : 60000d;
+            AppHelper.Application.GDriveDigitalFolder = !edtGDriveDigitalFolder.Text.Equals(string.Empty) ? edtGDriveDigitalFolder.Text : "digital";
+            AppHelper.Application.GMailDigitalFolder = !edtGMailDigitalFolder.Text.Equals(string.Empty) ? edtGMailDigitalFolder.Text : "digital";
+            AppHelper.Application.OneDriveDigitalFolder = !edtOneDriveDigitalFolder.Text.Equals(string.Empty) ? edtOneDriveDigitalFolder.Text : "digital";
+            AppHelper.Application.GDriveEnabled = chkEnableGoogleDrive.Checked;
+            AppHelper.Application.GDriveInterval = gDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds >= 60000d ? gDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds : 60000d;
+            AppHelper.Application.GMailEnabled = chkEnableGoogleMail.Checked;
+            AppHelper.Application.GMailInterval = gMailIntervalTimeSpan.TimeSpan.TotalMilliseconds >= 60000d ? gMailIntervalTimeSpan.TimeSpan.TotalMilliseconds : 60000d;
+            AppHelper.Application.OneDriveEnabled = chkEnableOneDrive.Checked;
+            AppHelper.Application.OneDriveInterval = oneDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds >= 60000d ? oneDriveIntervalTimeSpan.TimeSpan.TotalMilliseconds : 60000d;
             AppHelper.Application.SetSyncServicesSettings();
             DXMessageBox.Show("Όλες οι ρυθμίσεις αποθηκεύτηκαν με επιτυχία", "Επιτυχής αποθήκευση", MessageBoxButtons.OK);
-            saveSyncSettingsButton.Enabled = false;
-            RefreshSyncServicesState();
+            btnSettingsSave.Enabled = false;
+            CheckServicesStatus();
         }
 
         private void GDriveSyncButton_Click(object sender, EventArgs e)
         {
             if (AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning())
             {
-                gDriveSyncButton.Enabled = false;
-                gDriveSyncButton.Text = "Περιμένετε...";
+                btnStartStopGDrive.Enabled = false;
+                btnStartStopGDrive.Text = "Περιμένετε...";
                 if (DXMessageBox.Show("Θέλετε να κάνετε διακοπή του συγχρονισμού με Google Drive;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
                 {
                     AppHelper.Application.DigitalAccountingManager.StopGDriveWorker();
                     return;
                 }
-                gDriveSyncButton.Enabled = true;
-                gDriveSyncButton.Text = "Διακοπή";
+                btnStartStopGDrive.Enabled = true;
+                btnStartStopGDrive.Text = "Διακοπή";
                 return;
             }
             AppHelper.Application.DigitalAccountingManager.StartGDriveWorker(true);
@@ -260,15 +258,15 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             if (AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning())
             {
-                gMailSyncButton.Enabled = false;
-                gMailSyncButton.Text = "Περιμένετε...";
+                btnStartStopGMail.Enabled = false;
+                btnStartStopGMail.Text = "Περιμένετε...";
                 if (DXMessageBox.Show("Θέλετε να κάνετε διακοπή του συγχρονισμού με Google Mail;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
                 {
                     AppHelper.Application.DigitalAccountingManager.StopGMailWorker();
                     return;
                 }
-                gMailSyncButton.Enabled = true;
-                gMailSyncButton.Text = "Διακοπή";
+                btnStartStopGMail.Enabled = true;
+                btnStartStopGMail.Text = "Διακοπή";
                 return;
             }
             AppHelper.Application.DigitalAccountingManager.StartGMailWorker(true);
@@ -276,18 +274,18 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void SaveLedgerSchedulerButton_Click(object sender, EventArgs e)
         {
-            AppHelper.Application.LedgerSchedulerStartTime = ledgerStartTimeCombo.SelectedIndex;
-            AppHelper.Application.LedgerSchedulerEnabled = ledgerSchedulerEnabledCheck.Checked;
-            AppHelper.Application.LedgerSchedulerInterval = ledgerIntervalEdit.TimeSpan.TotalMilliseconds;
+            AppHelper.Application.LedgerSchedulerStartTime = cmbFromInit.SelectedIndex;
+            AppHelper.Application.LedgerSchedulerEnabled = chkSchedulerEnabled.Checked;
+            AppHelper.Application.LedgerSchedulerInterval = schedulerIntervalTimeSpan.TimeSpan.TotalMilliseconds;
             AppHelper.Application.LedgerSchedulerEnabledOnDays = new int[]
             {
-                ledgerDay1Check.Checked ? 1 : 0,
-                ledgerDay2Check.Checked ? 1 : 0,
-                ledgerDay3Check.Checked ? 1 : 0,
-                ledgerDay4Check.Checked ? 1 : 0,
-                ledgerDay5Check.Checked ? 1 : 0,
-                ledgerDay6Check.Checked ? 1 : 0,
-                ledgerDay7Check.Checked ? 1 : 0
+                chkSunday.Checked ? 1 : 0,
+                chkMonday.Checked ? 1 : 0,
+                chkTuesday.Checked ? 1 : 0,
+                chkWednesday.Checked ? 1 : 0,
+                chkThursday.Checked ? 1 : 0,
+                chkFriday.Checked ? 1 : 0,
+                chkSaturday.Checked ? 1 : 0
             };
             AppHelper.Application.SetLedgerSchedulerSettings();
             if (AppHelper.Application.LedgerSchedulerEnabled)
@@ -300,7 +298,7 @@ namespace ZaldeMex.DesktopApp.Forms
             }
             AppHelper.Application.DALedgerSchedulerSettingsHasChanged = false;
             DXMessageBox.Show("Όλες οι ρυθμίσεις αποθηκεύτηκαν με επιτυχία", "Επιτυχής αποθήκευση", MessageBoxButtons.OK);
-            saveLedgerSchedulerButton.Enabled = false;
+            btnSchedulerSettingsSave.Enabled = false;
         }
 
         private void MicrosoftConnectButton_Click(object sender, EventArgs e)
@@ -309,8 +307,8 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 if (!AppHelper.Application.MicrosoftAuthHelper.IsConnected())
                 {
-                    microsoftConnectButton.Enabled = false;
-                    AppHelper.Application.MicrosoftAuthHelper.Connect(OnMicrosoftConnected, 120000);
+                    btnConnectMicrosoftAccount.Enabled = false;
+                    AppHelper.Application.MicrosoftAuthHelper.Connect(bHealthCheck_UpdateFinished, 120000);
                     return;
                 }
                 if (DXMessageBox.Show("Θέλετε να αποσυνδεθείτε από τις υπηρεσίες της Microsoft;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
@@ -329,15 +327,15 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             if (AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning())
             {
-                oneDriveSyncButton.Enabled = false;
-                oneDriveSyncButton.Text = "Περιμένετε...";
+                btnStartStopOneDrive.Enabled = false;
+                btnStartStopOneDrive.Text = "Περιμένετε...";
                 if (DXMessageBox.Show("Θέλετε να κάνετε διακοπή του συγχρονισμού με One Drive;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
                 {
                     AppHelper.Application.DigitalAccountingManager.StopOneDriveWorker();
                     return;
                 }
-                oneDriveSyncButton.Enabled = true;
-                oneDriveSyncButton.Text = "Διακοπή";
+                btnStartStopOneDrive.Enabled = true;
+                btnStartStopOneDrive.Text = "Διακοπή";
                 return;
             }
             AppHelper.Application.DigitalAccountingManager.StartOneDriveWorker(true);
@@ -345,40 +343,40 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void FirstPageNavigation_Click(object sender, EventArgs e)
         {
-            if (mainTabControl.SelectedTabPage != firstTabPage)
+            if (tabControlDigitalAccounting.SelectedTabPage != tabTransferLedger)
             {
-                SwitchPage(ShowFirstTabPage, null);
+                ConfirmDiscardChanges(bMaintenance_UpdateStarted, null);
             }
         }
 
         private void SecondPageNavigation_Click(object sender, EventArgs e)
         {
-            if (mainTabControl.SelectedTabPage != secondTabPage)
+            if (tabControlDigitalAccounting.SelectedTabPage != tabLedgerScheduler)
             {
-                SwitchPage(ShowSecondTabPage, null);
+                ConfirmDiscardChanges(bPrintouts_UpdateStarted, null);
             }
         }
 
         private void ThirdPageNavigation_Click(object sender, EventArgs e)
         {
-            if (mainTabControl.SelectedTabPage != thirdTabPage)
+            if (tabControlDigitalAccounting.SelectedTabPage != tabPageServices)
             {
-                SwitchPage(ShowThirdTabPage, null);
+                ConfirmDiscardChanges(bMessages_UpdateStarted, null);
             }
         }
 
         private void FourthPageNavigation_Click(object sender, EventArgs e)
         {
-            if (mainTabControl.SelectedTabPage != fourthTabPage)
+            if (tabControlDigitalAccounting.SelectedTabPage != tabLog)
             {
-                SwitchPage(ShowFourthTabPage, null);
+                ConfirmDiscardChanges(bResults_UpdateStarted, null);
             }
         }
 
         private void GoogleSettingsItem_Click(object sender, EventArgs e)
         {
-            settingsTabControl.SelectedTabPage = googleSettingsTabPage;
-            ShowSettings();
+            pageServices.SelectedTabPage = tabServicesGoogle;
+            UpdateSubTabButtons();
             if (!AppHelper.Application.DigitalAccountingManager.GDriveWorkerIsRunning() && !AppHelper.Application.DigitalAccountingManager.GMailWorkerIsRunning())
             {
                 UpdateGoogleServices(false);
@@ -387,8 +385,8 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void MicrosoftSettingsItem_Click(object sender, EventArgs e)
         {
-            settingsTabControl.SelectedTabPage = microsoftSettingsTabPage;
-            ShowSettings();
+            pageServices.SelectedTabPage = tabServicesMicrosoft;
+            UpdateSubTabButtons();
             if (!AppHelper.Application.DigitalAccountingManager.OneDriveWorkerIsRunning())
             {
                 UpdateMicrosoftServices(false);
@@ -398,7 +396,7 @@ namespace ZaldeMex.DesktopApp.Forms
         private void LedgerSchedulerSetting_Changed(object sender, EventArgs e)
         {
             AppHelper.Application.DALedgerSchedulerSettingsHasChanged = true;
-            RefreshLedgerSchedulerState();
+            CheckLedgerSchedulerContainer();
         }
 
         private void SyncSettingA_Changed(object sender, EventArgs e)
@@ -415,14 +413,14 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void GDriveEnabledCheck_CheckedChanged(object sender, EventArgs e)
         {
-            AppHelper.Application.GDriveSettingsChanged = gDriveSettingsPanel.Enabled != gDriveEnabledCheck.Checked;
-            RefreshSyncServicesState();
+            AppHelper.Application.GDriveSettingsChanged = groupGoogleDrive.Enabled != chkEnableGoogleDrive.Checked;
+            CheckServicesStatus();
         }
 
         private void GMailEnabledCheck_CheckedChanged(object sender, EventArgs e)
         {
-            AppHelper.Application.GMailSettingsChanged = gMailSettingsPanel.Enabled != gMailEnabledCheck.Checked;
-            RefreshSyncServicesState();
+            AppHelper.Application.GMailSettingsChanged = groupGoogleMail.Enabled != chkEnableGoogleMail.Checked;
+            CheckServicesStatus();
         }
     }
 }
