@@ -204,7 +204,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 if (!AppHelper.Application.GoogleAuthHelper.IsConnected())
                 {
                     btnConnectGoogleAccount.Enabled = false;
-                    AppHelper.Application.GoogleAuthHelper.Connect(bFixDB_UpdateFinished);
+                    AppHelper.Application.GoogleAuthHelper.Connect(connected => Util.ExecuteOnMainThread(d => bFixDB_UpdateFinished()));
                     return;
                 }
                 if (DXMessageBox.Show("Θέλετε να αποσυνδεθείτε από τις υπηρεσίες της Google;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
@@ -308,7 +308,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 if (!AppHelper.Application.MicrosoftAuthHelper.IsConnected())
                 {
                     btnConnectMicrosoftAccount.Enabled = false;
-                    AppHelper.Application.MicrosoftAuthHelper.Connect(bHealthCheck_UpdateFinished, 120000);
+                    AppHelper.Application.MicrosoftAuthHelper.Connect(connected => Util.ExecuteOnMainThread(d => bHealthCheck_UpdateFinished()), 120000);
                     return;
                 }
                 if (DXMessageBox.Show("Θέλετε να αποσυνδεθείτε από τις υπηρεσίες της Microsoft;", "Επιβεβαίωση", MessageBoxButtons.YesNo) != DialogResult.No)
