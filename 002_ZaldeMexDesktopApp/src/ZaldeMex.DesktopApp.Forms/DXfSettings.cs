@@ -10,7 +10,6 @@ namespace ZaldeMex.DesktopApp.Forms
     public partial class DXfSettings : DevExpress.XtraBars.Ribbon.RibbonForm
     {
         private int step = 1;
-        private System.ComponentModel.IContainer components;
         private DevExpress.XtraTab.XtraTabControl tabControl;
         private DevExpress.XtraTab.XtraTabPage tabPage1;
         private SimpleButton simpleButton1;
@@ -29,72 +28,31 @@ namespace ZaldeMex.DesktopApp.Forms
         private TableLayoutPanel tableLayoutPanel2;
         private TableLayoutPanel tableLayoutPanel3;
         private LabelControl labelControl5;
-        private Panel panel1;
-        private Panel panel2;
-        private TableLayoutPanel tableLayoutPanel4;
-        private Panel panel3;
-        private Panel panel4;
-        private TableLayoutPanel tableLayoutPanel5;
-        private SimpleButton simpleButton3;
-        private SimpleButton simpleButton4;
-        private TableLayoutPanel tableLayoutPanel6;
         private LabelControl labelControl6;
-        private Panel panel5;
         private Label label1;
         private LabelControl labelControl7;
-        private TextEdit textEdit5;
         private Panel panel6;
         private Label label2;
         private Label label3;
         private LabelControl labelControl8;
         private LabelControl labelControl9;
-        private TextEdit textEdit6;
-        private TextEdit textEdit7;
         private LabelControl labelControl10;
-        private TextEdit textEdit8;
-        private TextEdit textEdit9;
-        private TextEdit textEdit10;
         private LabelControl labelControl11;
         private LabelControl labelControl12;
         private LabelControl labelControl13;
-        private TextEdit textEdit11;
-        private TextEdit textEdit12;
         private LabelControl labelControl14;
         private LabelControl labelControl15;
-        private TableLayoutPanel tableLayoutPanel7;
         private Label label4;
-        private CheckBox autoRunCheckBox;
-        private ComboBox priorityComboBox;
-        private TableLayoutPanel scheduledPeriodTableLayoutPanel;
-        private ComboBox elsePriorityComboBox;
-        private Label label5;
-        private Label label6;
-        private Label label7;
-        private ComboBox toTimeComboBox;
-        private ComboBox fromTimeComboBox;
         private Label label8;
         private Panel panel7;
-        private Label priorityLabel;
         private Panel panel8;
-        private RadioButton scheduledRadioButton;
-        private RadioButton idleBelowNormalRadioButton;
-        private RadioButton belowNormalRadioButton;
-        private Label priorityDescriptionLabel;
-        private ComboBox periodStartComboBox;
         private Label label10;
         private Label label11;
         private Panel panel9;
-        private ComboBox initSyncTimeComboBox;
-        private CheckBox initSyncCheckBox;
-        private CheckBox ignoreInitSyncCheckBox;
         private Label label12;
-        private TextEdit textEdit13;
         private LabelControl labelControl16;
-        private TextEdit textEdit14;
         private LabelControl labelControl17;
-        private TextEdit textEdit15;
         private LabelControl labelControl18;
-        private TextEdit textEdit16;
         private LabelControl labelControl19;
         private Panel panel10;
         private Label label13;
@@ -109,7 +67,6 @@ namespace ZaldeMex.DesktopApp.Forms
         private PictureBox pictureBox5;
         private PictureBox pictureBox6;
         private PictureBox pictureBox7;
-        private ComboBox periodDurationComboBox;
         private Label label15;
         private TableLayoutPanel tableLayoutPanel8;
         private Panel panel13;
@@ -117,40 +74,13 @@ namespace ZaldeMex.DesktopApp.Forms
         private LabelControl labelControl22;
         private PictureEdit pictureEdit1;
         private PictureEdit pictureEdit2;
-        private PanelControl panelControl1;
-        private LabelControl settingsHeaderLabel;
-        private LabelControl notificationsHeaderLabel;
-        private LabelControl syncHeaderLabel;
         private PanelControl panelControl2;
-        private LabelControl taxSystemLabel;
         private PanelControl panelControl3;
-        private LabelControl statusLabel2;
-        private LabelControl payrollLabel;
         private PanelControl panelControl4;
-        private LabelControl statusLabel3;
-        private LabelControl accountingLabel;
-        private LabelControl statusLabel1;
-        private ComboBox yesNoComboBox3;
-        private ComboBox yesNoComboBox2;
-        private ComboBox yesNoComboBox1;
-        private SimpleButton registerButton2;
-        private SimpleButton registerButton1;
-        private SimpleButton registerButton3;
-        private PictureEdit statusPictureEdit3;
-        private PictureEdit statusPictureEdit1;
-        private PictureEdit statusPictureEdit2;
-        private TableLayoutPanel notificationsTableLayoutPanel;
         private SimpleButton simpleButton5;
         private SimpleButton simpleButton6;
         private SimpleButton simpleButton7;
         private SimpleButton simpleButton8;
-        private CheckBox generalNotificationsCheckBox;
-        private LabelControl infoLabel3;
-        private LabelControl infoLabel2;
-        private LabelControl infoLabel1;
-        private ComboBox productTypeComboBox;
-        private RadioButton idleRadioButton;
-        private ComboBox payrollTypeComboBox;
         private DevExpress.XtraScheduler.SchedulerDataStorage schedulerDataStorage;
         private Panel panel14;
         private PictureBox pictureBox8;
@@ -164,6 +94,7 @@ namespace ZaldeMex.DesktopApp.Forms
         public DXfSettings()
         {
             InitializeComponent();
+            InitializeExtendComponent();
             Enabled = false;
         }
 
@@ -179,14 +110,14 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 if (!AppHelper.Application.IsSol)
                 {
-                    payrollTypeComboBox.Visible = true;
+                    comboBoxHrmSelectApp.Visible = true;
                     InitializeSyncFromTypes();
                     LoadForms();
                     LocateDbSettings(false);
                 }
                 else
                 {
-                    productTypeComboBox.Visible = true;
+                    comboBoxSolSelectApp.Visible = true;
                     InitializeSyncProductTypes();
                     LoadFormsSol();
                     LocateDbSettingsSol(false);
@@ -205,51 +136,51 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void DXfSettings_Load(object sender, EventArgs e)
         {
-            scheduledRadioButton.Visible = false;
-            idleRadioButton.Visible = AppHelper.Application.IsSol;
-            autoRunCheckBox.Checked = AppHelper.Application.AutoRun;
-            initSyncCheckBox.Checked = AppHelper.Application.InitSync;
-            ignoreInitSyncCheckBox.Checked = AppHelper.Application.IgnoreInitSync;
-            textEdit5.TextChanged += TextChanged;
-            textEdit7.TextChanged += TextChanged;
-            textEdit6.TextChanged += TextChanged;
-            textEdit8.TextChanged += TextChanged;
-            textEdit11.TextChanged += TextChanged;
-            textEdit12.TextChanged += TextChanged;
-            textEdit9.TextChanged += TextChanged;
-            textEdit10.TextChanged += TextChanged;
-            textEdit16.TextChanged += TextChanged;
-            textEdit15.TextChanged += TextChanged;
-            textEdit14.TextChanged += TextChanged;
-            textEdit13.TextChanged += TextChanged;
-            autoRunCheckBox.CheckedChanged += TextChanged;
-            priorityComboBox.SelectedIndexChanged += TextChanged;
-            elsePriorityComboBox.SelectedIndexChanged += TextChanged;
-            periodStartComboBox.SelectedIndexChanged += TextChanged;
-            initSyncTimeComboBox.SelectedIndexChanged += TextChanged;
-            periodDurationComboBox.SelectedIndexChanged += TextChanged;
-            initSyncCheckBox.CheckedChanged += TextChanged;
-            ignoreInitSyncCheckBox.CheckedChanged += TextChanged;
+            rdbAdvanced.Visible = false;
+            rdbIdle.Visible = AppHelper.Application.IsSol;
+            chkAutoRun.Checked = AppHelper.Application.AutoRun;
+            chkInitSync.Checked = AppHelper.Application.InitSync;
+            chkIgnoreInitSync.Checked = AppHelper.Application.IgnoreInitSync;
+            txtTaxHost.TextChanged += txtHostSol_EditValueChanged;
+            txtTaxUsername.TextChanged += txtHostSol_EditValueChanged;
+            txtTaxDb.TextChanged += txtHostSol_EditValueChanged;
+            txtTaxPassword.TextChanged += txtHostSol_EditValueChanged;
+            txtLogUsername.TextChanged += txtHostSol_EditValueChanged;
+            txtLogPassword.TextChanged += txtHostSol_EditValueChanged;
+            txtLogHost.TextChanged += txtHostSol_EditValueChanged;
+            txtLogDb.TextChanged += txtHostSol_EditValueChanged;
+            txtHrmPassword1.TextChanged += txtHostSol_EditValueChanged;
+            txtHrmUsername1.TextChanged += txtHostSol_EditValueChanged;
+            txtHrmDb1.TextChanged += txtHostSol_EditValueChanged;
+            txtHrmHost1.TextChanged += txtHostSol_EditValueChanged;
+            chkAutoRun.CheckedChanged += txtHostSol_EditValueChanged;
+            cmbPriority.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            cmbPriority2.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            cmbFrom2.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            cmbFromInit.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            cmbHours.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            chkInitSync.CheckedChanged += txtHostSol_EditValueChanged;
+            chkIgnoreInitSync.CheckedChanged += txtHostSol_EditValueChanged;
 
-            fromTimeComboBox.DisplayMember = "Text";
-            fromTimeComboBox.ValueMember = "Value";
-            toTimeComboBox.DisplayMember = "Text";
-            toTimeComboBox.ValueMember = "Value";
-            periodStartComboBox.DisplayMember = "Text";
-            periodStartComboBox.ValueMember = "Value";
-            initSyncTimeComboBox.DisplayMember = "Text";
-            initSyncTimeComboBox.ValueMember = "Value";
-            periodDurationComboBox.DisplayMember = "Text";
-            periodDurationComboBox.ValueMember = "Value";
-            var data = new System.Collections.Generic.List<Data>();
-            var data2 = new System.Collections.Generic.List<Data>();
-            var data3 = new System.Collections.Generic.List<Data>();
-            var data4 = new System.Collections.Generic.List<Data>();
-            var data6 = new System.Collections.Generic.List<Data>();
-            var dataItem = new Data();
+            cmbFrom.DisplayMember = "Text";
+            cmbFrom.ValueMember = "Value";
+            cmbTo.DisplayMember = "Text";
+            cmbTo.ValueMember = "Value";
+            cmbFrom2.DisplayMember = "Text";
+            cmbFrom2.ValueMember = "Value";
+            cmbFromInit.DisplayMember = "Text";
+            cmbFromInit.ValueMember = "Value";
+            cmbHours.DisplayMember = "Text";
+            cmbHours.ValueMember = "Value";
+            var data = new System.Collections.Generic.List<ComboBoxItem>();
+            var data2 = new System.Collections.Generic.List<ComboBoxItem>();
+            var data3 = new System.Collections.Generic.List<ComboBoxItem>();
+            var data4 = new System.Collections.Generic.List<ComboBoxItem>();
+            var data6 = new System.Collections.Generic.List<ComboBoxItem>();
+            var dataItem = new ComboBoxItem();
             for (var i = 0; i < 25; i++)
             {
-                dataItem = new Data();
+                dataItem = new ComboBoxItem();
                 dataItem.Text = i < 10 ? "0" + i + ":00" : i + ":00";
                 dataItem.Value = i.ToString();
                 if (i != 24)
@@ -263,7 +194,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
             for (var i = 0; i < 8; i++)
             {
-                dataItem = new Data();
+                dataItem = new ComboBoxItem();
                 if (i > 0)
                     dataItem.Text = (i + 1) + " ώρες";
                 else
@@ -275,106 +206,106 @@ namespace ZaldeMex.DesktopApp.Forms
                 data6.Add(dataItem);
             }
 
-            fromTimeComboBox.DataSource = data;
-            toTimeComboBox.DataSource = data2;
-            periodStartComboBox.DataSource = data3;
-            initSyncTimeComboBox.DataSource = data4;
-            periodDurationComboBox.DataSource = data6;
+            cmbFrom.DataSource = data;
+            cmbTo.DataSource = data2;
+            cmbFrom2.DataSource = data3;
+            cmbFromInit.DataSource = data4;
+            cmbHours.DataSource = data6;
 
             switch (AppHelper.Application.PriorityType)
             {
                 case "1":
-                    idleBelowNormalRadioButton.Checked = false;
-                    scheduledRadioButton.Checked = false;
-                    belowNormalRadioButton.Checked = true;
-                    idleRadioButton.Checked = false;
-                    scheduledPeriodTableLayoutPanel.Visible = false;
-                    priorityDescriptionLabel.Visible = true;
-                    priorityDescriptionLabel.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
-                    periodStartComboBox.Visible = false;
-                    periodDurationComboBox.Visible = false;
-                    priorityLabel.Visible = false;
-                    priorityComboBox.Visible = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbRealTime.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 case "2":
-                    belowNormalRadioButton.Checked = false;
-                    scheduledRadioButton.Checked = false;
-                    idleBelowNormalRadioButton.Checked = true;
-                    idleRadioButton.Checked = false;
-                    scheduledPeriodTableLayoutPanel.Visible = false;
-                    priorityDescriptionLabel.Visible = true;
-                    priorityDescriptionLabel.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για μία ώρα από τις:";
-                    periodStartComboBox.Visible = true;
-                    periodDurationComboBox.Visible = true;
-                    priorityLabel.Visible = false;
-                    priorityComboBox.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbScheduler.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για μία ώρα από τις:";
+                    cmbFrom2.Visible = true;
+                    cmbHours.Visible = true;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 case "3":
-                    belowNormalRadioButton.Checked = false;
-                    idleBelowNormalRadioButton.Checked = false;
-                    scheduledRadioButton.Checked = true;
-                    idleRadioButton.Checked = false;
-                    scheduledPeriodTableLayoutPanel.Visible = true;
-                    priorityDescriptionLabel.Visible = false;
-                    periodStartComboBox.Visible = false;
-                    periodDurationComboBox.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = true;
+                    lblPriorityDescr.Visible = false;
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
                     break;
                 case "4":
-                    belowNormalRadioButton.Checked = false;
-                    idleBelowNormalRadioButton.Checked = false;
-                    scheduledRadioButton.Checked = false;
-                    idleRadioButton.Checked = true;
-                    scheduledPeriodTableLayoutPanel.Visible = false;
-                    priorityDescriptionLabel.Visible = true;
-                    priorityDescriptionLabel.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
-                    periodStartComboBox.Visible = false;
-                    periodDurationComboBox.Visible = false;
-                    priorityLabel.Visible = false;
-                    priorityComboBox.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbIdle.Checked = true;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 default:
-                    idleBelowNormalRadioButton.Checked = false;
-                    scheduledRadioButton.Checked = false;
-                    belowNormalRadioButton.Checked = true;
-                    idleRadioButton.Checked = false;
-                    scheduledPeriodTableLayoutPanel.Visible = false;
-                    priorityDescriptionLabel.Visible = true;
-                    priorityDescriptionLabel.Visible = true;
-                    priorityDescriptionLabel.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
-                    periodStartComboBox.Visible = false;
-                    periodDurationComboBox.Visible = false;
-                    priorityLabel.Visible = false;
-                    priorityComboBox.Visible = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbRealTime.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
             }
 
-            priorityComboBox.SelectedIndex = priorityComboBox.FindStringExact(GetPriority(AppHelper.Application.Priority));
-            elsePriorityComboBox.SelectedIndex = elsePriorityComboBox.FindStringExact(GetPriority(AppHelper.Application.ElsePriority));
-            fromTimeComboBox.SelectedIndex = AppHelper.Application.FromTime;
-            toTimeComboBox.SelectedIndex = AppHelper.Application.ToTime;
-            periodStartComboBox.SelectedIndex = AppHelper.Application.FromTime;
-            initSyncTimeComboBox.SelectedIndex = AppHelper.Application.FromTimeInit;
-            periodDurationComboBox.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
+            cmbPriority.SelectedIndex = cmbPriority.FindStringExact(GetPriorityDisplayName(AppHelper.Application.Priority));
+            cmbPriority2.SelectedIndex = cmbPriority2.FindStringExact(GetPriorityDisplayName(AppHelper.Application.ElsePriority));
+            cmbFrom.SelectedIndex = AppHelper.Application.FromTime;
+            cmbTo.SelectedIndex = AppHelper.Application.ToTime;
+            cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
+            cmbFromInit.SelectedIndex = AppHelper.Application.FromTimeInit;
+            cmbHours.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
 
-            fromTimeComboBox.SelectedIndexChanged += fromTimeComboBox_SelectedIndexChanged;
-            toTimeComboBox.SelectedIndexChanged += toTimeComboBox_SelectedIndexChanged;
+            cmbFrom.SelectedIndexChanged += FromTime_ValueChanged;
+            cmbTo.SelectedIndexChanged += ToTime_ValueChanged;
 
 
-            simpleButton4.Appearance.BackColor = Color.FromArgb(77, 79, 82);
-            simpleButton4.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
+            btnAppSettings.Appearance.BackColor = Color.FromArgb(77, 79, 82);
+            btnAppSettings.Appearance.BackColor2 = Color.FromArgb(77, 79, 82);
 
-            simpleButton3.Appearance.BackColor = Color.FromArgb(215, 216, 219);
-            simpleButton3.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
+            btnSystemSettings.Appearance.BackColor = Color.FromArgb(215, 216, 219);
+            btnSystemSettings.Appearance.BackColor2 = Color.FromArgb(215, 216, 219);
 
-            tableLayoutPanel7.CellPaint += tableLayoutPanel7_CellPaint;
-            scheduledPeriodTableLayoutPanel.CellPaint += SchaduledPeriod_CellPaint;
+            tableLayoutPanelSystemSettings.CellPaint += PriorityTable_CellPaint;
+            tableLayoutPanel4.CellPaint += Table_CellPaint;
 
-            label5.BackColor = Color.FromArgb(227, 227, 230);
-            label6.BackColor = Color.FromArgb(227, 227, 230);
-            label7.BackColor = Color.FromArgb(227, 227, 230);
+            lblFrom.BackColor = Color.FromArgb(227, 227, 230);
+            lblTo.BackColor = Color.FromArgb(227, 227, 230);
+            lblPriority2.BackColor = Color.FromArgb(227, 227, 230);
 
-            tableLayoutPanel6.Visible = false;
-            tableLayoutPanel7.Visible = false;
+            tableLayoutPanelAdvancedAppSettings.Visible = false;
+            tableLayoutPanelSystemSettings.Visible = false;
             InitializeSystemsPanel();
 
             AppHelper.Application.GenerateInstallationFile();
@@ -385,73 +316,73 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void InitializeSyncProductTypes()
         {
-            productTypeComboBox.DisplayMember = "Text";
-            productTypeComboBox.ValueMember = "Value";
-            var formTypes = new System.Collections.Generic.List<Data>();
-            formTypes.Add(new Data() { Text = "Calnenia Λογιστική", Value = ProductTypeEnum.Log });
-            formTypes.Add(new Data() { Text = "XLine", Value = ProductTypeEnum.XLine });
-            formTypes.Add(new Data() { Text = "SingularLogic Control", Value = ProductTypeEnum.Singular });
-            formTypes.Add(new Data() { Text = "SoftOne", Value = ProductTypeEnum.SoftOne });
-            productTypeComboBox.DataSource = formTypes;
-            productTypeComboBox.SelectedIndex = 0;
+            comboBoxSolSelectApp.DisplayMember = "Text";
+            comboBoxSolSelectApp.ValueMember = "Value";
+            var formTypes = new System.Collections.Generic.List<ComboBoxItem>();
+            formTypes.Add(new ComboBoxItem() { Text = "Calnenia Λογιστική", Value = ProductTypeEnum.Log });
+            formTypes.Add(new ComboBoxItem() { Text = "XLine", Value = ProductTypeEnum.XLine });
+            formTypes.Add(new ComboBoxItem() { Text = "SingularLogic Control", Value = ProductTypeEnum.Singular });
+            formTypes.Add(new ComboBoxItem() { Text = "SoftOne", Value = ProductTypeEnum.SoftOne });
+            comboBoxSolSelectApp.DataSource = formTypes;
+            comboBoxSolSelectApp.SelectedIndex = 0;
         }
 
         private void InitializeSyncFromTypes()
         {
-            payrollTypeComboBox.DisplayMember = "Text";
-            payrollTypeComboBox.ValueMember = "Value";
-            var formTypes = new System.Collections.Generic.List<Data>();
-            formTypes.Add(new Data() { Text = "Μισθοδοσία Calnenia", Value = ProductTypeEnum.Hrm });
-            formTypes.Add(new Data() { Text = "Μισθοδοσία Scan HRMS", Value = ProductTypeEnum.ScanHrm });
-            payrollTypeComboBox.DataSource = formTypes;
-            payrollTypeComboBox.SelectedIndex = 0;
+            comboBoxHrmSelectApp.DisplayMember = "Text";
+            comboBoxHrmSelectApp.ValueMember = "Value";
+            var formTypes = new System.Collections.Generic.List<ComboBoxItem>();
+            formTypes.Add(new ComboBoxItem() { Text = "Μισθοδοσία Calnenia", Value = ProductTypeEnum.Hrm });
+            formTypes.Add(new ComboBoxItem() { Text = "Μισθοδοσία Scan HRMS", Value = ProductTypeEnum.ScanHrm });
+            comboBoxHrmSelectApp.DataSource = formTypes;
+            comboBoxHrmSelectApp.SelectedIndex = 0;
         }
 
         private void InitializeSystemsPanel()
         {
             PrepareSystemsPanel();
-            taxSystemLabel.Text = "Tax System";
+            labelControlTaxSimple.Text = "Tax System";
             if (AppHelper.Application.IsSol)
             {
-                taxSystemLabel.Text = "Calnenia Λογιστική";
+                labelControlTaxSimple.Text = "Calnenia Λογιστική";
             }
 
-            accountingLabel.Text = "Λογιστική";
-            payrollLabel.Text = "Μισθοδοσία";
-            settingsHeaderLabel.Text = "Ρυθμίσεις";
-            notificationsHeaderLabel.Text = "Ειδοποιήσεις";
-            syncHeaderLabel.Text = "Συγχρονισμός";
-            statusLabel1.Text = "Όχι";
-            statusLabel2.Text = "Όχι";
-            statusLabel3.Text = "Όχι";
-            registerButton1.Text = "Καταχώρηση";
-            registerButton2.Text = "Καταχώρηση";
-            registerButton3.Text = "Καταχώρηση";
-            statusPictureEdit1.Visible = false;
-            statusPictureEdit2.Visible = false;
-            statusPictureEdit3.Visible = false;
-            infoLabel1.Visible = false;
-            infoLabel2.Visible = false;
-            infoLabel3.Visible = false;
-            notificationsTableLayoutPanel.Visible = true;
-            generalNotificationsCheckBox.Text = "Να λαμβάνω γενικές ειδοποιήσεις της Calnenia Net";
-            tableLayoutPanel5.Visible = false;
+            labelControlLogSimple.Text = "Λογιστική";
+            labelControlHrmSimple.Text = "Μισθοδοσία";
+            labelControlSettings.Text = "Ρυθμίσεις";
+            labelControlNotifications.Text = "Ειδοποιήσεις";
+            labelControlSync.Text = "Συγχρονισμός";
+            labelControlTaxNotifications.Text = "Όχι";
+            labelControlHrmNotifications.Text = "Όχι";
+            labelControlLogNotifications.Text = "Όχι";
+            simpleButtonTaxEntry.Text = "Καταχώρηση";
+            simpleButtonHrmEntry.Text = "Καταχώρηση";
+            simpleButtonLogEntry.Text = "Καταχώρηση";
+            pictureEditTaxEntry.Visible = false;
+            pictureEditHrmEntry.Visible = false;
+            pictureEditLogEntry.Visible = false;
+            labelControlTaxEntry.Visible = false;
+            labelControlHrmEntry.Visible = false;
+            labelControlLogEntry.Visible = false;
+            tableLayoutPanelSimpleAppsFooter.Visible = true;
+            checkBoxGeneralNotifications.Text = "Να λαμβάνω γενικές ειδοποιήσεις της Calnenia Net";
+            tableLayoutPanelFooter.Visible = false;
 
-            yesNoComboBox1.Items.AddRange(new object[] { "Ναι", "Όχι" });
-            yesNoComboBox2.Items.AddRange(new object[] { "Ναι", "Όχι" });
-            yesNoComboBox3.Items.AddRange(new object[] { "Ναι", "Όχι" });
-            yesNoComboBox1.SelectedIndex = 1;
-            yesNoComboBox2.SelectedIndex = 1;
-            yesNoComboBox3.SelectedIndex = 1;
-            yesNoComboBox1.Enabled = false;
-            yesNoComboBox2.Enabled = false;
-            yesNoComboBox3.Enabled = false;
-            yesNoComboBox1.SelectedIndexChanged += TextChanged;
-            yesNoComboBox2.SelectedIndexChanged += TextChanged;
-            yesNoComboBox3.SelectedIndexChanged += TextChanged;
+            comboBoxTaxSync.Items.AddRange(new object[] { "Ναι", "Όχι" });
+            comboBoxHrmSync.Items.AddRange(new object[] { "Ναι", "Όχι" });
+            comboBoxLogSync.Items.AddRange(new object[] { "Ναι", "Όχι" });
+            comboBoxTaxSync.SelectedIndex = 1;
+            comboBoxHrmSync.SelectedIndex = 1;
+            comboBoxLogSync.SelectedIndex = 1;
+            comboBoxTaxSync.Enabled = false;
+            comboBoxHrmSync.Enabled = false;
+            comboBoxLogSync.Enabled = false;
+            comboBoxTaxSync.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            comboBoxHrmSync.SelectedIndexChanged += txtHostSol_EditValueChanged;
+            comboBoxLogSync.SelectedIndexChanged += txtHostSol_EditValueChanged;
 
             AppHelper.Application.InitializeGeneralNotifications();
-            generalNotificationsCheckBox.Checked = AppHelper.Application.ShowGeneralNotifications;
+            checkBoxGeneralNotifications.Checked = AppHelper.Application.ShowGeneralNotifications;
         }
     }
 }
