@@ -10,13 +10,10 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Layout.ViewInfo;
 using DevExpress.XtraGrid.Views.Tile;
-using ZaldeMex.Classes;
 using ZaldeMex.DesktopApp.Classes;
-using ZaldeMex.DesktopApp.Forms.Addons;
 using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
 using ZaldeMex.DesktopApp.Properties;
-using ZaldeMex.Logic.DataSets;
 using Newtonsoft.Json;
 using Calnenia.API.Digital;
 using System.Net.Http;
@@ -33,47 +30,47 @@ namespace ZaldeMex.DesktopApp.Forms
                 AppHelper.Application.SettingsChanged = false;
             }
 
-            if (force || this.txtLogCalneniaHost.Text.Trim() == "")
+            if (force || this.txtTaxHost.Text.Trim() == "")
             {
                 try
                 {
-                    if (force || this.txtLogCalneniaHost.Text.Trim() == "")
+                    if (force || this.txtTaxHost.Text.Trim() == "")
                     {
                         var dataset = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Log);
                         if (dataset != null)
                         {
-                            this.txtLogCalneniaHost.Text = dataset.ecHost;
-                            this.txtLogCalneniaDatabase.Text = dataset.ecDatabase;
-                            this.txtLogCalneniaUsername.Text = dataset.ecUsername;
-                            this.txtLogCalneniaPassword.Text = dataset.ecPassword;
+                            this.txtTaxHost.Text = dataset.ecHost;
+                            this.txtTaxDb.Text = dataset.ecDatabase;
+                            this.txtTaxUsername.Text = dataset.ecUsername;
+                            this.txtTaxPassword.Text = dataset.ecPassword;
 
-                            this.lblDbConnection.Text = "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\nΠατήστε αποθήκευση για επιβεβαίωση.";
-                            this.lblDbConnection.ForeColor = Color.Green;
+                            this.lblTaxMsg.Text = "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\nΠατήστε αποθήκευση για επιβεβαίωση.";
+                            this.lblTaxMsg.ForeColor = Color.Green;
 
-                            this.lblTitleExtend.Text = "Έχουμε σχεδόν τελειώσει!";
-                            this.lblInfoExtend.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                            this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                            this.labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
 
-                            this.cbManualSettings.Image = Resources.CheckboxChecked;
-                            this.cbManualSettings.Tag = "CbChecked";
+                            this.pbTaxCheck.Image = Resources.CheckboxChecked;
+                            this.pbTaxCheck.Tag = "CbChecked";
 
-                            this.txtLogCalneniaHost.Enabled = true;
-                            this.txtLogCalneniaDatabase.Enabled = true;
-                            this.txtLogCalneniaUsername.Enabled = true;
-                            this.txtLogCalneniaPassword.Enabled = true;
+                            this.txtTaxHost.Enabled = true;
+                            this.txtTaxDb.Enabled = true;
+                            this.txtTaxUsername.Enabled = true;
+                            this.txtTaxPassword.Enabled = true;
 
                             TaxSettings = null;
                         }
                         else
                         {
-                            this.lblDbConnection.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
-                            this.lblDbConnection.ForeColor = Color.Red;
+                            this.lblTaxMsg.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
+                            this.lblTaxMsg.ForeColor = Color.Red;
 
                             TaxSettings = false;
                         }
 
 
-                        this.cbProductsLog.SelectedValue = ProductTypeEnum.Log;
-                        this.lblCbProduct.Text = "Calnenia Λογιστική";
+                        this.comboBoxSolSelectApp.SelectedValue = ProductTypeEnum.Log;
+                        this.lblHeaderTaxSystem.Text = "Calnenia Λογιστική";
                     }
                 }
                 catch
@@ -108,33 +105,33 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsLogExtendValid()
         {
-            if (cbManualSettings.Tag.ToString() != "CbUnchecked" && cbManualSettings.Tag.ToString() != "CbUncheckedOpen")
+            if (pbTaxCheck.Tag.ToString() != "CbUnchecked" && pbTaxCheck.Tag.ToString() != "CbUncheckedOpen")
             {
                 var localhostTo = string.Empty;
                 var messageInfo = string.Empty;
 
-                if (txtLogCalneniaHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
+                if (txtTaxHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
                 {
-                    localhostTo = txtLogCalneniaHost.Text.Trim();
-                    txtLogCalneniaHost.Text = AppHelper.LocalHostName();
-                    messageInfo += "\r\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtLogCalneniaHost.Text + "\".";
+                    localhostTo = txtTaxHost.Text.Trim();
+                    txtTaxHost.Text = AppHelper.LocalHostName();
+                    messageInfo += "\r\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtTaxHost.Text + "\".";
                 }
 
 
                 var db = new ecDbSettingModel()
                 {
-                    ecHost = txtLogCalneniaHost.Text,
-                    ecDatabase = txtLogCalneniaDatabase.Text,
-                    ecUsername = txtLogCalneniaUsername.Text,
-                    ecPassword = txtLogCalneniaPassword.Text,
-                    ecProductCode = (ProductTypeEnum)cbProductsLog.SelectedValue
+                    ecHost = txtTaxHost.Text,
+                    ecDatabase = txtTaxDb.Text,
+                    ecUsername = txtTaxUsername.Text,
+                    ecPassword = txtTaxPassword.Text,
+                    ecProductCode = (ProductTypeEnum)comboBoxSolSelectApp.SelectedValue
                 };
 
                 var l = db.ecProductCode;
-                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, active: true);
+                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, checkIfActive: true);
 
                 var msg = conn.Active;
 
@@ -142,26 +139,26 @@ namespace ZaldeMex.DesktopApp.Forms
                 switch (msg)
                 {
                     case DbConnection.ConnectionStatusEnum.WrongConnection:
-                        this.lblDbConnection.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongProduct:
-                        this.lblDbConnection.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongVersion:
-                        this.lblDbConnection.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     default:
-                        this.lblDbConnection.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Green;
+                        this.lblTaxMsg.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Green;
                         return true;
                 }
 
@@ -175,33 +172,33 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsTaxExtendValid()
         {
-            if (cbManualSettings.Tag.ToString() != "CbUnchecked" && cbManualSettings.Tag.ToString() != "CbUncheckedOpen")
+            if (pbTaxCheck.Tag.ToString() != "CbUnchecked" && pbTaxCheck.Tag.ToString() != "CbUncheckedOpen")
             {
                 var localhostTo = string.Empty;
                 var messageInfo = string.Empty;
 
-                if (txtLogCalneniaHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
+                if (txtTaxHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
                 {
-                    localhostTo = txtLogCalneniaHost.Text.Trim();
-                    txtLogCalneniaHost.Text = AppHelper.LocalHostName();
-                    messageInfo += "\r\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtLogCalneniaHost.Text + "\".";
+                    localhostTo = txtTaxHost.Text.Trim();
+                    txtTaxHost.Text = AppHelper.LocalHostName();
+                    messageInfo += "\r\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtTaxHost.Text + "\".";
                 }
 
 
                 var db = new ecDbSettingModel()
                 {
-                    ecHost = txtLogCalneniaHost.Text,
-                    ecDatabase = txtLogCalneniaDatabase.Text,
-                    ecUsername = txtLogCalneniaUsername.Text,
-                    ecPassword = txtLogCalneniaPassword.Text,
+                    ecHost = txtTaxHost.Text,
+                    ecDatabase = txtTaxDb.Text,
+                    ecUsername = txtTaxUsername.Text,
+                    ecPassword = txtTaxPassword.Text,
                     ecProductCode = ProductTypeEnum.Tax
                 };
 
                 var l = db.ecProductCode;
-                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, active: true);
+                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, checkIfActive: true);
 
                 var msg = conn.Active;
 
@@ -209,26 +206,26 @@ namespace ZaldeMex.DesktopApp.Forms
                 switch (msg)
                 {
                     case DbConnection.ConnectionStatusEnum.WrongConnection:
-                        this.lblDbConnection.Text = "Λάθος στοιχεία σύνδεσης!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Λάθος στοιχεία σύνδεσης!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongProduct:
-                        this.lblDbConnection.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongVersion:
-                        this.lblDbConnection.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Red;
+                        this.lblTaxMsg.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Red;
                         break;
 
 
                     default:
-                        this.lblDbConnection.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
-                        this.lblDbConnection.ForeColor = Color.Green;
+                        this.lblTaxMsg.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
+                        this.lblTaxMsg.ForeColor = Color.Green;
                         return true;
                 }
 
@@ -242,32 +239,32 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsExtendValid()
         {
-            if (cbExtend.Tag.ToString() != "CbUnchecked" && cbExtend.Tag.ToString() != "CbUncheckedOpen")
+            if (pbLogCheck.Tag.ToString() != "CbUnchecked" && pbLogCheck.Tag.ToString() != "CbUncheckedOpen")
             {
                 var localhostTo = string.Empty;
                 var messageInfo = string.Empty;
 
-                if (txtExtendHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
-                    txtExtendHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
-                    txtExtendHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
-                    txtExtendHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
+                if (txtLogHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+                    txtLogHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
+                    txtLogHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
+                    txtLogHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
                 {
-                    localhostTo = txtExtendHost.Text.Trim();
-                    txtExtendHost.Text = AppHelper.LocalHostName();
-                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtExtendHost.Text + "\".";
+                    localhostTo = txtLogHost.Text.Trim();
+                    txtLogHost.Text = AppHelper.LocalHostName();
+                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtLogHost.Text + "\".";
                 }
 
                 var db = new ecDbSettingModel()
                 {
-                    ecHost = txtExtendHost.Text,
-                    ecDatabase = txtExtendDatabase.Text,
-                    ecUsername = txtExtendUsername.Text,
-                    ecPassword = txtExtendPassword.Text,
+                    ecHost = txtLogHost.Text,
+                    ecDatabase = txtLogDb.Text,
+                    ecUsername = txtLogUsername.Text,
+                    ecPassword = txtLogPassword.Text,
                     ecProductCode = ProductTypeEnum.Log
                 };
 
                 var l = db.ecProductCode;
-                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, active: true);
+                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, checkIfActive: true);
 
                 var msg = conn.Active;
 
@@ -275,26 +272,26 @@ namespace ZaldeMex.DesktopApp.Forms
                 switch (msg)
                 {
                     case DbConnection.ConnectionStatusEnum.WrongConnection:
-                        this.lblExtend.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongProduct:
-                        this.lblExtend.Text = "Η βάση ανήκει σε άλλο προϊόν!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Η βάση ανήκει σε άλλο προϊόν!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongVersion:
-                        this.lblExtend.Text = "Η βάση απαιτεί αναβάθμιση!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Η βάση απαιτεί αναβάθμιση!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     default:
-                        this.lblExtend.Text = "Η σύνδεση ήταν επιτυχής!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Green;
+                        this.lblLogMsg.Text = "Η σύνδεση ήταν επιτυχής!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Green;
                         return true;
                 }
 
@@ -308,32 +305,32 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsExtendValid(ProductTypeEnum p)
         {
-            if (cbExtend.Tag.ToString() != "CbUnchecked" && cbExtend.Tag.ToString() != "CbUncheckedOpen")
+            if (pbLogCheck.Tag.ToString() != "CbUnchecked" && pbLogCheck.Tag.ToString() != "CbUncheckedOpen")
             {
                 var localhostTo = string.Empty;
                 var messageInfo = string.Empty;
 
-                if (txtLogCalneniaHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
-                    txtLogCalneniaHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
+                if (txtTaxHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
+                    txtTaxHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
                 {
-                    localhostTo = txtLogCalneniaHost.Text.Trim();
-                    txtLogCalneniaHost.Text = AppHelper.LocalHostName();
-                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtLogCalneniaHost.Text + "\".";
+                    localhostTo = txtTaxHost.Text.Trim();
+                    txtTaxHost.Text = AppHelper.LocalHostName();
+                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtTaxHost.Text + "\".";
                 }
 
                 var db = new ecDbSettingModel()
                 {
-                    ecHost = txtLogCalneniaHost.Text,
-                    ecDatabase = txtLogCalneniaDatabase.Text,
-                    ecUsername = txtLogCalneniaUsername.Text,
-                    ecPassword = txtLogCalneniaPassword.Text,
+                    ecHost = txtTaxHost.Text,
+                    ecDatabase = txtTaxDb.Text,
+                    ecUsername = txtTaxUsername.Text,
+                    ecPassword = txtTaxPassword.Text,
                     ecProductCode = p
                 };
 
                 var l = db.ecProductCode;
-                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, active: true);
+                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, checkIfActive: true);
 
                 var msg = conn.Active;
 
@@ -341,26 +338,26 @@ namespace ZaldeMex.DesktopApp.Forms
                 switch (msg)
                 {
                     case DbConnection.ConnectionStatusEnum.WrongConnection:
-                        this.lblExtend.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Λάθος στοιχεία σύνδεσης!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongProduct:
-                        this.lblExtend.Text = "Η βάση ανήκει σε άλλο προϊόν!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Η βάση ανήκει σε άλλο προϊόν!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongVersion:
-                        this.lblExtend.Text = "Η βάση απαιτεί αναβάθμιση!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Red;
+                        this.lblLogMsg.Text = "Η βάση απαιτεί αναβάθμιση!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Red;
                         break;
 
 
                     default:
-                        this.lblExtend.Text = "Η σύνδεση ήταν επιτυχής!"+ messageInfo;
-                        this.lblExtend.ForeColor = Color.Green;
+                        this.lblLogMsg.Text = "Η σύνδεση ήταν επιτυχής!"+ messageInfo;
+                        this.lblLogMsg.ForeColor = Color.Green;
                         return true;
                 }
 
@@ -376,21 +373,21 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             if (this.TaxSettings.HasValue)
             {
-                this.TaxSettingsTrue.Visible = this.TaxSettings.Value;
-                this.TaxSettingsFalse.Visible = !this.TaxSettings.Value;
+                this.pictureEditTaxEntry.Visible = this.TaxSettings.Value;
+                this.simpleButtonTaxEntry.Visible = !this.TaxSettings.Value;
             }
             else
             {
-                this.TaxSettingsFalse.Visible = false;
+                this.simpleButtonTaxEntry.Visible = false;
             }
 
-            this.SettingsFlows.Enabled = true;
-            if((string)this.cbManualSettings.Tag == "CbChecked")
-                this.SettingsFlows.SelectedIndex = 0;
+            this.comboBoxTaxSync.Enabled = true;
+            if((string)this.pbTaxCheck.Tag == "CbChecked")
+                this.comboBoxTaxSync.SelectedIndex = 0;
             else
-                this.SettingsFlows.SelectedIndex = 1;
+                this.comboBoxTaxSync.SelectedIndex = 1;
 
-            this.lblTaxSettings.Text = (this.TaxSettings.HasValue && this.TaxSettings.Value) ? "Ναι" : "Όχι";
+            this.labelControlTaxNotifications.Text = (this.TaxSettings.HasValue && this.TaxSettings.Value) ? "Ναι" : "Όχι";
 
             this.cbSyncDisplay.Visible = false;
             this.lblSyncDisplayTitle.Visible = false;
@@ -398,7 +395,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
             this.lblConEasyTitle.Visible = false;
 
-            this.lblTaxSettings.Visible = false;
+            this.labelControlTaxNotifications.Visible = false;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -424,33 +421,33 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool IsCalneniaExtendValid()
         {
-            if (cbCalneniaExtend.Tag.ToString() != "CbUnchecked" && cbCalneniaExtend.Tag.ToString() != "CbUncheckedOpen")
+            if (pbHrmCheck.Tag.ToString() != "CbUnchecked" && pbHrmCheck.Tag.ToString() != "CbUncheckedOpen")
             {
                 var localhostTo = string.Empty;
                 var messageInfo = string.Empty;
 
-                if (txtCalneniaExtendHost.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
-                    txtCalneniaExtendHost.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
-                    txtCalneniaExtendHost.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
-                    txtCalneniaExtendHost.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
+                if (txtHrmHost1.Text.Trim().Equals("localhost", StringComparison.OrdinalIgnoreCase) ||
+                    txtHrmHost1.Text.Trim().Equals("(local)", StringComparison.OrdinalIgnoreCase) ||
+                    txtHrmHost1.Text.Trim().Equals("local", StringComparison.OrdinalIgnoreCase) ||
+                    txtHrmHost1.Text.Trim().Equals("127.0.0.1", StringComparison.OrdinalIgnoreCase))
                 {
-                    localhostTo = txtCalneniaExtendHost.Text.Trim();
-                    txtCalneniaExtendHost.Text = AppHelper.LocalHostName();
-                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtCalneniaExtendHost.Text + "\".";
+                    localhostTo = txtHrmHost1.Text.Trim();
+                    txtHrmHost1.Text = AppHelper.LocalHostName();
+                    messageInfo += "\nTo \"" + localhostTo + "\" έχει αντικατασταθεί από το \"" + txtHrmHost1.Text + "\".";
                 }
 
                 var db = new ecDbSettingModel()
                 {
-                    ecHost = txtCalneniaExtendHost.Text,
-                    ecDatabase = txtCalneniaExtendDatabase.Text,
-                    ecUsername = txtCalneniaExtendUsername.Text,
-                    ecPassword = txtCalneniaExtendPassword.Text,
-                    ecProductCode = (ProductTypeEnum)cbProductsCalnenia.SelectedValue
+                    ecHost = txtHrmHost1.Text,
+                    ecDatabase = txtHrmDb1.Text,
+                    ecUsername = txtHrmUsername1.Text,
+                    ecPassword = txtHrmPassword1.Text,
+                    ecProductCode = (ProductTypeEnum)comboBoxHrmSelectApp.SelectedValue
                 };
 
                 var l = db.ecProductCode;
 
-                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, active: true);
+                var conn = DbConnectionFactory.GetDbConnection(l).Attach(db, checkIfActive: true);
 
                 var msg = conn.Active;
 
@@ -458,32 +455,32 @@ namespace ZaldeMex.DesktopApp.Forms
                 switch (msg)
                 {
                     case DbConnection.ConnectionStatusEnum.WrongConnection:
-                        this.lblCalneniaExtend.Text = "Λάθος στοιχεία σύνδεσης!" + messageInfo;
-                        this.lblCalneniaExtend.ForeColor = Color.Red;
+                        this.lblHrmMsg1.Text = "Λάθος στοιχεία σύνδεσης!" + messageInfo;
+                        this.lblHrmMsg1.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongProduct:
-                        this.lblCalneniaExtend.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
-                        this.lblCalneniaExtend.ForeColor = Color.Red;
+                        this.lblHrmMsg1.Text = "Η βάση ανήκει σε άλλο προϊόν!" + messageInfo;
+                        this.lblHrmMsg1.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongVersion:
-                        this.lblCalneniaExtend.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
-                        this.lblCalneniaExtend.ForeColor = Color.Red;
+                        this.lblHrmMsg1.Text = "Η βάση απαιτεί αναβάθμιση!" + messageInfo;
+                        this.lblHrmMsg1.ForeColor = Color.Red;
                         break;
 
 
                     case DbConnection.ConnectionStatusEnum.WrongEdition:
-                        this.lblCalneniaExtend.Text = "Η έκδοση του προϊόντος δεν υποστηρίζεται!" + messageInfo;
-                        this.lblCalneniaExtend.ForeColor = Color.Red;
+                        this.lblHrmMsg1.Text = "Η έκδοση του προϊόντος δεν υποστηρίζεται!" + messageInfo;
+                        this.lblHrmMsg1.ForeColor = Color.Red;
                         break;
 
 
                     default:
-                        this.lblCalneniaExtend.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
-                        this.lblCalneniaExtend.ForeColor = Color.Green;
+                        this.lblHrmMsg1.Text = "Η σύνδεση ήταν επιτυχής!" + messageInfo;
+                        this.lblHrmMsg1.ForeColor = Color.Green;
                         return true;
                 }
 

@@ -32,14 +32,14 @@ namespace ZaldeMex.DesktopApp.Forms
             string LogMessage = string.Empty;
             string HrmMessage = string.Empty;
 
-            if (btnSyncTax.Tag.ToString() != "CbUnchecked" && btnSyncTax.Tag.ToString() != "CbUncheckedOpen")
+            if (pbTaxCheck.Tag.ToString() != "CbUnchecked" && pbTaxCheck.Tag.ToString() != "CbUncheckedOpen")
             {
-                if (!string.IsNullOrEmpty(txtTaxHost.SafeInvoke(t => t.Text)) && !string.IsNullOrEmpty(txtTaxDatabase.Text.Trim()) &&
+                if (!string.IsNullOrEmpty(txtTaxHost.SafeInvoke(t => t.Text)) && !string.IsNullOrEmpty(txtTaxDb.Text.Trim()) &&
                     !string.IsNullOrEmpty(txtTaxUsername.Text.Trim()))
                 {
-                    var productType = AppHelper.Application.IsSol ? (ProductTypeEnum)cmbSolProduct.SelectedValue : ProductTypeEnum.Tax;
+                    var productType = AppHelper.Application.IsSol ? (ProductTypeEnum)comboBoxSolSelectApp.SelectedValue : ProductTypeEnum.Tax;
                     var ecDbSettingModel = DbConnectionFactory.GetDbConnection(productType);
-                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtTaxHost.Text.Trim(), ecDatabase = txtTaxDatabase.Text.Trim(), ecUsername = txtTaxUsername.Text.Trim(), ecPassword = txtTaxPassword.Text.Trim(), ecProductCode = productType, ecAllowSync = true }, true, true);
+                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtTaxHost.Text.Trim(), ecDatabase = txtTaxDb.Text.Trim(), ecUsername = txtTaxUsername.Text.Trim(), ecPassword = txtTaxPassword.Text.Trim(), ecProductCode = productType, ecAllowSync = true }, true, true);
                     if (string.IsNullOrEmpty(txtTaxHost.Text.Trim()))
                     {
                         TaxSettings = false;
@@ -51,14 +51,14 @@ namespace ZaldeMex.DesktopApp.Forms
                     if (dbc.Active == DbConnection.ConnectionStatusEnum.OK)
                     {
                         AppHelper.Application.Importer.AddDbConnection(dbc);
-                        SetSyncChecked(btnSyncTax, taxSyncIndicator, true);
+                        SetCheckboxImage(pbTaxCheck, pnlTaxCheck, true);
                     }
                     else
                     {
                         if (AppHelper.Application.IsSol)
                         {
                             var appName = string.Empty;
-                            switch ((ProductTypeEnum)cmbSolProduct.SelectedValue)
+                            switch ((ProductTypeEnum)comboBoxSolSelectApp.SelectedValue)
                             {
                                 case ProductTypeEnum.Log:
                                     appName = "της Λογιστικής";
@@ -90,11 +90,11 @@ namespace ZaldeMex.DesktopApp.Forms
                     AppHelper.Application.Importer.RemoveDbConnection(ProductTypeEnum.Tax);
                 }
             }
-            else if (btnSyncTax.Tag.ToString() == "CbUnchecked" || btnSyncTax.Tag.ToString() == "CbUncheckedOpen")
+            else if (pbTaxCheck.Tag.ToString() == "CbUnchecked" || pbTaxCheck.Tag.ToString() == "CbUncheckedOpen")
             {
-                var productType = AppHelper.Application.IsSol ? (ProductTypeEnum)cmbSolProduct.SelectedValue : ProductTypeEnum.Tax;
+                var productType = AppHelper.Application.IsSol ? (ProductTypeEnum)comboBoxSolSelectApp.SelectedValue : ProductTypeEnum.Tax;
                 var ecDbSettingModel = DbConnectionFactory.GetDbConnection(productType);
-                var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtTaxHost.Text.Trim(), ecDatabase = txtTaxDatabase.Text.Trim(), ecUsername = txtTaxUsername.Text.Trim(), ecPassword = txtTaxPassword.Text.Trim(), ecProductCode = productType, ecAllowSync = false }, true, false);
+                var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtTaxHost.Text.Trim(), ecDatabase = txtTaxDb.Text.Trim(), ecUsername = txtTaxUsername.Text.Trim(), ecPassword = txtTaxPassword.Text.Trim(), ecProductCode = productType, ecAllowSync = false }, true, false);
                 if (string.IsNullOrEmpty(txtTaxHost.Text.Trim()))
                 {
                     TaxSettings = false;
@@ -108,20 +108,20 @@ namespace ZaldeMex.DesktopApp.Forms
 
                 AppHelper.Application.Importer.AddDbConnection(ProductTypeEnum.Tax,
                                 txtTaxHost.Text.Trim(),
-                                txtTaxDatabase.Text.Trim(),
+                                txtTaxDb.Text.Trim(),
                                 txtTaxUsername.Text.Trim(),
                                 txtTaxPassword.Text.Trim());
             }
 
             if (AppHelper.Application.IsSol == false)
             {
-                if (btnSyncLog.Tag.ToString() != "CbUnchecked" && btnSyncLog.Tag.ToString() != "CbUncheckedOpen")
+                if (pbLogCheck.Tag.ToString() != "CbUnchecked" && pbLogCheck.Tag.ToString() != "CbUncheckedOpen")
                 {
-                    if (!string.IsNullOrEmpty(txtLogHost.Text.Trim()) && !string.IsNullOrEmpty(txtLogDatabase.Text.Trim()) &&
+                    if (!string.IsNullOrEmpty(txtLogHost.Text.Trim()) && !string.IsNullOrEmpty(txtLogDb.Text.Trim()) &&
                         !string.IsNullOrEmpty(txtLogUsername.Text.Trim()))
                     {
                         var ecDbSettingModel = DbConnectionFactory.GetDbConnection(ProductTypeEnum.Log);
-                        var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtLogHost.Text.Trim(), ecDatabase = txtLogDatabase.Text.Trim(), ecUsername = txtLogUsername.Text.Trim(), ecPassword = txtLogPassword.Text.Trim(), ecProductCode = ProductTypeEnum.Log, ecAllowSync = true }, true, true);
+                        var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtLogHost.Text.Trim(), ecDatabase = txtLogDb.Text.Trim(), ecUsername = txtLogUsername.Text.Trim(), ecPassword = txtLogPassword.Text.Trim(), ecProductCode = ProductTypeEnum.Log, ecAllowSync = true }, true, true);
                         if (string.IsNullOrEmpty(txtLogHost.Text.Trim()))
                         {
                             LogSettings = false;
@@ -133,7 +133,7 @@ namespace ZaldeMex.DesktopApp.Forms
                         if (dbc.Active == DbConnection.ConnectionStatusEnum.OK)
                         {
                             AppHelper.Application.Importer.AddDbConnection(dbc);
-                            SetSyncChecked(btnSyncLog, logSyncIndicator, true);
+                            SetCheckboxImage(pbLogCheck, pnlLogCheck, true);
                         }
                         else
                         {
@@ -145,10 +145,10 @@ namespace ZaldeMex.DesktopApp.Forms
                         AppHelper.Application.Importer.RemoveDbConnection(ProductTypeEnum.Log);
                     }
                 }
-                else if (btnSyncLog.Tag.ToString() == "CbUnchecked" || btnSyncLog.Tag.ToString() == "CbUncheckedOpen")
+                else if (pbLogCheck.Tag.ToString() == "CbUnchecked" || pbLogCheck.Tag.ToString() == "CbUncheckedOpen")
                 {
                     var ecDbSettingModel = DbConnectionFactory.GetDbConnection(ProductTypeEnum.Log);
-                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtLogHost.Text.Trim(), ecDatabase = txtLogDatabase.Text.Trim(), ecUsername = txtLogUsername.Text.Trim(), ecPassword = txtLogPassword.Text.Trim(), ecProductCode = ProductTypeEnum.Log, ecAllowSync = false }, true, false);
+                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtLogHost.Text.Trim(), ecDatabase = txtLogDb.Text.Trim(), ecUsername = txtLogUsername.Text.Trim(), ecPassword = txtLogPassword.Text.Trim(), ecProductCode = ProductTypeEnum.Log, ecAllowSync = false }, true, false);
                     if (string.IsNullOrEmpty(txtLogHost.Text.Trim()))
                     {
                         LogSettings = false;
@@ -162,21 +162,21 @@ namespace ZaldeMex.DesktopApp.Forms
 
                     AppHelper.Application.Importer.AddDbConnection(ProductTypeEnum.Log,
                                     txtLogHost.Text.Trim(),
-                                    txtLogDatabase.Text.Trim(),
+                                    txtLogDb.Text.Trim(),
                                     txtLogUsername.Text.Trim(),
                                     txtLogPassword.Text.Trim());
                 }
 
-                if (btnSyncHrm.Tag.ToString() != "CbUnchecked" && btnSyncHrm.Tag.ToString() != "CbUncheckedOpen")
+                if (pbHrmCheck.Tag.ToString() != "CbUnchecked" && pbHrmCheck.Tag.ToString() != "CbUncheckedOpen")
                 {
-                    if (!string.IsNullOrEmpty(txtHrmHost.Text.Trim()) && !string.IsNullOrEmpty(txtHrmDatabase.Text.Trim()) &&
-                        !string.IsNullOrEmpty(txtHrmUsername.Text.Trim()))
+                    if (!string.IsNullOrEmpty(txtHrmHost1.Text.Trim()) && !string.IsNullOrEmpty(txtHrmDb1.Text.Trim()) &&
+                        !string.IsNullOrEmpty(txtHrmUsername1.Text.Trim()))
                     {
-                        var pct = (ProductTypeEnum)cmbHrmProduct.SelectedValue;
+                        var pct = (ProductTypeEnum)comboBoxHrmSelectApp.SelectedValue;
 
                         var ecDbSettingModel = DbConnectionFactory.GetDbConnection(pct);
-                        var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtHrmHost.Text.Trim(), ecDatabase = txtHrmDatabase.Text.Trim(), ecUsername = txtHrmUsername.Text.Trim(), ecPassword = txtHrmPassword.Text.Trim(), ecProductCode = pct, ecAllowSync = true }, true, true);
-                        if (string.IsNullOrEmpty(txtHrmHost.Text.Trim()))
+                        var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtHrmHost1.Text.Trim(), ecDatabase = txtHrmDb1.Text.Trim(), ecUsername = txtHrmUsername1.Text.Trim(), ecPassword = txtHrmPassword1.Text.Trim(), ecProductCode = pct, ecAllowSync = true }, true, true);
+                        if (string.IsNullOrEmpty(txtHrmHost1.Text.Trim()))
                         {
                             HrmSettings = false;
                         }
@@ -187,7 +187,7 @@ namespace ZaldeMex.DesktopApp.Forms
                         if (dbc.Active == DbConnection.ConnectionStatusEnum.OK)
                         {
                             AppHelper.Application.Importer.AddDbConnection(dbc);
-                            SetSyncChecked(btnSyncHrm, hrmSyncIndicator, true);
+                            SetCheckboxImage(pbHrmCheck, pnlHrmCheck, true);
                         }
                         else
                         {
@@ -196,16 +196,16 @@ namespace ZaldeMex.DesktopApp.Forms
                     }
                     else
                     {
-                        var pcta = (ProductTypeEnum)cmbHrmProduct.SelectedValue;
+                        var pcta = (ProductTypeEnum)comboBoxHrmSelectApp.SelectedValue;
                         AppHelper.Application.Importer.RemoveDbConnection(pcta);
                     }
                 }
-                else if (btnSyncHrm.Tag.ToString() == "CbUnchecked" || btnSyncHrm.Tag.ToString() == "CbUncheckedOpen")
+                else if (pbHrmCheck.Tag.ToString() == "CbUnchecked" || pbHrmCheck.Tag.ToString() == "CbUncheckedOpen")
                 {
-                    var pct = (ProductTypeEnum)cmbHrmProduct.SelectedValue;
+                    var pct = (ProductTypeEnum)comboBoxHrmSelectApp.SelectedValue;
                     var ecDbSettingModel = DbConnectionFactory.GetDbConnection(pct);
-                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtHrmHost.Text.Trim(), ecDatabase = txtHrmDatabase.Text.Trim(), ecUsername = txtHrmUsername.Text.Trim(), ecPassword = txtHrmPassword.Text.Trim(), ecProductCode = pct, ecAllowSync = false }, true, false);
-                    if (string.IsNullOrEmpty(txtHrmHost.Text.Trim()))
+                    var dbc = ecDbSettingModel.Attach(new ecDbSettingModel { ecHost = txtHrmHost1.Text.Trim(), ecDatabase = txtHrmDb1.Text.Trim(), ecUsername = txtHrmUsername1.Text.Trim(), ecPassword = txtHrmPassword1.Text.Trim(), ecProductCode = pct, ecAllowSync = false }, true, false);
+                    if (string.IsNullOrEmpty(txtHrmHost1.Text.Trim()))
                     {
                         HrmSettings = false;
                     }
@@ -217,10 +217,10 @@ namespace ZaldeMex.DesktopApp.Forms
                     AppHelper.Application.Importer.AddDbConnection(dbc);
 
                     AppHelper.Application.Importer.AddDbConnection(pct,
-                                    txtHrmHost.Text.Trim(),
-                                    txtHrmDatabase.Text.Trim(),
-                                    txtHrmUsername.Text.Trim(),
-                                    txtHrmPassword.Text.Trim());
+                                    txtHrmHost1.Text.Trim(),
+                                    txtHrmDb1.Text.Trim(),
+                                    txtHrmUsername1.Text.Trim(),
+                                    txtHrmPassword1.Text.Trim());
                 }
             }
 
@@ -233,8 +233,8 @@ namespace ZaldeMex.DesktopApp.Forms
                 }
                 DXMessageBox.Show(message + LogMessage + HrmMessage + AdditionalMessage,
                                         "Αποθήκευση με πρόβλημα", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                lblTitle.Text = "Συγχαρητήρια";
-                lblSubtitle.Text = "Οι ρυθμίσεις σας είναι ενημερωμένες";
+                labelControlSimpleSettingsTitle.Text = "Συγχαρητήρια";
+                labelControlSimpleSettingsSubtitle.Text = "Οι ρυθμίσεις σας είναι ενημερωμένες";
             }
             else
             {
@@ -245,18 +245,18 @@ namespace ZaldeMex.DesktopApp.Forms
 
             if (!AppHelper.Application.IsSol)
             {
-                RefreshProducts();
-                LoadDbSettings();
+                checkLabels();
+                LoadForms();
                 return;
             }
-            LoadSolDbSettings();
+            LoadFormsSol();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnSave_Click(object sender, System.EventArgs e)
         {
-            if (pnlDbSettings.Visible || pnlSolDbSettings.Visible)
+            if (tableLayoutPanelAdvancedAppSettings.Visible || tableLayoutPanelSimpleAppSettings.Visible)
             {
-                if (!pnlSystemSettings.Visible)
+                if (!tableLayoutPanelSystemSettings.Visible)
                 {
                     this.SafeInvoke(form => form.Cursor = Cursors.WaitCursor);
                     if (!AppHelper.Application.SyncManager.IsSyncing)
@@ -264,7 +264,7 @@ namespace ZaldeMex.DesktopApp.Forms
                         if (AppHelper.Application.IsSol == false)
                         {
                             bool IsEmpty = false;
-                            if (btnSyncTax.Tag.ToString() == "CbChecked" || btnSyncTax.Tag.ToString() == "CbCheckedOpen")
+                            if (pbTaxCheck.Tag.ToString() == "CbChecked" || pbTaxCheck.Tag.ToString() == "CbCheckedOpen")
                             {
                                 if (string.IsNullOrEmpty(txtTaxHost.Text.Trim()))
                                 {
@@ -272,7 +272,7 @@ namespace ZaldeMex.DesktopApp.Forms
                                 }
                             }
 
-                            if (btnSyncLog.Tag.ToString() == "CbChecked" || btnSyncLog.Tag.ToString() == "CbCheckedOpen")
+                            if (pbLogCheck.Tag.ToString() == "CbChecked" || pbLogCheck.Tag.ToString() == "CbCheckedOpen")
                             {
                                 if (string.IsNullOrEmpty(txtLogHost.Text.Trim()))
                                 {
@@ -280,9 +280,9 @@ namespace ZaldeMex.DesktopApp.Forms
                                 }
                             }
 
-                            if (btnSyncHrm.Tag.ToString() == "CbChecked" || btnSyncHrm.Tag.ToString() == "CbCheckedOpen")
+                            if (pbHrmCheck.Tag.ToString() == "CbChecked" || pbHrmCheck.Tag.ToString() == "CbCheckedOpen")
                             {
-                                if (string.IsNullOrEmpty(txtHrmHost.Text.Trim()))
+                                if (string.IsNullOrEmpty(txtHrmHost1.Text.Trim()))
                                 {
                                     IsEmpty = true;
                                 }
@@ -296,17 +296,17 @@ namespace ZaldeMex.DesktopApp.Forms
                                 if (
                                     (taxSync &&
                                         (string.IsNullOrEmpty(txtTaxHost.SafeInvoke(t => t.Text)) ||
-                                        string.IsNullOrEmpty(txtTaxDatabase.SafeInvoke(t => t.Text)) ||
+                                        string.IsNullOrEmpty(txtTaxDb.SafeInvoke(t => t.Text)) ||
                                         string.IsNullOrEmpty(txtTaxUsername.SafeInvoke(t => t.Text))
                                 ))
-                                    || (logSync && (string.IsNullOrEmpty(txtLogHost.SafeInvoke(t => t.Text)) || string.IsNullOrEmpty(txtLogDatabase.SafeInvoke(t => t.Text)) ||
+                                    || (logSync && (string.IsNullOrEmpty(txtLogHost.SafeInvoke(t => t.Text)) || string.IsNullOrEmpty(txtLogDb.SafeInvoke(t => t.Text)) ||
                                         string.IsNullOrEmpty(txtLogUsername.SafeInvoke(t => t.Text))))
-                                        || (hrmSync && (string.IsNullOrEmpty(txtHrmHost.SafeInvoke(t => t.Text)) ||
-                                        (string.IsNullOrEmpty(txtHrmDatabase.SafeInvoke(t => t.Text)) || string.IsNullOrEmpty(txtHrmUsername.SafeInvoke(t => t.Text))))))
+                                        || (hrmSync && (string.IsNullOrEmpty(txtHrmHost1.SafeInvoke(t => t.Text)) ||
+                                        (string.IsNullOrEmpty(txtHrmDb1.SafeInvoke(t => t.Text)) || string.IsNullOrEmpty(txtHrmUsername1.SafeInvoke(t => t.Text))))))
                                 {
                                     DXMessageBox.Show("Οι ρυθμίσεις που έχετε εισάγει δεν είναι σωστές. \nΠροσπαθήστε ξανά.");
-                                    lblTitle.Text = "Έχουμε σχεδόν τελειώσει!";
-                                    lblSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                                    labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                                    labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
                                 }
                                 else
                                 {
@@ -318,15 +318,15 @@ namespace ZaldeMex.DesktopApp.Forms
                             {
                                 DXMessageBox.Show("Πρέπει να συμπληρώσετε τα στοιχεία σύνδεσης για όλες τις εφαρμογές που επιλέξατε να συγχρονίζονται. \nΠροσπαθήστε ξανά.");
                                 SelectPage(2);
-                                lblTitle.Text = "Έχουμε σχεδόν τελειώσει!";
-                                lblSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                                labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                                labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
                             }
                         }
                         else
                         {
                             bool IsEmpty = false;
 
-                            if (btnSyncTax.Tag.ToString() == "CbChecked" || btnSyncTax.Tag.ToString() == "CbCheckedOpen")
+                            if (pbTaxCheck.Tag.ToString() == "CbChecked" || pbTaxCheck.Tag.ToString() == "CbCheckedOpen")
                             {
                                 if (string.IsNullOrEmpty(txtTaxHost.Text.Trim()))
                                 {
@@ -336,16 +336,16 @@ namespace ZaldeMex.DesktopApp.Forms
 
                             if (IsEmpty == false)
                             {
-                                var type = (ProductTypeEnum)cmbSolProduct.SelectedValue;
+                                var type = (ProductTypeEnum)comboBoxSolSelectApp.SelectedValue;
                                 if (IsSyncEnabled(type) &&
                                         (string.IsNullOrEmpty(txtTaxHost.SafeInvoke(t => t.Text)) ||
-                                        string.IsNullOrEmpty(txtTaxDatabase.SafeInvoke(t => t.Text)) ||
+                                        string.IsNullOrEmpty(txtTaxDb.SafeInvoke(t => t.Text)) ||
                                         string.IsNullOrEmpty(txtTaxUsername.SafeInvoke(t => t.Text))
                                         ))
                                 {
                                     DXMessageBox.Show("Οι ρυθμίσεις που έχετε εισάγει δεν είναι σωστές. \nΠροσπαθήστε ξανά.");
-                                    lblTitle.Text = "Έχουμε σχεδόν τελειώσει!";
-                                    lblSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                                    labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                                    labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
                                 }
                                 else
                                 {
@@ -356,8 +356,8 @@ namespace ZaldeMex.DesktopApp.Forms
                             else
                             {
                                 DXMessageBox.Show("Πρέπει να συμπληρώσετε τα στοιχεία σύνδεσης για όλες τις εφαρμογές που επιλέξατε να συγχρονίζονται. \nΠροσπαθήστε ξανά.");
-                                lblTitle.Text = "Έχουμε σχεδόν τελειώσει!";
-                                lblSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                                labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                                labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
                                 SelectPage(2);
                             }
                         }
@@ -365,29 +365,29 @@ namespace ZaldeMex.DesktopApp.Forms
                     else
                     {
                         DXMessageBox.Show("Δεν μπορείτε να αποθηκεύσετε τις ρυθμίσεις ενώ πραγματοποιείται συγχρονισμός. Σταματήστε το συγχρονισμό ή περιμένετε να ολοκληρωθεί και προσπαθήστε ξανά.");
-                        lblTitle.Text = "Έχουμε σχεδόν τελειώσει!";
-                        lblSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
+                        labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                        labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Calnenia Connector!";
                     }
                     this.SafeInvoke(form => form.Cursor = Cursors.Default);
                 }
             }
-            else if (pnlDbSettings.Visible == false && pnlSolDbSettings.Visible == false && pnlSystemSettings.Visible == true) //SYSTEM
+            else if (tableLayoutPanelAdvancedAppSettings.Visible == false && tableLayoutPanelSimpleAppSettings.Visible == false && tableLayoutPanelSystemSettings.Visible == true) //SYSTEM
             {
                 if (AppHelper.Application.SaveAutoRun(chkAutoRun.Checked))
                 {
                     AppHelper.Application.InitSync = chkInitSync.Checked;
                     AppHelper.Application.IgnoreInitSync = chkIgnoreInitSync.Checked;
-                    AppHelper.Application.FromTimeInit = cmbFromTimeInit.SelectedIndex;
+                    AppHelper.Application.FromTimeInit = cmbFromInit.SelectedIndex;
                     var priorityType = "1";
-                    if (rbPriorityScheduled.Checked)
+                    if (rdbScheduler.Checked)
                     {
                         priorityType = "2";
                     }
-                    else if (rbPriorityCustom.Checked)
+                    else if (rdbAdvanced.Checked)
                     {
                         priorityType = "3";
                     }
-                    else if (rbPriorityIdle.Checked)
+                    else if (rdbIdle.Checked)
                     {
                         priorityType = "4";
                     }
@@ -399,15 +399,15 @@ namespace ZaldeMex.DesktopApp.Forms
                             break;
                         case 2:
                             AppHelper.Application.Priority = "Idle";
-                            AppHelper.Application.FromTime = cmbIdleFromTime.SelectedIndex;
-                            AppHelper.Application.ToTime = (cmbIdleFromTime.SelectedIndex + cmbIdleDuration.SelectedIndex + 1) <= 24 ? cmbIdleFromTime.SelectedIndex + cmbIdleDuration.SelectedIndex + 1 : cmbIdleFromTime.SelectedIndex + cmbIdleDuration.SelectedIndex + 1 - 24;
+                            AppHelper.Application.FromTime = cmbFrom2.SelectedIndex;
+                            AppHelper.Application.ToTime = (cmbFrom2.SelectedIndex + cmbHours.SelectedIndex + 1) <= 24 ? cmbFrom2.SelectedIndex + cmbHours.SelectedIndex + 1 : cmbFrom2.SelectedIndex + cmbHours.SelectedIndex + 1 - 24;
                             AppHelper.Application.ElsePriority = "BelowNormal";
                             break;
                         case 3:
                             AppHelper.Application.Priority = cmbPriority.SelectedItem.ToString();
-                            AppHelper.Application.FromTime = cmbFromTime.SelectedIndex;
-                            AppHelper.Application.ToTime = cmbToTime.SelectedIndex;
-                            AppHelper.Application.ElsePriority = cmbElsePriority.SelectedItem.ToString();
+                            AppHelper.Application.FromTime = cmbFrom.SelectedIndex;
+                            AppHelper.Application.ToTime = cmbTo.SelectedIndex;
+                            AppHelper.Application.ElsePriority = cmbPriority2.SelectedItem.ToString();
                             break;
                         case 4:
                             AppHelper.Application.Priority = "Idle";

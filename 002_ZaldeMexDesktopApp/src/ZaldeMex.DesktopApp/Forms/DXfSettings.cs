@@ -13,16 +13,16 @@ namespace ZaldeMex.DesktopApp.Forms
     {
 		private void ShowDatabasePage_Click(object a, EventArgs c)
 		{
-			if (this.lpesHJxYYv.Visible)
+			if (this.tableLayoutPanelSystemSettings.Visible)
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
 					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
-						zeRsnx2yl5.Visible = false;
-						cdCeqHah15.Visible = true;
-						fm4TrJta7U(1);
-						IZsThZrIGL = 1;
+						tableLayoutPanelFooter.Visible = false;
+						tableLayoutPanelSimpleAppsFooter.Visible = true;
+						SelectPage(1);
+						step = 1;
 						if (!AppHelper.Application.IsSol)
 						{
 							this.LoadForms();
@@ -37,10 +37,10 @@ namespace ZaldeMex.DesktopApp.Forms
 				}
 				else
 				{
-					zeRsnx2yl5.Visible = false;
-					cdCeqHah15.Visible = true;
-					fm4TrJta7U(1);
-					IZsThZrIGL = 1;
+					tableLayoutPanelFooter.Visible = false;
+					tableLayoutPanelSimpleAppsFooter.Visible = true;
+					SelectPage(1);
+					step = 1;
 					if (!AppHelper.Application.IsSol)
 					{
 						this.LoadForms();
@@ -59,16 +59,16 @@ namespace ZaldeMex.DesktopApp.Forms
 
 		private void ShowFormsPage_Click(object a, EventArgs c)
 		{
-			if (this.v3MsjCrl73.Visible || this.XfseTnYg2g.Visible)
+			if (this.tableLayoutPanelSimpleAppSettings.Visible || this.tableLayoutPanelAdvancedAppSettings.Visible)
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
 					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
-						zeRsnx2yl5.Visible = true;
-						cdCeqHah15.Visible = false;
-						fm4TrJta7U(3);
-						IZsThZrIGL = 3;
+						tableLayoutPanelFooter.Visible = true;
+						tableLayoutPanelSimpleAppsFooter.Visible = false;
+						SelectPage(3);
+						step = 3;
 						LoadForms2();
 
 						AppHelper.Application.SettingsChanged = false;
@@ -76,10 +76,10 @@ namespace ZaldeMex.DesktopApp.Forms
 				}
 				else
 				{
-					zeRsnx2yl5.Visible = true;
-					cdCeqHah15.Visible = false;
-					fm4TrJta7U(3);
-					IZsThZrIGL = 3;
+					tableLayoutPanelFooter.Visible = true;
+					tableLayoutPanelSimpleAppsFooter.Visible = false;
+					SelectPage(3);
+					step = 3;
 					LoadForms2();
 
 					AppHelper.Application.SettingsChanged = false;
@@ -123,68 +123,68 @@ namespace ZaldeMex.DesktopApp.Forms
 
 		private void BelowNormalRadio_CheckedChanged(object a, EventArgs c)
 		{
-			if (SYssLAWs35.Checked)
+			if (rdbRealTime.Checked)
 			{
-				OWEsoCdy4j.Visible = false;
-				b8psUMm6w3.Visible = true;
-				b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
-				Xm1eIOF34M.Visible = false;
-				jhXsM5XKfM.Visible = false;
-				H1cefcNFTS.Visible = false;
-				ssRsSH4X39.Visible = false;
-				PYHsARlYdZ.Visible = false;
+				tableLayoutPanel4.Visible = false;
+				lblPriorityDescr.Visible = true;
+				lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
+				lblPriorityDescr2nd.Visible = false;
+				cmbFrom2.Visible = false;
+				cmbHours.Visible = false;
+				lblDefaultPriority.Visible = false;
+				cmbPriority.Visible = false;
 
 				AppHelper.Application.SettingsChanged = true;
 			}
 		}
 		private void IdleScheduleRadio_CheckedChanged(object a, EventArgs c)
 		{
-			if (Nqssq056oc.Checked)
+			if (rdbScheduler.Checked)
 			{
-				OWEsoCdy4j.Visible = false;
-				b8psUMm6w3.Visible = true;
-				b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για";
-				Xm1eIOF34M.Text = "από τις:";
-				jhXsM5XKfM.Visible = true;
-				H1cefcNFTS.Visible = true;
-				jhXsM5XKfM.SelectedIndex = AppHelper.Application.FromTime;
-				H1cefcNFTS.SelectedIndex = (AppHelper.Application.FromTime < AppHelper.Application.ToTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : (AppHelper.Application.ToTime + 24) - AppHelper.Application.FromTime - 1);
-				ssRsSH4X39.Visible = false;
-				PYHsARlYdZ.Visible = false;
+				tableLayoutPanel4.Visible = false;
+				lblPriorityDescr.Visible = true;
+				lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για";
+				lblPriorityDescr2nd.Text = "από τις:";
+				cmbFrom2.Visible = true;
+				cmbHours.Visible = true;
+				cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
+				cmbHours.SelectedIndex = (AppHelper.Application.FromTime < AppHelper.Application.ToTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : (AppHelper.Application.ToTime + 24) - AppHelper.Application.FromTime - 1);
+				lblDefaultPriority.Visible = false;
+				cmbPriority.Visible = false;
 
 				AppHelper.Application.SettingsChanged = true;
 			}
 		}
 		private void CustomPriorityRadio_CheckedChanged(object a, EventArgs c)
 		{
-			if (QPnsa3DPRD.Checked)
+			if (rdbAdvanced.Checked)
 			{
-				OWEsoCdy4j.Visible = true;
-				b8psUMm6w3.Visible = false;
-				jhXsM5XKfM.Visible = false;
-				H1cefcNFTS.Visible = false;
-				ssRsSH4X39.Visible = true;
-				PYHsARlYdZ.Visible = true;
-				PYHsARlYdZ.SelectedIndex = PYHsARlYdZ.FindStringExact(GetPriorityDisplayName(AppHelper.Application.Priority));
-				jmesGQ8Cb3.SelectedIndex = jmesGQ8Cb3.FindStringExact(GetPriorityDisplayName(AppHelper.Application.ElsePriority));
-				EOisxATg93.SelectedIndex = AppHelper.Application.FromTime;
-				VaqsYCewNW.SelectedIndex = AppHelper.Application.ToTime;
+				tableLayoutPanel4.Visible = true;
+				lblPriorityDescr.Visible = false;
+				cmbFrom2.Visible = false;
+				cmbHours.Visible = false;
+				lblDefaultPriority.Visible = true;
+				cmbPriority.Visible = true;
+				cmbPriority.SelectedIndex = cmbPriority.FindStringExact(GetPriorityDisplayName(AppHelper.Application.Priority));
+				cmbPriority2.SelectedIndex = cmbPriority2.FindStringExact(GetPriorityDisplayName(AppHelper.Application.ElsePriority));
+				cmbFrom.SelectedIndex = AppHelper.Application.FromTime;
+				cmbTo.SelectedIndex = AppHelper.Application.ToTime;
 
 				AppHelper.Application.SettingsChanged = true;
 			}
 		}
 		private void IdleRadio_CheckedChanged(object a, EventArgs c)
 		{
-			if (GureKTgTik.Checked)
+			if (rdbIdle.Checked)
 			{
-				OWEsoCdy4j.Visible = false;
-				b8psUMm6w3.Visible = true;
-				b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
-				Xm1eIOF34M.Visible = false;
-				jhXsM5XKfM.Visible = false;
-				H1cefcNFTS.Visible = false;
-				ssRsSH4X39.Visible = false;
-				PYHsARlYdZ.Visible = false;
+				tableLayoutPanel4.Visible = false;
+				lblPriorityDescr.Visible = true;
+				lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
+				lblPriorityDescr2nd.Visible = false;
+				cmbFrom2.Visible = false;
+				cmbHours.Visible = false;
+				lblDefaultPriority.Visible = false;
+				cmbPriority.Visible = false;
 
 				AppHelper.Application.SettingsChanged = true;
 			}
@@ -244,27 +244,27 @@ namespace ZaldeMex.DesktopApp.Forms
 		private void SetSyncEnabled(System.Windows.Forms.PictureBox a, System.Windows.Forms.Panel c, bool d)
 		{
 			List<System.Windows.Forms.Control> e = new List<System.Windows.Forms.Control>();
-			if (a == this.vPVeQTXor8)
+			if (a == this.pbTaxCheck)
 			{
-				e.Add(this.l1RsJ0g7Vx);
-				e.Add(((Control)gHEsTuNs5F));
-				e.Add(this.CnBsIpy10A);
-				e.Add(this.wLmseqXVWG);
+				e.Add(this.txtTaxHost);
+				e.Add(((Control)txtTaxDb));
+				e.Add(this.txtTaxUsername);
+				e.Add(this.txtTaxPassword);
 			}
-			else if (a == this.Jbheg23vik)
+			else if (a == this.pbLogCheck)
 			{
-				e.Add(((Control)I52sRFqosA));
-				e.Add(((Control)R86sXfN5VC));
-				e.Add(((Control)hnSsCAUdqL));
-				e.Add(((Control)TaIs4TCnWF));
+				e.Add(((Control)txtLogHost));
+				e.Add(((Control)txtLogDb));
+				e.Add(((Control)txtLogUsername));
+				e.Add(((Control)txtLogPassword));
 			}
-			else if (a == this.mJHeD9DOl6)
+			else if (a == this.pbHrmCheck)
 			{
-				e.Add(((Control)cLFeZlOslx));
-				e.Add(((Control)GOPe63OjHt));
-				e.Add(this.pUoekeopZg);
-				e.Add(this.NJ2sl1ZQXF);
-				e.Add(this.XHSsZYnNPQ);
+				e.Add(((Control)comboBoxHrmSelectApp));
+				e.Add(((Control)txtHrmHost1));
+				e.Add(this.txtHrmDb1);
+				e.Add(this.txtHrmUsername1);
+				e.Add(this.txtHrmPassword1);
 			}
 			c.Visible = false;
 			c.SendToBack();
@@ -286,20 +286,20 @@ namespace ZaldeMex.DesktopApp.Forms
 
 		private void TaxSyncCheckbox_Click(object a, EventArgs c)
 		{
-			ToggleSyncPanel(vPVeQTXor8, JEPeN6VCLj);
+			ToggleSyncPanel(pbTaxCheck, pnlTaxCheck);
 		}
 		private void LogSyncCheckbox_Click(object a, EventArgs c)
 		{
-			ToggleSyncPanel(Jbheg23vik, cnkeJnPh9n);
+			ToggleSyncPanel(pbLogCheck, pnlLogCheck);
 		}
 		private void HrmSyncCheckbox_Click(object a, EventArgs c)
 		{
-			ToggleSyncPanel(mJHeD9DOl6, Pefelsyu79);
+			ToggleSyncPanel(pbHrmCheck, pnlHrmCheck);
 		}
 
 		private void TaxSyncEnable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(vPVeQTXor8, JEPeN6VCLj, true);
+			SetSyncEnabled(pbTaxCheck, pnlTaxCheck, true);
 
 			if (!AppHelper.Application.IsSol)
 			{
@@ -310,44 +310,44 @@ namespace ZaldeMex.DesktopApp.Forms
 				LocateLogDbSettingsSol();
 			}
 
-			vSpeYFTsqv.SelectedIndex = 0;
+			comboBoxTaxSync.SelectedIndex = 0;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
 		private void TaxSyncDisable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(vPVeQTXor8, JEPeN6VCLj, false);
-			vSpeYFTsqv.SelectedIndex = 1;
+			SetSyncEnabled(pbTaxCheck, pnlTaxCheck, false);
+			comboBoxTaxSync.SelectedIndex = 1;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
 		private void LogSyncEnable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(Jbheg23vik, cnkeJnPh9n, true);
+			SetSyncEnabled(pbLogCheck, pnlLogCheck, true);
 			LocateLogDbSettings();
-			ejMetCl41i.SelectedIndex = 0;
+			comboBoxLogSync.SelectedIndex = 0;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
 		private void LogSyncDisable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(Jbheg23vik, cnkeJnPh9n, false);
-			ejMetCl41i.SelectedIndex = 1;
+			SetSyncEnabled(pbLogCheck, pnlLogCheck, false);
+			comboBoxLogSync.SelectedIndex = 1;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
 		private void HrmSyncEnable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(mJHeD9DOl6, Pefelsyu79, true);
+			SetSyncEnabled(pbHrmCheck, pnlHrmCheck, true);
 			LocateHrmDbSettings();
-			VeuehDvl1d.SelectedIndex = 0;
+			comboBoxHrmSync.SelectedIndex = 0;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
 		private void HrmSyncDisable_Click(object a, EventArgs c)
 		{
-			SetSyncEnabled(mJHeD9DOl6, Pefelsyu79, false);
-			VeuehDvl1d.SelectedIndex = 1;
+			SetSyncEnabled(pbHrmCheck, pnlHrmCheck, false);
+			comboBoxHrmSync.SelectedIndex = 1;
 
 			AppHelper.Application.SettingsChanged = true;
 		}
@@ -355,32 +355,32 @@ namespace ZaldeMex.DesktopApp.Forms
 		private void TaxSyncCheckbox_MouseHover(object a, EventArgs c)
 		{
 			System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
-			toolTip.SetToolTip(((Control)vPVeQTXor8), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
+			toolTip.SetToolTip(((Control)pbTaxCheck), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
 		}
 		private void LogSyncCheckbox_MouseHover(object a, EventArgs c)
 		{
 			System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
-			toolTip.SetToolTip(((Control)Jbheg23vik), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
+			toolTip.SetToolTip(((Control)pbLogCheck), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
 		}
 		private void HrmSyncCheckbox_MouseHover(object a, EventArgs c)
 		{
 			System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip();
-			toolTip.SetToolTip(((Control)mJHeD9DOl6), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
+			toolTip.SetToolTip(((Control)pbHrmCheck), "Επιλέξτε αν θα συγχρονίζετε ή όχι την εφαρμογή.");
 		}
 
 		private void SecondPageButton_Click(object a, EventArgs c)
 		{
-			IZsThZrIGL = 2;
-			fm4TrJta7U(2);
-			zeRsnx2yl5.Visible = true;
-			cdCeqHah15.Visible = false;
+			step = 2;
+			SelectPage(2);
+			tableLayoutPanelFooter.Visible = true;
+			tableLayoutPanelSimpleAppsFooter.Visible = false;
 		}
 		private void FirstPageButton_Click(object a, EventArgs c)
 		{
-			IZsThZrIGL = 1;
-			fm4TrJta7U(1);
-			zeRsnx2yl5.Visible = false;
-			cdCeqHah15.Visible = true;
+			step = 1;
+			SelectPage(1);
+			tableLayoutPanelFooter.Visible = false;
+			tableLayoutPanelSimpleAppsFooter.Visible = true;
 		}
 
 		private void SecondPageLink_Click(object a, EventArgs c)
@@ -389,10 +389,10 @@ namespace ZaldeMex.DesktopApp.Forms
 		}
 		private void ShowSecondPage()
 		{
-			IZsThZrIGL = 2;
-			fm4TrJta7U(2);
-			zeRsnx2yl5.Visible = true;
-			cdCeqHah15.Visible = false;
+			step = 2;
+			SelectPage(2);
+			tableLayoutPanelFooter.Visible = true;
+			tableLayoutPanelSimpleAppsFooter.Visible = false;
 		}
 		private void SecondPageLabel_Click(object a, EventArgs c)
 		{
@@ -405,9 +405,9 @@ namespace ZaldeMex.DesktopApp.Forms
 
 		private void TaxSyncCombo_SelectedIndexChanged(object a, EventArgs c)
 		{
-			SetSyncEnabled(vPVeQTXor8, JEPeN6VCLj, vSpeYFTsqv.SelectedIndex == 0);
+			SetSyncEnabled(pbTaxCheck, pnlTaxCheck, comboBoxTaxSync.SelectedIndex == 0);
 
-			if (vSpeYFTsqv.SelectedIndex == 0)
+			if (comboBoxTaxSync.SelectedIndex == 0)
 			{
 				if (!AppHelper.Application.IsSol)
 				{
@@ -423,9 +423,9 @@ namespace ZaldeMex.DesktopApp.Forms
 		}
 		private void LogSyncCombo_SelectedIndexChanged(object a, EventArgs c)
 		{
-			SetSyncEnabled(Jbheg23vik, cnkeJnPh9n, ejMetCl41i.SelectedIndex == 0);
+			SetSyncEnabled(pbLogCheck, pnlLogCheck, comboBoxLogSync.SelectedIndex == 0);
 
-			if (ejMetCl41i.SelectedIndex == 0)
+			if (comboBoxLogSync.SelectedIndex == 0)
 			{
 				LocateLogDbSettings();
 			}
@@ -434,9 +434,9 @@ namespace ZaldeMex.DesktopApp.Forms
 		}
 		private void HrmSyncCombo_SelectedIndexChanged(object a, EventArgs c)
 		{
-			SetSyncEnabled(mJHeD9DOl6, Pefelsyu79, VeuehDvl1d.SelectedIndex == 0);
+			SetSyncEnabled(pbHrmCheck, pnlHrmCheck, comboBoxHrmSync.SelectedIndex == 0);
 
-			if (VeuehDvl1d.SelectedIndex == 0)
+			if (comboBoxHrmSync.SelectedIndex == 0)
 			{
 				LocateHrmDbSettings();
 			}
@@ -448,58 +448,58 @@ namespace ZaldeMex.DesktopApp.Forms
 		{
 			AppHelper.Application.SettingsChanged = true;
 
-			zDoHFBPmpx7yI2PCmS line1 = (zDoHFBPmpx7yI2PCmS)mFRedNh0U6.SelectedItem;
+			ComboBoxItem line1 = (ComboBoxItem)comboBoxSolSelectApp.SelectedItem;
 
-			hrNe15ZPPE.Text = line1.Text;
+			lblHeaderTaxSystem.Text = line1.Text;
 		}
 		private void HrmProductCombo_SelectedIndexChanged(object a, EventArgs c)
         {
 			AppHelper.Application.SettingsChanged = true;
 
-			zDoHFBPmpx7yI2PCmS line1 = (zDoHFBPmpx7yI2PCmS)cLFeZlOslx.SelectedItem;
-			ProductTypeEnum line2 = (ProductTypeEnum)cLFeZlOslx.SelectedValue;
+			ComboBoxItem line1 = (ComboBoxItem)comboBoxHrmSelectApp.SelectedItem;
+			ProductTypeEnum line2 = (ProductTypeEnum)comboBoxHrmSelectApp.SelectedValue;
 
 			switch (line2)
 			{
 				case ProductTypeEnum.Hrm:
-					GpjeBfOv4I.Text = "Host";
-					PUderuyFh5.Text = "Database";
+					lblHrmHost1.Text = "Host";
+					lblHrmDb1.Text = "Database";
 					break;
 				case ProductTypeEnum.ScanHrm:
-					GpjeBfOv4I.Text = "Host:Port";
-					PUderuyFh5.Text = "ServiceName or SID";
+					lblHrmHost1.Text = "Host:Port";
+					lblHrmDb1.Text = "ServiceName or SID";
 					break;
 			}
 
 			if (AppHelper.Application.Importer.Connections.ContainsKey(line2))
 			{
-				GOPe63OjHt.Text = AppHelper.Application.Importer.Connections[line2].Host;
-				pUoekeopZg.Text = AppHelper.Application.Importer.Connections[line2].Database;
-				NJ2sl1ZQXF.Text = AppHelper.Application.Importer.Connections[line2].Username;
-				XHSsZYnNPQ.Text = AppHelper.Application.Importer.Connections[line2].Password;
+				txtHrmHost1.Text = AppHelper.Application.Importer.Connections[line2].Host;
+				txtHrmDb1.Text = AppHelper.Application.Importer.Connections[line2].Database;
+				txtHrmUsername1.Text = AppHelper.Application.Importer.Connections[line2].Username;
+				txtHrmPassword1.Text = AppHelper.Application.Importer.Connections[line2].Password;
 			}
 			else
 			{
-				GOPe63OjHt.Text = "";
-				pUoekeopZg.Text = "";
-				NJ2sl1ZQXF.Text = "";
-				XHSsZYnNPQ.Text = "";
+				txtHrmHost1.Text = "";
+				txtHrmDb1.Text = "";
+				txtHrmUsername1.Text = "";
+				txtHrmPassword1.Text = "";
 			}
 
         }
 
         private void ShowPriorityPage_Click(object a, EventArgs c)
 		{
-			if (this.v3MsjCrl73.Visible || this.XfseTnYg2g.Visible || this.lpesHJxYYv.Visible)
+			if (this.tableLayoutPanelSimpleAppSettings.Visible || this.tableLayoutPanelAdvancedAppSettings.Visible || this.tableLayoutPanelSystemSettings.Visible)
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
 					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
-						zeRsnx2yl5.Visible = true;
-						cdCeqHah15.Visible = false;
-						fm4TrJta7U(3);
-						IZsThZrIGL = 3;
+						tableLayoutPanelFooter.Visible = true;
+						tableLayoutPanelSimpleAppsFooter.Visible = false;
+						SelectPage(3);
+						step = 3;
 						LoadForms2();
 
 						AppHelper.Application.SettingsChanged = false;
@@ -507,11 +507,11 @@ namespace ZaldeMex.DesktopApp.Forms
 				}
 				else
 				{
-					zeRsnx2yl5.Visible = true;
-					cdCeqHah15.Visible = false;
-					lpesHJxYYv.Visible = false;
-					fm4TrJta7U(4);
-					IZsThZrIGL = 4;
+					tableLayoutPanelFooter.Visible = true;
+					tableLayoutPanelSimpleAppsFooter.Visible = false;
+					tableLayoutPanelSystemSettings.Visible = false;
+					SelectPage(4);
+					step = 4;
 					LoadForms2();
 
 					AppHelper.Application.SettingsChanged = false;
@@ -522,9 +522,9 @@ namespace ZaldeMex.DesktopApp.Forms
 	
         protected override void Dispose(bool disposing)
         {
-            if (disposing && jTYTF5RrGM != null)
+            if (disposing && components != null)
             {
-                jTYTF5RrGM.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -6,7 +6,6 @@ using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
 using EvriVex.ModelObjects;
 using System;
-using System.Data.SQLite;
 using System.Drawing;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
@@ -26,7 +25,7 @@ namespace ZaldeMex.DesktopApp.Forms
         #region private void UpdateGeneralNotification ()
         private void UpdateGeneralNotification()
         {
-            AppHelper.Application.ShowGeneralNotifications = F3fe9bRjKW.Checked;
+            AppHelper.Application.ShowGeneralNotifications = checkBoxGeneralNotifications.Checked;
             AppHelper.Application.SetGeneralNotifications();
             AppHelper.Application.LocalNotifications.ReceiveNotifications();
             AppHelper.Application.NotificationFormStandalone.updateGrid().Wait();
@@ -46,9 +45,9 @@ namespace ZaldeMex.DesktopApp.Forms
             bool result = false;
 
             if (
-                !string.IsNullOrEmpty((l1RsJ0g7Vx.SafeInvoke(cc1 => cc1.Text))) &&
-                 !string.IsNullOrEmpty(gHEsTuNs5F.Text.Trim()) &&
-                 !string.IsNullOrEmpty(CnBsIpy10A.Text.Trim()) &&
+                !string.IsNullOrEmpty((txtTaxHost.SafeInvoke(cc1 => cc1.Text))) &&
+                 !string.IsNullOrEmpty(txtTaxDb.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtTaxUsername.Text.Trim()) &&
                  CheckDBTaxExist() == false
              )
             {
@@ -72,9 +71,9 @@ namespace ZaldeMex.DesktopApp.Forms
             bool result = false;
 
             if (
-                !string.IsNullOrEmpty(I52sRFqosA.Text.Trim()) &&
-                 !string.IsNullOrEmpty(R86sXfN5VC.Text.Trim()) &&
-                 !string.IsNullOrEmpty(hnSsCAUdqL.Text.Trim()) &&
+                !string.IsNullOrEmpty(txtLogHost.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtLogDb.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtLogUsername.Text.Trim()) &&
                  CheckDBLogExist() == false
              )
             {
@@ -98,9 +97,9 @@ namespace ZaldeMex.DesktopApp.Forms
             bool result = false;
 
             if (
-                !string.IsNullOrEmpty(l1RsJ0g7Vx.Text.Trim()) &&
-                 !string.IsNullOrEmpty(gHEsTuNs5F.Text.Trim()) &&
-                 !string.IsNullOrEmpty(CnBsIpy10A.Text.Trim()) &&
+                !string.IsNullOrEmpty(txtTaxHost.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtTaxDb.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtTaxUsername.Text.Trim()) &&
                  CheckDBExist(productType) == false
              )
             {
@@ -124,9 +123,9 @@ namespace ZaldeMex.DesktopApp.Forms
             bool result = false;
 
             if (
-                !string.IsNullOrEmpty(GOPe63OjHt.Text.Trim()) &&
-                 !string.IsNullOrEmpty(pUoekeopZg.Text.Trim()) &&
-                 !string.IsNullOrEmpty(NJ2sl1ZQXF.Text.Trim()) &&
+                !string.IsNullOrEmpty(txtHrmHost1.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtHrmDb1.Text.Trim()) &&
+                 !string.IsNullOrEmpty(txtHrmUsername1.Text.Trim()) &&
                  CheckDBHrmExist() == false
              )
             {
@@ -150,7 +149,7 @@ namespace ZaldeMex.DesktopApp.Forms
                     System.Windows.Forms.MessageBoxButtons.YesNo
                 ) == System.Windows.Forms.DialogResult.Yes)
             {
-                switch (IZsThZrIGL)
+                switch (step)
                 {
                     case 1:
                     case 2:
@@ -185,18 +184,18 @@ namespace ZaldeMex.DesktopApp.Forms
         public void ClearAllDbSettings()
         {
 
-            l1RsJ0g7Vx.Text = "";
-            gHEsTuNs5F.Text = "";
-            CnBsIpy10A.Text = "";
-            wLmseqXVWG.Text = "";
-            GOPe63OjHt.Text = "";
-            pUoekeopZg.Text = "";
-            NJ2sl1ZQXF.Text = "";
-            XHSsZYnNPQ.Text = "";
-            I52sRFqosA.Text = "";
-            R86sXfN5VC.Text = "";
-            hnSsCAUdqL.Text = "";
-            TaIs4TCnWF.Text = "";
+            txtTaxHost.Text = "";
+            txtTaxDb.Text = "";
+            txtTaxUsername.Text = "";
+            txtTaxPassword.Text = "";
+            txtHrmHost1.Text = "";
+            txtHrmDb1.Text = "";
+            txtHrmUsername1.Text = "";
+            txtHrmPassword1.Text = "";
+            txtLogHost.Text = "";
+            txtLogDb.Text = "";
+            txtLogUsername.Text = "";
+            txtLogPassword.Text = "";
         }
         #endregion
 
@@ -206,9 +205,9 @@ namespace ZaldeMex.DesktopApp.Forms
         /// </summary>
         public void ClearMessages()
         {
-            IRxsckMChn.Text = "";
-            D3Os1LprRb.Text = "";
-            uOlejGerlb.Text = "";
+            lblLogMsg.Text = "";
+            lblTaxMsg.Text = "";
+            lblHrmMsg1.Text = "";
         }
         #endregion
 
@@ -219,33 +218,33 @@ namespace ZaldeMex.DesktopApp.Forms
         /// </summary>
         public void HideControls()
         {
-            UhJeWOLbDF.Visible = false;
-            SCreVoYkgn.Visible = false;
-            mJHeD9DOl6.Visible = false;
-            Pefelsyu79.Visible = false;
-            GpjeBfOv4I.Visible = false;
-            GOPe63OjHt.Visible = false;
-            PUderuyFh5.Visible = false;
-            pUoekeopZg.Visible = false;
-            CZWsz5QY4V.Visible = false;
-            NJ2sl1ZQXF.Visible = false;
-            Q4vsEXmyTW.Visible = false;
-            XHSsZYnNPQ.Visible = false;
-            uOlejGerlb.Visible = false;
+            lblHeaderMisthodosia.Visible = false;
+            divHeaderLogistiki1.Visible = false;
+            pbHrmCheck.Visible = false;
+            pnlHrmCheck.Visible = false;
+            lblHrmHost1.Visible = false;
+            txtHrmHost1.Visible = false;
+            lblHrmDb1.Visible = false;
+            txtHrmDb1.Visible = false;
+            lblHrmUsername1.Visible = false;
+            txtHrmUsername1.Visible = false;
+            lblHrmPassword1.Visible = false;
+            txtHrmPassword1.Visible = false;
+            lblHrmMsg1.Visible = false;
 
-            P6isK4Kl7q.Visible = false;
-            t86sQsYKCx.Visible = false;
-            Jbheg23vik.Visible = false;
-            cnkeJnPh9n.Visible = false;
-            S8ksDIjvAl.Visible = false;
-            I52sRFqosA.Visible = false;
-            nZqsO8hVUQ.Visible = false;
-            R86sXfN5VC.Visible = false;
-            OMwsmXFXJC.Visible = false;
-            hnSsCAUdqL.Visible = false;
-            kqvsuWo6Wm.Visible = false;
-            TaIs4TCnWF.Visible = false;
-            IRxsckMChn.Visible = false;
+            lblHeaderLogistiki.Visible = false;
+            divHeaderLogistiki.Visible = false;
+            pbLogCheck.Visible = false;
+            pnlLogCheck.Visible = false;
+            lblLogHost.Visible = false;
+            txtLogHost.Visible = false;
+            lblLogDb.Visible = false;
+            txtLogDb.Visible = false;
+            lblLogUsername.Visible = false;
+            txtLogUsername.Visible = false;
+            lblLogPassword.Visible = false;
+            txtLogPassword.Visible = false;
+            lblLogMsg.Visible = false;
         }
         #endregion
 
@@ -274,7 +273,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
 
             // Είναι κενό?
-            if (l1RsJ0g7Vx.Text.Trim() == "")
+            if (txtTaxHost.Text.Trim() == "")
             {
 
                 try
@@ -283,19 +282,19 @@ namespace ZaldeMex.DesktopApp.Forms
 
                     if (dbSetting != null)
                     {
-                        l1RsJ0g7Vx.Text = dbSetting.ecHost;
-                        gHEsTuNs5F.Text = dbSetting.ecDatabase;
-                        CnBsIpy10A.Text = dbSetting.ecUsername;
-                        wLmseqXVWG.Text = dbSetting.ecPassword;
+                        txtTaxHost.Text = dbSetting.ecHost;
+                        txtTaxDb.Text = dbSetting.ecDatabase;
+                        txtTaxUsername.Text = dbSetting.ecUsername;
+                        txtTaxPassword.Text = dbSetting.ecPassword;
 
-                        this.D3Os1LprRb.Text =
+                        this.lblTaxMsg.Text =
                             "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                             "Πατήστε αποθήκευση για επιβεβαίωση.";
 
-                        this.D3Os1LprRb.ForeColor = System.Drawing.Color.Green;
-                        this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
+                        this.lblTaxMsg.ForeColor = System.Drawing.Color.Green;
+                        this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
 
-                        this.TtXeeceYt1.Text =
+                        this.labelControlSimpleSettingsSubtitle.Text =
                             "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                             "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                             "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
@@ -321,24 +320,24 @@ namespace ZaldeMex.DesktopApp.Forms
         {
 
             // Είναι κενό?
-            if (I52sRFqosA.Text.Trim() == "")
+            if (txtLogHost.Text.Trim() == "")
             {
                 try
                 {
                     ecDbSettingModel dbSetting = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Log);
                     if (dbSetting != null)
                     {
-                        I52sRFqosA.Text = dbSetting.ecHost;
-                        R86sXfN5VC.Text = dbSetting.ecDatabase;
-                        hnSsCAUdqL.Text = dbSetting.ecUsername;
-                        TaIs4TCnWF.Text = dbSetting.ecPassword;
+                        txtLogHost.Text = dbSetting.ecHost;
+                        txtLogDb.Text = dbSetting.ecDatabase;
+                        txtLogUsername.Text = dbSetting.ecUsername;
+                        txtLogPassword.Text = dbSetting.ecPassword;
 
-                        this.IRxsckMChn.Text =
+                        this.lblLogMsg.Text =
                             "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                             "Πατήστε αποθήκευση για επιβεβαίωση.";
-                        this.IRxsckMChn.ForeColor = System.Drawing.Color.Green;
-                        this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                        this.TtXeeceYt1.Text =
+                        this.lblLogMsg.ForeColor = System.Drawing.Color.Green;
+                        this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                        this.labelControlSimpleSettingsSubtitle.Text =
                             "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                             "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                             "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
@@ -364,7 +363,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
 
             // Είναι κενό?
-            if (GOPe63OjHt.Text.Trim() == "")
+            if (txtHrmHost1.Text.Trim() == "")
             {
                 try
                 {
@@ -372,17 +371,17 @@ namespace ZaldeMex.DesktopApp.Forms
 
                     if (dbSetting != null)
                     {
-                        GOPe63OjHt.Text = dbSetting.ecHost;
-                        pUoekeopZg.Text = dbSetting.ecDatabase;
-                        NJ2sl1ZQXF.Text = dbSetting.ecUsername;
-                        XHSsZYnNPQ.Text = dbSetting.ecPassword;
+                        txtHrmHost1.Text = dbSetting.ecHost;
+                        txtHrmDb1.Text = dbSetting.ecDatabase;
+                        txtHrmUsername1.Text = dbSetting.ecUsername;
+                        txtHrmPassword1.Text = dbSetting.ecPassword;
 
-                        this.uOlejGerlb.Text =
+                        this.lblHrmMsg1.Text =
                             "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                             "Πατήστε αποθήκευση για επιβεβαίωση.";
-                        this.uOlejGerlb.ForeColor = System.Drawing.Color.Green;
-                        this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                        this.TtXeeceYt1.Text =
+                        this.lblHrmMsg1.ForeColor = System.Drawing.Color.Green;
+                        this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                        this.labelControlSimpleSettingsSubtitle.Text =
                             "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                             "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                             "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
@@ -408,24 +407,24 @@ namespace ZaldeMex.DesktopApp.Forms
         {
 
             // Είναι κενό?
-            if (l1RsJ0g7Vx.Text.Trim() == "")
+            if (txtTaxHost.Text.Trim() == "")
             {
                 try
                 {
                     ecDbSettingModel dbSetting = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Log);
                     if (dbSetting != null)
                     {
-                        l1RsJ0g7Vx.Text = dbSetting.ecHost;
-                        gHEsTuNs5F.Text = dbSetting.ecDatabase;
-                        CnBsIpy10A.Text = dbSetting.ecUsername;
-                        wLmseqXVWG.Text = dbSetting.ecPassword;
+                        txtTaxHost.Text = dbSetting.ecHost;
+                        txtTaxDb.Text = dbSetting.ecDatabase;
+                        txtTaxUsername.Text = dbSetting.ecUsername;
+                        txtTaxPassword.Text = dbSetting.ecPassword;
 
-                        D3Os1LprRb.Text =
+                        lblTaxMsg.Text =
                             "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                             "Πατήστε αποθήκευση για επιβεβαίωση.";
-                        D3Os1LprRb.ForeColor = System.Drawing.Color.Green;
-                        this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                        this.TtXeeceYt1.Text =
+                        lblTaxMsg.ForeColor = System.Drawing.Color.Green;
+                        this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                        this.labelControlSimpleSettingsSubtitle.Text =
                             "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                             "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                             "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
@@ -455,39 +454,39 @@ namespace ZaldeMex.DesktopApp.Forms
 
             #region Calnenia TAX database
             // Είναι κενό?
-            if (force || l1RsJ0g7Vx.Text.Trim() == "" ||
-                I52sRFqosA.Text.Trim() == "" ||
-                GOPe63OjHt.Text.Trim() == "")
+            if (force || txtTaxHost.Text.Trim() == "" ||
+                txtLogHost.Text.Trim() == "" ||
+                txtHrmHost1.Text.Trim() == "")
             {
 
                 try
                 {
 
-                    if (force || (l1RsJ0g7Vx.Text.Trim() == "" && (TaxSettings == null || TaxSettings == false)))
+                    if (force || (txtTaxHost.Text.Trim() == "" && (TaxSettings == null || TaxSettings == false)))
                     {
 
                         ecDbSettingModel dbSetting = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Tax);
 
                         if (dbSetting != null)
                         {
-                            l1RsJ0g7Vx.Text = dbSetting.ecHost;
-                            gHEsTuNs5F.Text = dbSetting.ecDatabase;
-                            CnBsIpy10A.Text = dbSetting.ecUsername;
-                            wLmseqXVWG.Text = dbSetting.ecPassword;
+                            txtTaxHost.Text = dbSetting.ecHost;
+                            txtTaxDb.Text = dbSetting.ecDatabase;
+                            txtTaxUsername.Text = dbSetting.ecUsername;
+                            txtTaxPassword.Text = dbSetting.ecPassword;
 
-                            this.D3Os1LprRb.Text =
+                            this.lblTaxMsg.Text =
                                 "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                                 "Πατήστε αποθήκευση για επιβεβαίωση.";
 
-                            this.D3Os1LprRb.ForeColor = System.Drawing.Color.Green;
-                            this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
+                            this.lblTaxMsg.ForeColor = System.Drawing.Color.Green;
+                            this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
 
-                            this.TtXeeceYt1.Text =
+                            this.labelControlSimpleSettingsSubtitle.Text =
                                 "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                                 "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                                 "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
 
-                            this.checkTaxLabels();
+                            this.checkLabels();
 
                             TaxSettings = null;
                         }
@@ -495,78 +494,78 @@ namespace ZaldeMex.DesktopApp.Forms
                         else
                         {
 
-                            this.D3Os1LprRb.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
-                            this.D3Os1LprRb.ForeColor = System.Drawing.Color.Red;
+                            this.lblTaxMsg.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
+                            this.lblTaxMsg.ForeColor = System.Drawing.Color.Red;
                             TaxSettings = false;
                         }
                     }
                     #endregion
 
                     #region Calnenia LOG database 
-                    if (force || (I52sRFqosA.Text.Trim() == "" && (LogSettings == null || LogSettings == false)))
+                    if (force || (txtLogHost.Text.Trim() == "" && (LogSettings == null || LogSettings == false)))
                     {
                         ecDbSettingModel dbSetting = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Log);
                         if (dbSetting != null)
                         {
-                            I52sRFqosA.Text = dbSetting.ecHost;
-                            R86sXfN5VC.Text = dbSetting.ecDatabase;
-                            hnSsCAUdqL.Text = dbSetting.ecUsername;
-                            TaIs4TCnWF.Text = dbSetting.ecPassword;
+                            txtLogHost.Text = dbSetting.ecHost;
+                            txtLogDb.Text = dbSetting.ecDatabase;
+                            txtLogUsername.Text = dbSetting.ecUsername;
+                            txtLogPassword.Text = dbSetting.ecPassword;
 
-                            this.IRxsckMChn.Text =
+                            this.lblLogMsg.Text =
                                 "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                                 "Πατήστε αποθήκευση για επιβεβαίωση.";
-                            this.IRxsckMChn.ForeColor = System.Drawing.Color.Green;
-                            this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                            this.TtXeeceYt1.Text =
+                            this.lblLogMsg.ForeColor = System.Drawing.Color.Green;
+                            this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                            this.labelControlSimpleSettingsSubtitle.Text =
                                 "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                                 "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                                 "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
 
-                            this.checkLogLabels();
+                            this.checkLabels();
 
                             LogSettings = null;
                         }
                         else
                         {
-                            this.IRxsckMChn.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
-                            this.IRxsckMChn.ForeColor = System.Drawing.Color.Red;
+                            this.lblLogMsg.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
+                            this.lblLogMsg.ForeColor = System.Drawing.Color.Red;
                             LogSettings = false;
                         }
                     }
                     #endregion
 
                     #region Calnenia HRM database
-                    if (force || (GOPe63OjHt.Text.Trim() == "" && (HrmSettings == null || HrmSettings == false)))
+                    if (force || (txtHrmHost1.Text.Trim() == "" && (HrmSettings == null || HrmSettings == false)))
                     {
                         ecDbSettingModel dbSetting = AppHelper.Application.Importer.GetLocalSetting(ProductTypeEnum.Hrm);
 
                         if (dbSetting != null)
                         {
-                            GOPe63OjHt.Text = dbSetting.ecHost;
-                            pUoekeopZg.Text = dbSetting.ecDatabase;
-                            NJ2sl1ZQXF.Text = dbSetting.ecUsername;
-                            XHSsZYnNPQ.Text = dbSetting.ecPassword;
+                            txtHrmHost1.Text = dbSetting.ecHost;
+                            txtHrmDb1.Text = dbSetting.ecDatabase;
+                            txtHrmUsername1.Text = dbSetting.ecUsername;
+                            txtHrmPassword1.Text = dbSetting.ecPassword;
 
-                            this.uOlejGerlb.Text =
+                            this.lblHrmMsg1.Text =
                                 "Οι ρυθμίσεις εντοπίστηκαν αυτόματα.\r\n" +
                                 "Πατήστε αποθήκευση για επιβεβαίωση.";
-                            this.uOlejGerlb.ForeColor = System.Drawing.Color.Green;
-                            this.KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                            this.TtXeeceYt1.Text =
+                            this.lblHrmMsg1.ForeColor = System.Drawing.Color.Green;
+                            this.labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                            this.labelControlSimpleSettingsSubtitle.Text =
                                 "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον " +
                                 "υπολογιστή σας για να απολαμβάνετε όλες τις " +
                                 "δυνατότητες που σας προσφέρει ο Calnenia Connector!";
 
-                            this.checkHrmLabels();
+                            this.checkLabels();
 
                             HrmSettings = null;
                         }
 
                         else
                         {
-                            this.uOlejGerlb.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
-                            this.uOlejGerlb.ForeColor = System.Drawing.Color.Red;
+                            this.lblHrmMsg1.Text = "Δεν εντοπίστηκαν ρυθμίσεις!";
+                            this.lblHrmMsg1.ForeColor = System.Drawing.Color.Red;
                             HrmSettings = false;
                         }
                     }
@@ -616,78 +615,78 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             if (TaxSettings != null)
             {
-                h0peSHricI.Visible = (bool)TaxSettings;
-                Fmie0ajNJe.Visible = !(bool)TaxSettings;
+                pictureEditTaxEntry.Visible = (bool)TaxSettings;
+                simpleButtonTaxEntry.Visible = !(bool)TaxSettings;
 
             }
             else
             {
-                PU6e5N99p7.Visible = true;
-                h0peSHricI.Visible = false;
-                Fmie0ajNJe.Visible = false;
+                labelControlTaxEntry.Visible = true;
+                pictureEditTaxEntry.Visible = false;
+                simpleButtonTaxEntry.Visible = false;
             }
 
-            vSpeYFTsqv.Enabled = true;
+            comboBoxTaxSync.Enabled = true;
 
-            if ((string)vPVeQTXor8.Tag == "CbChecked")
+            if ((string)pbTaxCheck.Tag == "CbChecked")
             {
-                vSpeYFTsqv.SelectedIndex = 0;
+                comboBoxTaxSync.SelectedIndex = 0;
             }
             else
             {
-                vSpeYFTsqv.SelectedIndex = 1;
+                comboBoxTaxSync.SelectedIndex = 1;
             }
-            zshePtuij4.Text = TaxSettings != null && (bool)TaxSettings ? "Ναι" : "Όχι";
+            labelControlTaxNotifications.Text = TaxSettings != null && (bool)TaxSettings ? "Ναι" : "Όχι";
 
             if (LogSettings != null)
             {
-                wwVeav4D0R.Visible = (bool)LogSettings;
-                Qw8eFRb2TQ.Visible = !(bool)LogSettings;
+                pictureEditLogEntry.Visible = (bool)LogSettings;
+                simpleButtonLogEntry.Visible = !(bool)LogSettings;
 
             }
             else
             {
-                L0ueveTXUE.Visible = true;
-                wwVeav4D0R.Visible = false;
-                Qw8eFRb2TQ.Visible = false;
+                labelControlLogEntry.Visible = true;
+                pictureEditLogEntry.Visible = false;
+                simpleButtonLogEntry.Visible = false;
             }
 
-            ejMetCl41i.Enabled = true;
+            comboBoxLogSync.Enabled = true;
 
-            if ((string)Jbheg23vik.Tag == "CbChecked")
+            if ((string)pbLogCheck.Tag == "CbChecked")
             {
-                ejMetCl41i.SelectedIndex = 0;
+                comboBoxLogSync.SelectedIndex = 0;
             }
             else
             {
-                ejMetCl41i.SelectedIndex = 1;
+                comboBoxLogSync.SelectedIndex = 1;
             }
 
-            RTbeoKaQJq.Text = LogSettings != null && (bool)LogSettings ? "Ναι" : "Όχι";
+            labelControlLogNotifications.Text = LogSettings != null && (bool)LogSettings ? "Ναι" : "Όχι";
 
             if (HrmSettings != null)
             {
-                t6fe2fFo9p.Visible = (bool)HrmSettings;
-                xIfexXx73f.Visible = !(bool)HrmSettings;
+                pictureEditHrmEntry.Visible = (bool)HrmSettings;
+                simpleButtonHrmEntry.Visible = !(bool)HrmSettings;
 
             }
             else
             {
-                RVleyX7R3t.Visible = true;
-                t6fe2fFo9p.Visible = false;
-                xIfexXx73f.Visible = false;
+                labelControlHrmEntry.Visible = true;
+                pictureEditHrmEntry.Visible = false;
+                simpleButtonHrmEntry.Visible = false;
             }
 
-            VeuehDvl1d.Enabled = true;
-            if ((string)mJHeD9DOl6.Tag == "CbChecked")
+            comboBoxHrmSync.Enabled = true;
+            if ((string)pbHrmCheck.Tag == "CbChecked")
             {
-                VeuehDvl1d.SelectedIndex = 0;
+                comboBoxHrmSync.SelectedIndex = 0;
             }
             else
             {
-                VeuehDvl1d.SelectedIndex = 1;
+                comboBoxHrmSync.SelectedIndex = 1;
             }
-            kYjeb5c16x.Text = HrmSettings != null && (bool)HrmSettings ? "Ναι" : "Όχι";
+            labelControlHrmNotifications.Text = HrmSettings != null && (bool)HrmSettings ? "Ναι" : "Όχι";
 
         }
         #endregion

@@ -15,13 +15,13 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             if (AppHelper.Application.Importer.Connections.Count < 3 && !AppHelper.Application.IsSol)
             {
-                KjreCnYep8.Text = "Έχουμε σχεδόν τελειώσει!";
-                TtXeeceYt1.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Nimbus Connector!";
+                labelControlSimpleSettingsTitle.Text = "Έχουμε σχεδόν τελειώσει!";
+                labelControlSimpleSettingsSubtitle.Text = "Αποθηκεύστε τις αυτόματες ρυθμίσεις που εντοπίστηκαν στον υπολογιστή σας για να απολαμβάνετε όλες τις δυνατότητες που σας προσφέρει ο Nimbus Connector!";
             }
             else
             {
-                KjreCnYep8.Text = "Συγχαρητήρια";
-                TtXeeceYt1.Text = "Οι ρυθμίσεις σας είναι ενημερωμένες";
+                labelControlSimpleSettingsTitle.Text = "Συγχαρητήρια";
+                labelControlSimpleSettingsSubtitle.Text = "Οι ρυθμίσεις σας είναι ενημερωμένες";
             }
         }
 
@@ -31,38 +31,38 @@ namespace ZaldeMex.DesktopApp.Forms
             if (connections.ContainsKey(ProductTypeEnum.Tax))
             {
                 if (connections[ProductTypeEnum.Tax] == true)
-                    SetCheckboxImage(vPVeQTXor8, JEPeN6VCLj, true);
+                    SetCheckboxImage(pbTaxCheck, pnlTaxCheck, true);
                 else if (connections[ProductTypeEnum.Tax] == false)
-                    SetCheckboxImage(vPVeQTXor8, JEPeN6VCLj, false);
+                    SetCheckboxImage(pbTaxCheck, pnlTaxCheck, false);
                 else if (connections[ProductTypeEnum.Tax] == null)
                 {
-                    vPVeQTXor8.Image = Properties.Resources.CheckboxNull;
-                    vPVeQTXor8.Tag = "CbNull";
+                    pbTaxCheck.Image = Properties.Resources.CheckboxNull;
+                    pbTaxCheck.Tag = "CbNull";
                 }
             }
             if (connections.ContainsKey(ProductTypeEnum.Log))
             {
                 if (connections[ProductTypeEnum.Log] == true)
-                    SetCheckboxImage(Jbheg23vik, cnkeJnPh9n, true);
+                    SetCheckboxImage(pbLogCheck, pnlLogCheck, true);
                 else if (connections[ProductTypeEnum.Log] == false)
-                    SetCheckboxImage(Jbheg23vik, cnkeJnPh9n, false);
+                    SetCheckboxImage(pbLogCheck, pnlLogCheck, false);
                 else if (connections[ProductTypeEnum.Log] == null)
                 {
-                    Jbheg23vik.Image = Properties.Resources.CheckboxNull;
-                    Jbheg23vik.Tag = "CbNull";
+                    pbLogCheck.Image = Properties.Resources.CheckboxNull;
+                    pbLogCheck.Tag = "CbNull";
                 }
             }
 
             if (connections.ContainsKey(ProductTypeEnum.Hrm))
             {
                 if (connections[ProductTypeEnum.Hrm] == true)
-                    SetCheckboxImage(mJHeD9DOl6, Pefelsyu79, true);
+                    SetCheckboxImage(pbHrmCheck, pnlHrmCheck, true);
                 else if (connections[ProductTypeEnum.Hrm] == false)
-                    SetCheckboxImage(mJHeD9DOl6, Pefelsyu79, false);
+                    SetCheckboxImage(pbHrmCheck, pnlHrmCheck, false);
                 else if (connections[ProductTypeEnum.Hrm] == null)
                 {
-                    mJHeD9DOl6.Image = Properties.Resources.CheckboxNull;
-                    mJHeD9DOl6.Tag = "CbNull";
+                    pbHrmCheck.Image = Properties.Resources.CheckboxNull;
+                    pbHrmCheck.Tag = "CbNull";
                 }
             }
         }
@@ -75,18 +75,18 @@ namespace ZaldeMex.DesktopApp.Forms
         private void FromTime_ValueChanged(object sender, EventArgs e)
         {
             AppHelper.Application.SettingsChanged = true;
-            if (Convert.ToInt32(EOisxATg93.SelectedValue) > Convert.ToInt32(VaqsYCewNW.SelectedValue))
+            if (Convert.ToInt32(cmbFrom.SelectedValue) > Convert.ToInt32(cmbTo.SelectedValue))
             {
-                VaqsYCewNW.SelectedValue = EOisxATg93.SelectedValue;
+                cmbTo.SelectedValue = cmbFrom.SelectedValue;
             }
         }
 
         private void ToTime_ValueChanged(object sender, EventArgs e)
         {
             AppHelper.Application.SettingsChanged = true;
-            if (Convert.ToInt32(EOisxATg93.SelectedValue) > Convert.ToInt32(VaqsYCewNW.SelectedValue))
+            if (Convert.ToInt32(cmbFrom.SelectedValue) > Convert.ToInt32(cmbTo.SelectedValue))
             {
-                EOisxATg93.SelectedValue = VaqsYCewNW.SelectedValue;
+                cmbFrom.SelectedValue = cmbTo.SelectedValue;
             }
         }
 
@@ -102,10 +102,10 @@ namespace ZaldeMex.DesktopApp.Forms
                 else
                     TaxSettings = true;
 
-                l1RsJ0g7Vx.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Host;
-                gHEsTuNs5F.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Database;
-                CnBsIpy10A.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Username;
-                wLmseqXVWG.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Password;
+                txtTaxHost.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Host;
+                txtTaxDb.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Database;
+                txtTaxUsername.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Username;
+                txtTaxPassword.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].Password;
                 if (AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].AllowSyncNullable == true)
                 {
                     if (val == true)
@@ -115,19 +115,19 @@ namespace ZaldeMex.DesktopApp.Forms
                 }
                 else if (AppHelper.Application.Importer.Connections[ProductTypeEnum.Tax].AllowSyncNullable == false)
                 {
-                    vPVeQTXor8.Image = Properties.Resources.CheckboxUnchecked;
-                    vPVeQTXor8.Tag = "CbUnchecked";
-                    l1RsJ0g7Vx.Enabled = false;
-                    gHEsTuNs5F.Enabled = false;
-                    CnBsIpy10A.Enabled = false;
-                    wLmseqXVWG.Enabled = false;
+                    pbTaxCheck.Image = Properties.Resources.CheckboxUnchecked;
+                    pbTaxCheck.Tag = "CbUnchecked";
+                    txtTaxHost.Enabled = false;
+                    txtTaxDb.Enabled = false;
+                    txtTaxUsername.Enabled = false;
+                    txtTaxPassword.Enabled = false;
                 }
                 else
                 {
                     EnableTax();
                 }
-                JEPeN6VCLj.Visible = false;
-                JEPeN6VCLj.SendToBack();
+                pnlTaxCheck.Visible = false;
+                pnlTaxCheck.SendToBack();
             }
             ProductTypeEnum? hrmType = null;
             if (AppHelper.Application.Importer.Connections.ContainsKey(ProductTypeEnum.Hrm) && !string.IsNullOrEmpty(AppHelper.Application.Importer.Connections[ProductTypeEnum.Hrm].Host) && AppHelper.Application.Importer.Connections[ProductTypeEnum.Hrm].AllowSync == true)
@@ -140,13 +140,13 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 HrmSettings = true;
 
-                cLFeZlOslx.SelectedValue = (ProductTypeEnum)hrmType;
-                var product = (DXfProductTypeItem)cLFeZlOslx.SelectedItem;
+                comboBoxHrmSelectApp.SelectedValue = (ProductTypeEnum)hrmType;
+                var product = (ComboBoxItem)comboBoxHrmSelectApp.SelectedItem;
 
-                GOPe63OjHt.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Host;
-                pUoekeopZg.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Database;
-                NJ2sl1ZQXF.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Username;
-                XHSsZYnNPQ.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Password;
+                txtHrmHost1.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Host;
+                txtHrmDb1.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Database;
+                txtHrmUsername1.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Username;
+                txtHrmPassword1.Text = AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].Password;
                 if (AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].AllowSyncNullable == true)
                 {
                     if (val == true)
@@ -156,19 +156,19 @@ namespace ZaldeMex.DesktopApp.Forms
                 }
                 else if (AppHelper.Application.Importer.Connections[(ProductTypeEnum)hrmType].AllowSyncNullable == false)
                 {
-                    mJHeD9DOl6.Image = Properties.Resources.CheckboxUnchecked;
-                    mJHeD9DOl6.Tag = "CbUnchecked";
-                    GOPe63OjHt.Enabled = false;
-                    pUoekeopZg.Enabled = false;
-                    NJ2sl1ZQXF.Enabled = false;
-                    XHSsZYnNPQ.Enabled = false;
+                    pbHrmCheck.Image = Properties.Resources.CheckboxUnchecked;
+                    pbHrmCheck.Tag = "CbUnchecked";
+                    txtHrmHost1.Enabled = false;
+                    txtHrmDb1.Enabled = false;
+                    txtHrmUsername1.Enabled = false;
+                    txtHrmPassword1.Enabled = false;
                 }
                 else
                 {
                     EnableHrm();
                 }
-                Pefelsyu79.Visible = false;
-                Pefelsyu79.SendToBack();
+                pnlHrmCheck.Visible = false;
+                pnlHrmCheck.SendToBack();
             }
             if (AppHelper.Application.Importer.Connections.ContainsKey(ProductTypeEnum.Log))
             {
@@ -177,10 +177,10 @@ namespace ZaldeMex.DesktopApp.Forms
                 else
                     LogSettings = true;
 
-                I52sRFqosA.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Host;
-                R86sXfN5VC.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Database;
-                hnSsCAUdqL.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Username;
-                TaIs4TCnWF.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Password;
+                txtLogHost.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Host;
+                txtLogDb.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Database;
+                txtLogUsername.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Username;
+                txtLogPassword.Text = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].Password;
                 if (AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].AllowSyncNullable == true)
                 {
                     if (val == true)
@@ -190,50 +190,50 @@ namespace ZaldeMex.DesktopApp.Forms
                 }
                 else if (AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].AllowSyncNullable == false)
                 {
-                    Jbheg23vik.Image = Properties.Resources.CheckboxUnchecked;
-                    Jbheg23vik.Tag = "CbUnchecked";
-                    I52sRFqosA.Enabled = false;
-                    R86sXfN5VC.Enabled = false;
-                    hnSsCAUdqL.Enabled = false;
-                    TaIs4TCnWF.Enabled = false;
+                    pbLogCheck.Image = Properties.Resources.CheckboxUnchecked;
+                    pbLogCheck.Tag = "CbUnchecked";
+                    txtLogHost.Enabled = false;
+                    txtLogDb.Enabled = false;
+                    txtLogUsername.Enabled = false;
+                    txtLogPassword.Enabled = false;
                 }
                 else
                 {
                     EnableLog();
                 }
-                cnkeJnPh9n.Visible = false;
-                cnkeJnPh9n.SendToBack();
+                pnlLogCheck.Visible = false;
+                pnlLogCheck.SendToBack();
             }
         }
 
         private void EnableLog()
         {
-            Jbheg23vik.Image = Properties.Resources.CheckboxChecked;
-            Jbheg23vik.Tag = "CbChecked";
-            I52sRFqosA.Enabled = true;
-            R86sXfN5VC.Enabled = true;
-            hnSsCAUdqL.Enabled = true;
-            TaIs4TCnWF.Enabled = true;
+            pbLogCheck.Image = Properties.Resources.CheckboxChecked;
+            pbLogCheck.Tag = "CbChecked";
+            txtLogHost.Enabled = true;
+            txtLogDb.Enabled = true;
+            txtLogUsername.Enabled = true;
+            txtLogPassword.Enabled = true;
         }
 
         private void EnableHrm()
         {
-            mJHeD9DOl6.Image = Properties.Resources.CheckboxChecked;
-            mJHeD9DOl6.Tag = "CbChecked";
-            GOPe63OjHt.Enabled = true;
-            pUoekeopZg.Enabled = true;
-            NJ2sl1ZQXF.Enabled = true;
-            XHSsZYnNPQ.Enabled = true;
+            pbHrmCheck.Image = Properties.Resources.CheckboxChecked;
+            pbHrmCheck.Tag = "CbChecked";
+            txtHrmHost1.Enabled = true;
+            txtHrmDb1.Enabled = true;
+            txtHrmUsername1.Enabled = true;
+            txtHrmPassword1.Enabled = true;
         }
 
         private void EnableTax()
         {
-            vPVeQTXor8.Image = Properties.Resources.CheckboxChecked;
-            vPVeQTXor8.Tag = "CbChecked";
-            l1RsJ0g7Vx.Enabled = true;
-            gHEsTuNs5F.Enabled = true;
-            CnBsIpy10A.Enabled = true;
-            wLmseqXVWG.Enabled = true;
+            pbTaxCheck.Image = Properties.Resources.CheckboxChecked;
+            pbTaxCheck.Tag = "CbChecked";
+            txtTaxHost.Enabled = true;
+            txtTaxDb.Enabled = true;
+            txtTaxUsername.Enabled = true;
+            txtTaxPassword.Enabled = true;
         }
 
         public void LoadFormsSol()
@@ -251,122 +251,122 @@ namespace ZaldeMex.DesktopApp.Forms
                 else
                     TaxSettings = true;
 
-                mFRedNh0U6.SelectedValue = product;
-                l1RsJ0g7Vx.Text = connection.Host;
-                gHEsTuNs5F.Text = connection.Database;
-                CnBsIpy10A.Text = connection.Username;
-                wLmseqXVWG.Text = connection.Password;
+                comboBoxSolSelectApp.SelectedValue = product;
+                txtTaxHost.Text = connection.Host;
+                txtTaxDb.Text = connection.Database;
+                txtTaxUsername.Text = connection.Username;
+                txtTaxPassword.Text = connection.Password;
 
-                DXfProductTypeItem cmbProductItem = (DXfProductTypeItem)mFRedNh0U6.SelectedItem;
-                this.hrNe15ZPPE.Text = cmbProductItem.Text;
+                ComboBoxItem cmbProductItem = (ComboBoxItem)comboBoxSolSelectApp.SelectedItem;
+                this.lblHeaderTaxSystem.Text = cmbProductItem.Text;
 
                 if (connection.AllowSyncNullable == true)
                 {
                     if (isChecked == true)
                     {
-                        vPVeQTXor8.Image = Properties.Resources.CheckboxChecked;
-                        vPVeQTXor8.Tag = "CbChecked";
-                        l1RsJ0g7Vx.Enabled = true;
-                        gHEsTuNs5F.Enabled = true;
-                        CnBsIpy10A.Enabled = true;
-                        wLmseqXVWG.Enabled = true;
+                        pbTaxCheck.Image = Properties.Resources.CheckboxChecked;
+                        pbTaxCheck.Tag = "CbChecked";
+                        txtTaxHost.Enabled = true;
+                        txtTaxDb.Enabled = true;
+                        txtTaxUsername.Enabled = true;
+                        txtTaxPassword.Enabled = true;
                     }
                 }
                 else if (connection.AllowSyncNullable == false)
                 {
-                    vPVeQTXor8.Image = Properties.Resources.CheckboxUnchecked;
-                    vPVeQTXor8.Tag = "CbUnchecked";
-                    l1RsJ0g7Vx.Enabled = false;
-                    gHEsTuNs5F.Enabled = false;
-                    CnBsIpy10A.Enabled = false;
-                    wLmseqXVWG.Enabled = false;
+                    pbTaxCheck.Image = Properties.Resources.CheckboxUnchecked;
+                    pbTaxCheck.Tag = "CbUnchecked";
+                    txtTaxHost.Enabled = false;
+                    txtTaxDb.Enabled = false;
+                    txtTaxUsername.Enabled = false;
+                    txtTaxPassword.Enabled = false;
                 }
                 else
                 {
                     EnableTax();
                 }
-                JEPeN6VCLj.Visible = false;
-                JEPeN6VCLj.SendToBack();
+                pnlTaxCheck.Visible = false;
+                pnlTaxCheck.SendToBack();
             }
         }
 
         public void LoadForms2()
         {
-            dwDs83QEf3.Checked = AppHelper.Application.AutoRun;
-            YfGs5lDxTo.Checked = AppHelper.Application.InitSync;
-            VEdsdSX7CH.Checked = AppHelper.Application.IgnoreInitSync;
-            PYHsARlYdZ.SelectedIndex = PYHsARlYdZ.FindStringExact(GetPriorityDescription(AppHelper.Application.Priority));
-            jmesGQ8Cb3.SelectedIndex = jmesGQ8Cb3.FindStringExact(GetPriorityDescription(AppHelper.Application.ElsePriority));
-            EOisxATg93.SelectedIndex = AppHelper.Application.FromTime;
-            VaqsYCewNW.SelectedIndex = AppHelper.Application.ToTime;
-            jhXsM5XKfM.SelectedIndex = AppHelper.Application.FromTime;
-            H1cefcNFTS.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
-            N4fsvHgOPe.SelectedIndex = AppHelper.Application.FromTimeInit;
+            chkAutoRun.Checked = AppHelper.Application.AutoRun;
+            chkInitSync.Checked = AppHelper.Application.InitSync;
+            chkIgnoreInitSync.Checked = AppHelper.Application.IgnoreInitSync;
+            cmbPriority.SelectedIndex = cmbPriority.FindStringExact(GetPriorityDisplayName(AppHelper.Application.Priority));
+            cmbPriority2.SelectedIndex = cmbPriority2.FindStringExact(GetPriorityDisplayName(AppHelper.Application.ElsePriority));
+            cmbFrom.SelectedIndex = AppHelper.Application.FromTime;
+            cmbTo.SelectedIndex = AppHelper.Application.ToTime;
+            cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
+            cmbHours.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
+            cmbFromInit.SelectedIndex = AppHelper.Application.FromTimeInit;
 
             switch (AppHelper.Application.PriorityType)
             {
                 case "1":
-                    Nqssq056oc.Checked = false;
-                    QPnsa3DPRD.Checked = false;
-                    SYssLAWs35.Checked = true;
-                    GureKTgTik.Checked = false;
-                    OWEsoCdy4j.Visible = false;
-                    b8psUMm6w3.Visible = true;
-                    b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
-                    jhXsM5XKfM.Visible = false;
-                    H1cefcNFTS.Visible = false;
-                    ssRsSH4X39.Visible = false;
-                    PYHsARlYdZ.Visible = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbRealTime.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 case "2":
-                    SYssLAWs35.Checked = false;
-                    QPnsa3DPRD.Checked = false;
-                    Nqssq056oc.Checked = true;
-                    GureKTgTik.Checked = false;
-                    OWEsoCdy4j.Visible = false;
-                    b8psUMm6w3.Visible = true;
-                    b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για μία ώρα από τις:";
-                    jhXsM5XKfM.Visible = true;
-                    H1cefcNFTS.Visible = true;
-                    ssRsSH4X39.Visible = false;
-                    PYHsARlYdZ.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbScheduler.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα και \"Below Normal\" για μία ώρα από τις:";
+                    cmbFrom2.Visible = true;
+                    cmbHours.Visible = true;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 case "3":
-                    SYssLAWs35.Checked = false;
-                    Nqssq056oc.Checked = false;
-                    QPnsa3DPRD.Checked = true;
-                    GureKTgTik.Checked = false;
-                    OWEsoCdy4j.Visible = true;
-                    b8psUMm6w3.Visible = false;
-                    jhXsM5XKfM.Visible = false;
-                    H1cefcNFTS.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = true;
+                    lblPriorityDescr.Visible = false;
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
                     break;
                 case "4":
-                    SYssLAWs35.Checked = false;
-                    Nqssq056oc.Checked = false;
-                    QPnsa3DPRD.Checked = false;
-                    GureKTgTik.Checked = true;
-                    OWEsoCdy4j.Visible = false;
-                    b8psUMm6w3.Visible = true;
-                    b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
-                    jhXsM5XKfM.Visible = false;
-                    H1cefcNFTS.Visible = false;
-                    ssRsSH4X39.Visible = false;
-                    PYHsARlYdZ.Visible = false;
+                    rdbRealTime.Checked = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbIdle.Checked = true;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Idle\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
                 default:
-                    Nqssq056oc.Checked = false;
-                    QPnsa3DPRD.Checked = false;
-                    SYssLAWs35.Checked = true;
-                    GureKTgTik.Checked = false;
-                    OWEsoCdy4j.Visible = false;
-                    b8psUMm6w3.Visible = true;
-                    b8psUMm6w3.Visible = true;
-                    b8psUMm6w3.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
-                    jhXsM5XKfM.Visible = false;
-                    H1cefcNFTS.Visible = false;
-                    ssRsSH4X39.Visible = false;
-                    PYHsARlYdZ.Visible = false;
+                    rdbScheduler.Checked = false;
+                    rdbAdvanced.Checked = false;
+                    rdbRealTime.Checked = true;
+                    rdbIdle.Checked = false;
+                    tableLayoutPanel4.Visible = false;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Visible = true;
+                    lblPriorityDescr.Text = "Η προτεραιότητα τίθεται σε \"Below Normal\" μόνιμα.";
+                    cmbFrom2.Visible = false;
+                    cmbHours.Visible = false;
+                    lblDefaultPriority.Visible = false;
+                    cmbPriority.Visible = false;
                     break;
             }
         }
