@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Timers;
 using System.Windows.Forms;
 
-using ZaldeMex.API.Client.Forms;
 using ZaldeMex.DesktopApp.Classes;
 using ZaldeMex.DesktopApp.Helpers;
 

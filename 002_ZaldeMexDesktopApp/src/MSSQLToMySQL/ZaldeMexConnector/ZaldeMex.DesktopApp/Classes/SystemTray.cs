@@ -9,7 +9,7 @@ using System.Drawing;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
-    public class SystemTray
+    public partial class SystemTray
     {
         private static readonly Icon _missingImage = Resources.SystemTray;
         private static readonly Icon _warningImage = Resources.SystemTrayWarning;
