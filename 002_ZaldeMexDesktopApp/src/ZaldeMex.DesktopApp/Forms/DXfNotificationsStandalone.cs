@@ -60,7 +60,13 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             InitializeComponent();
 
-            Shown += (s, e) => updateGrid();
+            VisibleChanged += (s, e) =>
+            {
+                if (Visible)
+                {
+                    updateGrid();
+                }
+            };
         }
         #endregion
 
@@ -106,7 +112,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
             AppHelper.Application.UnreadCount = items.Count;
             gridNotifications.SafeInvoke(x => x.DataSource = items);
-            AppHelper.Application.SystemTray.CheckUnreadTray(items.Count);
+            AppHelper.Application.SystemTray.RefreshStatus();
 
             return Task.CompletedTask;
         }
