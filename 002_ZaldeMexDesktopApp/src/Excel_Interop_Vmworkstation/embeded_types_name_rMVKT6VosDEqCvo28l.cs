@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Excel
 	{
 		[IndexerName("_Default")]
 		[DispId(0)]
-		object this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
+		dynamic this[[In][MarshalAs(UnmanagedType.Struct)] object Index]
 		{
 			[MethodImpl(MethodImplOptions.InternalCall)]
 			[DispId(0)]

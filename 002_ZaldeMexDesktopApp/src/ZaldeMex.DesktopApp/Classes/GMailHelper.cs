@@ -19,6 +19,8 @@ using Google.Apis.Requests;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ZaldeMex.DesktopApp.Forms;
+using Label = Google.Apis.Gmail.v1.Data.Label;
+using Message = Google.Apis.Gmail.v1.Data.Message;
 
 namespace ZaldeMex.DesktopApp.Classes
 {

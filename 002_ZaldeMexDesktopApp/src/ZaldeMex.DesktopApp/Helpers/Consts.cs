@@ -78,6 +78,16 @@ namespace ZaldeMex.DesktopApp.Helpers
 
         #endregion
 
+        #region cloud services
+
+        /// <summary>Ο OAuth client της εφαρμογής στη Google (σύνδεση με Google Drive / Gmail).</summary>
+        public static readonly string GoogleClientId = Setting("GoogleClientId", "");
+        public static readonly string GoogleClientSecret = Setting("GoogleClientSecret", "");
+        /// <summary>Το client id της εφαρμογής στη Microsoft (σύνδεση με OneDrive).</summary>
+        public static readonly string MicrosoftClientId = Setting("MicrosoftClientId", "");
+
+        #endregion
+
         #region messages
 
         public const string FormChangeConfirmationMessage = "Οι αλλαγές που έχετε κάνει δεν έχουν αποθηκευτεί. Θέλετε να συνεχίσετε χωρίς αποθήκευση;";

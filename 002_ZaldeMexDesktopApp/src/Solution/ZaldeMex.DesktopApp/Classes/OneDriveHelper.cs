@@ -13,7 +13,6 @@ using System.Threading.Tasks;
 using Microsoft.Graph;
 using Microsoft.Identity.Client;
 using System.Net;
-using ZaldeMex.DesktopApp.dev;
 
 namespace ZaldeMex.DesktopApp.Classes {
     public sealed class OneDriveHelper {
@@ -547,7 +546,7 @@ namespace ZaldeMex.DesktopApp.Classes {
                 Error = message;
             }
             _Exception = e;
-            DesktopApp.dev.Logging.Log(Error);
+            Logging.Log(Error);
             if (StartKind == DigitalAccountingTaskStartKindEnum.Manual) {
                 AppHelper.Application.MicrosoftAuthHelper.TriggerMicrosoftErrorEvent(Error, false);
             } else {
@@ -560,7 +559,7 @@ namespace ZaldeMex.DesktopApp.Classes {
             Succeed = false;
             Error = "Οι υπηρεσίες Microsoft δεν είναι συνδεδεμένες με την εφαρμογή μας, παρακαλώ προσπαθήστε ξανά να κάνετε σύνδεση με Microsoft.";
             _Exception = null;
-            DesktopApp.dev.Logging.Log(Error);
+            Logging.Log(Error);
             if (StartKind == DigitalAccountingTaskStartKindEnum.Manual) {
                 AppHelper.Application.MicrosoftAuthHelper.TriggerMicrosoftAuthErrorEvent(Error, notConnected);
             } else {
@@ -572,7 +571,7 @@ namespace ZaldeMex.DesktopApp.Classes {
             Succeed = false;
             Error = "Οι υπηρεσίες Microsoft είναι συνδεδεμένες με την εφαρμογή μας, αλλά δεν έχουν αρκετά δικαιώματα για OneDrive. Παρακαλώ προσπαθήστε ξανά να κάνετε σύνδεση με Microsoft.";
             _Exception = null;
-            DesktopApp.dev.Logging.Log(Error);
+            Logging.Log(Error);
             if (StartKind == DigitalAccountingTaskStartKindEnum.Manual) {
                 AppHelper.Application.MicrosoftAuthHelper.TriggerMicrosoftScopeErrorEvent(Error, true);
             } else {
@@ -580,7 +579,7 @@ namespace ZaldeMex.DesktopApp.Classes {
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)] private void ExceptionOutput(AggregateException ae) {
-            DesktopApp.dev.Logging.Log(ae);
+            Logging.Log(ae);
             SetError(ae);
             foreach (var e in ae.Flatten().InnerExceptions) {
                 HttpStatusCode? statusCode = null;
@@ -596,7 +595,7 @@ namespace ZaldeMex.DesktopApp.Classes {
                 } else {
                     SetError(e);
                 }
-                DesktopApp.dev.Logging.Log(e);
+                Logging.Log(e);
             }
         }
 
