@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.InteropServices;
 using EvriVex.Helpers.Classic;
@@ -18,9 +19,9 @@ namespace ZaldeMex.DesktopApp.Helpers
 
         #region Const Fields
 
-        private static readonly string GetConnectedUsersQry = "select count(distinct hostname) as iusers from master.dbo.sysprocesses where dbid = DB_ID(?) and (SELECT TEXT FROM fn_get_sql(sql_handle)) LIKE 'SELECT ''OCR USER ENABLED_%'''";
+        private static readonly string GetConnectedUsersQry = "select count(distinct hostname) as iusers from master.dbo.sysprocesses where dbid = DB_ID(@p0) and (SELECT TEXT FROM fn_get_sql(sql_handle)) LIKE 'SELECT ''OCR USER ENABLED_%'''";
 
-        private static readonly string GetOcrWorkstationsInfoQry = "select HOSTNAME from master.dbo.sysprocesses where dbid = DB_ID(?) and (SELECT TEXT FROM fn_get_sql(sql_handle)) LIKE 'SELECT ''OCR USER ENABLED_%''' GROUP BY HOSTNAME";
+        private static readonly string GetOcrWorkstationsInfoQry = "select HOSTNAME from master.dbo.sysprocesses where dbid = DB_ID(@p0) and (SELECT TEXT FROM fn_get_sql(sql_handle)) LIKE 'SELECT ''OCR USER ENABLED_%''' GROUP BY HOSTNAME";
 
         private static readonly string SelectSlcQry = "SELECT S2 FROM APP";
 
@@ -196,7 +197,7 @@ namespace ZaldeMex.DesktopApp.Helpers
 
         private string GetDbName()
         {
-            using var conn = new OleDbConnection(ConnectionString);
+            using var conn = new SqlConnection(ToSqlConnectionString(ConnectionString));
             return conn.Database;
         }
 
@@ -204,13 +205,13 @@ namespace ZaldeMex.DesktopApp.Helpers
         {
             var result = new DataTable();
 
-            using var conn = new OleDbConnection(ConnectionString);
-            using var com = new OleDbCommand(query, conn);
+            using var conn = new SqlConnection(ToSqlConnectionString(ConnectionString));
+            using var com = new SqlCommand(query, conn);
             foreach (var parameter in parameters)
             {
-                com.Parameters.AddWithValue("?", parameter);
+                com.Parameters.AddWithValue("@p" + com.Parameters.Count, parameter);
             }
-            using var oda = new OleDbDataAdapter(com);
+            using var oda = new SqlDataAdapter(com);
             oda.Fill(result);
 
             return result;
@@ -220,15 +221,26 @@ namespace ZaldeMex.DesktopApp.Helpers
         {
             try
             {
-                using var conn = new OleDbConnection(constr);
+                using var conn = new SqlConnection(ToSqlConnectionString(constr));
                 conn.Open();
                 conn.Close();
                 return true;
             }
-            catch (OleDbException)
+            catch (SqlException)
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The callers give an OLE DB connection string (Provider=SQLOLEDB...); the same SQL Server is reached through SqlClient,
+        /// which takes the string without its provider.
+        /// </summary>
+        private static string ToSqlConnectionString(string constr)
+        {
+            var builder = new DbConnectionStringBuilder { ConnectionString = constr };
+            builder.Remove("Provider");
+            return builder.ConnectionString;
         }
 
         #endregion
@@ -245,13 +257,11 @@ namespace ZaldeMex.DesktopApp.Helpers
             Environment.SetEnvironmentVariable("PATH", Environment.GetEnvironmentVariable("PATH") + ";" + dllpath, EnvironmentVariableTarget.Process);
         }
 
-        [DllImport("scanukk.dll", EntryPoint = "connect", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern void Connect([MarshalAs(UnmanagedType.BStr)]string connectionString, int id);
+        // scanukk.dll: its managed stand-in (stubs/scanukk)
+        internal static void Connect(string connectionString, int id) => scanukk.Seats.Connect(connectionString, id);
 
-        [DllImport("scanukk.dll", EntryPoint = "disconnect", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern void Disconnect(int id);
+        internal static void Disconnect(int id) => scanukk.Seats.Disconnect(id);
 
-        [DllImport("scanukk.dll", EntryPoint = "disconnectAll", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern void DisconnectAll();
+        internal static void DisconnectAll() => scanukk.Seats.DisconnectAll();
     }
 }
