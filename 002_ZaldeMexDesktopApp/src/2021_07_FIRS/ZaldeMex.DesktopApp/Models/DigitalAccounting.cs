@@ -25,6 +25,11 @@ namespace ZaldeMex.DesktopApp.Models
 			this.Message = Message;
 		}
 
+		public DigitalAccountingTaskError(Exception exception) : this(exception.Message)
+		{
+			this.StackTrace = exception.StackTrace;
+		}
+
 		public override string ToString()
 		{
 			if (!string.IsNullOrEmpty(StackTrace))

@@ -4,7 +4,9 @@ using System.Linq;
 using System.Threading;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using System.Data.SQLite;
+using SQLiteCommand = Mono.Data.Sqlite.SqliteCommand;
+using SQLiteConnection = Mono.Data.Sqlite.SqliteConnection;
+using SQLiteException = Mono.Data.Sqlite.SqliteException;
 using ZaldeMex.DesktopApp.Models;
 using ZaldeMex.DesktopApp.Helpers;
 
