@@ -76,7 +76,7 @@ namespace ZaldeMex.DesktopApp.Forms
             }
             string scanFolder = AppHelper.Application.ScanFolder;
             if (!Directory.Exists(scanFolder)) {
-                var digitalLocalFolder = AppHelper.Application.ExecutableFolder + Path.DirectorySeparatorChar.ToString() + AzureHelper.DIGITAL_LOCAL_FOLDER;
+                var digitalLocalFolder = AppHelper.Application.ExecutableFolder + Path.DirectorySeparatorChar.ToString() + GDriveHelper.DIGITAL_LOCAL_FOLDER;
                 if (scanFolder.Equals(digitalLocalFolder)) {
                     Directory.CreateDirectory(digitalLocalFolder);
                 }

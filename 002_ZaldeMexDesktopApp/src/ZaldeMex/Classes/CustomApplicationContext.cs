@@ -704,7 +704,7 @@ namespace ZaldeMex.DesktopApp.Classes
             {
                 if (string.IsNullOrEmpty(_digitalFolder))
                 {
-                    return AppHelper.Application.ExecutableFolder + Path.DirectorySeparatorChar + AzureHelper.DIGITAL_LOCAL_FOLDER;
+                    return AppHelper.Application.ExecutableFolder + Path.DirectorySeparatorChar + GDriveHelper.DIGITAL_LOCAL_FOLDER;
                 }
                 else
                 {

@@ -218,6 +218,19 @@ namespace ZaldeMex.DesktopApp.Helpers
 
         public static string GetDeviceId()
         {
+            try
+            {
+                return GetWmiDeviceId();
+            }
+            catch (NotImplementedException)
+            {
+                // no WMI (Mono): the computer name, as the last WMI query gives it
+                return Environment.MachineName;
+            }
+        }
+
+        private static string GetWmiDeviceId()
+        {
             string deviceId = string.Empty;
 
             // Fastest

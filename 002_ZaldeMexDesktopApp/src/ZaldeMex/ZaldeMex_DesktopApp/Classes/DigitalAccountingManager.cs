@@ -122,6 +122,16 @@ namespace ZaldeMex.DesktopApp.Classes
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public void ShowMessage(string message, bool showMessage)
+        {
+            Logging.Log(message);
+            if (showMessage)
+            {
+                AppHelper.Application.MainForm.SafeInvoke(frm => { DXMessageBox.Show(message); });
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void Start()
         {
             StartWorkers();
