@@ -22,7 +22,6 @@ using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
 using ZaldeMex.DesktopApp.Forms;
 using static ZaldeMex.DesktopApp.Helpers.Consts;
-using Fenvovia.Libs.Base.Forms;
 using Microsoft.Win32;
 using System.Security.Principal;
 using System.Reflection;

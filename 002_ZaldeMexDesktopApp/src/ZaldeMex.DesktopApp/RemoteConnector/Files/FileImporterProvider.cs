@@ -1,10 +1,8 @@
 using Calnenia.API.Digital;
 using Calnenia.API.Digital.Models;
-using Calnenia.API.Digital.Services;
 using ZaldeMex.DesktopApp.Classes;
 using ZaldeMex.DesktopApp.Helpers;
 using ZaldeMex.DesktopApp.Models;
-using ZaldeMex.Libs.Base.WebObjects.CMSModels;
 using System;
 using System.Data.SqlClient;
 using System.IO;
