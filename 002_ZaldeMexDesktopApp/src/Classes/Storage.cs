@@ -19,7 +19,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             if (AppHelper.Application.UserManager.Authenticate())
             {
-                _storagePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Domain + "\\" + AppHelper.Application.UserManager.Username + "_Storage.xml");
+                _storagePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Domain, AppHelper.Application.UserManager.Username + "_Storage.xml");
                 (new FileInfo(_storagePath)).Directory.Create();
                 if (!File.Exists(_storagePath))
                 {

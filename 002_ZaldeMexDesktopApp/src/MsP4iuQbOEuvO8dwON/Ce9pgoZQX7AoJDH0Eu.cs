@@ -66,7 +66,7 @@ namespace ZaldeMex.DesktopApp
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
-
+            HostECService();
 
             try
             {
@@ -124,6 +124,29 @@ namespace ZaldeMex.DesktopApp
                 ok = false;
             }
             return ok;
+        }
+
+        #endregion
+
+        #region ECService
+
+        /// <summary>
+        /// The local service of the web portal (IECService) on this machine, at Consts.ECServiceURL.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void HostECService()
+        {
+            try
+            {
+                AppServiceHost = new ServiceHost(typeof(ZaldeMex.ECService.ECService), new Uri(Consts.ECServiceURL));
+                AppServiceHost.AddServiceEndpoint(typeof(ZaldeMex.ECService.IECService), new BasicHttpBinding(), "");
+                AppServiceHost.Open();
+            }
+            catch (Exception ex)
+            {
+                Logging.Log(ex);
+                AppServiceHost = null;
+            }
         }
 
         #endregion

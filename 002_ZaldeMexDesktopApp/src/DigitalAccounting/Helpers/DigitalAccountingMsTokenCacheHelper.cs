@@ -8,7 +8,7 @@ namespace ZaldeMex.DesktopApp.Classes
 {
     public static class DigitalAccountingMsTokenCacheHelper
     {
-        public static readonly string _tokenFileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ZaldeMex.DesktopApp.Helpers.Consts.Title + "\\ms_token.json");
+        public static readonly string _tokenFileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), ZaldeMex.DesktopApp.Helpers.Consts.Title, "ms_token.json");
         private static readonly object FileLock = new object();
 
         internal static void EnableSerialization(ITokenCache tokenCache)

@@ -63,7 +63,7 @@ namespace ZaldeMex.DesktopApp.Classes
 				DateTime t;
 				try
 				{
-					string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.AppFolderName + "\\" + Consts.LogFileName);
+					string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.AppFolderName, Consts.LogFileName);
 					t = File.GetCreationTimeUtc(path);
 				}
 				catch

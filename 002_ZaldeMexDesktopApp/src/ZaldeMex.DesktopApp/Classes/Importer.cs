@@ -61,7 +61,7 @@ namespace ZaldeMex.DesktopApp.Classes
         /// </summary>
         public void AddDbConnection(ProductTypeEnum productType, string host, string database, string username, string password)
         {
-            string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + Consts.XML_OPS_NAME);
+            string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, Consts.XML_OPS_NAME);
             XDocument doc = XDocument.Load(xmlPath);
 
             if (doc.Root.Element("localdbsettings") == null)
@@ -93,7 +93,7 @@ namespace ZaldeMex.DesktopApp.Classes
         /// </summary>
         public ecDbSettingModel GetLocalSetting(ProductTypeEnum productType)
         {
-            string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + Consts.XML_OPS_NAME);
+            string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, Consts.XML_OPS_NAME);
             XDocument doc = XDocument.Load(xmlPath);
 
             var settings = doc.Root.Element("localdbsettings");

@@ -22,7 +22,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             if (AppHelper.Application.UserManager.Authenticate())
             {
-                _notificationsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Domain + "\\" + AppHelper.Application.UserManager.Username + "_Notifications.xml");
+                _notificationsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Domain, AppHelper.Application.UserManager.Username + "_Notifications.xml");
                 (new FileInfo(_notificationsPath)).Directory.Create();
                 if (!File.Exists(_notificationsPath))
                 {

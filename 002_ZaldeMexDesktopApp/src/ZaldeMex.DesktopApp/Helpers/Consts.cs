@@ -31,6 +31,12 @@ namespace ZaldeMex.DesktopApp.Helpers
         /// <summary>Ο διακομιστής αναβαθμίσεων (Updater).</summary>
         public static readonly string UpdateServiceURL = Setting("updateServiceURL", "http://localhost:7002/es3");
 
+        /// <summary>Η υπηρεσία που δίνει την εξωτερική IP του σταθμού (ExternalIP).</summary>
+        public static readonly string IpServiceURL = Setting("ipServiceURL", "http://localhost:7002/es3/es/GetIp/11");
+
+        /// <summary>Η τοπική υπηρεσία ECService για το web portal (Program.AppServiceHost).</summary>
+        public static readonly string ECServiceURL = Setting("ECServiceURL", "http://localhost:7003/ECService/");
+
         /// <summary>"SOL" για την έκδοση SOL της εφαρμογής.</summary>
         public static readonly string SPEC_PRODUCT = Setting("SPEC_PRODUCT", "");
 

@@ -630,7 +630,7 @@ namespace ZaldeMex.DesktopApp.Classes
                     _externalIP = "Service is down";
                     try
                     {
-                        _externalIP = new WebClient().DownloadString("http://ipservice.example/es3/es/GetIp/11");
+                        _externalIP = new WebClient().DownloadString(Consts.IpServiceURL);
                         _externalIP = _externalIP.Replace("\"", "");
                     }
                     catch
@@ -801,7 +801,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
                 doc.Root.Element("scheduler").Attribute("initsync").Value = InitSync == true ? "1" : "0";
                 doc.Root.Element("scheduler").Attribute("ignoreinitsync").Value = IgnoreInitSync == true ? "1" : "0";
@@ -826,7 +826,7 @@ namespace ZaldeMex.DesktopApp.Classes
             try
             {
                 //Save to xml
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
 
                 //Silent Disable Gmail & Drive
@@ -865,7 +865,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
 
                 if (string.IsNullOrEmpty(host))
@@ -899,7 +899,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
 
                 doc.Root.Element("scan").Attribute("folder").Value = ScanFolder;
@@ -919,7 +919,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + AppHelper.Application.UserManager.Username + "_Storage.xml");
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, AppHelper.Application.UserManager.Username + "_Storage.xml");
                 XDocument doc = XDocument.Load(xmlPath);
 
                 doc.Root.Element("notifications").Attribute("showgeneral").Value = ShowGeneralNotifications == true ? "1" : "0";
@@ -937,7 +937,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + AppHelper.Application.UserManager.Username + "_Storage.xml");
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, AppHelper.Application.UserManager.Username + "_Storage.xml");
                 XDocument doc = XDocument.Load(xmlPath);
 
                 ShowGeneralNotifications = doc.Root.Element("notifications").Attribute("showgeneral").Value == "0" ? false : true;
@@ -955,7 +955,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
                 doc.Root.Element("settings").Attribute("autoupdate").Value = _autoUpdate == true ? "1" : "0";
                 doc.Save(xmlPath);
@@ -981,7 +981,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
                 if (key == "username")
                 {
@@ -1016,7 +1016,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
 
                 doc.Root.Element("settings").Attribute("username").Value = username;
@@ -1029,7 +1029,7 @@ namespace ZaldeMex.DesktopApp.Classes
         }
         public void GenerateInstallationFile()
         {
-            string Filename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+            string Filename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
             try
             {
                 XDocument doc = new XDocument();
@@ -1255,7 +1255,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME + "\\" + XML_OPS_NAME);
+                string xmlPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, XML_OPS_NAME);
                 XDocument doc = XDocument.Load(xmlPath);
 
                 doc.Root.Element("ledgerscheduler").Attribute("ledgerscheduler_enabled").Value = LedgerSchedulerEnabled == true ? "1" : "0";
