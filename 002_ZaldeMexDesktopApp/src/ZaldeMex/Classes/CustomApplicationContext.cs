@@ -775,7 +775,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             try
             {
-                switch (PriorityString)
+                switch (PriorityString.Replace(" ", ""))
                 {
                     case "AboveNormal":
                         return ProcessPriorityClass.AboveNormal;
