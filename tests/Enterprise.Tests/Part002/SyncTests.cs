@@ -101,7 +101,7 @@ namespace Enterprise.Tests.Part002
 
         private static readonly string Xslt = Path.Combine(Application.StartupPath, "Data", "entity.xslt");
         private readonly bool copiedXslt;
-        private readonly Importer importer = AppHelper.Application.Importer;
+        private readonly Importer importer;
 
         public SyncTests()
         {
@@ -114,6 +114,7 @@ namespace Enterprise.Tests.Part002
             }
             SchemaList(new List<string>() { CustomerXsd });
             Assert.Equal(UserManager.LoginState.Success, Login());
+            importer = AppHelper.Application.Importer;
             Server.Answers["ecAbstract_Import"] = a => LocalServer.Table(new ecSyncEventModel());
         }
 
