@@ -1,0 +1,85 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DevExpress.XtraEditors;
+using ZaldeMex.DesktopApp.Classes;
+using ZaldeMex.DesktopApp.Events;
+using ZaldeMex.DesktopApp.Helpers;
+using ZaldeMex.DesktopApp.Models;
+using Xunit;
+
+namespace Enterprise.Tests.Part002
+{
+    // J13, J15: OneDrive import and the cloud-sync settings (Digital Accounting → services tab)
+    [Collection("Part002")]
+    public class CloudSyncTests
+    {
+        [Fact]
+        public void OneDrive_sync_without_a_Microsoft_sign_in_reports_not_connected_and_logs_the_task_failed()
+        {
+            var app = AppHelper.Application;
+            var dam = app.DigitalAccountingManager;
+            string message = null;
+            bool? succeed = null;
+            EventHandler<MicrosoftEventArgs> error = (s, e) => { message = e.message; succeed = OneDriveHelper.Get().Succeed; };
+            var done = new ManualResetEventSlim();
+            EventHandler<OnCompleteDASyncEventArgs> completed = (s, e) => done.Set();
+            app.MicrosoftAuthHelper.MicrosoftAuthErrorEvent += error;
+            dam.OnCompleteDASyncEvent += completed;
+            try
+            {
+                DigitalRun.Run(() =>
+                {
+                    app.OneDriveEnabled = true;
+                    dam.StartOneDriveWorker(true);  // "Συγχρονισμός τώρα"
+                    Assert.True(DigitalRun.Until(() => done.IsSet));
+                    Assert.False(succeed);
+                    Assert.Contains("Microsoft δεν είναι συνδεδεμένες", message);
+
+                    var filled = new ManualResetEventSlim();
+                    DigitalAccountingLogger.Get().FillTasks(() => filled.Set());
+                    Assert.True(DigitalRun.Until(() => filled.IsSet));
+                    var task = DigitalAccountingLogger.Get().Tasks.Single();
+                    Assert.Equal(DigitalAccountingTaskTypeEnum.SyncFromΟneDrive, task.TaskType);
+                    Assert.Equal(message, task.Error.Message);
+                });
+            }
+            finally
+            {
+                app.MicrosoftAuthHelper.MicrosoftAuthErrorEvent -= error;
+                dam.OnCompleteDASyncEvent -= completed;
+                dam.DescheduleOneDriveWorker();
+                app.OneDriveEnabled = false;
+                Directory.Delete(Path.Combine(app.ExecutableFolder, OneDriveHelper.ONEDRIVE_LOCAL_TEMP_DA_FOLDER), true);
+            }
+        }
+
+        [Fact]
+        public void Saved_sync_settings_keep_the_services_off_without_sign_in_an_interval_of_a_minute_at_least_and_a_default_folder()
+        {
+            var app = AppHelper.Application;
+            double interval = app.OneDriveInterval;
+            DigitalRun.Run(() =>
+            {
+                using (var form = DigitalRun.Form())
+                {
+                    DigitalRun.Find<CheckBox>(form, "chkEnableGoogleDrive").Checked = true;
+                    DigitalRun.Find<CheckBox>(form, "chkEnableOneDrive").Checked = true;
+                    DigitalRun.Find<TimeSpanEdit>(form, "oneDriveIntervalTimeSpan").TimeSpan = TimeSpan.FromSeconds(10);
+                    DigitalRun.Find<Control>(form, "edtOneDriveDigitalFolder").Text = "";
+                    DigitalRun.Click(form, "btnSettingsSave");
+                    var saved = XDocument.Load(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.FOLDER_NAME, Consts.XML_OPS_NAME)).Root.Element("cloudservices");
+                    Assert.Equal("0", saved.Attribute("gdrive_enabled").Value);
+                    Assert.Equal("0", saved.Attribute("onedrive_enabled").Value);  // no Microsoft sign-in
+                    Assert.Equal("60000", saved.Attribute("onedrive_interval").Value);
+                    Assert.Equal("digital", saved.Attribute("onedrive_digitalfolder").Value);
+                }
+            });
+            app.GDriveEnabled = false;
+            app.OneDriveInterval = interval;
+        }
+    }
+}
