@@ -140,7 +140,9 @@ namespace ZaldeMex.DesktopApp
             {
                 AppServiceHost = new ServiceHost(typeof(ZaldeMex.ECService.ECService), new Uri(Consts.ECServiceURL));
                 AppServiceHost.AddServiceEndpoint(typeof(ZaldeMex.ECService.IECService), new BasicHttpBinding(), "");
-                AppServiceHost.Open();
+                // Mono's channel listener leaves the thread that opens it inside a TransactionScope it never disposes, which every
+                // SQLite connection of that thread (the task log) would join: opened on a thread of its own
+                System.Threading.Tasks.Task.Factory.StartNew(AppServiceHost.Open, System.Threading.Tasks.TaskCreationOptions.LongRunning).GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
