@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Config;
 
 namespace Fenvovia.Libs.Base.Config
@@ -12,9 +13,8 @@ namespace Fenvovia.Libs.Base.Config
     /// </summary>
     public class poConfigFactory
     {
-        // encrypted file: signature, salt, IV, AES cipher text
+        // encrypted file: signature, then the text as poCrypto encrypts it
         private static readonly byte[] FileSignature = Encoding.ASCII.GetBytes("poCfgAES");
-        private const string FilePassword = "Fenvovia.Libs.Config.poConfig";
         private const int SaltSize = 16;
 
         private static readonly poConfigFactory _instance = new poConfigFactory();
@@ -50,7 +50,7 @@ namespace Fenvovia.Libs.Base.Config
         public static TextReader DecryptFile(string fileName)
         {
             var data = File.ReadAllBytes(fileName);
-            return new StringReader(Decrypt(data, FileSignature.Length, FilePassword));
+            return new StringReader(poCrypto.DecryptStringAES(Encoding.ASCII.GetString(data, FileSignature.Length, data.Length - FileSignature.Length)));
         }
 
         public static void EncryptFile(string fileName, string text)
@@ -58,7 +58,7 @@ namespace Fenvovia.Libs.Base.Config
             using (var stream = File.Create(fileName))
             {
                 stream.Write(FileSignature, 0, FileSignature.Length);
-                var data = Encrypt(text, FilePassword);
+                var data = Encoding.ASCII.GetBytes(poCrypto.EncryptStringAES(text));
                 stream.Write(data, 0, data.Length);
             }
         }
@@ -67,29 +67,6 @@ namespace Fenvovia.Libs.Base.Config
         internal static string DecryptText(string text, string password)
         {
             return Decrypt(Convert.FromBase64String(text), 0, password);
-        }
-
-        private static byte[] Encrypt(string text, string password)
-        {
-            var salt = new byte[SaltSize];
-            using (var rng = RandomNumberGenerator.Create())
-            {
-                rng.GetBytes(salt);
-            }
-            using (var aes = CreateAes(password, salt))
-            using (var output = new MemoryStream())
-            {
-                aes.GenerateIV();
-                output.Write(salt, 0, salt.Length);
-                output.Write(aes.IV, 0, aes.IV.Length);
-                using (var crypto = new CryptoStream(output, aes.CreateEncryptor(), CryptoStreamMode.Write))
-                {
-                    var plain = Encoding.UTF8.GetBytes(text);
-                    crypto.Write(plain, 0, plain.Length);
-                    crypto.FlushFinalBlock();
-                    return output.ToArray();
-                }
-            }
         }
 
         private static string Decrypt(byte[] data, int offset, string password)

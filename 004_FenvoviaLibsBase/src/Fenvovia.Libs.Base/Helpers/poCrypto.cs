@@ -26,7 +26,7 @@ namespace Fenvovia.Libs.Base.Helpers
             return DecryptAES(cipherText, aesKey);
         }
 
-        internal static string EncryptAES(string plainText, byte[] key)
+        public static string EncryptAES(string plainText, byte[] key)
         {
             using (Aes aes = Aes.Create())
             {
@@ -40,7 +40,7 @@ namespace Fenvovia.Libs.Base.Helpers
             }
         }
 
-        internal static string DecryptAES(string cipherText, byte[] key)
+        public static string DecryptAES(string cipherText, byte[] key)
         {
             byte[] data = Convert.FromBase64String(cipherText);
             if ((data.Length < 32) || (data.Length % 16 != 0))

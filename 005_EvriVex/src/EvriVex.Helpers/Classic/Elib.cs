@@ -1,13 +1,13 @@
 using System;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Fenvovia.Libs.Base.Helpers;
 
 namespace EvriVex.Helpers.Classic
 {
     /// <summary>
     /// Encryption of texts kept in a customer's database (OCR results, module licence):
-    /// AES with a key derived from the library's pass phrase, a random IV ahead of the cipher text, Base64.
+    /// poCrypto's AES with a key derived from this library's own pass phrase.
     /// </summary>
     public static class Elib
     {
@@ -15,16 +15,7 @@ namespace EvriVex.Helpers.Classic
 
         public static string Encrypt(string text)
         {
-            using (Aes aes = Aes.Create())
-            {
-                aes.Key = key;
-                aes.GenerateIV();
-                using (ICryptoTransform encryptor = aes.CreateEncryptor())
-                {
-                    byte[] plain = Encoding.UTF8.GetBytes(text);
-                    return Convert.ToBase64String(aes.IV.Concat(encryptor.TransformFinalBlock(plain, 0, plain.Length)).ToArray());
-                }
-            }
+            return poCrypto.EncryptAES(text, key);
         }
 
         /// <summary>
@@ -34,16 +25,7 @@ namespace EvriVex.Helpers.Classic
         {
             try
             {
-                byte[] data = Convert.FromBase64String(text);
-                using (Aes aes = Aes.Create())
-                {
-                    aes.Key = key;
-                    aes.IV = data.Take(16).ToArray();
-                    using (ICryptoTransform decryptor = aes.CreateDecryptor())
-                    {
-                        return Encoding.UTF8.GetString(decryptor.TransformFinalBlock(data, 16, data.Length - 16));
-                    }
-                }
+                return poCrypto.DecryptAES(text, key);
             }
             catch (Exception)
             {
