@@ -106,5 +106,19 @@ namespace Enterprise.Tests.Part004
             // the detail column named like a master column gets the table name as prefix; a master without details keeps one row
             Assert.Equal(new[] { "Id,Customer,OrderId,Item,LINES_Id", "1,ACME,1,Bolt,10", "1,ACME,1,Nut,11", "2,Bricks Ltd,,," }, File.ReadAllLines(fileName));
         }
+
+        [Fact]
+        public void CsvExportQuotesValuesHoldingTheDelimiterOrAQuote()
+        {
+            DataSet ds = new DataSet();
+            DataTable items = ds.Tables.Add("ITEMS");
+            items.Columns.Add("Code");
+            items.Columns.Add("Name, long");
+            items.Rows.Add("B-2", "Nut, M6 \"inox\"");
+
+            string fileName = poSys.Create<poAppExportCsv>(null).ExportData(ds, new poAppExportOptions() { ExportType = poExportType.Csv, Delimiter = ",", ExportColCaptions = true }, Path.Combine(folder, "items"));
+
+            Assert.Equal(new[] { "Code,\"Name, long\"", "B-2,\"Nut, M6 \"\"inox\"\"\"" }, File.ReadAllLines(fileName));
+        }
     }
 }

@@ -51,6 +51,11 @@ namespace Enterprise.Tests.Part004
             ex = Assert.Throws<poScriptEngineException>(() => runtime.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
             Assert.Contains("missing is not defined", ex.Message);
             Assert.Contains("Error at Line 2,", ex.Message);
+
+            // a formula is not wrapped in a function: its lines are counted from its first
+            var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Code = "1 +" };
+            ex = Assert.Throws<poScriptEngineException>(() => formula.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
+            Assert.Contains("Error at Line 1, Column 4:", ex.Message);
         }
     }
 }

@@ -163,6 +163,14 @@ namespace Fenvovia.Libs.Base.AppExports
             }
         }
 
+        /// <summary>
+        /// A value holding the delimiter, a double quote or a line break is written in double quotes (inner quotes doubled)
+        /// </summary>
+        private static string Quote(string value, string delimiter)
+        {
+            return !string.IsNullOrEmpty(delimiter) && (value.Contains(delimiter) || value.IndexOfAny(new[] { '"', '\r', '\n' }) >= 0) ? "\"" + value.Replace("\"", "\"\"") + "\"" : value;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void DataTableToTextFile(DataTable dtTable, string delimiter, string filePath, string encStr, bool outputHeaders)
         {
@@ -173,7 +181,7 @@ namespace Fenvovia.Libs.Base.AppExports
                 {
                     for (int i = 0; i < dtTable.Columns.Count; i++)
                     {
-                        sb.Append(dtTable.Columns[i].Caption);
+                        sb.Append(Quote(dtTable.Columns[i].Caption, delimiter));
                         if (i < dtTable.Columns.Count - 1)
                         {
                             sb.Append(delimiter);
@@ -185,7 +193,7 @@ namespace Fenvovia.Libs.Base.AppExports
                 {
                     for (int j = 0; j < dtTable.Columns.Count; j++)
                     {
-                        sb.Append(dtTable.Rows[i][j].ToString());
+                        sb.Append(Quote(dtTable.Rows[i][j].ToString(), delimiter));
                         if (j < dtTable.Columns.Count - 1)
                         {
                             sb.Append(delimiter);

@@ -99,7 +99,7 @@ namespace Fenvovia.Libs.Base.Script {
 					if (se.Description != message) {
 					detail = message + Environment.NewLine;
 				}
-					detail = detail + string.Format("Error at Line {0}, Column {1}:", se.Line - 1, se.Column) + Environment.NewLine;
+					detail = detail + string.Format("Error at Line {0}, Column {1}:", ignoreFirst ? se.Line - 1 : se.Line, se.Column) + Environment.NewLine;
 
 					string[] lines = se.LineText.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 					detail += lines[se.Line - 1].Trim();
