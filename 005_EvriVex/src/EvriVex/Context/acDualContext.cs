@@ -98,6 +98,7 @@ namespace EvriVex.Repositories
                 this.Destroy();
                 //Generate a new session id.
                 acSessionIDManager manager = new acSessionIDManager();
+                manager.Initialize();
                 String newSessionId = manager.CreateSessionID(HttpContext.Current);
                 lock (lock_obj)
                 {

@@ -12,7 +12,7 @@ using Fenvovia.Libs.Base;
 
 namespace EvriVex.Security
 {
-	public class acSessionIDManager : SessionIDManager
+	public class acSessionIDManager : SessionIDManager, ISessionIDManager
 	{
 		public const int KEY_LENGTH = 80;
 		private char[] allowedChars;
@@ -67,6 +67,12 @@ namespace EvriVex.Security
 			{
 			}
 			return false;
+		}
+
+		// A rejected id gives a new session, as on .NET (Mono's SessionIDManager throws "Invalid session ID").
+		string ISessionIDManager.GetSessionID(HttpContext context)
+		{
+			try { return GetSessionID(context); } catch (HttpException) { return null; }
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -1,0 +1,1 @@
+<%@ Application Inherits="EvriVex.Site.MvcApplication" Language="C#" %>
