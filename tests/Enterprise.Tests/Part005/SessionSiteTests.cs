@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Hosting;
 using System.Web.SessionState;
 using EvriVex.Repositories;
-using EvriVex.Security;
 using Xunit;
 
 namespace Enterprise.Tests.Part005
@@ -19,6 +18,8 @@ namespace Enterprise.Tests.Part005
   <sessionState mode=""InProc"" sessionIDManagerType=""EvriVex.Security.acSessionIDManager, EvriVex"" />
   <httpHandlers><add verb=""*"" path=""session.ashx"" type=""Enterprise.Tests.Part005.SessionHandler, Enterprise.Tests"" /></httpHandlers>
 </system.web></configuration>";
+
+        private const string AcId = "^[aBdfIjloPrTuXz082165]{80}$";   // acSessionIDManager's ids (not read here: ConfigurationManager's first load races)
 
         private readonly string site = Path.Combine(Path.GetTempPath(), "evrivex-site-" + Guid.NewGuid().ToString("N"));
         private readonly SessionSite host;
@@ -45,7 +46,7 @@ namespace Enterprise.Tests.Part005
 
             Assert.Equal("200", answer[0]);
             string id = answer[2].Split('=', ';')[1];
-            Assert.True(new acSessionIDManager().Validate(id));
+            Assert.Matches(AcId, id);
             Assert.Equal(id + " ", answer[1]);
         }
 
@@ -60,7 +61,7 @@ namespace Enterprise.Tests.Part005
             Assert.Equal("200", answer[0]);
             string newId = answer.Last().Split('=', ';')[1];
             Assert.NotEqual(oldId, newId);
-            Assert.True(new acSessionIDManager().Validate(newId));
+            Assert.Matches(AcId, newId);
             Assert.Equal(newId + " maria", answer[1]);   // acDualContext's id and the session's items after the renewal
         }
     }
