@@ -126,9 +126,12 @@ namespace AppServer
 
         public void Dispose()
         {
-            if (listener.IsListening)
+            lock (locker)  // an answer under way writes its data first; none writes after this
             {
-                listener.Close();
+                if (listener.IsListening)
+                {
+                    listener.Close();
+                }
             }
         }
 
@@ -180,6 +183,10 @@ namespace AppServer
                 }
                 lock (locker)
                 {
+                    if (!listener.IsListening)
+                    {
+                        return;
+                    }
                     response.TResult = call(args);
                 }
             }
