@@ -195,7 +195,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 if (!string.IsNullOrEmpty(txtDbHost.Text.Trim()) && !string.IsNullOrEmpty(txtDbName.Text.Trim()) && !string.IsNullOrEmpty(txtDbUsername.Text.Trim()))
                 {
                     bool? sync = null;
-                    if (AppHelper.AppContext.GetMembership.Member().IsLoggedIn) {
+                    if (AppHelper.AppContext.GetMembership.Member().IsLoggedIn && AppHelper.Application.Importer.Connections.ContainsKey(ProductTypeEnum.Log)) {
                         sync = AppHelper.Application.Importer.Connections[ProductTypeEnum.Log].AllowSync;
                     }
                     var targetConnection = (DbConnectionFactory.GetDbConnection(ProductTypeEnum.Log)).Attach(new ecDbSettingModel
