@@ -34,5 +34,21 @@ namespace Enterprise.Tests.Part002
                 }
             });
         }
+
+        [Fact]
+        public void Start_scan_with_a_ledger_database_that_does_not_answer_stops_at_its_message()
+        {
+            var app = AppHelper.Application;
+            DigitalRun.Run(() =>
+            {
+                using (var form = DigitalRun.Form())
+                {
+                    app.DbHost = "127.0.0.1,1";
+                    DigitalRun.Click(form, "btnStart");
+                    Assert.False(app.ScanInProgress);
+                    Assert.True(DigitalRun.Find<SimpleButton>(form, "btnStart").Enabled);
+                }
+            });
+        }
     }
 }

@@ -295,6 +295,8 @@ namespace ZaldeMex.DesktopApp.Forms
             try { _ocrHelper = OcrScanHelper.Get("Provider=SQLOLEDB.1;Data Source=" + (string)AppHelper.Application.DbHost + ";Initial Catalog=" + (string)AppHelper.Application.DbName + ";User Id=" + (string)AppHelper.Application.DbUser + ";Password=" + (string)AppHelper.Application.DbPass + ";Persist Security Info=True;"); }
             catch (Exception ex) {
                 Logging.Log(ex);
+                this.showMessage(ex.Message, true);
+                return;
             }
              this.HasModule79520 = this._ocrHelper.HasModule79520();
             using (DXfCompanies frmCompanies = new DXfCompanies(this.HasModule79520, this._ocrHelper.HasModuleDigitalAccount(), preCheck))
