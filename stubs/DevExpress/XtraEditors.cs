@@ -46,6 +46,16 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public FormBorderEffect FormBorderEffect { get; set; }
+
+        /// <summary>
+        /// A form docked to fill its container keeps the container's size, as in .NET; Mono would size it to its
+        /// content again after each docking, without end.
+        /// </summary>
+        public override bool AutoSize
+        {
+            get { return base.AutoSize && Dock != DockStyle.Fill; }
+            set { base.AutoSize = value; }
+        }
     }
 
     public class XtraMessageBoxArgs
