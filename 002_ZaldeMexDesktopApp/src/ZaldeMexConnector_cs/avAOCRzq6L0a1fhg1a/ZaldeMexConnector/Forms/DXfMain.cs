@@ -313,6 +313,7 @@ namespace ZaldeMex.DesktopApp.Forms
             // Sync Manager Events
             AppHelper.Application.SyncManager.OnStartInit += SyncManager_OnStartInit;
             AppHelper.Application.SyncManager.OnCompleteInit += SyncManager_OnCompleteInit;
+            AppHelper.Application.SyncManager.OnSuccessInit += SyncManager_OnSuccessInit;
             AppHelper.Application.SyncManager.OnBeforeSync += SyncManager_OnBeforeSync;
             AppHelper.Application.SyncManager.OnCompleteSync += SyncManager_OnCompleteSync;
             AppHelper.Application.SyncManager.OnSuccessSync += SyncManager_OnSuccessSync;
@@ -400,6 +401,16 @@ namespace ZaldeMex.DesktopApp.Forms
             {
                 ((Control)c).SafeInvoke(x => x.Visible = false);
             }
+        }
+
+        /// <summary>
+        /// Leaves the Loading view for the view asked for while the session initialised
+        /// </summary>
+        private void SyncManager_OnSuccessInit(object sender, EventArgs e)
+        {
+            var form = AppHelper.OpenDigitalAccountingFormOnShow ? AppHelper.UI_ChildForms.DigitalAccounting : AppHelper.UI_ChildForms.Sync;
+            AppHelper.OpenDigitalAccountingFormOnShow = false;
+            this.SafeInvoke(x => x.LoadForm(form, false));
         }
 
         private void SyncManager_OnStartInit(object sender, EventArgs e)
