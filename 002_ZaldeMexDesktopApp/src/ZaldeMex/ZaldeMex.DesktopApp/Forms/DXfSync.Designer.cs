@@ -262,7 +262,8 @@ namespace ZaldeMex.DesktopApp.Forms
             this.layoutBody.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 55F));
             this.layoutBody.RowStyles.Add(new System.Windows.Forms.RowStyle());
             this.layoutBody.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 30F));
-            this.layoutBody.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Absolute, 40F));
+            // the room left goes to the footer: .NET gives it to the last row, Mono to the AutoSize row unless a row has a percent
+            this.layoutBody.RowStyles.Add(new System.Windows.Forms.RowStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.layoutBody.Size = new System.Drawing.Size(678, 387);
             this.layoutBody.TabIndex = 9;
             // 
