@@ -301,7 +301,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 _isUpdating = true;
 
                 Process MyProcess = new Process();
-                MyProcess.StartInfo.FileName = Application.StartupPath + "\\patch.exe";
+                MyProcess.StartInfo.FileName = Path.Combine(Application.StartupPath, "patch.exe");
 
                 MyProcess.Start();
             }
@@ -452,7 +452,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 }
                 if (!e.Cancel)
                 {
-                    FileStream streamWriter = new FileStream(Application.StartupPath + "\\patch.exe", FileMode.OpenOrCreate, FileAccess.Write);
+                    FileStream streamWriter = new FileStream(Path.Combine(Application.StartupPath, "patch.exe"), FileMode.OpenOrCreate, FileAccess.Write);
                     streamWriter.Write(OutStream, 0, position);
                     streamWriter.Close();
                 }

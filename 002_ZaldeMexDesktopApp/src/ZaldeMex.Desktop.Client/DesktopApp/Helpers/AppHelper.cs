@@ -168,6 +168,7 @@ namespace ZaldeMex.DesktopApp.Helpers
         public static void TerminateApplication()
         {
             Application.SystemTray.DisposeContextMenuStrip();
+            Application.SystemTray.RemoveTrayIcon();  // a tray icon left at the end keeps Mono's process from ending
             ((Form)Application.MainForm).Close();
             Application.StopCrashHandler();
             System.Windows.Forms.Application.ExitThread();
@@ -176,6 +177,10 @@ namespace ZaldeMex.DesktopApp.Helpers
             System.Windows.Forms.Application.Exit();
 
             System.Windows.Forms.Application.DoEvents();
+
+            // Mono's DoEvents (here, in the callers, or before the message loop has begun) takes the quit message ExitThread posted,
+            // Exit is cancelled by the main form (kept in the tray), and a modal loop left open waits on: end once the program is idle
+            System.Windows.Forms.Application.Idle += (sender, e) => Environment.Exit(0);
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
