@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Windows.Forms;
 using ZaldeMex.DesktopApp.Classes;
 using ZaldeMex.DesktopApp.Helpers;
 using Xunit;
@@ -35,6 +37,30 @@ namespace Enterprise.Tests.Part002
             updater.Check();
             WaitFor(() => checks == 3);
             Assert.Equal(new[] { 1, 1 }, new[] { updates, errors });
+        }
+
+        [Fact]
+        public void The_offered_update_is_downloaded_beside_the_program_as_patch_exe()
+        {
+            var updater = AppHelper.Application.Updater;
+            string patch = Path.Combine(Application.StartupPath, "patch.exe");
+            int downloads = 0;
+            updater.OnCompleteDownload += (s, e) => downloads++;
+            using (var server = new LocalServer(new Uri(new Uri(Consts.UpdateServiceURL), "/").ToString()))
+            {
+                server.Answers["patch.exe"] = a => "MZ";  // served as "MZ" with its quotes
+                updater.ProductInfo = new Updater.Response() { Status = 1, FileUrl = server.Url + "patch.exe", Length = 4 };
+                updater.StartDownload();
+                WaitFor(() => downloads == 1);
+            }
+            try
+            {
+                Assert.Equal("\"MZ\"", File.ReadAllText(patch));
+            }
+            finally
+            {
+                File.Delete(patch);
+            }
         }
     }
 }
