@@ -1623,6 +1623,7 @@ namespace ZaldeMex.DesktopApp.Classes
             // open the login form first            
 
             AppHelper.Application.Importer.Connections = new Dictionary<ProductTypeEnum, DbConnection>();
+            IsDisconnected = false;  // before the views of the login are loaded (a failed reconnect sets it again)
             if (UserManager.Login() == Classes.UserManager.LoginState.Success)
             {
                 if (AppHelper.Application.Importer.Connections.Count < 3 && !AppHelper.Application.IsSol)
@@ -1636,7 +1637,6 @@ namespace ZaldeMex.DesktopApp.Classes
             }
             AppHelper.Application.SystemTray.HidePopupMenu();
 
-            IsDisconnected = false;
             SettingsChanged = false;
 
             try
