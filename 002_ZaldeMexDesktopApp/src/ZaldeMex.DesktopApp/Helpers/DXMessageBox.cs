@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 
@@ -45,8 +46,10 @@ namespace ZaldeMex.DesktopApp.Helpers
                 form.ClientSize = new Size(width, width + 40);
 
                 var ok = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 40 };
-                var browser = new WebBrowser { Dock = DockStyle.Fill, DocumentText = html };
-                form.Controls.Add(browser);
+                // the HTML's text, a paragraph a line (Mono's WebBrowser needs a browser engine this machine lacks)
+                string text = Regex.Replace(Regex.Replace(Regex.Replace(html, @"\s+", " "), @"</p>|<br\s*/?>", "\n"), "<[^>]+>", "");
+                var message = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter, Text = Regex.Replace(text.Trim(), @" *\n *", "\n") };
+                form.Controls.Add(message);
                 form.Controls.Add(ok);
                 form.AcceptButton = ok;
                 return form.ShowDialog();
