@@ -27,6 +27,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.numMonth = new System.Windows.Forms.NumericUpDown();
             this.numYear = new System.Windows.Forms.NumericUpDown();
             this.btnUpload = new DevExpress.XtraEditors.SimpleButton();
+            this.btnCheck = new DevExpress.XtraEditors.SimpleButton();
             this.imgSpinner = new System.Windows.Forms.PictureBox();
             this.lblResult = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.txtFile.Properties)).BeginInit();
@@ -147,6 +148,17 @@ namespace ZaldeMex.DesktopApp.Forms
             this.btnUpload.Text = "Ανέβασμα";
             this.btnUpload.Click += new System.EventHandler(this.btnUpload_Click);
             // 
+            // btnCheck: μόνο έλεγχος του αρχείου
+            // 
+            this.btnCheck.Appearance.Font = new System.Drawing.Font("Verdana", 14F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Pixel);
+            this.btnCheck.Appearance.Options.UseFont = true;
+            this.btnCheck.Location = new System.Drawing.Point(260, 210);
+            this.btnCheck.Name = "btnCheck";
+            this.btnCheck.Size = new System.Drawing.Size(200, 47);
+            this.btnCheck.TabIndex = 10;
+            this.btnCheck.Text = "Έλεγχος αρχείου";
+            this.btnCheck.Click += new System.EventHandler(this.btnUpload_Click);
+            // 
             // imgSpinner
             // 
             this.imgSpinner.Image = global::ZaldeMex.DesktopApp.Properties.Resources.loader_light;
@@ -184,6 +196,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.Controls.Add(this.numMonth);
             this.Controls.Add(this.numYear);
             this.Controls.Add(this.btnUpload);
+            this.Controls.Add(this.btnCheck);
             this.Controls.Add(this.imgSpinner);
             this.Controls.Add(this.lblResult);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
@@ -210,6 +223,7 @@ namespace ZaldeMex.DesktopApp.Forms
         private System.Windows.Forms.NumericUpDown numMonth;
         private System.Windows.Forms.NumericUpDown numYear;
         private DevExpress.XtraEditors.SimpleButton btnUpload;
+        private DevExpress.XtraEditors.SimpleButton btnCheck;
         private System.Windows.Forms.PictureBox imgSpinner;
         private System.Windows.Forms.Label lblResult;
     }

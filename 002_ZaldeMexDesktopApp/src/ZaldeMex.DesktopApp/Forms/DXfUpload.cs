@@ -15,6 +15,11 @@ namespace ZaldeMex.DesktopApp.Forms
         /// </summary>
         private const int IsologismosType = 1;
 
+        /// <summary>
+        /// Αν η τελευταία εκτέλεση έκανε μόνο έλεγχο του αρχείου (btnCheck), χωρίς ανέβασμα.
+        /// </summary>
+        private bool _onlyValidate;
+
         protected override DevExpress.XtraEditors.FormShowMode ShowMode => DevExpress.XtraEditors.FormShowMode.AfterInitialization;
 
         #region ctor
@@ -59,7 +64,8 @@ namespace ZaldeMex.DesktopApp.Forms
             }
 
             Logging.Ping("ButtonUpload", "");
-            AppHelper.Application.ExcelFile.ProccessData(false, txtFile.Text, txtCompanyVat.Text.Trim(), (int)numYear.Value, (int)numMonth.Value, IsologismosType);
+            _onlyValidate = sender == btnCheck;
+            AppHelper.Application.ExcelFile.ProccessData(_onlyValidate, txtFile.Text, txtCompanyVat.Text.Trim(), (int)numYear.Value, (int)numMonth.Value, IsologismosType);
         }
 
         private void ExcelFile_OnStartUpload(object sender, EventArgs e)
@@ -87,7 +93,7 @@ namespace ZaldeMex.DesktopApp.Forms
             this.SafeInvoke(x =>
             {
                 x.lblResult.ForeColor = System.Drawing.Color.FromArgb(47, 204, 113);
-                x.lblResult.Text = "Το ανέβασμα ολοκληρώθηκε: " + AppHelper.Application.ExcelFile.GetSuccessMsg();
+                x.lblResult.Text = (_onlyValidate ? "Ο έλεγχος ολοκληρώθηκε: " : "Το ανέβασμα ολοκληρώθηκε: ") + AppHelper.Application.ExcelFile.GetSuccessMsg();
             });
         }
 
