@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ZaldeMex.DesktopApp.Forms;
 using ZaldeMex.DesktopApp.Helpers;
@@ -50,6 +51,19 @@ namespace Enterprise.Tests.Part002
             app.Updater.Check();
             WaitFor(() => checks == 1);
             Assert.NotNull(Shown<DXfUpdate>(main));
+        }
+
+        [Fact]
+        public void A_call_from_another_thread_runs_on_the_main_window_thread_while_the_window_stays_in_the_tray()
+        {
+            var main = AppHelper.Application.MainForm;  // built here, never shown (a start signed in)
+            int thread = 0;
+            var scheduler = new Thread(() => Util.ExecuteOnMainThread(m => thread = Thread.CurrentThread.ManagedThreadId));
+            scheduler.Start();
+            scheduler.Join();
+            WaitFor(() => thread != 0);
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, thread);
+            Assert.False(main.Visible);
         }
     }
 }

@@ -331,6 +331,10 @@ namespace ZaldeMex.DesktopApp.Forms
             /* SET CONTROL INITIAL VALUES */
             lblCurrVersion.Visible = false;
             minMainBtn.Visible = false;
+
+            // the window belongs to the thread that builds the form (the UI thread at start) also while the program stays in the
+            // tray: calls from other threads (SafeInvoke, Util.ExecuteOnMainThread) run on that thread, not on their own
+            CreateHandle();
         }
 
         #endregion
