@@ -32,6 +32,7 @@ namespace Enterprise.Tests.Part002
                     ecConfig.GetAppContext(url + "json/", Consts.applicationName, Consts.database, Consts.scheduledSplitLetters).RegisterServices();
 
                     Assert.Equal(UserManager.LoginState.FailSubscription, Login());
+                    Assert.False((bool)Call(AppHelper.Application.UserManager, "IsLoggedIn"));
                     server.MarkActive("demo");
                     Assert.Equal(UserManager.LoginState.Success, Login());
                     Assert.Equal("demo", AppHelper.AppContext.GetMembership.Member().Username);

@@ -27,7 +27,8 @@ namespace ZaldeMex.DesktopApp.Helpers
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
         {
-            return XtraMessageBox.Show(text, caption, buttons, icon);
+            // a <br> of the callers' text (with a newline beside it) is one line break, as in the HTML overload below
+            return XtraMessageBox.Show(Regex.Replace(text, @"\n?<br\s*/?>\n?", "\n"), caption, buttons, icon);
         }
 
         /// <summary>

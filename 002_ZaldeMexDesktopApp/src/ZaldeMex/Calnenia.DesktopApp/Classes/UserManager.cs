@@ -244,12 +244,14 @@ namespace ZaldeMex.DesktopApp.Classes
                         //Check if user has acceptet terms else Show terms form
                         if (!AppHelper.AppContext.GetMembership.Member().HasAcceptedTerms)
                         {
+                            LogoutUser();
                             return LoginState.ShowTerms;
                         }
 
                         //Check if the user needs an update on the password, acForcePasswordChange
                         if ((AppHelper.AppContext.GetMembership.Member().Details.acForcePasswordChange == 1) || (AppHelper.AppContext.GetMembership.Member().Details.acForcePasswordChange == 2))
                         {
+                            LogoutUser();
                             return LoginState.ForcePasswordChange;
                         }
 
@@ -277,6 +279,7 @@ namespace ZaldeMex.DesktopApp.Classes
 
                         if (!CheckExpiredUser())
                         {
+                            LogoutUser();
                             return LoginState.FailSubscription;
                         }
 
