@@ -228,8 +228,7 @@ EXPORT int retrieveConfigurationFile(const char *accessKey, const char *path, ch
   return *json != NULL ? succeed() : 0;
 }
 
-/* called (path, json) by the wrapper */
-EXPORT int saveConfigurationToFile(const char *path, const char *json)
+EXPORT int saveConfigurationToFile(const char *json, const char *path)
 {
   FILE *f = path ? fopen(path, "wb") : NULL;
   if (f == NULL)

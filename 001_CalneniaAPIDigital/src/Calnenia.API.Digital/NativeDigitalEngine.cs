@@ -463,7 +463,7 @@ namespace DigitalInterop
       {
         pPath = NativeStringMarshal.StringToHGlobal((path), Encoding.UTF8);
         pConf = NativeStringMarshal.StringToHGlobal((input), Encoding.UTF8);
-        if ((IntPtr.Size == 8) ? saveConfigurationToFile64(pPath, pConf) : saveConfigurationToFile32(pPath, pConf)) // 64-32 bit
+        if ((IntPtr.Size == 8) ? saveConfigurationToFile64(pConf, pPath) : saveConfigurationToFile32(pConf, pPath)) // 64-32 bit
           return;
 
         var message = GetLastErrorMessage();
@@ -744,6 +744,8 @@ namespace DigitalInterop
         IntPtr callback_ptr = (callback != null) ? Marshal.GetFunctionPointerForDelegate(callback) : IntPtr.Zero;
         IntPtr abort_ptr = (abort != null) ? Marshal.GetFunctionPointerForDelegate(abort) : IntPtr.Zero;
         bool ret = ((IntPtr.Size == 8) ? scanImages64(device_ptr, path_ptr, output, offline, callback_ptr, abort_ptr, out results_ptr, out results_count) : scanImages32(device_ptr, path_ptr, output, offline, callback_ptr, abort_ptr, out results_ptr, out results_count)); // 64-32 bit
+        GC.KeepAlive(callback);
+        GC.KeepAlive(abort);
         if (results_count > 0)
         {
           IntPtr[] a = new IntPtr[results_count];
