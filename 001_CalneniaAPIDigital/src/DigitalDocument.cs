@@ -296,7 +296,15 @@ namespace Calnenia.API.Digital
 
 				if (InputKind == eDigitalDocumentKind.File)
 				{
-					SetJobId(NativeDigitalEngine.StartRecognizeImageAsync(Serial, TempFile, cc, configuration));
+					try
+					{
+						SetJobId(NativeDigitalEngine.StartRecognizeImageAsync(Serial, TempFile, cc, configuration));
+					}
+					catch
+					{
+						Clear(cc);
+						throw;
+					}
 
                     Thread.Sleep(100);
 
@@ -368,10 +376,20 @@ namespace Calnenia.API.Digital
 				}
 				else
 				{
-                    string json = NativeDigitalEngine.RecognizeImageBatch(Serial, InputText, cc, configuration);
+                    string json;
+					try
+					{
+						json = NativeDigitalEngine.RecognizeImageBatch(Serial, InputText, cc, configuration);
+					}
+					catch
+					{
+						Clear(cc);
+						throw;
+					}
 
 					if (string.IsNullOrEmpty(json) && (InputKind == eDigitalDocumentKind.Text))
 					{
+						Clear(cc);
 						completionSource.SetException(new DigitalException(string.Format(LookupTable.ACggYHpWQ4(1010), string.Join(LookupTable.ACggYHpWQ4(1108), InputText))));
 					}
 					else
@@ -384,11 +402,27 @@ namespace Calnenia.API.Digital
 			}
 			else
 			{
-				if (!string.IsNullOrEmpty(GetJobId()))
+				DocumentResult cached;
+				while (true)
 				{
-                    jobDone.WaitOne();
+					if (!string.IsNullOrEmpty(GetJobId()))
+					{
+						jobDone.WaitOne();
+					}
+					lock (this)
+					{
+						if (!results.TryGetValue(cc, out cached) || cached != null)
+						{
+							break;
+						}
+					}
+					Thread.Yield();
 				}
-				completionSource.SetResult(GetResult(cc));
+				if (cached == null)
+				{
+					return Process(cc, configurationParams, token);
+				}
+				completionSource.SetResult(cached);
 			}
 
 			return completionSource.Task;

@@ -94,6 +94,17 @@ namespace Enterprise.Tests.Part001
         }
 
         [Fact]
+        public async Task RefusedTextRecognitionIsNotKeptAsAResult()
+        {
+            var text = new DigitalDocument("000-00000-000", new[] { "INVOICE 1043", "TOTAL 12.40" });
+            await Assert.ThrowsAsync<DigitalException>(() => text.Process(eProcessCountryCode.CY));
+
+            // a second call processes again instead of answering an empty result
+            await Assert.ThrowsAsync<DigitalException>(() => text.Process(eProcessCountryCode.CY));
+            Assert.Throws<DigitalDocumentNotProcessed>(() => text.GetDocument(eProcessCountryCode.CY));
+        }
+
+        [Fact]
         public void ConfigurationIsSavedButReadOnlyWithTheAccessKey()
         {
             string path = Path.Combine(folder, "config.json");
