@@ -354,7 +354,7 @@ namespace Calnenia.API.Digital.Models
             result.Append("Customer's TIN: " + CustomerTIN?.TIN);
             result.Append(Environment.NewLine);
 
-            foreach (DocumentAmountSet a in PromotedAmounts.OrderByDescending(x=> x.Probability))
+            foreach (DocumentAmountSet a in (PromotedAmounts ?? new List<DocumentAmountSet>()).OrderByDescending(x=> x.Probability))
             {
                 result.Append("Amount (Net): " + UnixTimeConverter.RoundToDigits(a.Net, 2));
                 result.Append(Environment.NewLine);
