@@ -150,7 +150,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 }
                 else
                 {
-                    errors = root;
+                    errors = root.Element("conflicts");
                 }
             }
             if (errors != null)
