@@ -86,7 +86,7 @@ namespace ZaldeMex.DesktopApp.Classes
         public DbConnection()
         {
 
-            PropertyChanged += (a, c) => Save(true);
+            PropertyChanged += (a, c) => Save(AllowSync);
         }
 
         protected void Save(bool AllowSync)
