@@ -54,5 +54,23 @@ namespace Enterprise.Tests.Part002
                 Directory.Delete(Path.GetDirectoryName(company), true);
             }
         }
+
+        [Fact]
+        public void Transfer_sets_an_empty_scan_aside_in_a_company_folder_without_a_Processed_folder_yet()
+        {
+            string company = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "12_3");
+            Directory.CreateDirectory(company);  // a first transfer
+            try
+            {
+                File.WriteAllText(Path.Combine(company, "empty.jpg"), "");
+                new OcrImport().DoOcrFile(Path.Combine(company, "empty.jpg"), "12", "3");
+                Assert.Empty(Directory.GetFiles(company));
+                Assert.Equal(new[] { "empty.jpg" }, Directory.GetFiles(Path.Combine(company, "Processed")).Select(Path.GetFileName));
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(company), true);
+            }
+        }
     }
 }

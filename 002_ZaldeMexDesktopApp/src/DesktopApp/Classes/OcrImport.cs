@@ -219,6 +219,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 {
                     if (File.Exists(currentFilename) && !File.Exists(newFilenameProcessed))
                     {
+                        Directory.CreateDirectory(Path.GetDirectoryName(newFilenameProcessed));
                         File.Move(currentFilename, newFilenameProcessed);
                     }
                     else if (File.Exists(currentFilename))
@@ -378,16 +379,16 @@ namespace ZaldeMex.DesktopApp.Classes
                     return false;
                 }
                 string fullCurrent = "";
-                for (int i = 0; i <= currentVersion.Length - 2; i++)
+                for (int i = 0; i <= currentVersion.Length - 1; i++)
                 {
                     fullCurrent += currentVersion[i].PadLeft(5, '0');
                 }
                 string fullRequired = "";
-                for (int j = 0; j <= requireVersion.Length - 2; j++)
+                for (int j = 0; j <= requireVersion.Length - 1; j++)
                 {
                     fullRequired += requireVersion[j].PadLeft(5, '0');
                 }
-                return fullCurrent.CompareTo(fullRequired) > 0;
+                return fullCurrent.CompareTo(fullRequired) >= 0;
             }
             catch (Exception e)
             {
