@@ -165,7 +165,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 }));
                 e.Menu.Items.Add(new DevExpress.Utils.Menu.DXMenuItem("Αντιγραφή σφάλματος", (ss, ee) => 
                 {
-                    if (gridViewTaskLogger.GetFocusedRow() is DigitalAccountingLogModel row)
+                    if (gridViewTaskLogger.GetFocusedRow() is DigitalAccountingLogModel row && row.Error != null)
                     {
                         Clipboard.SetText(row.Error.ToString());
                     }
