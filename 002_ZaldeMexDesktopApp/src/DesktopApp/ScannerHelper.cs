@@ -777,7 +777,7 @@ namespace WIA
                         {
                             worker.ReportProgress((num = num + 1) * 100 / frameCount);
                         }
-                        using (Bitmap duplexBitmap = new Bitmap(bitmap.Width, bitmap.Height * 2, bitmap.PixelFormat))
+                        using (Bitmap duplexBitmap = new Bitmap(bitmap.Width, bitmap.Height * 2, (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format24bppRgb : bitmap.PixelFormat))
                         {
                             duplexBitmap.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
                             using (Graphics graphics = Graphics.FromImage(duplexBitmap))
