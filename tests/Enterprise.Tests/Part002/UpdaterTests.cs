@@ -62,5 +62,49 @@ namespace Enterprise.Tests.Part002
                 File.Delete(patch);
             }
         }
+
+        [Fact]
+        public void A_downloaded_update_replaces_a_longer_patch_exe_left_by_an_earlier_one()
+        {
+            var updater = AppHelper.Application.Updater;
+            string patch = Path.Combine(Application.StartupPath, "patch.exe");
+            File.WriteAllText(patch, "an earlier, longer installer");
+            int downloads = 0;
+            updater.OnCompleteDownload += (s, e) => downloads++;
+            using (var server = new LocalServer(new Uri(new Uri(Consts.UpdateServiceURL), "/").ToString()))
+            {
+                server.Answers["patch.exe"] = a => "MZ";
+                updater.ProductInfo = new Updater.Response() { Status = 1, FileUrl = server.Url + "patch.exe", Length = 4 };
+                updater.StartDownload();
+                WaitFor(() => downloads == 1);
+            }
+            try
+            {
+                Assert.Equal("\"MZ\"", File.ReadAllText(patch));
+            }
+            finally
+            {
+                File.Delete(patch);
+            }
+        }
+
+        [Fact]
+        public void A_download_cut_short_is_not_taken_for_a_downloaded_update()
+        {
+            var updater = AppHelper.Application.Updater;
+            string patch = Path.Combine(Application.StartupPath, "patch.exe");
+            int downloads = 0, successes = 0;
+            updater.OnCompleteDownload += (s, e) => downloads++;
+            updater.OnSuccessDownload += (s, e) => successes++;
+            using (var server = new LocalServer(new Uri(new Uri(Consts.UpdateServiceURL), "/").ToString()))
+            {
+                server.Answers["patch.exe"] = a => "MZ";  // 4 bytes of the 10 offered
+                updater.ProductInfo = new Updater.Response() { Status = 1, FileUrl = server.Url + "patch.exe", Length = 10 };
+                updater.StartDownload();
+                WaitFor(() => downloads == 1);
+            }
+            Assert.Equal(0, successes);
+            Assert.False(File.Exists(patch));
+        }
     }
 }

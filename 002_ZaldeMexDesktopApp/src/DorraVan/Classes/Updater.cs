@@ -416,6 +416,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         break;
                     }
                     read = stream.Read(OutStream, position, size);
+                    if (read == 0) throw new IOException("Connection closed before the download completed.");
                     if (read != 0)
                     {
                         position += read;
@@ -430,7 +431,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         size = ChkSize(remaining);
                     }
                     sw.Stop();
-                    if ((TimeValue.Ticks - sw.Elapsed.Ticks) < 0)
+                    if ((TimeValue.Ticks - sw.Elapsed.Ticks) < 0 && read != 0)
                     {
                         TimeValue = TimeSpan.FromSeconds(1);
 
@@ -452,7 +453,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 }
                 if (!e.Cancel)
                 {
-                    FileStream streamWriter = new FileStream(Path.Combine(Application.StartupPath, "patch.exe"), FileMode.OpenOrCreate, FileAccess.Write);
+                    FileStream streamWriter = new FileStream(Path.Combine(Application.StartupPath, "patch.exe"), FileMode.Create, FileAccess.Write);
                     streamWriter.Write(OutStream, 0, position);
                     streamWriter.Close();
                 }
@@ -466,6 +467,7 @@ namespace ZaldeMex.DesktopApp.Classes
             catch (Exception ex)
             {
                 Logging.Log(ex);
+                e.Cancel = true;
             }
 
             _isDownloading = false;
