@@ -6,6 +6,7 @@ using ZaldeMex.DesktopApp.Properties;
 using System;
 using System.Diagnostics;
 using System.Drawing;
+using System.Runtime.InteropServices;
 
 namespace ZaldeMex.DesktopApp.Classes
 {
@@ -19,6 +20,10 @@ namespace ZaldeMex.DesktopApp.Classes
 
         private NotifyIcon _notyIcon;
         private ContextMenuStrip _contextMenu;
+        private Icon _countIcon;
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         public SystemTray()
         {
@@ -61,13 +66,33 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             if (count != 0)
             {
-                var bitMap = _warningImage.ToBitmap();
-                Brush brush = new SolidBrush(Color.Black);
-                Graphics.FromImage(bitMap).DrawString(count.ToString(), new Font("Helvetica", 18.0f), brush, 6f, 4f);
+                Icon icon;
+                using (var bitMap = _warningImage.ToBitmap())
+                using (Brush brush = new SolidBrush(Color.Black))
+                using (var font = new Font("Helvetica", 18.0f))
+                using (var graphics = Graphics.FromImage(bitMap))
+                {
+                    graphics.DrawString(count.ToString(), font, brush, 6f, 4f);
+                    var hIcon = bitMap.GetHicon();
+                    using (var tempIcon = Icon.FromHandle(hIcon))
+                    {
+                        icon = (Icon)tempIcon.Clone();
+                    }
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    {
+                        DestroyIcon(hIcon);
+                    }
+                }
 
-                _notyIcon.Icon = Icon.FromHandle(bitMap.GetHicon());
-                AppHelper.Application.NotificationFormStandalone.SafeInvoke(x => x.Icon = Icon.FromHandle(bitMap.GetHicon()));
-                AppHelper.Application.MainForm.SafeInvoke(x => x.Icon = Icon.FromHandle(bitMap.GetHicon()));
+                var previousIcon = _countIcon;
+                _countIcon = icon;
+                _notyIcon.Icon = icon;
+                AppHelper.Application.NotificationFormStandalone.SafeInvoke(x => x.Icon = icon);
+                AppHelper.Application.MainForm.SafeInvoke(x => x.Icon = icon);
+                if (previousIcon != null)
+                {
+                    previousIcon.Dispose();
+                }
 
                 return;
             }
@@ -185,6 +210,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             _notyIcon.BalloonTipText = "Υπάρχει διαθέσιμη ενημέρωση προς εγκατάσταση!";
             _notyIcon.ShowBalloonTip(5000);
+            DetachBalloonHandlers();
             _notyIcon.BalloonTipClicked += _notyIcon_BalloonTipUpdateClicked;
         }
 
@@ -192,6 +218,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             _notyIcon.BalloonTipText = "Παρακαλώ ελέγξτε τις ρυθμίσεις εφαρμογών!";
             _notyIcon.ShowBalloonTip(5000);
+            DetachBalloonHandlers();
             _notyIcon.BalloonTipClicked += _notyIcon_BalloonTipClicked;
         }
 
@@ -201,6 +228,7 @@ namespace ZaldeMex.DesktopApp.Classes
             _notyIcon.BalloonTipText = "Οι ρυθμίσεις δεν έχουν αποθηκευτεί. Πατήστε εδώ για να μεταβείτε στις ρυθμίσεις.";
             _notyIcon.BalloonTipTitle = "ZaldeMex Connector";
             _notyIcon.ShowBalloonTip(15000);
+            DetachBalloonHandlers();
             _notyIcon.BalloonTipClicked += _notyIcon_BalloonTipClicked;
         }
 
@@ -209,6 +237,7 @@ namespace ZaldeMex.DesktopApp.Classes
             _notyIcon.BalloonTipIcon = ToolTipIcon.Info;
             _notyIcon.BalloonTipTitle = "Calnenia Connector";
             _notyIcon.BalloonTipText = NewNotifications.Count > 1 ? "Έχετε " + NewNotifications.Count + " νέες ειδοποιήσεις" : "Έχετε " + NewNotifications.Count + " νέα ειδοποίηση";
+            DetachBalloonHandlers();
             _notyIcon.BalloonTipClicked += notyIcon_BalloonTipClicked;
             _notyIcon.ShowBalloonTip(15000);
         }
@@ -221,6 +250,13 @@ namespace ZaldeMex.DesktopApp.Classes
         private void _notyIcon_BalloonTipClicked(object sender, System.EventArgs e)
         {
             AppHelper.Application.MainForm.LoadForm(AppHelper.UI_ChildForms.Settings, true, true);
+        }
+
+        private void DetachBalloonHandlers()
+        {
+            _notyIcon.BalloonTipClicked -= _notyIcon_BalloonTipUpdateClicked;
+            _notyIcon.BalloonTipClicked -= _notyIcon_BalloonTipClicked;
+            _notyIcon.BalloonTipClicked -= notyIcon_BalloonTipClicked;
         }
 
         private void ContextMenu_Opening(object sender, CancelEventArgs e)
