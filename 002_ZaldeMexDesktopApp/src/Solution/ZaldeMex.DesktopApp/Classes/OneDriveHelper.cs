@@ -160,6 +160,7 @@ namespace ZaldeMex.DesktopApp.Classes {
                                     var t = httpClient.SendAsync(request);
                                     if (t.Wait(7200000)) {
                                         var result = t.Result;
+                                        result.EnsureSuccessStatusCode();
                                         int received = 0;
                                         using (Task<Stream> ReadAsStreamAsyncTask = result.Content.ReadAsStreamAsync()) {
                                             if (isCanceled != null && isCanceled()) {
