@@ -195,7 +195,7 @@ namespace ZaldeMex.DesktopApp.Helpers
                 var fileType = Path.GetExtension(filename);
 
 
-                absolutePath = string.Format("{0}\\{1}_{2}{3}", directory, file, counter += 1, fileType);
+                absolutePath = Path.Combine(directory, string.Format("{0}_{1}{2}", file, counter += 1, fileType));
 
             }
             return absolutePath;
