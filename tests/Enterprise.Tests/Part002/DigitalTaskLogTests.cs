@@ -37,6 +37,7 @@ namespace Enterprise.Tests.Part002
                 Assert.Equal("Paper jam", tasks[0].Error.Message);
                 Assert.Equal(DigitalAccountingTaskStatusEnum.Cancelled, tasks[1].Status);
                 Assert.True(tasks[1].Scheduled);
+                Assert.Equal(default(DateTime), tasks[1].Started);  // never started
                 Assert.Null(tasks[1].Error);
             });
         }

@@ -506,8 +506,8 @@ namespace ZaldeMex.DesktopApp.Classes
                         command.Prepare();
 
                         command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                        command.Parameters.AddWithValue("@STARTED", (int)model.Started.Subtract(UNIX).TotalSeconds);
-                        command.Parameters.AddWithValue("@ENDED", (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                        command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
+                        command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
                         command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                         command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                         command.Parameters.AddWithValue("@STATUS", model.Status);
@@ -532,8 +532,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             command.Prepare();
 
                             command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                            command.Parameters.AddWithValue("@STARTED", (int)model.Started.Subtract(UNIX).TotalSeconds);
-                            command.Parameters.AddWithValue("@ENDED", (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                            command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
+                            command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
                             command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                             command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                             command.Parameters.AddWithValue("@STATUS", model.Status);
