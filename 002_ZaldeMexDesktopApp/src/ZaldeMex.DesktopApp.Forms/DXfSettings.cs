@@ -285,7 +285,7 @@ namespace ZaldeMex.DesktopApp.Forms
             cmbTo.SelectedIndex = AppHelper.Application.ToTime;
             cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
             cmbFromInit.SelectedIndex = AppHelper.Application.FromTimeInit;
-            cmbHours.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
+            cmbHours.SelectedIndex = Math.Min(AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1, data6.Count - 1);
 
             cmbFrom.SelectedIndexChanged += FromTime_ValueChanged;
             cmbTo.SelectedIndexChanged += ToTime_ValueChanged;

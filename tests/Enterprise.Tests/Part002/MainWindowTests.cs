@@ -54,6 +54,26 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void Settings_open_ready_to_use_with_the_schedule_of_a_new_installation()
+        {
+            var app = AppHelper.Application;
+            app.GenerateInstallationFile();
+            app.FromTime = 0;  // a new installation's scheduler hours
+            app.ToTime = 0;
+            app.SetSystemSettings();
+            AppHelper.ForceOpenMainForm = true;
+            var main = app.MainForm;
+            main.LoadForm(AppHelper.UI_ChildForms.Login, true);
+            main.FLogin.SetUsername(User);
+            main.FLogin.SetPassword("secret");
+            Call(main.FLogin, "btnLogin_Click", null, EventArgs.Empty);
+            WaitFor(() => Shown<DXfSync>(main) != null);
+
+            Call(main, "menu_Settings_Click", null, EventArgs.Empty);
+            Assert.True(Shown<DXfSettings>(main).Enabled);
+        }
+
+        [Fact]
         public void A_call_from_another_thread_runs_on_the_main_window_thread_while_the_window_stays_in_the_tray()
         {
             var main = AppHelper.Application.MainForm;  // built here, never shown (a start signed in)
