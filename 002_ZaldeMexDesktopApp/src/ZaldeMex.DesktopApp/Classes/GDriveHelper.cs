@@ -157,7 +157,7 @@ namespace ZaldeMex.DesktopApp.Classes
                                     return;
                                 }
                                 // Create directory the name of the company if not exists
-                                string localFolderPath = outputFolder.EndsWith("\\") == true ? outputFolder + companyFolder.Name : outputFolder + "\\" + companyFolder.Name;
+                                string localFolderPath = outputFolder.EndsWith("\\") == true ? outputFolder + GetSafeLocalName(companyFolder.Name) : outputFolder + "\\" + GetSafeLocalName(companyFolder.Name);
                                 if (!Directory.Exists(localFolderPath))
                                 {
                                     Directory.CreateDirectory(localFolderPath);
@@ -215,7 +215,7 @@ namespace ZaldeMex.DesktopApp.Classes
 
                                                 tasks.Add(Task.Run(() =>
                                                 {
-                                                    string localFilePath = localFolderPath.EndsWith("\\") == true ? localFolderPath + companyFile.Name : localFolderPath + "\\" + companyFile.Name;
+                                                    string localFilePath = localFolderPath.EndsWith("\\") == true ? localFolderPath + GetSafeLocalName(companyFile.Name) : localFolderPath + "\\" + GetSafeLocalName(companyFile.Name);
 
                                                     if (isCanceled == null || !isCanceled())
                                                     {
@@ -879,6 +879,20 @@ namespace ZaldeMex.DesktopApp.Classes
         private static string EscapeQueryValue(string value)
         {
             return value == null ? string.Empty : value.Replace("\\", "\\\\").Replace("'", "\\'");
+        }
+
+        /// <summary>
+        /// Returns a remote name as a single local path segment
+        /// </summary>
+        private static string GetSafeLocalName(string name)
+        {
+            char[] invalidChars = Path.GetInvalidFileNameChars();
+            string safeName = new string((name ?? string.Empty).Select(c => invalidChars.Contains(c) ? '_' : c).ToArray());
+            if (safeName.Trim('.', ' ').Length == 0)
+            {
+                safeName = "_";
+            }
+            return safeName;
         }
 
         /// <summary>
