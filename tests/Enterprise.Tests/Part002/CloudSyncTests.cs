@@ -81,5 +81,43 @@ namespace Enterprise.Tests.Part002
             app.GDriveEnabled = false;
             app.OneDriveInterval = interval;
         }
+
+        [Fact]
+        public void Gmail_import_takes_each_message_once_when_they_fill_more_than_a_page()
+        {
+            var app = AppHelper.Application;
+            string digital = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GMail", app.GMailDigitalFolder);
+            string month = Path.Combine(digital, "2024-01");
+            bool labelled = Directory.Exists(digital);
+            string device = Path.Combine(month, AppHelper.GetDeviceId());
+            string token = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Title, "google_token.json");
+            string output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(device);
+            Directory.CreateDirectory(Path.GetDirectoryName(token));
+            File.WriteAllText(token, Fenvovia.Libs.Base.Helpers.poCrypto.EncryptStringAES(Newtonsoft.Json.JsonConvert.SerializeObject(new Google.Apis.Auth.OAuth2.Responses.TokenResponse()
+            {
+                AccessToken = "token", ExpiresInSeconds = 3600, IssuedUtc = DateTime.UtcNow,
+                Scope = Google.Apis.Gmail.v1.GmailService.Scope.GmailLabels + " " + Google.Apis.Gmail.v1.GmailService.Scope.GmailModify
+            })));
+            try
+            {
+                for (int i = 1; i <= GMailHelper.GMAIL_PAGESIZE + 2; i++)  // two pages
+                {
+                    File.WriteAllText(Path.Combine(device, "m" + i + ".eml"), "Subject: scan " + i + "\r\nContent-Type: multipart/mixed; boundary=b\r\n\r\n--b\r\nContent-Type: image/jpeg\r\nContent-Disposition: attachment; filename=\"scan" + i + ".jpg\"\r\nContent-Transfer-Encoding: base64\r\n\r\n/9j/2Q==\r\n--b--\r\n");
+                }
+                int taken = 0;
+                GMailHelper.Get().DownloadDigitalFiles(output, null, (cnt, total, done, result) => { if (result != null) Interlocked.Increment(ref taken); }, null);
+                Assert.Equal(GMailHelper.GMAIL_PAGESIZE + 2, taken);
+            }
+            finally
+            {
+                Directory.Delete(labelled ? month : digital, true);
+                File.Delete(token);
+                foreach (var path in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(output) + "*"))
+                {
+                    if (Directory.Exists(path)) Directory.Delete(path, true); else File.Delete(path);
+                }
+            }
+        }
     }
 }

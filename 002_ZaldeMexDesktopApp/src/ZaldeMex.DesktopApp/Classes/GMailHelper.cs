@@ -149,9 +149,11 @@ namespace ZaldeMex.DesktopApp.Classes
                                 {
                                     try
                                     {
+                                        nextPageToken = string.Empty;
                                         var res = request.Execute();
                                         if (res.Messages != null && res.Messages.Count > 0)
                                         {
+                                            messages.Clear();
                                             messages.AddRange(res.Messages);
                                             request.PageToken = res.NextPageToken;
                                             nextPageToken = res.NextPageToken;
@@ -384,20 +386,27 @@ namespace ZaldeMex.DesktopApp.Classes
                                             var r = gMailService.Users.Messages.Modify(mods, "me", message.Id).Execute();
                                         }
                                     }
+                                    else
+                                    {
+                                        request.PageToken = null;
+                                    }
                                 }
                                 catch (Google.GoogleApiException gException)
                                 {
                                     ErrorApiInvoker(gException);
+                                    request.PageToken = null;
                                 }
                                 catch (Google.Apis.Auth.OAuth2.Responses.TokenResponseException gTokenResException)
                                 {
                                     InvalidATErrorEvent("", false);
                                     Logging.Log(gTokenResException);
+                                    request.PageToken = null;
                                 }
                                 catch (Exception lException)
                                 {
                                     InvalidResultErrorEvent(lException);
                                     Logging.Log(lException);
+                                    request.PageToken = null;
                                 }
                             } while (!string.IsNullOrEmpty(request.PageToken));
                         }
@@ -448,6 +457,7 @@ namespace ZaldeMex.DesktopApp.Classes
             }
             else
             {
+                credential = null;
                 InvalidATErrorEvent(string.Empty, true);
             }
         }
@@ -683,6 +693,7 @@ namespace ZaldeMex.DesktopApp.Classes
                             catch (Exception lException)
                             {
                                 Logging.Log(lException);
+                                request.PageToken = null;
                             }
                         } while (!string.IsNullOrEmpty(request.PageToken));
                     }
