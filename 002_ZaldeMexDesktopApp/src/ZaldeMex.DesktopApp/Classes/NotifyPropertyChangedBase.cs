@@ -30,7 +30,7 @@ namespace ZaldeMex.DesktopApp.Classes
             var sender = new PropertyChangedSender<T> { Sender = this, OldValue = oldValue, NewValue = newValue };
             if (eh != null)
             {
-                eh(sender, new PropertyChangedEventArgs(propertyName));
+                eh(this, new PropertyChangedEventArgs(propertyName));
             }
 
         }
