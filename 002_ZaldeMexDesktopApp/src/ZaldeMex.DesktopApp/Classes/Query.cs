@@ -168,7 +168,7 @@ namespace ZaldeMex.DesktopApp.Classes
             {
                 return null;
             }
-            if (ret as int? != null)
+            if (ret as int? != null && typeof(T) == typeof(long))
             {
                 return (T?)(object)Convert.ToInt64(ret);
             } 
