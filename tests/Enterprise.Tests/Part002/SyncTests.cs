@@ -263,5 +263,18 @@ namespace Enterprise.Tests.Part002
             Assert.Equal(new[] { Consts.Completed, "Σε συγχρονισμό από άλλο Connector" }, progress.Items.Select(i => i.Status));
             Assert.Empty(Uploads("q2"));
         }
+
+        [Fact]
+        public void A_sync_that_ends_in_an_error_is_scheduled_again()
+        {
+            var app = AppHelper.Application;
+            app.StopJob("sync");  // as the sync's start does
+            var error = new RunWorkerCompletedEventArgs(null, new WebException("Unable to connect to the remote server"), false);
+
+            Assert.Throws<WebException>(() => Call(app.SyncManager, "BackgroundWorkerSyncData_RunWorkerCompleted", null, error));
+
+            var jobs = (IEnumerable<CustomApplicationContext.CustomTimer>)typeof(CustomApplicationContext).GetField("CustomTimers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app);
+            Assert.Contains(jobs, j => j.Key == "sync");
+        }
     }
 }

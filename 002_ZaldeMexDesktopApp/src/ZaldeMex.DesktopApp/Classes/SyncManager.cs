@@ -512,6 +512,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 {
                     OnErrorSync(this, e);
                 }
+                AppHelper.Application.StartJob("sync", Consts.SYNC_INTERVAL, SyncData, AppHelper.Application.MainForm, false);
                 if (e.Error is System.Net.WebException)
                 {
                     throw (System.Net.WebException)e.Error;
