@@ -164,14 +164,16 @@ namespace ZaldeMex.DesktopApp.Forms
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void App_timer_Elapsed(object sender, ElapsedEventArgs e) {
-            AppHelper.Application.MainForm.SafeInvoke<DXfMain>((System.Action<DXfMain>)(form => this.ScanOCRImagesToChart()));
+            AppHelper.Application.MainForm.SafeInvoke<DXfMain>((System.Action<DXfMain>)(form => this.ScanOCRImagesToChart(0, AppHelper.Application.ProcessedDocuments, this.lastMeanProcessTime)));
         }
+
+        private TimeSpan lastMeanProcessTime;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void HandleProcessDocumentsEvent(object sender, ProcessDocumentEventArgs args) {
             if (args.Worker != null)
                 args.Worker.ReportProgress(args.ProcessedDocuments * 100 / args.TotalDocuments);
-            AppHelper.Application.MainForm.SafeInvoke<DXfMain>((System.Action<DXfMain>) (form => this.ScanOCRImagesToChart(0, args.ProcessedDocuments, args.MeanProcessTime)));
+            AppHelper.Application.MainForm.SafeInvoke<DXfMain>((System.Action<DXfMain>) (form => { this.lastMeanProcessTime = args.MeanProcessTime; this.ScanOCRImagesToChart(0, args.ProcessedDocuments, args.MeanProcessTime); }));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -222,7 +224,7 @@ namespace ZaldeMex.DesktopApp.Forms
             }
             this.ShowProgressLabels(false);
             this.daProgressBar.EditValue = (object)string.Format(Consts.DigitalProgressShowFormat, (object) processedDocs.ToString(), (object)this.daProgressBar.Properties.Maximum.ToString());
-            this.daProgressBar.Increment(AppHelper.Application.ProcessedDocuments);
+            this.daProgressBar.Position = AppHelper.Application.ProcessedDocuments;
             if (AppHelper.Application.ProcessedDocuments + 1 <= this.daProgressBar.Properties.Maximum)
                 return;
             this.imgWait.Hide();
