@@ -218,6 +218,15 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void A_page_of_a_query_with_a_windowed_order_by_is_numbered_by_its_last_order_by()
+        {
+            var page = Sql.PaginateQuery("SELECT * FROM ( SELECT syncid, code, ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o ORDER BY o.syncid", 1, 10);
+
+            Assert.Contains("ROW_NUMBER() OVER(ORDER BY o.syncid) AS PaginateQuery_seq", page);
+            Assert.Contains("ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o", page);
+        }
+
+        [Fact]
         public void A_document_that_fails_is_recorded_and_the_sync_goes_on()
         {
             var invalid = Customers(1001, "invalid");
