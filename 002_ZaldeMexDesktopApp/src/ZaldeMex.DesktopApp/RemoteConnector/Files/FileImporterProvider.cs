@@ -164,7 +164,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 qry.Parameters.Add("@FILEID", System.Data.SqlDbType.Int).Value = _appFileID;
                 qry.ExecuteNonQuery();
             }
-            else
+            else if (!_bindSaccessfully)
                 return false;
             return true;
         }
