@@ -268,7 +268,7 @@ namespace ZaldeMex.DesktopApp.Classes
             return $@"SELECT * FROM ( 
   SELECT 
     COUNT(*) OVER () AS PaginateQuery_TotalRows, 
-    ROWNUM AS PaginateQuery_seq, 
+    ROW_NUMBER() OVER (ORDER BY o.{orderByColumn}) AS PaginateQuery_seq, 
     o.* 
   FROM 
   ( 
