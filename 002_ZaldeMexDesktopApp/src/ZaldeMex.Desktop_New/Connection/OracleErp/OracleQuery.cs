@@ -146,7 +146,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         {
                             Logging.Log(ex);
                             Console.WriteLine(ex.Message);
-                            return default(T);
+                            return null;
                         }
                     }
                 }
@@ -155,7 +155,7 @@ namespace ZaldeMex.DesktopApp.Classes
                     Logging.Log(ex);
                     Logging.Log(ex.Message + ", Connection: //" + Connection.Host + "/" + Connection.Database);
                     Console.WriteLine(ex.Message);
-                    return default(T);
+                    return null;
                 }
             }
             else
