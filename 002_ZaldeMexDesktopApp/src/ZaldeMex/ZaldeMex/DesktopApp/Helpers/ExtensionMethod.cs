@@ -9,15 +9,16 @@ namespace ZaldeMex.DesktopApp.Helpers
 		{
 			if (!InvokeRequired(isi)) return call(isi);
 
+			IAsyncResult result;
 			try
 			{
-				var result = isi.BeginInvoke(call, new object[] { isi });
-				return (TResult)isi.EndInvoke(result);
+				result = isi.BeginInvoke(call, new object[] { isi });
 			}
 			catch
 			{
 				return call(isi);
 			}
+			return (TResult)isi.EndInvoke(result);
 		}
 
 		public static void SafeInvoke<T>(this T isi, Action<T> call) where T : ISynchronizeInvoke
