@@ -58,6 +58,34 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void OneDrive_sync_scheduled_again_runs_once_a_tick()
+        {
+            var app = AppHelper.Application;
+            var dam = app.DigitalAccountingManager;
+            double interval = app.OneDriveInterval;
+            int ticks = 0;
+            EventHandler<OneDriveDownloaderWorkerEventArgs> tick = (s, e) => { if (e.IsCancelling) Interlocked.Increment(ref ticks); };  // a tick with the service off
+            dam.OneDriveDownloaderWorkerEvent += tick;
+            try
+            {
+                app.OneDriveEnabled = false;
+                app.OneDriveInterval = 500;
+                dam.ScheduleOneDriveWorker();
+                dam.ScheduleOneDriveWorker();  // as each run schedules the next
+                Assert.True(DigitalRun.Until(() => ticks > 0));
+                dam.DescheduleOneDriveWorker();
+                Thread.Sleep(200);
+                Assert.Equal(1, ticks);
+            }
+            finally
+            {
+                dam.OneDriveDownloaderWorkerEvent -= tick;
+                dam.DescheduleOneDriveWorker();
+                app.OneDriveInterval = interval;
+            }
+        }
+
+        [Fact]
         public void Saved_sync_settings_keep_the_services_off_without_sign_in_an_interval_of_a_minute_at_least_and_a_default_folder()
         {
             var app = AppHelper.Application;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Runtime.CompilerServices;
@@ -48,6 +49,7 @@ namespace ZaldeMex.DesktopApp.Classes
         private readonly Timer _timerGMailDownloaderWorker;
         private readonly Timer _timerOneDriveDownloaderWorker;
         private readonly Timer _timerPreProcessFilesWorker;
+        private readonly Dictionary<Timer, System.Timers.ElapsedEventHandler> _timerHandlers = new Dictionary<Timer, System.Timers.ElapsedEventHandler>();
         #endregion Fields
 
         #region Events
@@ -392,11 +394,21 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             var tcs = new TaskCompletionSource<bool>();
             timer.Stop();
-            timer.Elapsed += (obj, args) =>
+            System.Timers.ElapsedEventHandler handler = (obj, args) =>
             {
                 tcs.TrySetResult(true);
                 callback?.Invoke(false);
             };
+            lock (_timerHandlers)
+            {
+                System.Timers.ElapsedEventHandler previous;
+                if (_timerHandlers.TryGetValue(timer, out previous))
+                {
+                    timer.Elapsed -= previous;
+                }
+                _timerHandlers[timer] = handler;
+                timer.Elapsed += handler;
+            }
             timer.Interval = milliseconds;
             timer.AutoReset = true;
             timer.Start();
@@ -409,6 +421,7 @@ namespace ZaldeMex.DesktopApp.Classes
         {
             StopGDriveWorker();
             StopGMailWorker();
+            DescheduleOneDriveWorker();
             StopOneDriveWorker();
             StopPreProcessFilesWorker();
         }
