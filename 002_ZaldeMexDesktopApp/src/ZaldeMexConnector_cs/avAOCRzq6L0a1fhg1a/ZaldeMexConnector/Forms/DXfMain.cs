@@ -143,7 +143,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             get
             {
-                if (_frmSettings == null)
+                if (_frmSettings == null || _frmSettings.IsDisposed)
                 {
                     _frmSettings = new DXfSettings();
                 }
@@ -158,7 +158,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             get
             {
-                if (_frmUpdate == null)
+                if (_frmUpdate == null || _frmUpdate.IsDisposed)
                 {
                     _frmUpdate = new DXfUpdate();
                 }
@@ -203,7 +203,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             get
             {
-                if (_frmSync == null)
+                if (_frmSync == null || _frmSync.IsDisposed)
                 {
                     _frmSync = new DXfSync();
                 }
@@ -218,7 +218,7 @@ namespace ZaldeMex.DesktopApp.Forms
         {
             get
             {
-                if (_frmUpload == null)
+                if (_frmUpload == null || _frmUpload.IsDisposed)
                 {
                     _frmUpload = new DXfUpload();
                 }
@@ -1380,6 +1380,7 @@ namespace ZaldeMex.DesktopApp.Forms
         /// </summary>
         private void DoSettings()
         {
+            var previousItem = _menuComponent.GetActiveItemName();
             if (AppHelper.Application.SyncManager.HasInitialized)
             {
                 LoadForm(AppHelper.UI_ChildForms.Settings, true);
@@ -1390,7 +1391,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 return;
             }
 
-            if (_menuComponent.GetActiveItemName() != MenuType.Settings)
+            if (previousItem != MenuType.Settings)
             {
                 AppHelper.Application.SettingsChanged = false;
                 if (AppHelper.Application.IsSol)
