@@ -155,6 +155,7 @@ namespace ZaldeMex.Libs.Base.Logic
     private void GetPartAutoInc(string tableName, string fieldName, poSelectQuery parts, string containedValue, int autoincFieldLength, int pos, StringBuilder allValue)
     {
       // Increment code
+      string tail = allValue.ToString().Substring(Math.Min(allValue.Length, pos + autoincFieldLength));
       allValue.Remove(pos, allValue.Length - pos);
       parts = new poSelectQuery(tableName);
       parts.Columns.Add(new SelectColumn(SqlExpression.Function(SqlAggregationFunction.Max, SqlExpression.Field(fieldName)), "amax"));
@@ -164,13 +165,14 @@ namespace ZaldeMex.Libs.Base.Logic
       int autoIncValue = 0;
       if (!poSys.IsNull(s))
       {
-        s = s.Remove(0, allValue.ToString().Length); // Trim to number only
+        s = s.Substring(allValue.Length, Math.Min(autoincFieldLength, s.Length - allValue.Length)); // Trim to number only
         autoIncValue = Convert.ToInt32(s);
       }
 
       autoIncValue++;
       s = autoIncValue.ToString().PadLeft(autoincFieldLength, '0');
       allValue.Insert(pos, s);
+      allValue.Append(tail);
     }
 
     /// <summary>
@@ -203,9 +205,9 @@ namespace ZaldeMex.Libs.Base.Logic
 
         // Pad string explizitly to specified length
         if (Convert.ToInt16(part["ecPaddingAction"]) == 0)
-          strValue = strValue.PadLeft(Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
+          strValue = strValue.PadLeft(Convert.ToInt32(part["ecPartFromPos"]) - 1 + Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
         else
-          strValue = strValue.PadRight(Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
+          strValue = strValue.PadRight(Convert.ToInt32(part["ecPartFromPos"]) - 1 + Convert.ToInt32(part["ecPartLength"]), Convert.ToChar(part["ecFillChar"]));
 
         // Work out real length to insert into string
         strValue = strValue.Substring(Convert.ToInt32(part["ecPartFromPos"]) - 1, Convert.ToInt32(part["ecPartLength"]));
