@@ -67,5 +67,16 @@ namespace Enterprise.Tests.Part003
             Assert.Equal("b", error.Element("object").Descendants().First(p => p.Name.LocalName == "code").Value);
             Assert.Contains("balance", error.Element("msg").Value);
         }
+
+        [Fact]
+        public void ErrorOnTheRowItselfListsTheRow()
+        {
+            XDocument doc = XDocument.Parse("<customers><customer><code>b</code></customer></customers>");
+            XDocument errors = null;
+
+            Assert.False(NewValidator().ValidateDocument(ref doc, ref errors));
+            XElement error = errors.Root.Elements("error").Single();
+            Assert.Equal("b", error.Element("object").Descendants().First(p => p.Name.LocalName == "code").Value);
+        }
     }
 }

@@ -118,7 +118,7 @@ namespace ZaldeMex.Libs.Base.XmlValidation
 
                              if (validationObject is XElement)
                              {
-                                 obj.Add(new XElement((validationObject as XElement).Parent));
+                                 obj.Add(new XElement((validationObject as XElement).Parent ?? (validationObject as XElement)));
                              }
                              if (validationEventArgs != null &&
                                  !string.IsNullOrWhiteSpace(validationEventArgs.Message))
