@@ -14,7 +14,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 		{
 
 			var opt = Base.Config.poConfigFactory.Instance.Create<Fenvovia.Libs.Config.poFileServerConfigItem>().GetOrCreate("data");
-			var ip = Dns.GetHostEntry(server).AddressList.FirstOrDefault(o => o.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
+			var ip = Dns.GetHostAddresses(server).FirstOrDefault(o => o.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
 
 			ftp.Host = ip == null ? server : ip.ToString();
 			if (port != null)
