@@ -1005,13 +1005,13 @@ namespace Fenvovia.Libs.Base
             public Int16 MenuType
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return (!poSys.IsNull(_AppContext.SchemaApplication.MainMenuType) ? _AppContext.SchemaApplication.MainMenuType.Value : Convert.ToInt16(_UserPreferences["MenuType"])); }
+                get { _UserPreferencesLoad(); return (!poSys.IsNull(_AppContext.SchemaApplication.MainMenuType) ? _AppContext.SchemaApplication.MainMenuType.Value : Convert.ToInt16(_UserPreferences?["MenuType"])); }
             }
 
             public Int16 RibbonType
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["RibbonType"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["RibbonType"]); }
             }
 
             public Int16 AskAppQuit
@@ -1023,25 +1023,25 @@ namespace Fenvovia.Libs.Base
             public Int16 AllowBrowserSubQueries
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["AllowBrowserSubQueries"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["AllowBrowserSubQueries"]); }
             }
 
             public Int16 SndxMasterSelector
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["SndxMasterSelector"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["SndxMasterSelector"]); }
             }
 
             public Int16 SndxBrowser
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["SndxBrowser"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["SndxBrowser"]); }
             }
 
             public Int16 ActionsBar
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["ActionsBar"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["ActionsBar"]); }
             }
 
             /// <summary>
@@ -1050,19 +1050,19 @@ namespace Fenvovia.Libs.Base
             public poMasterEditModeEnum MasterEditMode
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return (poMasterEditModeEnum)Convert.ToInt16(_UserPreferences["MasterFormEditMode"]); }
+                get { _UserPreferencesLoad(); return (poMasterEditModeEnum)Convert.ToInt16(_UserPreferences?["MasterFormEditMode"]); }
             }
 
             public Int16 ShowQuickMenu
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences["QuickMenu"]); }
+                get { _UserPreferencesLoad(); return Convert.ToInt16(_UserPreferences?["QuickMenu"]); }
             }
 
             public poSmartSearchDataMode SmartSearchData
             {
                 [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-                get { _UserPreferencesLoad(); return (poSmartSearchDataMode)Convert.ToInt16(_UserPreferences["SmartSearchData"]); }
+                get { _UserPreferencesLoad(); return (poSmartSearchDataMode)Convert.ToInt16(_UserPreferences?["SmartSearchData"]); }
             }
 
             public List<string> SmartSearchUserProviders
@@ -1071,7 +1071,7 @@ namespace Fenvovia.Libs.Base
                 get
                 {
                     if (SmartSearchData == poSmartSearchDataMode.None) return null;
-                    var value = _UserPreferences["SmartSearchProviders"] as byte[];
+                    var value = _UserPreferences?["SmartSearchProviders"] as byte[];
                     if (poSys.IsNull(value)) return null;
                     return poSys.Deserialize<List<string>>((byte[])value, true);
                 }
