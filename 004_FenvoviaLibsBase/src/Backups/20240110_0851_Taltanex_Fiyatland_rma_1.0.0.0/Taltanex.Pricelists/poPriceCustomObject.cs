@@ -69,13 +69,19 @@ namespace Fenvovia.Libs.Base.CustomObjects {
 
         public poCustomizationCustomObjectData Get(string objectKey) {
             lock (_cacheLockObject) {
-                if (_cachedDataItems.FirstOrDefault(p => p.Item2 == objectKey) == null)
+                if (_cachedDataItems.FirstOrDefault(p => p.Item2 == objectKey) == null) {
+                    poCustomizationCustomObjectData data = ((IpoObjectServices)_appContext).GetService<IpoCustomization>().GetService<poCustomizationCustomObjects>().Get(objectKey);
+
+                    if (data == null)
+                        return null;
+
                     _cachedDataItems.Add(
                         new Tuple<poCustomizationCustomObjectData, string>(
-                                ((IpoObjectServices)_appContext).GetService<IpoCustomization>().GetService<poCustomizationCustomObjects>().Get(objectKey),
+                                data,
                                                                            objectKey
                            )
                     );
+                }
 
                 return _cachedDataItems.FirstOrDefault(p => p.Item2 == objectKey).Item1;
             }
