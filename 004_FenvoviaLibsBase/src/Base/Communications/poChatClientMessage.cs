@@ -80,6 +80,9 @@ namespace Fenvovia.Libs.Base.Communications
             this.CreateDate = clientMessage.CreateDate;
             this.State = clientMessage.State;
             this.Typing = clientMessage.Typing;
+            this.UserStatus = clientMessage.UserStatus;
+            this.ReadStateChanged = clientMessage.ReadStateChanged;
+            this.ChatUserNames = clientMessage.ChatUserNames;
             this.AudioUsage = clientMessage.AudioUsage;
             this.CameraUsage = clientMessage.CameraUsage;
         }
