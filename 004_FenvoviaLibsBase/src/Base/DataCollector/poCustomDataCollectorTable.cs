@@ -326,12 +326,12 @@ namespace Fenvovia.Libs.Base.DataCollector
                                                 filterString += ") ";
                                             }
                                             else
-                                                filterString += customFilter.UserFilter + " in (" + valueFilter + ")";
-                                            addArg = false;
+                                                filterString += customFilter.UserFilter + " in (" + (noFilter.WhereKind == poFilterItemWhereKindEnum.In ? valueFilter : arg) + ")";
+                                            addArg = noFilter.WhereKind != poFilterItemWhereKindEnum.In && noFilter.WhereKind != poFilterItemWhereKindEnum.InLike;
                                             break;
                                         case poCustomReportFilterOperEnum.NotIn:
-                                            filterString += customFilter.UserFilter + " not in (" + valueFilter + ")";
-                                            addArg = false;
+                                            filterString += customFilter.UserFilter + " not in (" + (noFilter.WhereKind == poFilterItemWhereKindEnum.In || noFilter.WhereKind == poFilterItemWhereKindEnum.InLike ? valueFilter : arg) + ")";
+                                            addArg = noFilter.WhereKind != poFilterItemWhereKindEnum.In && noFilter.WhereKind != poFilterItemWhereKindEnum.InLike;
                                             break;
                                         case poCustomReportFilterOperEnum.GreaterOrEqual:
                                             filterString += customFilter.UserFilter + " >= " + arg;
