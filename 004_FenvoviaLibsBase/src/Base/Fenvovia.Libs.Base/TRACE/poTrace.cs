@@ -98,14 +98,22 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     foreach (String level in poSystemConfig.Instance.TraceLevels.Split(new Char[] { ';' }))
                     {
-                        enabledLevels.Add(Convert.ToInt32(level));
+                        int parsedLevel;
+                        if (Int32.TryParse(level, out parsedLevel))
+                        {
+                            enabledLevels.Add(parsedLevel);
+                        }
                     }
                 }
                 if (!String.IsNullOrWhiteSpace(poSystemConfig.Instance.TraceKinds))
                 {
                     foreach (String kind in poSystemConfig.Instance.TraceKinds.Split(new Char[] { ';' }))
                     {
-                        enabledKinds.Add(Convert.ToInt32(kind));
+                        int parsedKind;
+                        if (Int32.TryParse(kind, out parsedKind))
+                        {
+                            enabledKinds.Add(parsedKind);
+                        }
                     }
                 }
                 try
