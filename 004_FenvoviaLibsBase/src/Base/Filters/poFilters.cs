@@ -722,7 +722,10 @@ namespace Fenvovia.Libs.Base.Filters
             {
                  
                 case 1:
-                    if (multiCheck)
+                    if (multiCheck && (filterItem.Behavior == poFilterItemBehavior.Custom ||
+                        !(filterItem.ControlType == poDbTableInfoControlType.CalcEdit ||
+                          filterItem.ControlType == poDbTableInfoControlType.DateTime ||
+                          filterItem.ControlType == poDbTableInfoControlType.SpinEdit)))
                     {
                         key += "_MS";
                     }
