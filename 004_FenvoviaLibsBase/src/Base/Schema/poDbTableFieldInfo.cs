@@ -37,7 +37,7 @@ namespace Fenvovia.Libs.Base.Schema
 
             if (fld.DisplayInfo != null)
             {
-                this.DisplayInfo = fld.DisplayInfo;
+                this.DisplayInfo = Fenvovia.Libs.Base.Helpers.PropertyCopy<poSchemaDbTableFieldDisplayInfo>.CopyFrom(fld.DisplayInfo);
                 CaptionBuffer = fld.DisplayInfo.Caption;
                 ControlTypeBuffer = fld.DisplayInfo.ControlType;
                 MyProviderName = fld.DisplayInfo.ProviderName;
