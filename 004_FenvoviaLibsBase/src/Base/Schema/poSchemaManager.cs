@@ -573,7 +573,7 @@ namespace Fenvovia.Libs.Base.Schema
 
                         try
                         {
-                            foreach (var item in poSys.Deserialize<ScanResult>(worker.ScanAssemblySerialized(currentFile, poApplicationType.Explorer, cacheDir, useScanCache, null), false).SchemaItems.Where(p => p.AttributeFullName == typeof(poSchemaApplicationAttribute).FullName).ToList())
+                            foreach (var item in poSys.Deserialize<ScanResult>(worker.ScanAssemblySerialized(currentFile, poApplicationType.Explorer, cacheDir, useScanCache, GetExtPreferences()), false).SchemaItems.Where(p => p.AttributeFullName == typeof(poSchemaApplicationAttribute).FullName).ToList())
                             {
                                 var application = Get<poSchemaApplication>(item, null);
 
@@ -817,7 +817,7 @@ namespace Fenvovia.Libs.Base.Schema
 
             lock (SchemaGetSortedSchemaItemsLocker)
             {
-                var key = string.IsNullOrWhiteSpace(domain) ? typeof(T).GUID.ToString() + ";Global;" + n : typeof(T).GUID.ToString() + ";" + domain + ";" + n;
+                var key = string.IsNullOrWhiteSpace(domain) ? typeof(T).GUID.ToString() + ";Global;" + appContext.Info.ApplicationName + ";" + n : typeof(T).GUID.ToString() + ";" + domain + ";" + n;
 
                 if (!SchemaGetSortedSchemaItemsCache.TryGetValue(key, out schemaItem))
                 {
