@@ -22,7 +22,7 @@ namespace Fenvovia.Libs.Base.SqlOM.Extend
                     var key = col.ColumnName.Split('.')[1];
                     if (mainTable.ToUpper() == pKey.ToUpper())
                     {
-                        temp[key] = dt.Rows[i][col.ColumnName] ?? string.Empty;
+                        temp[key] = dt.Rows[i].IsNull(col.ColumnName) ? string.Empty : dt.Rows[i][col.ColumnName];
                     }
                     else
                     {
