@@ -84,7 +84,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             Reeb.SqlOM.OrderByTerm[] orderTerms)
         {
             var exByExpressions = string.Join(", ", partitionByExpressions.Select(x => appContext.Db.SqlOmRender.RenderSqlExpression(x)).ToArray());
-            return OverFunction(appContext, Reeb.SqlOM.SqlExpression.Raw(exByExpressions), orderTerms);
+            return OverFunction(appContext, Reeb.SqlOM.SqlExpression.Raw(""), Reeb.SqlOM.SqlExpression.Raw(exByExpressions), orderTerms);
         }
 
         public static Reeb.SqlOM.SqlExpression OverFunction(IpoAppContext appContext,
@@ -92,7 +92,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             Reeb.SqlOM.OrderByTermCollection orderTerms)
         {
             var exByExpressions = string.Join(", ", partitionByExpressions.Select(x => appContext.Db.SqlOmRender.RenderSqlExpression(x)).ToArray());
-            return OverFunction(appContext, Reeb.SqlOM.SqlExpression.Raw(exByExpressions), orderTerms);
+            return OverFunction(appContext, Reeb.SqlOM.SqlExpression.Raw(""), Reeb.SqlOM.SqlExpression.Raw(exByExpressions), orderTerms);
         }
        
         public static Reeb.SqlOM.SqlExpression RowNumber()
