@@ -20,7 +20,8 @@ namespace Enterprise.Tests.Part004
             "create table poExternalStorage (poID text, poRefNumber integer, poSize integer, poKind integer, poStorageFileName text, poStorageKey text," +
             " poStorageSubKey text, poOriginalFileName text, poOriginalDirectory text, poUserID text, poCreated datetime, poIdentityID text)",
             "create table poExternalStorageFS (poID text, poRefNumber integer, poParentID text, poName text, poDescription text, poExtSTID text, poKind integer," +
-            " poRevisions integer, poKey1 text, poKey2 text, poKey3 text, poKey4 text, poCreated datetime, poUserID text, poIdentityID text, poHubTmID text)"
+            " poRevisions integer, poKey1 text, poKey2 text, poKey3 text, poKey4 text, poCreated datetime, poUserID text, poIdentityID text, poHubTmID text)",
+            "create table poExternalStorageFH (poID text, poRefNumber integer, poExtSTID text, poExtFSID text, poCreated datetime, poUserID text)"
         };
 
         [Fact]
@@ -60,6 +61,39 @@ namespace Enterprise.Tests.Part004
                     Assert.Empty(fs.GetRecs(null));
                     Assert.Empty(Directory.GetFiles(storage, "*", SearchOption.AllDirectories));
                     Assert.Equal(0L, Convert.ToInt64(db.ExecuteScalar("select count(*) from poExternalStorage", null)));
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void UploadOfASameNamedFileWithHistoryKeepsTheRecordOfTheFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "poExtStg" + Guid.NewGuid().ToString("N"));
+            string src = Path.Combine(dir, "report.txt");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(src, "first");
+            try
+            {
+                using (var db = new SqliteTestDb(Tables))
+                {
+                    db.ExecuteNonQuery("insert into poSystemParams values ('NETDIR', @dir)", new poDbCommandArgs("@dir", Path.Combine(dir, "storage")));
+                    poExternalStorageFS fs = poExternalStorageFactory.CreateFS(ServerContext(db), "Docs", "k1", "k2", "k3", "k4", true);
+
+                    string id, id2;
+                    fs.UploadFile(null, null, src, null, out id, null);
+                    File.WriteAllText(src, "second");
+                    fs.UploadFile(null, null, src, null, out id2, null);
+
+                    // the second upload is a new revision of the same record, and its id finds the new content
+                    Assert.Equal(id, id2);
+                    Assert.Equal(1, Assert.Single(fs.GetRecs(null)).Revisions);
+                    string dst = Path.Combine(dir, "downloaded.txt");
+                    fs.DownloadFile(id2, dst, null);
+                    Assert.Equal("second", File.ReadAllText(dst));
                 }
             }
             finally

@@ -224,6 +224,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 
             if (!string.IsNullOrWhiteSpace(oldFileStorageID) && HistoryActive)
             {
+                storageID = oldFileStorageID;
                 /*Read Old File Info*/
                 poSelectQuery foo4 = new poSelectQuery("poExternalStorageFS");
                 foo4.AddColumns("*");
