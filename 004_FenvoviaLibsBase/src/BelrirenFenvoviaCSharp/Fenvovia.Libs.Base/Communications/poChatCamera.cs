@@ -68,7 +68,6 @@ namespace Fenvovia.Libs.Base.Communications
             if (sameSubnet)
             {
                 IPEndPoint toIPEnd = new IPEndPoint(IPAddress.Parse(targetIPAddress), targetPort);
-                toIPEnd.Address = IPAddress.Loopback; // NAT sorunu cozer 
 
                 using (Socket videoSock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                 {
@@ -96,22 +95,22 @@ namespace Fenvovia.Libs.Base.Communications
 
         private void ListenProcess()
         {
-            try
+            while (isListening)
             {
-                while (isListening)
+                try
                 {
                     TcpClient client = listener.AcceptTcpClient();
                     NetworkStream strm = client.GetStream();
                     ReceiveCamera(strm);
                     client.Close();
                 }
-            }
-            catch (Exception ex)
-            {
-                poSys.SilentException(ex);
-                if (logEnabled) // Log...
-                    using (StreamWriter sw = new StreamWriter(poSys.GetDirectoryAndCreate(poSysDirectoryType.Chat) + "\\" + ownerName + "_ReceiveVideoLog.txt", true))
-                        sw.WriteLine(string.Format("{0}. {1} : {2}", DateTime.Now, remoteUserName, ex.InnerException == null ? ex.Message : ex.InnerException.Message));
+                catch (Exception ex)
+                {
+                    poSys.SilentException(ex);
+                    if (logEnabled) // Log...
+                        using (StreamWriter sw = new StreamWriter(poSys.GetDirectoryAndCreate(poSysDirectoryType.Chat) + "\\" + ownerName + "_ReceiveVideoLog.txt", true))
+                            sw.WriteLine(string.Format("{0}. {1} : {2}", DateTime.Now, remoteUserName, ex.InnerException == null ? ex.Message : ex.InnerException.Message));
+                }
             }
         }
 
