@@ -239,6 +239,8 @@ namespace Fenvovia.Libs.Base.Communications
         // If this instance SameSubnet==true it broadcast record via Tcp.
         public byte[] BroadcastAudio()
         {
+            if (waveIn != null) { waveIn.StopRecording(); waveIn.Dispose(); waveIn = null; }
+            if (waveWriter != null) { WaveFileWriter oldWriter = waveWriter; waveWriter = null; oldWriter.Dispose(); }
             byte[] audioData = File.ReadAllBytes(recordFilePath);
             if (logEnabled)
                 using (StreamWriter sw = new StreamWriter(poSys.GetDirectoryAndCreate(poSysDirectoryType.Chat) + "\\" + ownerName + "_SendAudioLog.txt", true))
@@ -248,7 +250,6 @@ namespace Fenvovia.Libs.Base.Communications
             if (sameSubnet)
             {
                 IPEndPoint toIPEnd = new IPEndPoint(IPAddress.Parse(remoteIPAddress), remoteAudioPort);
-                toIPEnd.Address = IPAddress.Loopback; // NAT sorunu cozer 
 
                 using (Socket voiceSock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
                 {
@@ -291,9 +292,19 @@ namespace Fenvovia.Libs.Base.Communications
                 while (isListening)
                 {
                     TcpClient client = listener.AcceptTcpClient();
-                    NetworkStream strm = client.GetStream();
-                    ReceiveVoice(strm);
-                    client.Close();
+                    try
+                    {
+                        NetworkStream strm = client.GetStream();
+                        ReceiveVoice(strm);
+                    }
+                    catch (Exception clientEx)
+                    {
+                        poSys.SilentException(clientEx);
+                    }
+                    finally
+                    {
+                        client.Close();
+                    }
                 }
             }
             catch (Exception ex)
