@@ -125,12 +125,12 @@ namespace Fenvovia.Libs.Base.AppExports
                 
                 if (colAliases != null && colAliases.Count > 0)
                 {
-                    colOption = options.ColumnsOptions
+                    colOption = options.ColumnsOptions?
                         .FirstOrDefault(co => colAliases[Tuple.Create(co.TableName, co.ColumnName.ToUpper())].ToUpper() == col.ColumnName.ToUpper());
                 }
                 else
                 {
-                    colOption = options.ColumnsOptions
+                    colOption = options.ColumnsOptions?
                         .FirstOrDefault(co => co.TableName == col.Table.TableName && co.ColumnName.ToUpper() == col.ColumnName.ToUpper());
                 }
                 
