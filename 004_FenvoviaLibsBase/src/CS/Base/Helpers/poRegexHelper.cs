@@ -26,7 +26,7 @@ namespace Fenvovia.Libs.Base.Helpers {
         var x = ParseRangeString(sectionList[i].Item1, sectionList[i].Item2.ToString());
         result.Add(x);
       }
-      return string.Join("|", joinRestuls(result));
+      return "^(?:" + string.Join("|", joinRestuls(result)) + ")$";
     }
     /// <summary>
     /// Spojuje jednotlivé části a počáteční části převádí na čislo ve složených závorkách.
@@ -196,9 +196,9 @@ namespace Fenvovia.Libs.Base.Helpers {
     }
     #endregion
     public static string IPAddress() { return "/^(?:(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)\\.){3}(?:25[0-5]|2[0-4][0-9]|[01]?[0-9][0-9]?)$/"; }
-    public static string Url() { return "/^(https?:\\/\\/)?([\\da-z\\.-]+)\\.([a-z\\.]{2,6})([\\/\\w \\.-]*)*\\/?$/"; }
+    public static string Url() { return "/^(https?:\\/\\/)?([\\da-z\\.-]+)\\.([a-z\\.]{2,6})([\\/\\w \\.-]*)\\/?$/"; }
     public static string Email() { return "/^([a-z0-9_\\.-]+)@([\\da-z\\.-]+)\\.([a-z\\.]{2,6})$/"; }
-    public static string HtmlTag() { return "/^<([a-z]+)([^<]+)*(?:>(.*)<\\/\\1>|\\s+\\/>)$/"; }
+    public static string HtmlTag() { return "/^<([a-z]+)([^<]*)(?:>(.*)<\\/\\1>|\\s+\\/>)$/"; }
     public static string HexValue() { return "/^#?([a-f0-9]{6}|[a-f0-9]{3})$/"; }
     #region Credit Cards
     public static string CreditCard(CreditCardTypeEnum cardType) {
