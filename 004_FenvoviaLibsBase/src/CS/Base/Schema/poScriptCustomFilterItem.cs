@@ -24,7 +24,7 @@ namespace Fenvovia.Libs.Base.Schema {
       foreach (var item in poAllClassPub) {
         //vybírej jen ty, co maji get a set
         if (item.CanWrite && item.CanRead) {
-          var resultErrorInfo = ((IDataErrorInfo)this)[item.Name];
+          var resultErrorInfo = this is IDataErrorInfo ? ((IDataErrorInfo)this)[item.Name] : null;
           if (!string.IsNullOrEmpty(resultErrorInfo)) { returnVar += resultErrorInfo + Environment.NewLine; }
         }
       }
@@ -99,9 +99,13 @@ namespace Fenvovia.Libs.Base.Schema {
 
     public poScriptCustomFilterItem Copy() {
       var returnValue = new poScriptCustomFilterItem();
+      returnValue.TableID = this.TableID;
       returnValue.Order = this.Order;
       returnValue.ColumnName = this.ColumnName;
+      returnValue.Caption = this.Caption;
       returnValue.ControlType = this.ControlType;
+      returnValue.FieldType = this.FieldType;
+      returnValue.Required = this.Required;
       returnValue.ControlProvider = this.ControlProvider;
       returnValue.MaxLength = this.MaxLength;
       if (this.LookupFilterDefinition != null) {
