@@ -38,6 +38,16 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void ExpressionFunctionsBecomeTheirScriptFunctions()
+        {
+            var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Expression = "IsNullOrEmpty([NAME]) Or IsNull([CODE])" };
+            var due = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Expression = "AddDays(UtcNow(), 1)" };
+
+            Assert.Equal("sc$Logical.IsNullOrEmpty(NAME) || sc$Logical.IsNull(CODE)", formula.Code);
+            Assert.Equal("sc$DateTime.AddDays(sc$DateTime.UtcNow(), 1)", due.Code);
+        }
+
+        [Fact]
         public void ScriptErrorsGiveTheirLine()
         {
             var ctx = new TestAppContext(false) { SchemaApplication = new poSchemaApplication() };

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web.Compilation;
 
 namespace Fenvovia.Libs.Base.Script {
@@ -63,9 +64,8 @@ namespace Fenvovia.Libs.Base.Script {
             Dictionary<string, string> mappings = GetFunctionMappings();
             var builder = new StringBuilder(text);
             foreach (var mapping in mappings.OrderByDescending(o => o.Key.Length)) {
-                if (builder.ToString().Contains(string.Format("{0}(", mapping.Key)) && !builder.ToString().Contains(mapping.Value)) {
-                    builder.Replace(mapping.Key, mapping.Value);
-                }
+                string pattern = string.Format(@"(?<![\w$.]){0}(?=\()", Regex.Escape(mapping.Key));
+                builder = new StringBuilder(Regex.Replace(builder.ToString(), pattern, m => mapping.Value));
             }
 
             return builder.ToString().Replace("=", "==").Replace(">==", ">=").Replace("<==", "<=").Replace("<>", "!=").Replace(" Or ", " || ").Replace(" And ", " && ");
