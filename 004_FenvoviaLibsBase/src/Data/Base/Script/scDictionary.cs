@@ -9,5 +9,8 @@ namespace Fenvovia.Libs.Base.Script {
 
 		public scDictionary(Dictionary<string, object> dic) : base(dic) {
 		}
+
+		protected scDictionary(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context) {
+		}
 	}
 }
