@@ -51,7 +51,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
                 }
                 else if (fileMode == scFileMode.Append)
                 {
-                    fileOpenType = FileMode.Append;
+                    fileOpenType = FileMode.OpenOrCreate;
                 }
                 else  if (fileMode == scFileMode.Read)
                 {
@@ -91,7 +91,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
                         Directory.CreateDirectory(filePath.Remove(separatorIndex));
                     }
 
-                    this.fileStream = new FileStream(filePath, fileOpenType, FileAccess.Write);
+                    this.fileStream = new FileStream(filePath, fileOpenType, fileMode == scFileMode.Append ? FileAccess.ReadWrite : FileAccess.Write);
                     this.excelPackage = new ExcelPackage(this.fileStream);
 
                     if (this.excelPackage != null)
@@ -100,11 +100,11 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                         if (sheetName != null)
                         {
-                            this.worksheet = this.workbook.Worksheets.Add(sheetName);
+                            this.worksheet = this.workbook.Worksheets[sheetName] ?? this.workbook.Worksheets.Add(sheetName);
                         }
                         else
                         {
-                            this.worksheet = this.workbook.Worksheets.Add("Sheet1");
+                            this.worksheet = this.workbook.Worksheets["Sheet1"] ?? this.workbook.Worksheets.Add("Sheet1");
                         }
                     }
                 }
@@ -130,6 +130,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
                 {
                     if (this.fileStream.CanWrite == true)
                     {
+                        this.fileStream.SetLength(0);
                         this.excelPackage.SaveAs(this.fileStream);
                     }
                 }
@@ -452,7 +453,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
                 {
                     newData = this.PadStringWithChar(newData, padLeft, paddingChar, totalLength);
 
-                    this.WriteDecimalToCell(cellAddress, newData, decimalPlaces);
+                    this.WriteDecimalToCell(cellAddress, this.FormatDecimal(data, decimalPlaces, null), decimalPlaces);
                 }
             }
             catch (Exception ex)
@@ -508,7 +509,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
                 {
                     newData = this.PadStringWithChar(newData, padLeft, paddingChar, totalLength);
 
-                    this.WriteDateTimeToCell(cellAddress, newData, dateFormatString);
+                    this.WriteDateTimeToCell(cellAddress, Convert.ToString(Convert.ToDateTime(data)), dateFormatString);
                 }
             }
             catch (Exception ex)
@@ -709,7 +710,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                 if (excTable != null)
                 {
-                    var style = this.workbook.Styles.CreateNamedStyle("TableHeader");
+                    var style = this.workbook.Styles.NamedStyles.FirstOrDefault(s => s.Name == "TableHeader") ?? this.workbook.Styles.CreateNamedStyle("TableHeader");
 
                     if (isBold.HasValue == true)
                     {
