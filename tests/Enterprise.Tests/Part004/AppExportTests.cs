@@ -93,6 +93,22 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void TxtExportKeepsTheSignOfAnAmountCutToItsIntegerPlaces()
+        {
+            DataSet ds = new DataSet();
+            DataTable items = ds.Tables.Add("ITEMS");
+            items.Columns.Add("Amount", typeof(decimal));
+            items.Rows.Add(-12.5m);
+            items.Rows.Add(7.25m);
+            var options = new poAppExportOptions() { ExportType = poExportType.Txt, Delimiter = "|", MasterDetailLayout = poMasterDetailLayout.NewSheetOrFile };
+            options.ColumnsOptions.Add(new poAppExpColumnOptions() { TableName = "ITEMS", ColumnName = "Amount", IntegerPlaces = 2, DecimalPlaces = 2 });
+
+            string fileName = poSys.Create<poAppExportTxt>(null).ExportData(ds, options, Path.Combine(folder, "items.txt"));
+
+            Assert.Equal(new[] { "-12.50", "7.25" }, File.ReadAllLines(fileName));
+        }
+
+        [Fact]
         public void CsvExportMergesDetailRowsIntoTheirMasterRows()
         {
             poAppExport export = poSys.Create<poAppExportCsv>(null);

@@ -54,7 +54,7 @@ namespace Fenvovia.Libs.Base.AppExports
                   
 
                   string colName = exColOp.ColumnName.ToUpper();   
-                    if ( dtNewTable.Columns[colName].DataType != typeof(System.String))
+                    if (dtNewTable.Columns[colName] != null && dtNewTable.Columns[colName].DataType != typeof(System.String))
                     {
                         dtNewTable.Columns[colName].ExtendedProperties["DataType"] = dtNewTable.Columns[colName].DataType;
                         dtNewTable.Columns[colName].DataType = typeof(System.String);                       
@@ -167,7 +167,8 @@ namespace Fenvovia.Libs.Base.AppExports
 
                                     if (exColOp.IntegerPlaces != null && exColOp.IntegerPlaces >= 0)
                                     {
-                                        strPaddedIntPart = (intPart == null ? null : intPart.Substring( Math.Max(0, intPlaces - exColOp.IntegerPlaces.Value)));
+                                        bool isNegInt = intPart != null && intPart.StartsWith("-");
+                                        strPaddedIntPart = (intPart == null ? null : (isNegInt ? "-" : "") + intPart.Substring( Math.Max(isNegInt ? 1 : 0, intPlaces - exColOp.IntegerPlaces.Value)));
                                     }
                                     else
                                     {
