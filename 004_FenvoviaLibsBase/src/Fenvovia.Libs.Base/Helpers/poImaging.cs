@@ -70,7 +70,8 @@ namespace Fenvovia.Libs.Base.Helpers
             Image returnImage = null;
             try
             {
-                using (MemoryStream ms = new MemoryStream(byteArrayIn))
+                // The stream must stay open for the lifetime of the image.
+                MemoryStream ms = new MemoryStream(byteArrayIn);
                 {
                     returnImage = Image.FromStream(ms);
                 }
@@ -140,7 +141,7 @@ namespace Fenvovia.Libs.Base.Helpers
         /// <returns>ImageCodecInfo'</returns>
         public static ImageCodecInfo GetEncoderInfo(ImageFormat format)
         {
-            return ImageCodecInfo.GetImageDecoders()
+            return ImageCodecInfo.GetImageEncoders()
                 .SingleOrDefault(c => c.FormatID == format.Guid);
         }
     }
