@@ -394,6 +394,53 @@ namespace Fenvovia.Libs.Base.Helpers
                 netSerializer = new NetDataContractSerializer();
                 netSerializer.Context = new StreamingContext(StreamingContextStates.Remoting);
                 netSerializer.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                netSerializer.Binder = new DataSetBinder();
+            }
+
+            private sealed class DataSetBinder : SerializationBinder
+            {
+                public override Type BindToType(string assemblyName, string typeName)
+                {
+                    Type type = Type.GetType(typeName + ", " + assemblyName, ResolveAssembly, null, false);
+                    if (type == null || !IsAllowed(type))
+                    {
+                        throw new SerializationException("Type not allowed: " + typeName);
+                    }
+                    return type;
+                }
+
+                private static System.Reflection.Assembly ResolveAssembly(System.Reflection.AssemblyName name)
+                {
+                    foreach (System.Reflection.Assembly a in new[] { typeof(object).Assembly, typeof(DataSet).Assembly })
+                    {
+                        if (String.Equals(a.GetName().Name, name.Name, StringComparison.OrdinalIgnoreCase))
+                        {
+                            return a;
+                        }
+                    }
+                    return null;
+                }
+
+                private static bool IsAllowed(Type type)
+                {
+                    if (type.HasElementType)
+                    {
+                        return IsAllowed(type.GetElementType());
+                    }
+                    if (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed))
+                    {
+                        return false;
+                    }
+                    if (type.Assembly != typeof(object).Assembly && type.Assembly != typeof(DataSet).Assembly)
+                    {
+                        return false;
+                    }
+                    String ns = type.Namespace ?? String.Empty;
+                    return !typeof(Delegate).IsAssignableFrom(type)
+                        && !ns.StartsWith("System.Security")
+                        && !ns.StartsWith("System.Reflection")
+                        && type.FullName != "System.DelegateSerializationHolder";
+                }
             }
 
             public override void Serialize(Stream stream, Object dataSet)
