@@ -394,8 +394,11 @@ namespace Fenvovia.Libs.Base.Hub
 		[MethodImpl(MethodImplOptions.NoInlining)]
         private void PrepareRetryConnection()
         {
-            System.Threading.Thread.Sleep(TimeSpan.FromSeconds(15.0));
-            this.StartConnectService(this.ChannelAddress, true);
+            poSys.ThreadRun(new Action<Object>(o =>
+            {
+                System.Threading.Thread.Sleep(TimeSpan.FromSeconds(15.0));
+                this.StartConnectService(this.ChannelAddress, true);
+            }), new Object[] { });
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -478,6 +481,7 @@ namespace Fenvovia.Libs.Base.Hub
         {
             try
             {
+                this.connection.Closed -= this.connection_Closed;
                 this.connection.Stop();
                 this.proxy = null;
                 this.connection.Dispose();
