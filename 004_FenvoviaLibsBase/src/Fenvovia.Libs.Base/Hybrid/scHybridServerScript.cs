@@ -127,6 +127,10 @@ namespace Fenvovia.Libs.Base.Hybrid
                     {
                         q.WherePhrase.Terms.Add(Reeb.SqlOM.WhereTerm.CreateCompare(Reeb.SqlOM.SqlExpression.Field(filterFields[i]), q.ParameterValue(Convert.ToString(filterValues[i]).Trim()), Reeb.SqlOM.CompareOperator.Equal));
                     }
+                    else if (filterValues.Length >= i + 1)
+                    {
+                        q.WherePhrase.Terms.Add(Reeb.SqlOM.WhereTerm.CreateIsNull(Reeb.SqlOM.SqlExpression.Field(filterFields[i])));
+                    }
                 }
             }
 
