@@ -151,7 +151,7 @@ namespace Fenvovia.Libs.Base.Schema
                 return null;
             }
 
-            var key = value.ToString() + "." + Browser.ToUpper();
+            var key = value.ToString() + "." + Browser.ToUpper() + ".MULTI";
             CachedData citem = AppContext.Cache.Get<CachedData>(key,
                 (appContext) =>
                 {
