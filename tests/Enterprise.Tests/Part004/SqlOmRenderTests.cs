@@ -103,6 +103,19 @@ namespace Enterprise.Tests.Part004
             Assert.Throws<InvalidQueryException>(() => m.Validate(typeof(poMssqlSqlCommandBuilder)));
         }
 
+        [Fact]
+        public void MergeArgsTakesTheParametersOfTheActionsInUse()
+        {
+            // only the matched action is used; its delete condition carries a parameter
+            var m = new poMergeQuery("ITEMS", poMergeQuery.poMergeCondition.Match, poMergeQuery.poMatchOperation.Delete, poMergeQuery.poMatchOperation.Insert);
+            var delete = (poMergeMatchedQuery<poDeleteQuery>)m.MatchedQuery;
+            delete.Query.WhereClause.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("KIND", m.Target), delete.ParameterValue("old"), CompareOperator.Equal));
+
+            m.MergeArgs();
+
+            Assert.Equal("old", Assert.Single(m.Args).Value);
+        }
+
         private static poQueryOperatorParams ItemsAgainstOldItems(bool useJoin)
         {
             return new poQueryOperatorParams

@@ -70,7 +70,9 @@ namespace Fenvovia.Libs.Base.SqlOM
         public void MergeArgs()
         {
             Args.Merge(SelectQuery.Args);
+            if (MergeCondtion == poMergeCondition.Match || MergeCondtion == poMergeCondition.Both)
                 MergeMatchedQuery(MatchedQuery, MatchedOperation);
+            if (MergeCondtion == poMergeCondition.NotMatched || MergeCondtion == poMergeCondition.Both)
                 MergeMatchedQuery(NotMatchedQuery, NotMatchedOperation);
         }
 
@@ -151,6 +153,9 @@ namespace Fenvovia.Libs.Base.SqlOM
                     break;
                 case poMergeQuery.poMatchOperation.Update:
                     Args.Merge((query as poMergeMatchConditionQuery<poUpdateQuery>).Query.Args);
+                    break;
+                case poMergeQuery.poMatchOperation.Delete:
+                    Args.Merge((query as poMergeMatchConditionQuery<poDeleteQuery>).Query.Args);
                     break;
                 default:
                     return;
