@@ -597,6 +597,8 @@ namespace Fenvovia.Libs.Base.Store
 
             string[] ver1 = base_version.Split('.');
             string[] ver2 = version.Split('.');
+            if (ver1.Length < ver2.Length)
+            { ver1 = ver1.Concat(Enumerable.Repeat("0", ver2.Length - ver1.Length)).ToArray(); }
 
             for (int i = 0; i < ver2.Length; i++)
             {
@@ -630,6 +632,8 @@ namespace Fenvovia.Libs.Base.Store
 
             string[] ver1 = base_version.Split('.');
             string[] ver2 = version.Split('.');
+            if (ver1.Length < ver2.Length)
+            { ver1 = ver1.Concat(Enumerable.Repeat("0", ver2.Length - ver1.Length)).ToArray(); }
 
             for (int i = 0; i < ver2.Length; i++)
             {
