@@ -78,10 +78,10 @@ namespace Fenvovia.Libs.Base.Helpers
                 long intPart = (long)number;
                 long fracPart = (long)Math.Round((number - intPart) * 100);
 
-                string retVal = ToEnglishText(intPart);
+                string retVal = (number < 0 && intPart == 0 ? "MINUS " : "") + ToEnglishText(intPart);
 
-                if (fracPart > 0)
-                    retVal += " POINT " + ToEnglishText(fracPart);
+                if (fracPart != 0)
+                    retVal += " POINT " + (Math.Abs(fracPart) < 10 ? "ZERO " : "") + ToEnglishText(Math.Abs(fracPart));
 
                 return retVal;
             }
@@ -436,10 +436,10 @@ namespace Fenvovia.Libs.Base.Helpers
                 long intPart = (long)number;
                 long fracPart = (long)Math.Round((number - intPart) * 100);
 
-                string retVal = ToGreekText(intPart);
+                string retVal = (number < 0 && intPart == 0 ? "ΜΕΙΟΝ " : "") + ToGreekText(intPart);
 
-                if (fracPart > 0)
-                    retVal += " KΟΜMA " + ToGreekText(fracPart);
+                if (fracPart != 0)
+                    retVal += " KΟΜMA " + (Math.Abs(fracPart) < 10 ? "ΜΗΔΕΝ " : "") + ToGreekText(Math.Abs(fracPart));
 
                 return retVal;
             }
