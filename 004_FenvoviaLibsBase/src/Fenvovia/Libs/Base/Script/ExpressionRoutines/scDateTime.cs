@@ -96,10 +96,10 @@ namespace Fenvovia.Libs.Base.Script.ExpressionRoutines
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Int32 DateDiffMilliSecond(DateTime start, DateTime end)
+		public Int64 DateDiffMilliSecond(DateTime start, DateTime end)
 		{
 			TimeSpan diff = end - start;
-			var returnvalue = Convert.ToInt32(diff.TotalMilliseconds);
+			var returnvalue = Convert.ToInt64(diff.TotalMilliseconds);
 			return returnvalue;
 		}
 
