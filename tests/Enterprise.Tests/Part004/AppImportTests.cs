@@ -148,6 +148,33 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void IncrementalXlsxImportPutsEachColumnIntoTheFieldOfItsCaption()
+        {
+            string fileName = Workbook(new object[] { "Qty", "Code", "Name" }, new object[] { 3d, "A-1", "Bolt" }, new object[] { 5d, "B-2", "Nut" });
+            var importer = (poImportExportExcel)poImportExport.Create<poImportExportExcel>(null, fileName);
+            var rows = new List<object[]>();
+
+            importer.IncrementalImport(new[] { "Items" }, 10,
+                (string name, ref poImportParser parser, ref poModelImportExport model) =>
+                {
+                    parser = poImportParser.Create<TableParser>(null, Fields("Code", "Name", "Qty"));
+                    model = new poModelImportExport() { SameOrder = false, UpdateExisting = false };
+                },
+                (string name, ref poImportParser parser) =>
+                {
+                    var table = ((TableParser)parser).Table;
+                    rows.AddRange(table.Rows.Cast<DataRow>().Select(p => p.ItemArray));
+                    table.Clear();
+                    return true;
+                },
+                null);
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(new object[] { "A-1", "Bolt", 3d }, rows[0]);
+            Assert.Equal(new object[] { "B-2", "Nut", 5d }, rows[1]);
+        }
+
+        [Fact]
         public void TextImportPicksTheFieldColumnsByHeaderAndUnquotesValues()
         {
             string fileName = Path.Combine(folder, "items.csv");

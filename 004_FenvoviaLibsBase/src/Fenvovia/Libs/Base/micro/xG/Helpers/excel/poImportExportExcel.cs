@@ -111,6 +111,8 @@ namespace Fenvovia.Libs.Base.Helpers
         {
             var headers = new Dictionary<string, string>();
 
+            if (worksheet.Dimension == null) return headers;
+
             if (model.HasHeaders)
             {
                 foreach (var firstRowCell in
@@ -172,7 +174,7 @@ namespace Fenvovia.Libs.Base.Helpers
 
                 if (worksheet != null)
                 {
-                    int recordNo = Convert.ToBoolean(model.HasHeaders) ? worksheet.Dimension.Rows - 1 : worksheet.Dimension.Rows;
+                    int recordNo = worksheet.Dimension == null ? 0 : (Convert.ToBoolean(model.HasHeaders) ? worksheet.Dimension.Rows - 1 : worksheet.Dimension.Rows);
 
                     return recordNo < 0 ? 0 : recordNo;
                 }
@@ -497,6 +499,7 @@ namespace Fenvovia.Libs.Base.Helpers
 
                 List<ExcelRangeBase> cells = new List<ExcelRangeBase>();
 
+                var cellFields = new List<poImportExportField>();
                 for (int j = 0; j < fields.Count; j++)
                 {
                     int column = headers.IndexOf(fields[j].Caption);
@@ -506,6 +509,7 @@ namespace Fenvovia.Libs.Base.Helpers
                         column = column + 1;
 
                         cells.Add(worksheet.Cells[rowIndex, column]);
+                        cellFields.Add(fields[j]);
 
                         if (!poSys.IsNull(worksheet.Cells[rowIndex, column].Value)) hasRecord = true;
                     }
@@ -518,7 +522,11 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     var cols = new object[5];
                     int j = 0;
-                    foreach (poImportExportField keyField in keys) cols[j++] = cells[keyField.Index - 1].GetValue<string>();
+                    foreach (poImportExportField keyField in keys)
+                    {
+                        int keyPos = cellFields.IndexOf(keyField);
+                        cols[j++] = keyPos == -1 ? null : cells[keyPos].GetValue<string>();
+                    }
                     var key = new poTupleKeys5<object, object, object, object, object>(Fixnull(cols[0]), Fixnull(cols[1]), Fixnull(cols[2]), Fixnull(cols[3]), Fixnull(cols[4]));                    
                     poRow = parser.FindRow(key);
                     if (poRow == null)
@@ -554,7 +562,7 @@ namespace Fenvovia.Libs.Base.Helpers
                         }
                         else
                         {
-                            poImportExportField field = fields.Find(x => x.Caption.Equals(headers[j - 1], StringComparison.OrdinalIgnoreCase));
+                            poImportExportField field = cellFields[j - 1];
                             if (field != null)
                             {
                                 object vValue = excelCell.Value;
