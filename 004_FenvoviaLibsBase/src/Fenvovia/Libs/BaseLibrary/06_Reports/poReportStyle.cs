@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Drawing;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Linq;
 using Fenvovia.Libs.GlobalResources;
@@ -96,6 +97,7 @@ namespace Fenvovia.Libs.Base.Reports
                 if (mFontData != null)
                 {
                     BinaryFormatter oDeserializer = new BinaryFormatter();
+                    oDeserializer.Binder = new poFontBinder();
 
                     using (MemoryStream oStream = new MemoryStream(mFontData))
                     {
@@ -105,6 +107,17 @@ namespace Fenvovia.Libs.Base.Reports
                 }
 
                 return (mRtfFont);
+            }
+        }
+
+        private sealed class poFontBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(Font).FullName) return (typeof(Font));
+                if (typeName == typeof(FontStyle).FullName) return (typeof(FontStyle));
+                if (typeName == typeof(GraphicsUnit).FullName) return (typeof(GraphicsUnit));
+                throw new SerializationException("Unexpected type in font data: " + typeName);
             }
         }
 
