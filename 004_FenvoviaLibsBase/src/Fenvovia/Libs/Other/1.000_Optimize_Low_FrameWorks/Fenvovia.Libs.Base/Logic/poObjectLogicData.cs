@@ -708,6 +708,10 @@ namespace Fenvovia.Libs.Base.Logic
 			InvokeMethod("DoSaveFixData", collection, path, namedArgs);
 			InvokeMethod("DoClientServerSaveValidations", collection, path, namedArgs, result);
 			InvokeMethod("DoSaveValidations", collection, path, namedArgs, result);
+
+			if (result.HasErrors())
+				result.Validate();
+
 			InvokeMethod("DoBeforeSave", collection, path, namedArgs);
 			result = InvokeMethod<poActionLogger>("DoSave", collection, path, namedArgs);
 			InvokeMethod("DoAfterSave", collection, namedArgs);
