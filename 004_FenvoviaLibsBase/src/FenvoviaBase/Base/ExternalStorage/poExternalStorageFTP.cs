@@ -128,7 +128,7 @@ namespace Fenvovia.Libs.Base.ExternalStorage
 						{
 							progress(fsRead.Length, _ByteWrited);
 						}
-					} while (_ByteWrited != fsRead.Length);
+					} while (_ByteRead != 0 && _ByteWrited != fsRead.Length);
 					if (progress != null)
 					{
 						progress(-1, 0);
