@@ -510,7 +510,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             }
             string coalesceExpression = "COALESCE({0}, {1})";
             expr = string.Format(coalesceExpression, mExpr, mDefaultValue);
-            return expr.ToUpper();
+            return expr;
         }
 
         public static WhereClause GetEqualityClause(SqlExpression expression1, SqlExpression expression2)
@@ -564,7 +564,7 @@ namespace Fenvovia.Libs.Base.SqlOM
             }
             string coalesceSumExpression = "COALESCE(SUM({0}), {1})";
             expr = string.Format(coalesceSumExpression, mExpr, mDefaultValue);
-            return expr.ToUpper();
+            return expr;
         }
 
         #endregion
@@ -640,7 +640,7 @@ namespace Fenvovia.Libs.Base.SqlOM
                     {
                         dateCol2 = dateCol2.Replace("@", ":");
                     }
-                    strDateDiffFn = string.Format(" TRUNC({0}) - TRUNC({1})  ", dateCol1, dateCol2);
+                    strDateDiffFn = string.Format(" TRUNC({1}) - TRUNC({0})  ", dateCol1, dateCol2);
                     break;
                 default:
                     throw new NotSupportedException();
