@@ -38,7 +38,7 @@ namespace Fenvovia.Libs.Base.Helpers
         public void SaveProtocolObj(List<poProtocolObj> protocolObj, bool createPath)
         {
             //add event to handle progress bar
-            if (!createPath)
+            if (!createPath && _protocolSetupObj.StgTypeEnum == poProtocolsStgTypeEnum.Shared)
             {
                 var directory = new poProtocolDirectory();
                 directory.DirectoryProtocolProgressEvent += poProtocolDirectoryProtocolProgressEvent;
