@@ -87,11 +87,11 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     if (!poSys.IsNull(attachment.ByteArr))
                     {
-                        SaveFile(attachment.MediaType, attachPath, attachment.ByteArr, null, null, true, null, null, createPath, chunkSize);
+                        SaveFile(poSys.IsNull(attachment.Name) ? attachment.MediaType : attachment.Name, attachPath, attachment.ByteArr, null, null, true, null, null, false, chunkSize);
                     }
                     else
                     {
-                        SaveFile(attachment.Name, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, createPath, chunkSize);//mode 2
+                        SaveFile(attachment.Name, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, false, chunkSize);//mode 2
                     }
                 }
                 DisposeFtpConnection(client);
@@ -116,7 +116,8 @@ namespace Fenvovia.Libs.Base.Helpers
             }
             DateTime thisDay = protocolDate ?? DateTime.Now;
 
-            if (poSys.IsNull(client))
+            bool ownsClient = poSys.IsNull(client);
+            if (ownsClient)
             {
                 client = GetFtpConnection(_ftpHost, _ftpUser, _ftpPass, _protocolMode);
             }
@@ -127,7 +128,10 @@ namespace Fenvovia.Libs.Base.Helpers
             var outStream = client.OpenWrite(ValidFtpPath(string.Format("{0}/{1}", path, fileName)));
             poProtocolHelper.SaveFile(outStream, arr, chunkSize, FtpProtocolProgressEvent);
 
-            DisposeFtpConnection(client);
+            if (ownsClient)
+            {
+                DisposeFtpConnection(client);
+            }
         }
 
         /// <summary>
