@@ -50,6 +50,7 @@ namespace Fenvovia.Libs.Base.Helpers
             if (appContext.IsServer)
             {
                 records = sharedRecordStore.GetOrCreateItem(appContext, () => new SharedRecords() { Records = records }).Records;
+                syncRoot = records;
             }
             AppContext = appContext;
             Cache = poSys.Create<poCache>(AppContext);
@@ -204,6 +205,7 @@ namespace Fenvovia.Libs.Base.Helpers
 
             lock (syncRoot)
             {
+                Cache.Clear<poCustomizationData>((k, itm) => k == key);
                 records.Remove(id);
             }
         }
