@@ -33,6 +33,8 @@ namespace Fenvovia.Libs.Base.Helpers
                     poAssemblyDic = new Dictionary<string, Assembly>();
                 }
 
+                if (poAssemblyDic.ContainsKey(fileName)) return;
+
                 Byte[] assemblyData = null;
                 Assembly asm = null;
 
