@@ -57,7 +57,7 @@ namespace ProcessLocking
         {
             try
             {
-                if (PermanentLockExists(processKind))
+                if (PermanentLockExists(pID))
                     return;
 
                 DateTime date = DateTime.UtcNow;
