@@ -112,7 +112,10 @@ namespace Fenvovia.Libs.Base.DataCollector
                         rTable.RelationName = "REL_" + parentDetail.TableName.ToUpper() + "_" + rTable.TableName.ToUpper();
                     }
 
-                    parentDetail.Tables.Add(rTable);
+                    if (parentDetail != null)
+                    {
+                        parentDetail.Tables.Add(rTable);
+                    }
                 }
                 else
                 {
@@ -406,7 +409,12 @@ namespace Fenvovia.Libs.Base.DataCollector
                     }
                     else
                     {
-                        string table = _CustomReport.Data.Tables.FirstOrDefault(p => p.ID == fi.TableID).Name;
+                        var reportTable = _CustomReport.Data.Tables.FirstOrDefault(p => p.ID == fi.TableID);
+                        if (reportTable == null)
+                        {
+                            continue;
+                        }
+                        string table = reportTable.Name;
                         colname = table + "_" + fi.ColumnName;
                     }
 
