@@ -5,6 +5,7 @@ namespace Fenvovia.Libs.Base.DataInfos
   /// <summary>
   /// Provee la lista de filtros usados en el Browser de informacion
   /// </summary>
+  [System.Serializable]
   public class poBrowserFilters
   {
     /// <summary>
