@@ -36,6 +36,7 @@ namespace Fenvovia.Libs.Base.Helpers
         public static Rec GetMappedFile()
         {
             int handle = 0;
+            int failures = 0;
             Rec ret = null;
             lock (_healthFilesLock)
             {
@@ -58,10 +59,25 @@ namespace Fenvovia.Libs.Base.Helpers
                         m.Dispose();
                         continue; // Mutex already exists!
                     }
-                    Stream s = createStream(file);
+                    Stream s;
+                    try
+                    {
+                        s = createStream(file);
+                    }
+                    catch
+                    {
+                        m.Dispose();
+                        throw;
+                    }
                     ret = new Rec() { FileMutex = m, Handle = handle, Stream = s };
                 }
-                catch { }
+                catch
+                {
+                    if (++failures >= 100)
+                    {
+                        throw; // the folder or its files cannot be used at all
+                    }
+                }
             }
             ret.Stream.SetLength(0);
             return ret;
