@@ -84,7 +84,7 @@ namespace Fenvovia.Libs.Base.Helpers
                 }
                 else
                 {
-                    SaveFile(item.Name, tmpAttahmentsPath, Convert.FromBase64String(item.XmlContentStream), null, null, true, null, createPath, chunkSize);
+                    SaveFile(poSys.IsNull(item.Name) ? item.MediaType : item.Name, tmpAttahmentsPath, Convert.FromBase64String(item.XmlContentStream), null, null, true, null, createPath, chunkSize);
                 }
             }
         }
