@@ -173,7 +173,7 @@ namespace Fenvovia.Libs.Base.Helpers
                         else if (maskRegExSymbols.Number != null && partialRegEx2[i] == maskRegExSymbols.Number)
                             partialRegEx += "[0-9]";
                         else
-                            partialRegEx += partialRegEx2[i].ToString();
+                            partialRegEx += Regex.Escape(partialRegEx2[i].ToString());
                     }
 
                     partialRegEx += seperatorRegExPart;
