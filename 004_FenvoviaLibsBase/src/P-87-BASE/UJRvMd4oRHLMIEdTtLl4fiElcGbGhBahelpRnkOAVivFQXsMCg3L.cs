@@ -723,7 +723,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 						do
 						{
 							objXmlReader.MoveToContent();
-						} while (objXmlReader.NodeType != XmlNodeType.Element);
+						} while (objXmlReader.NodeType != XmlNodeType.Element && objXmlReader.Read());
 
 						//' the code above is to cater to an unusual problem I occasionally encounter, 
 						//' in which the code becomes "stuck" on black text, normally goes on forever 
