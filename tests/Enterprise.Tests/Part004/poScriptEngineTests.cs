@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Script;
 using Fenvovia.Libs.Base.Script.AppScript;
+using Fenvovia.Libs.Base.Script.FileProviders;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 namespace Enterprise.Tests.Part004
@@ -67,5 +71,32 @@ namespace Enterprise.Tests.Part004
             ex = Assert.Throws<poScriptEngineException>(() => formula.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
             Assert.Contains("Error at Line 1, Column 4:", ex.Message);
         }
+
+        [Fact]
+        public void UnzipCreatesTheFoldersOfTheArchive()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string zip = Path.Combine(dir, "a.zip");
+                using (var zs = new ZipOutputStream(File.Create(zip)))
+                {
+                    zs.PutNextEntry(new ZipEntry("sub/"));
+                    zs.PutNextEntry(new ZipEntry("sub/a.txt"));
+                    byte[] text = Encoding.ASCII.GetBytes("abc");
+                    zs.Write(text, 0, text.Length);
+                }
+
+                new scFileTextProvider().UnzipFile(zip, Path.Combine(dir, "out"));
+
+                Assert.Equal("abc", File.ReadAllText(Path.Combine(dir, "out", "sub", "a.txt")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
     }
 }

@@ -104,13 +104,21 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
                     while ((theEntry = s.GetNextEntry()) != null)
                     {
-                        targetFile = Path.Combine(targetDirectory, theEntry.Name);
+                        targetFile = Path.Combine(baseDirectory, theEntry.Name);
                         if (!string.IsNullOrEmpty(targetFile))
                         {
                             if (!IsPathInsideDirectory(targetFile, baseDirectory))
                             {
                                 throw new ApplicationException(string.Format("Archive entry '{0}' points outside the target directory.", theEntry.Name));
                             }
+
+                            if (theEntry.IsDirectory)
+                            {
+                                Directory.CreateDirectory(targetFile);
+                                continue;
+                            }
+
+                            Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
 
                             using (FileStream streamWriter = File.Create(targetFile))
                             {
@@ -630,6 +638,10 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
             try
             {
                 string textResult = ReadTextPrivate(numOfChars, endMarker);
+                if (endMarker != null && textResult != null)
+                {
+                    textResult = textResult.TrimEnd(endMarker.Value);
+                }
 
                 if (!double.TryParse(textResult, out result))
                 {
@@ -652,6 +664,10 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
             try
             {
                 string textResult = ReadTextPrivate(numOfChars, endMarker);
+                if (endMarker != null && textResult != null)
+                {
+                    textResult = textResult.TrimEnd(endMarker.Value);
+                }
 
                 if (!int.TryParse(textResult, out result))
                 {
