@@ -12,7 +12,7 @@ namespace Fenvovia.Libs.Base.SqlOM
     {
         private static void InvokeMethodA(ISqlOmRenderer poA, MethodInfo[] poMethods, string psMethodName, params object[] args)
         {
-            MethodInfo selQueryColumnsMethod = poMethods.FirstOrDefault(x => x.Name == psMethodName);
+            MethodInfo selQueryColumnsMethod = poMethods.FirstOrDefault(x => x.Name == psMethodName && x.GetParameters().Length == args.Length && x.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(b => b));
             selQueryColumnsMethod.Invoke(poA, args);
         }
 
