@@ -61,7 +61,7 @@ namespace PropertyCopyGenerators
                 {
                     continue;
                 }
-                assignments.Add(Expression.Assign(Expression.Property(target, targetProperty), Expression.Property(source, sourceProperty)));
+                assignments.Add(Expression.Assign(Expression.Property(target, targetProperty), Expression.Convert(Expression.Property(source, sourceProperty), targetProperty.PropertyType)));
             }
             Expression body = assignments.Any() ? (Expression)Expression.Block(assignments) : Expression.Empty();
             return Expression.Lambda<Action<TSource, TTarget>>(body, source, target).Compile();
