@@ -31,7 +31,7 @@ namespace Fenvovia.Libs.Base.Filters
 
             if (mspoFilterPropertySoldanix.Properties.Contains(binder.Name))
             {
-                result = mspoFilterPropertySoldanix.Properties[binder.Name];
+                result = this.GetDynamicValue(binder.Name);
 
                 return true;
             }
@@ -45,7 +45,7 @@ namespace Fenvovia.Libs.Base.Filters
 
             if (mspoFilterPropertySoldanix.Properties.Contains(binder.Name))
             {
-                mspoFilterPropertySoldanix.Properties[binder.Name] = value;
+                this.SetDynamicValue(binder.Name, value);
                 return true;
             }
             return false;
