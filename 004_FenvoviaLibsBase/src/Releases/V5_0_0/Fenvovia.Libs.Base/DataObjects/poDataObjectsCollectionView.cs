@@ -197,7 +197,7 @@ namespace Fenvovia.Libs.Base.DataObjects
                 {
                     if (mCollection.DataObjects.Contains(view.DataObject))
                     {
-                        mCollection.Remove((poDataObject)this[itemIndex].DataObject);
+                        mCollection.Remove((poDataObject)view.DataObject);
                     }
 
                     if (mCollection.Storage.Data.Tables[mCollection.Structure.TableName].Rows.Cast<DataRow>().ToList().Contains(view.DataObject.DataRow))
