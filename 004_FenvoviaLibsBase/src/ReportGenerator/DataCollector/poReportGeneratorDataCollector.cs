@@ -85,8 +85,8 @@ namespace Fenvovia.Libs.Base.DataCollector
                 }
 
                 poDataCollectorFilterModelItem fil = null;
-                poSelectQuery q1 = viewAndQueryList.FirstOrDefault(p => p.Item1 == fi.TableLogicalName).Item3;
-                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == fi.TableLogicalName).Item2;
+                poSelectQuery q1 = viewAndQueryList.FirstOrDefault(p => p.Item1 == fi.TableLogicalName)?.Item3;
+                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == fi.TableLogicalName)?.Item2;
 
                 if(q1 != null && v != null)
                 {
@@ -254,7 +254,7 @@ namespace Fenvovia.Libs.Base.DataCollector
                     }
                 }
 
-                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.GetRealTableName()).Item2;
+                poReportGeneratorView v = viewAndQueryList.FirstOrDefault(p => p.Item1 == dcTbl.GetRealTableName())?.Item2;
 
                 if (v != null)
                 {
