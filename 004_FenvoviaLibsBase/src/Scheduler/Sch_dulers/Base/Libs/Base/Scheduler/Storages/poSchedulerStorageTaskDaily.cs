@@ -96,7 +96,7 @@ namespace Fenvovia.Libs.Base.Scheduler
                 var daysToAdd = 7;
                 var thisSpecificDayIndex = this.SpecificDays.IndexOf(thisDayOfWeek);
 
-                if (this.SpecificDays.Count == 1)
+                if (this.SpecificDays.Count <= 1)
                     daysToAdd = 7;
                 else if (thisSpecificDayIndex + 1 <= this.SpecificDays.Count - 1)
                     daysToAdd = (int)this.SpecificDays[thisSpecificDayIndex + 1] - (int)thisDayOfWeek;
