@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.IO;
 using System.Text;
 using Fenvovia.Libs.Base;
@@ -9,7 +10,9 @@ using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Script;
 using Fenvovia.Libs.Base.Script.AppScript;
 using Fenvovia.Libs.Base.Script.FileProviders;
+using Fenvovia.Libs.Base.Script.Wrappers;
 using ICSharpCode.SharpZipLib.Zip;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Enterprise.Tests.Part004
@@ -73,6 +76,30 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void ReaderCountLeavesTheRowsToRead()
+        {
+            using (var cn = new SqliteConnection("Data Source=:memory:"))
+            {
+                cn.Open();
+                var cmd = cn.CreateCommand();
+                cmd.CommandText = "create table C (ID integer primary key); create table O (CID int, X text);"
+                    + " insert into C values (1); insert into C values (2);"
+                    + " insert into O values (1, 'x'); insert into O values (1, 'y'); insert into O values (1, 'w'); insert into O values (2, 'z');";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "select C.ID, O.X from O join C on C.ID = O.CID order by O.rowid";
+                using (var dr = new scDbWrapper.scDbDataReader(new DbReader(cmd.ExecuteReader())))
+                {
+                    Assert.True(dr.Read());
+                    Assert.Equal(4, dr.Count());
+                    var rest = new List<object>();
+                    while (dr.Read())
+                        rest.Add(dr["X"]);
+                    Assert.Equal(new object[] { "y", "w", "z" }, rest);
+                }
+            }
+        }
+
+        [Fact]
         public void UnzipCreatesTheFoldersOfTheArchive()
         {
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
@@ -98,5 +125,11 @@ namespace Enterprise.Tests.Part004
             }
         }
 
+        private sealed class DbReader : IpoDbDataReader
+        {
+            public DbReader(DbDataReader reader) { DataReader = reader; }
+            public DbDataReader DataReader { get; private set; }
+            public void Dispose() { DataReader.Dispose(); }
+        }
     }
 }

@@ -198,7 +198,10 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             /// <returns></returns>
             public bool Read()
             {
-                return _dr.DataReader.Read();
+                bool hasRow = Reader.Read();
+                if (hasRow)
+                    _readCount++;
+                return hasRow;
             }
             /// <summary>
             /// Get rows count
@@ -206,12 +209,27 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             /// <returns></returns>
             public long Count()
             {
-                return _dr.DataReader.HasRows ? System.Linq.Enumerable.Count(System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)_dr.DataReader)) : 0;
+                if (_buffer == null)
+                {
+                    initSchema();
+                    DataTable table = new DataTable();
+                    object[] values = new object[_dr.DataReader.FieldCount];
+                    for (int i = 0; i < values.Length; i++)
+                        table.Columns.Add(null, typeof(object));
+                    while (_dr.DataReader.Read())
+                    {
+                        _dr.DataReader.GetValues(values);
+                        table.Rows.Add(values);
+                    }
+                    _total = _readCount + table.Rows.Count;
+                    _buffer = table.CreateDataReader();
+                }
+                return _total;
             }
             /// <summary>
             /// Columns count
             /// </summary>
-            public int ColumnsCount { get { return _dr.DataReader.FieldCount; } }
+            public int ColumnsCount { get { return Reader.FieldCount; } }
             /// <summary>
             /// Get filed value by fieldName (case insensitive)
             /// </summary>
@@ -238,9 +256,9 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
                 if (_fieldNames == null)
                 {
                     _fieldNames = new System.Collections.Generic.Dictionary<string, int>();
-                    for (int i = 0; i < _dr.DataReader.FieldCount; i++)
+                    for (int i = 0; i < Reader.FieldCount; i++)
                     {
-                        _fieldNames[_dr.DataReader.GetName(i).ToUpper()] = i;
+                        _fieldNames[Reader.GetName(i).ToUpper()] = i;
                     }
                 }
             }
@@ -252,7 +270,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             public object GetValue(string fieldName)
             {
                 this.initSchema();
-                return _dr.DataReader.GetValue(_fieldNames[fieldName.ToUpper()]);
+                return Reader.GetValue(_fieldNames[fieldName.ToUpper()]);
             }
             /// <summary>
             /// Get value
@@ -262,7 +280,7 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
             public object GetValue(int fieldIndex)
             {
                 initSchema();
-                return _dr.DataReader.GetValue(fieldIndex);
+                return Reader.GetValue(fieldIndex);
             }
             /// <summary>
             /// Close datareader
@@ -307,6 +325,11 @@ namespace Fenvovia.Libs.Base.Script.Wrappers
 
             private IpoDbDataReader _dr;
             private System.Collections.Generic.Dictionary<string, int> _fieldNames;
+            private System.Data.Common.DbDataReader _buffer;
+            private long _readCount;
+            private long _total;
+
+            private System.Data.Common.DbDataReader Reader { get { return _buffer ?? _dr.DataReader; } }
             private bool _disposed;
 
             #endregion
