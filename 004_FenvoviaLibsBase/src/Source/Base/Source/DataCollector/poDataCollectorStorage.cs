@@ -133,7 +133,7 @@ namespace Fenvovia.Libs.Base.DataCollector
             {
                 foreach (var item in flags)
                 {
-                    filterItem.Flags.Add(item.Key, item.Value);
+                    filterItem.Flags[item.Key] = item.Value;
                 }
             }
 
