@@ -62,12 +62,13 @@ namespace Fenvovia.Libs.Base.Daemons
             if (fT != null)
             {
                 fKeepRunning = false;
-                fT.Abort();
+                fT.Join();
+                fT = null;
             }
             fKeepRunning = true;
         }
 
-        private bool fKeepRunning;
+        private volatile bool fKeepRunning;
         private volatile bool Suspended;
 
         private T fSetup;
