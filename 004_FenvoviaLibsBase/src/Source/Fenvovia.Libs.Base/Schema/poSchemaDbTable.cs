@@ -185,7 +185,7 @@ namespace Fenvovia.Libs.Base.Schema
         private static poSchemaDbTable CreateInstance(IpoAppContext appContext, Type t)
         {
             poSchemaDbTable poSchemaDbTable3;
-            if (typeof(poSchemaDbTableView).IsAssignableFrom(t))
+            if (typeof(poDataObject).IsAssignableFrom(t))
             {
                 poSys.Create(t, appContext);
                 poSchemaDbTable3 = CreateFromDataObject(t, appContext);
