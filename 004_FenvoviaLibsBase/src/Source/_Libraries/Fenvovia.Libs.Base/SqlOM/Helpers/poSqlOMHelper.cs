@@ -255,7 +255,7 @@ namespace Fenvovia.Libs.Base.Helpers
             foreach (var expr in expressions)
                 exprList.Add(GetRenderedExpression(appContext, expr));
 
-            return (GetCoalesceStr(string.Join(",", exprList), defaultValue != null ? GetRenderedExpression(appContext, defaultValue) : ""));
+            return (GetCoalesceStr(exprList.ToArray(), defaultValue != null ? GetRenderedExpression(appContext, defaultValue) : null));
         }
 
         public static SqlExpression GetCoalesceExpression(string exprStr, object defaultValue)
