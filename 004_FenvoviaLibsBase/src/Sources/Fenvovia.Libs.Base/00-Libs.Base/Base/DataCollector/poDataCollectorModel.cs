@@ -262,7 +262,7 @@ namespace Fenvovia.Libs.Base.DataCollector
                     case poFilterModelDatePeriod.WeekNext:
                         if (dateToday.DayOfWeek == DayOfWeek.Sunday)
                         {
-                            currDate = dateToday.AddDays(6);
+                            currDate = dateToday.AddDays(-6);
                         }
                         else
                         {
