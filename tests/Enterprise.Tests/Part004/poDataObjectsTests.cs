@@ -173,6 +173,18 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void OriginalValueIsNullForANewRow()
+        {
+            var orders = Fill(OrdersDb());
+            orders[0].Name = "Pencils";
+            var clips = orders.New(o => o.Name = "Clips");
+            orders.Add(clips);
+
+            Assert.Equal("Pens", orders[0].GetOriginalValue("Name"));
+            Assert.Null(clips.GetOriginalValue("Name"));
+        }
+
+        [Fact]
         public void StorageSnapshotRestoresTheData()
         {
             var orders = Fill(OrdersDb());

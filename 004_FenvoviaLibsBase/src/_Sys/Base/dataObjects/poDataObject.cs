@@ -267,7 +267,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 
             if (!poSys.IsNull(item.Key))
             {
-                this.Owner.SendPropertyChanged(this, item.Key, oldValue, value);
+                this.Owner.SendPropertyChanged(this, item.Key, value, oldValue);
             }
         }
 
@@ -420,7 +420,7 @@ namespace Fenvovia.Libs.Base.DataObjects
                 // accede al campo
                 var fieldName = this.Owner.Structure.Fields[propertyName.ToUpper()].FieldName;
                 object oRet = null;
-                if (DataRow.RowState != DataRowState.Detached)
+                if (DataRow.HasVersion(DataRowVersion.Original))
                 {
                     oRet = DataRow[fieldName, DataRowVersion.Original];
                 }
