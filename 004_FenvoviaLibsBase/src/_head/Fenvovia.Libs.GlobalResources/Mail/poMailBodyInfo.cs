@@ -173,6 +173,9 @@ namespace Fenvovia.Libs.Base.Mail
             replyMail.HtmlBody = "<div><br/><br/></div>" + replyMail.HtmlBody;
             if (replyAll)
             {
+                if (To != null)
+                    foreach (var adr in To)
+                        replyMail.To.Add(new poMailAddress(adr.Email, adr.Name));
                 if (replyMail.Cc != null)
                     foreach (var adr in replyMail.Cc)
                         replyMail.To.Add(new poMailAddress(adr.Email, adr.Name));
