@@ -203,7 +203,10 @@ namespace Fenvovia.Libs.Base.Interfaces
                 TableName = TableName,
                 SchemaOnly = SchemaOnly,
                 EnforceConstraints = EnforceConstraints,
-                CommandTimeout = CommandTimeout
+                CommandTimeout = CommandTimeout,
+                CommandType = CommandType,
+                DataReaderCommandBehavior = DataReaderCommandBehavior,
+                ClientSide = ClientSide
             };
             result.Merge(this);
             return result;
