@@ -64,6 +64,15 @@ namespace Enterprise.Tests.Part005
             Assert.Matches(AcId, newId);
             Assert.Equal(newId + " maria", answer[1]);   // acDualContext's id and the session's items after the renewal
         }
+
+        [Fact]
+        public void DestroyExpiresTheClientsCookies()
+        {
+            string[] answer = host.Get("session.ashx?destroy=1", "theme=dark");
+
+            Assert.Equal("200", answer[0]);
+            Assert.Contains(answer.Skip(2), c => c.StartsWith("theme=;") && c.Contains("expires="));
+        }
     }
 
     // Writes the session's id (as acDualContext gives it) and member; with ?fix= it stores the member and renews the session first.
@@ -73,6 +82,8 @@ namespace Enterprise.Tests.Part005
 
         public void ProcessRequest(HttpContext context)
         {
+            if (context.Request.QueryString["destroy"] != null)
+                acDualContext.Current.Session.Destroy();
             if (context.Request.QueryString["fix"] != null)
             {
                 context.Session["member"] = context.Request.QueryString["fix"];

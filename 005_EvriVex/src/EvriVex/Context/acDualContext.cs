@@ -156,12 +156,11 @@ namespace EvriVex.Repositories
                     if (HttpContext.Current != null)
                     {
 
-                        foreach (String key in HttpContext.Current.Request.Cookies.Keys)
+                        foreach (String key in HttpContext.Current.Request.Cookies.AllKeys)
                         {
                             if (HttpContext.Current.Request.Cookies[key] != null)
                             {
-                                HttpContext.Current.Request.Cookies[key].Value = string.Empty;
-                                HttpContext.Current.Request.Cookies[key].Expires = DateTime.Now.AddMonths(-20);
+                                HttpContext.Current.Response.Cookies.Set(new HttpCookie(key) { Value = string.Empty, Expires = DateTime.Now.AddMonths(-20) });
                             }
                         }
 
