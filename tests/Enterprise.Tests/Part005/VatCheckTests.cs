@@ -17,6 +17,7 @@ namespace Enterprise.Tests.Part005
 
         [Theory]
         [InlineData("EL", "094019246")]   // wrong check digit
+        [InlineData("EL", "094019240")]   // wrong check digit 0
         [InlineData("EL", "09401924")]    // 8 digits
         [InlineData("EL", "09401924A")]   // not a number
         [InlineData("", "094019245")]     // no country

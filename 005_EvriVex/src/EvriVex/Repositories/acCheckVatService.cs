@@ -25,7 +25,7 @@ namespace EvriVex.Repositories
                 --iter;
             });
 
-            if ((sum % 11 == double.Parse(c.Substring(8))) || (double.Parse(c.Substring(8)) == 0))
+            if (sum % 11 % 10 == double.Parse(c.Substring(8)))
             {
                 return true;
             }
