@@ -289,6 +289,7 @@ namespace EvriVex.Security {
                 } else {
                     acConfig.AppContext<acAppContext>().AddItem("userAccountID", Member().Details.acUserAccountID, acAppContext.StorageLevel.Session);
                 }
+                MemberIsStale = true;
             } else {
                 throw new UnauthorizedAccessException("Login failed for guest!");
             }
