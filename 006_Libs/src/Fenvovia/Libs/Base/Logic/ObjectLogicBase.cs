@@ -72,7 +72,7 @@ namespace EvriVex.Libs.Base.Logic
                 }
 
                 foreach (poDataObject obj in 
-                    col.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.Modified && System.Convert.ToInt16(p.GetValue("Locked")) == (short)1))
+                    col.DataObjects.FindAll(p => p.DataObjectState == poDataObjectState.Modified && System.Convert.ToInt16(p.GetOriginalValue("Locked")) == (short)1 && System.Convert.ToInt16(p.GetValue("Locked")) == (short)1))
                 {
                     actionLogger.AddError(acResources.sMsg0002, obj.GetSignature());
                 }
