@@ -122,7 +122,7 @@ namespace EvriVex.Libs.Base.Logic
       int autoInc = 0;
       if (!Fenvovia.Libs.Base.poSys.IsNull(value))
       {
-        value = value.Remove(0, strBld.ToString().Length);
+        value = value.Substring(strBld.Length, Math.Min(autoIncLengh, value.Length - strBld.Length));
         autoInc = Convert.ToInt32(value);
       }
       autoInc += 1;
@@ -162,7 +162,7 @@ namespace EvriVex.Libs.Base.Logic
 
     private void InsertPart(int currentPos, string part, StringBuilder strBld)
     {
-      strBld.Remove(currentPos, part.Length);
+      strBld.Remove(currentPos, Math.Min(part.Length, strBld.Length - currentPos));
       strBld.Insert(currentPos, part);
     }
 
