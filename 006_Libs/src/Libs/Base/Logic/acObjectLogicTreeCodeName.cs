@@ -30,13 +30,12 @@ namespace EvriVex.Libs.Base.Logic
     protected override void sDoSaveFixData(T col, Fenvovia.Libs.Base.DataObjects.poDataObjectsSavePath path, Dictionary<string, object> namedArgs, Fenvovia.Libs.Base.poActionLogger actionLogger)
     {
       base.sDoSaveFixData(col, path, namedArgs, actionLogger);
-      if (col.HasDeletedRecords() || col.HasNewRecords())
-        FixRows(col,
-                (from p in col.Cast<acDataObjectTreeCodeName>()
-                 where Fenvovia.Libs.Base.poSys.IsNull(p.ParentID)
-                 orderby p.SortNumber
-                 select p).ToArray(),
-                string.Empty);
+      FixRows(col,
+              (from p in col.Cast<acDataObjectTreeCodeName>()
+               where Fenvovia.Libs.Base.poSys.IsNull(p.ParentID)
+               orderby p.SortNumber
+               select p).ToArray(),
+              string.Empty);
     }
 
     private void FixRows(T col, acDataObjectTreeCodeName[] rows, string prompt)
