@@ -39,7 +39,7 @@ namespace EvriVex.ModelObjects
 		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acSticky", true, DefaultValue=(short)1)]
 		public Int16? acSticky { get { return _acSticky; } set { _acSticky = value; } }
 		
-		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acDeleted", true, DefaultValue=(short)1)]
+		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acDeleted", true, DefaultValue=(short)0)]
 		public Int16? acDeleted { get { return _acDeleted; } set { _acDeleted = value; } }
 		
 		[poSchemaDbTableField(poSchemaDbFieldType.Int16, poSchemaDbFieldKind.Physical, "acDisplayed", true, DefaultValue=(short)0)]
