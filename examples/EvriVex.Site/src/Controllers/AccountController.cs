@@ -60,7 +60,7 @@ namespace EvriVex.Site.Controllers
         [AllowAnonymous, HttpGet]
         public ActionResult PasswordReset(string id, string forgotKey)
         {
-            return Content("New password: POST newPassword to /Account/PasswordReset/" + id + "?forgotKey=" + forgotKey);
+            return Content("New password: POST newPassword to /Account/PasswordReset/" + id + "?forgotKey=" + forgotKey, "text/plain");
         }
 
         [AllowAnonymous, HttpPost]
@@ -72,7 +72,7 @@ namespace EvriVex.Site.Controllers
         [AllowAnonymous, HttpPost]
         public ActionResult Register(string username, string password)
         {
-            return Answer(Membership.Register(username, password), "Registered " + username + "; confirmation key: " + Membership.ForgotKey);
+            return Answer(Membership.Register(username, password), "Registered " + Server.HtmlEncode(username) + "; confirmation key: " + Membership.ForgotKey);
         }
 
         [AllowAnonymous, HttpPost]
