@@ -70,7 +70,7 @@ namespace ZaldeMex.Libs.Base.Logic
                     }
                 }
 
-                var modDOs = col.DataObjects.FindAll(p => (p.DataObjectState == poDataObjectState.Modified && Convert.ToInt16(p.GetValue("Locked")) == 1));
+                var modDOs = col.DataObjects.FindAll(p => (p.DataObjectState == poDataObjectState.Modified && Convert.ToInt16(p.GetOriginalValue("Locked")) == 1 && Convert.ToInt16(p.GetValue("Locked")) == 1));
                 foreach (poDataObject o in modDOs)
                 {
                     actionLogger.AddError(ecResources.sMsg0002, o.GetSignature());
