@@ -115,7 +115,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 ocrStr += "ISCASH;" + ((((result.PromotedCash == null) ? false : (result.PromotedCash.CashType == Calnenia.API.Digital.Models.eDocumentCash.ProofOfPayment))) ? "1" : "0") + Environment.NewLine;
             }
             int amountCounter = 0;
-            foreach (DocumentAmountSet amounts in result.PromotedAmounts)
+            foreach (DocumentAmountSet amounts in result.PromotedAmounts ?? new System.Collections.Generic.List<DocumentAmountSet>())
             {
                 amountCounter++;
                 ocrStr = ocrStr + "VAT_PRCNT_" + amountCounter + ";" + amounts.VatPercent.ToString("#.00", CultureInfo.GetCultureInfo("el-GR")) + Environment.NewLine;
