@@ -143,11 +143,11 @@ namespace EvriVex.Libs.Base.Logic
           row["acFillChar"] = ' ';
         if (Convert.ToInt16(row["acPaddingAction"]) == 0)
         {
-          part = part.PadLeft(Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
+          part = part.PadLeft(Convert.ToInt32(row["acPartFromPos"]) - 1 + Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
         }
         else
         {
-          part = part.PadRight(Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
+          part = part.PadRight(Convert.ToInt32(row["acPartFromPos"]) - 1 + Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
         }
         part = part.Substring(Convert.ToInt32(row["acPartFromPos"]) - 1, Convert.ToInt32(row["acPartLength"]));
       }
