@@ -27,10 +27,7 @@ namespace ZaldeMex.Libs.Base.Logic
         protected override void sDoSaveFixData(T col, poDataObjectsSavePath path, Dictionary<string, object> namedArgs, poActionLogger actionLogger)
         {
             base.sDoSaveFixData(col, path, namedArgs, actionLogger);
-            if (col.HasDeletedRecords() || col.HasNewRecords())
-            {
-                RenumberInnerCodes(col, col.Cast<ecDataObjectTreeCodeName>().Where(p => poSys.IsNull(p.ParentID)).OrderBy(p => p.SortNumber).ToArray<ecDataObjectTreeCodeName>(), string.Empty);
-            }
+            RenumberInnerCodes(col, col.Cast<ecDataObjectTreeCodeName>().Where(p => poSys.IsNull(p.ParentID)).OrderBy(p => p.SortNumber).ToArray<ecDataObjectTreeCodeName>(), string.Empty);
         }
 
         private void RenumberInnerCodes(T col, ecDataObjectTreeCodeName[] rows, string parentCode)
