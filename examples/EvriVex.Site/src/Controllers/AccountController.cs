@@ -54,7 +54,7 @@ namespace EvriVex.Site.Controllers
         [AllowAnonymous]
         public ActionResult NotAuthorized()
         {
-            return Answer(403, Membership.Member().Username + " is not authorized");
+            return Answer(403, Server.HtmlEncode(Membership.Member().Username) + " is not authorized");
         }
 
         [AllowAnonymous, HttpGet]
@@ -80,13 +80,13 @@ namespace EvriVex.Site.Controllers
         {
             if (!ModelState.IsValid)
                 return Answer(400, string.Join("; ", ModelState.Values.SelectMany(v => v.Errors).Select(e => e.ErrorMessage)));
-            return Answer(Membership.Confirm(model.Key, model.LastName, model.FirstName, model.PhoneNumber, model.CellNumber, model.Vat, model.AddressLine1, model.AddressLine2, model.PostCode, model.City, model.Region, model.CountryID), "Confirmed " + Membership.Member().Username);
+            return Answer(Membership.Confirm(model.Key, model.LastName, model.FirstName, model.PhoneNumber, model.CellNumber, model.Vat, model.AddressLine1, model.AddressLine2, model.PostCode, model.City, model.Region, model.CountryID), "Confirmed " + Server.HtmlEncode(Membership.Member().Username));
         }
 
         [AllowAnonymous, HttpPost]
         public ActionResult Validate(string pin)
         {
-            return Answer(Membership.Validate(pin), "Validated " + Membership.Member().Username);
+            return Answer(Membership.Validate(pin), "Validated " + Server.HtmlEncode(Membership.Member().Username));
         }
 
         [AllowAnonymous, HttpPost]

@@ -19,19 +19,19 @@ namespace EvriVex.Site.Controllers
 
         public ActionResult Index()
         {
-            return Content("Welcome, " + Membership.Member().Username);
+            return Content("Welcome, " + Server.HtmlEncode(Membership.Member().Username));
         }
 
         [acAuthorize(ResourceKey = "Invoices", OperationKey = "Delete")]
         public ActionResult Invoices()
         {
-            return Content(Membership.Member().Username + " may delete invoices");
+            return Content(Server.HtmlEncode(Membership.Member().Username) + " may delete invoices");
         }
 
         [acSessionRenewal(ForceReload = true)]
         public ActionResult Renew()
         {
-            return Content("Session of " + Membership.Member().Username + " renewed until " + Membership.Member().AuthExpires.ToString("u"));
+            return Content("Session of " + Server.HtmlEncode(Membership.Member().Username) + " renewed until " + Membership.Member().AuthExpires.ToString("u"));
         }
     }
 }
