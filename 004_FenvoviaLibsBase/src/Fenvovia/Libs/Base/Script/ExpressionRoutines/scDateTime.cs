@@ -127,10 +127,10 @@ namespace Fenvovia.Libs.Base.Script.ExpressionRoutines
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public Int32 DateDiffTick(DateTime start, DateTime end)
+		public Int64 DateDiffTick(DateTime start, DateTime end)
 		{
 			Int64 diff = end.Ticks - start.Ticks;
-			var returnvalue = Convert.ToInt32(diff);
+			var returnvalue = diff;
 			return returnvalue;
 		}
 
