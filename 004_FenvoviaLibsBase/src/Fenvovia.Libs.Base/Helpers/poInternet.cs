@@ -133,14 +133,14 @@ namespace Fenvovia.Libs.Base.Helpers
         public
             static IPAddress GetIpFromHost(string host)
         {
-            IPHostEntry hostEntry = Dns.GetHostEntry(host);
+            IPAddress[] addressList = Dns.GetHostAddresses(host);
 
             //you might get more than one ip for a hostname since
             //DNS supports more than one record
 
-            for (int i = 0; i < hostEntry.AddressList.Length; i++)
+            for (int i = 0; i < addressList.Length; i++)
             {
-                return hostEntry.AddressList[i];
+                return addressList[i];
             }
             return IPAddress.None;
         }
