@@ -31,7 +31,7 @@ namespace Fenvovia.Libs.Base.SqlOM.Extend
                             tempChid = new Dictionary<string, object>();
                         }
                         preKey = pKey;
-                        tempChid[key] = dt.Rows[i][col.ColumnName] ?? string.Empty;
+                        tempChid[key] = dt.Rows[i].IsNull(col.ColumnName) ? string.Empty : dt.Rows[i][col.ColumnName];
                         temp[pKey] = tempChid;
                     }
                 }
