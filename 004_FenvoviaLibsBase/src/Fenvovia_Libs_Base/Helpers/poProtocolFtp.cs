@@ -91,7 +91,7 @@ namespace Fenvovia.Libs.Base.Helpers
                     }
                     else
                     {
-                        SaveFile(attachment.Name, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, false, chunkSize);//mode 2
+                        SaveFile(poSys.IsNull(attachment.Name) ? attachment.MediaType : attachment.Name, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, false, chunkSize);//mode 2
                     }
                 }
                 DisposeFtpConnection(client);
