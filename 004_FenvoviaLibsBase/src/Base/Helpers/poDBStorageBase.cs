@@ -78,6 +78,14 @@ namespace Fenvovia.Libs.Base.Helpers
 
         public override poDBStorageInfo ExistsSameName(string excludeID, string domain, string name, string key1, string key2)
         {
+            if (string.IsNullOrEmpty(key1))
+            {
+                key1 = Empty;
+            }
+            if (string.IsNullOrEmpty(key2))
+            {
+                key2 = Empty;
+            }
             using (IpoObject obj = AppContext.CreateObjectProxy("Fenvovia", "DBStorage"))
             {
                 return obj.InvokeMethod<poDBStorageInfo>("ExistsSameName", excludeID, domain, name, key1, key2);
