@@ -604,8 +604,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             {
                                 if (reader.HasRows && reader.Read())
                                 {
-                                    log.Started = UNIX.AddSeconds(reader.GetInt32(1));
-                                    log.Ended = UNIX.AddSeconds(reader.GetInt32(2));
+                                    log.Started = reader.GetInt32(1) != 0 ? UNIX.AddSeconds(reader.GetInt32(1)) : default(DateTime);
+                                    log.Ended = reader.GetInt32(2) != 0 ? UNIX.AddSeconds(reader.GetInt32(2)) : default(DateTime);
                                     log.StartKind = (DigitalAccountingTaskStartKindEnum)reader.GetInt16(3);
                                     log.TaskType = (DigitalAccountingTaskTypeEnum)reader.GetInt16(4);
                                     log.Status = (DigitalAccountingTaskStatusEnum)reader.GetInt16(5);
