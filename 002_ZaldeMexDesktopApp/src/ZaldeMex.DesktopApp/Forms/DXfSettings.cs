@@ -148,7 +148,7 @@ namespace ZaldeMex.DesktopApp.Forms
 				cmbFrom2.Visible = true;
 				cmbHours.Visible = true;
 				cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
-				cmbHours.SelectedIndex = (AppHelper.Application.FromTime < AppHelper.Application.ToTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : (AppHelper.Application.ToTime + 24) - AppHelper.Application.FromTime - 1);
+				cmbHours.SelectedIndex = Math.Min(AppHelper.Application.FromTime < AppHelper.Application.ToTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : (AppHelper.Application.ToTime + 24) - AppHelper.Application.FromTime - 1, cmbHours.Items.Count - 1);
 				lblDefaultPriority.Visible = false;
 				cmbPriority.Visible = false;
 

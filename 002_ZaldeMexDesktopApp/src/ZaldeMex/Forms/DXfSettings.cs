@@ -300,7 +300,7 @@ namespace ZaldeMex.DesktopApp.Forms
             cmbFrom.SelectedIndex = AppHelper.Application.FromTime;
             cmbTo.SelectedIndex = AppHelper.Application.ToTime;
             cmbFrom2.SelectedIndex = AppHelper.Application.FromTime;
-            cmbHours.SelectedIndex = AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1;
+            cmbHours.SelectedIndex = Math.Min(AppHelper.Application.ToTime > AppHelper.Application.FromTime ? AppHelper.Application.ToTime - AppHelper.Application.FromTime - 1 : AppHelper.Application.ToTime + 24 - AppHelper.Application.FromTime - 1, cmbHours.Items.Count - 1);
             cmbFromInit.SelectedIndex = AppHelper.Application.FromTimeInit;
 
             switch (AppHelper.Application.PriorityType)
