@@ -701,6 +701,7 @@ namespace ZaldeMex.DesktopApp.Classes
             }
             else
             {
+                credential = null;
                 HandleTokenReponseException(string.Empty, true);
             }
         }

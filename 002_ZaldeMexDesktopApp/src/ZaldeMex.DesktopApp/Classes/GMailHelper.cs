@@ -282,6 +282,7 @@ namespace ZaldeMex.DesktopApp.Classes
                             var res = request.Execute();
                             if (res.Messages != null && res.Messages.Count > 0)
                             {
+                                messages.Clear();
                                 messages.AddRange(res.Messages);
                                 request.PageToken = res.NextPageToken;
 
@@ -305,6 +306,10 @@ namespace ZaldeMex.DesktopApp.Classes
                                         var r = gMailService.Users.Messages.Modify(mods, "me", message.Id).Execute();
                                     }));
                                 }
+                            }
+                            else
+                            {
+                                request.PageToken = null;
                             }
 
                             Task.WaitAll(tasks.ToArray());
@@ -366,6 +371,7 @@ namespace ZaldeMex.DesktopApp.Classes
                                     var res = request.Execute();
                                     if (res.Messages != null && res.Messages.Count > 0)
                                     {
+                                        messages.Clear();
                                         messages.AddRange(res.Messages);
                                         request.PageToken = res.NextPageToken;
 
@@ -685,9 +691,14 @@ namespace ZaldeMex.DesktopApp.Classes
                                 var res = request.Execute();
                                 if (res.Messages != null && res.Messages.Count > 0)
                                 {
+                                    messages.Clear();
                                     messages.AddRange(res.Messages);
                                     request.PageToken = res.NextPageToken;
                                     c = c + messages.Count();
+                                }
+                                else
+                                {
+                                    request.PageToken = null;
                                 }
                             }
                             catch (Exception lException)
