@@ -166,7 +166,7 @@ namespace ZaldeMex.DesktopApp.Classes
             {
                 return null;
             }
-            if ((ret as decimal?).HasValue)
+            if ((ret as decimal?).HasValue && typeof(T) == typeof(long))
             {
                 return (T)(object)Convert.ToInt64(ret);
             }
