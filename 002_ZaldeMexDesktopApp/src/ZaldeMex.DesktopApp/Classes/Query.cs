@@ -148,7 +148,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         {
                             Logging.Log(ex);
                             Console.WriteLine(ex.Message);
-                            return default(T);
+                            return null;
                         }
                     }
                 }
@@ -157,7 +157,7 @@ namespace ZaldeMex.DesktopApp.Classes
                     Logging.Log(ex);
                     Logging.Log(ex.Message);
                     Console.WriteLine(ex.Message);
-                    return default(T);
+                    return null;
                 }
             }
             else
