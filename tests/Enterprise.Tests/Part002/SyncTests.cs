@@ -257,6 +257,15 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void The_first_page_of_a_query_with_a_windowed_order_by_is_numbered_by_its_last_order_by()
+        {
+            var page = new ErpConnection(ProductTypeEnum.Log).PaginateQuery("SELECT syncid, code, ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers", "1 = 1", "syncid", 0);
+
+            Assert.Contains("ROW_NUMBER() OVER(ORDER BY o.syncid) AS PaginateQuery_seq", page);
+            Assert.Contains("ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o", page);
+        }
+
+        [Fact]
         public void A_product_whose_sync_lock_is_lost_is_not_imported_any_further()
         {
             // the check-lock job runs while q1 uploads; the connection can't keep its lock (spActiveSessions)

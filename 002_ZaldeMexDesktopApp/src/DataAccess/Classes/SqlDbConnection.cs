@@ -303,25 +303,25 @@ namespace ZaldeMex.DesktopApp.Classes
                 throw new Exception("Paginate Queries must start with SELECT");
             }
 
-            Regex rxOrder = new Regex(@"order by (.*?)$", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex rxOrder = new Regex(@"order by (.*?)$", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.RightToLeft);
             if(!rxOrder.IsMatch(paginationQuery)) {
                 throw new Exception("Paginate Queries must containt order by");
             }
 
             if(iFrom == 0) {
-                Match m = rxOrder.Match(paginationQuery, 0);
+                Match m = rxOrder.Match(paginationQuery);
 
                 paginationQuery = "SELECT TOP " + iLength.ToString() +
                                 " COUNT(*) OVER(PARTITION BY 1) AS  PaginateQuery_TotalRows, ROW_NUMBER() OVER(ORDER BY " + m.Groups[1].ToString().Replace(';', ' ') + ") AS PaginateQuery_seq,\n" +
-                                paginationQuery.Substring(6).Replace(m.Groups[0].ToString(), "");
+                                paginationQuery.Substring(6, m.Index - 6);
             }
             else {
-                Match m = rxOrder.Match(paginationQuery, 0);
+                Match m = rxOrder.Match(paginationQuery);
 
                 paginationQuery = ";WITH PaginateQuery_cols AS\n" +
                             "(\n" +
                                  "SELECT ROW_NUMBER() OVER(ORDER BY " + m.Groups[1].ToString().Replace(';', ' ') + ") AS PaginateQuery_seq,\n" +
-                                 paginationQuery.Substring(6).Replace(m.Groups[0].ToString(), "") +
+                                 paginationQuery.Substring(6, m.Index - 6) +
                             "   \n)\nSELECT (SELECT MAX(PaginateQuery_seq) FROM PaginateQuery_cols) AS 'PaginateQuery_TotalRows', *\n" +
                             "FROM PaginateQuery_cols\n" +
                             "WHERE PaginateQuery_seq BETWEEN " + ((1 + (iLength * iFrom))) + " AND " + (iLength + (iLength * iFrom)) + "\n" +
