@@ -58,6 +58,34 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void OneDrive_sync_scheduled_again_runs_once_a_tick()
+        {
+            var app = AppHelper.Application;
+            var dam = app.DigitalAccountingManager;
+            double interval = app.OneDriveInterval;
+            int ticks = 0;
+            EventHandler<OneDriveDownloaderWorkerEventArgs> tick = (s, e) => { if (e.IsCancelling) Interlocked.Increment(ref ticks); };  // a tick with the service off
+            dam.OneDriveDownloaderWorkerEvent += tick;
+            try
+            {
+                app.OneDriveEnabled = false;
+                app.OneDriveInterval = 500;
+                dam.ScheduleOneDriveWorker();
+                dam.ScheduleOneDriveWorker();  // as each run schedules the next
+                Assert.True(DigitalRun.Until(() => ticks > 0));
+                dam.DescheduleOneDriveWorker();
+                Thread.Sleep(200);
+                Assert.Equal(1, ticks);
+            }
+            finally
+            {
+                dam.OneDriveDownloaderWorkerEvent -= tick;
+                dam.DescheduleOneDriveWorker();
+                app.OneDriveInterval = interval;
+            }
+        }
+
+        [Fact]
         public void Saved_sync_settings_keep_the_services_off_without_sign_in_an_interval_of_a_minute_at_least_and_a_default_folder()
         {
             var app = AppHelper.Application;
@@ -80,6 +108,44 @@ namespace Enterprise.Tests.Part002
             });
             app.GDriveEnabled = false;
             app.OneDriveInterval = interval;
+        }
+
+        [Fact]
+        public void Gmail_import_takes_each_message_once_when_they_fill_more_than_a_page()
+        {
+            var app = AppHelper.Application;
+            string digital = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "GMail", app.GMailDigitalFolder);
+            string month = Path.Combine(digital, "2024-01");
+            bool labelled = Directory.Exists(digital);
+            string device = Path.Combine(month, AppHelper.GetDeviceId());
+            string token = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), Consts.Title, "google_token.json");
+            string output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(device);
+            Directory.CreateDirectory(Path.GetDirectoryName(token));
+            File.WriteAllText(token, Fenvovia.Libs.Base.Helpers.poCrypto.EncryptStringAES(Newtonsoft.Json.JsonConvert.SerializeObject(new Google.Apis.Auth.OAuth2.Responses.TokenResponse()
+            {
+                AccessToken = "token", ExpiresInSeconds = 3600, IssuedUtc = DateTime.UtcNow,
+                Scope = Google.Apis.Gmail.v1.GmailService.Scope.GmailLabels + " " + Google.Apis.Gmail.v1.GmailService.Scope.GmailModify
+            })));
+            try
+            {
+                for (int i = 1; i <= GMailHelper.GMAIL_PAGESIZE + 2; i++)  // two pages
+                {
+                    File.WriteAllText(Path.Combine(device, "m" + i + ".eml"), "Subject: scan " + i + "\r\nContent-Type: multipart/mixed; boundary=b\r\n\r\n--b\r\nContent-Type: image/jpeg\r\nContent-Disposition: attachment; filename=\"scan" + i + ".jpg\"\r\nContent-Transfer-Encoding: base64\r\n\r\n/9j/2Q==\r\n--b--\r\n");
+                }
+                int taken = 0;
+                GMailHelper.Get().DownloadDigitalFiles(output, null, (cnt, total, done, result) => { if (result != null) Interlocked.Increment(ref taken); }, null);
+                Assert.Equal(GMailHelper.GMAIL_PAGESIZE + 2, taken);
+            }
+            finally
+            {
+                Directory.Delete(labelled ? month : digital, true);
+                File.Delete(token);
+                foreach (var path in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(output) + "*"))
+                {
+                    if (Directory.Exists(path)) Directory.Delete(path, true); else File.Delete(path);
+                }
+            }
         }
     }
 }

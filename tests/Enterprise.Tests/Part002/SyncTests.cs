@@ -218,6 +218,15 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void A_page_of_a_query_with_a_windowed_order_by_is_numbered_by_its_last_order_by()
+        {
+            var page = Sql.PaginateQuery("SELECT * FROM ( SELECT syncid, code, ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o ORDER BY o.syncid", 1, 10);
+
+            Assert.Contains("ROW_NUMBER() OVER(ORDER BY o.syncid) AS PaginateQuery_seq", page);
+            Assert.Contains("ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o", page);
+        }
+
+        [Fact]
         public void A_document_that_fails_is_recorded_and_the_sync_goes_on()
         {
             var invalid = Customers(1001, "invalid");
@@ -248,6 +257,15 @@ namespace Enterprise.Tests.Part002
         }
 
         [Fact]
+        public void The_first_page_of_a_query_with_a_windowed_order_by_is_numbered_by_its_last_order_by()
+        {
+            var page = new ErpConnection(ProductTypeEnum.Log).PaginateQuery("SELECT syncid, code, ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers", "1 = 1", "syncid", 0);
+
+            Assert.Contains("ROW_NUMBER() OVER(ORDER BY o.syncid) AS PaginateQuery_seq", page);
+            Assert.Contains("ROW_NUMBER() OVER (ORDER BY code) AS rank\nFROM customers) o", page);
+        }
+
+        [Fact]
         public void A_product_whose_sync_lock_is_lost_is_not_imported_any_further()
         {
             // the check-lock job runs while q1 uploads; the connection can't keep its lock (spActiveSessions)
@@ -262,6 +280,19 @@ namespace Enterprise.Tests.Part002
 
             Assert.Equal(new[] { Consts.Completed, "Σε συγχρονισμό από άλλο Connector" }, progress.Items.Select(i => i.Status));
             Assert.Empty(Uploads("q2"));
+        }
+
+        [Fact]
+        public void A_sync_that_ends_in_an_error_is_scheduled_again()
+        {
+            var app = AppHelper.Application;
+            app.StopJob("sync");  // as the sync's start does
+            var error = new RunWorkerCompletedEventArgs(null, new WebException("Unable to connect to the remote server"), false);
+
+            Assert.Throws<WebException>(() => Call(app.SyncManager, "BackgroundWorkerSyncData_RunWorkerCompleted", null, error));
+
+            var jobs = (IEnumerable<CustomApplicationContext.CustomTimer>)typeof(CustomApplicationContext).GetField("CustomTimers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app);
+            Assert.Contains(jobs, j => j.Key == "sync");
         }
     }
 }

@@ -1,11 +1,18 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Text;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Fenvovia.Libs.Base.Interfaces;
 using Fenvovia.Libs.Base.Schema;
 using Fenvovia.Libs.Base.Script;
 using Fenvovia.Libs.Base.Script.AppScript;
+using Fenvovia.Libs.Base.Script.FileProviders;
+using Fenvovia.Libs.Base.Script.Wrappers;
+using ICSharpCode.SharpZipLib.Zip;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Enterprise.Tests.Part004
@@ -38,6 +45,16 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void ExpressionFunctionsBecomeTheirScriptFunctions()
+        {
+            var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Expression = "IsNullOrEmpty([NAME]) Or IsNull([CODE])" };
+            var due = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Expression = "AddDays(UtcNow(), 1)" };
+
+            Assert.Equal("sc$Logical.IsNullOrEmpty(NAME) || sc$Logical.IsNull(CODE)", formula.Code);
+            Assert.Equal("sc$DateTime.AddDays(sc$DateTime.UtcNow(), 1)", due.Code);
+        }
+
+        [Fact]
         public void ScriptErrorsGiveTheirLine()
         {
             var ctx = new TestAppContext(false) { SchemaApplication = new poSchemaApplication() };
@@ -56,6 +73,63 @@ namespace Enterprise.Tests.Part004
             var formula = new poScriptAppScriptScript { ScriptType = poScriptType.Formula, Code = "1 +" };
             ex = Assert.Throws<poScriptEngineException>(() => formula.GetContext(ctx).Evaluate(new Dictionary<string, object>()));
             Assert.Contains("Error at Line 1, Column 4:", ex.Message);
+        }
+
+        [Fact]
+        public void ReaderCountLeavesTheRowsToRead()
+        {
+            using (var cn = new SqliteConnection("Data Source=:memory:"))
+            {
+                cn.Open();
+                var cmd = cn.CreateCommand();
+                cmd.CommandText = "create table C (ID integer primary key); create table O (CID int, X text);"
+                    + " insert into C values (1); insert into C values (2);"
+                    + " insert into O values (1, 'x'); insert into O values (1, 'y'); insert into O values (1, 'w'); insert into O values (2, 'z');";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "select C.ID, O.X from O join C on C.ID = O.CID order by O.rowid";
+                using (var dr = new scDbWrapper.scDbDataReader(new DbReader(cmd.ExecuteReader())))
+                {
+                    Assert.True(dr.Read());
+                    Assert.Equal(4, dr.Count());
+                    var rest = new List<object>();
+                    while (dr.Read())
+                        rest.Add(dr["X"]);
+                    Assert.Equal(new object[] { "y", "w", "z" }, rest);
+                }
+            }
+        }
+
+        [Fact]
+        public void UnzipCreatesTheFoldersOfTheArchive()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string zip = Path.Combine(dir, "a.zip");
+                using (var zs = new ZipOutputStream(File.Create(zip)))
+                {
+                    zs.PutNextEntry(new ZipEntry("sub/"));
+                    zs.PutNextEntry(new ZipEntry("sub/a.txt"));
+                    byte[] text = Encoding.ASCII.GetBytes("abc");
+                    zs.Write(text, 0, text.Length);
+                }
+
+                new scFileTextProvider().UnzipFile(zip, Path.Combine(dir, "out"));
+
+                Assert.Equal("abc", File.ReadAllText(Path.Combine(dir, "out", "sub", "a.txt")));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        private sealed class DbReader : IpoDbDataReader
+        {
+            public DbReader(DbDataReader reader) { DataReader = reader; }
+            public DbDataReader DataReader { get; private set; }
+            public void Dispose() { DataReader.Dispose(); }
         }
     }
 }

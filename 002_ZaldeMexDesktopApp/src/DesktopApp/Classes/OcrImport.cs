@@ -115,7 +115,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 ocrStr += "ISCASH;" + ((((result.PromotedCash == null) ? false : (result.PromotedCash.CashType == Calnenia.API.Digital.Models.eDocumentCash.ProofOfPayment))) ? "1" : "0") + Environment.NewLine;
             }
             int amountCounter = 0;
-            foreach (DocumentAmountSet amounts in result.PromotedAmounts)
+            foreach (DocumentAmountSet amounts in result.PromotedAmounts ?? new System.Collections.Generic.List<DocumentAmountSet>())
             {
                 amountCounter++;
                 ocrStr = ocrStr + "VAT_PRCNT_" + amountCounter + ";" + amounts.VatPercent.ToString("#.00", CultureInfo.GetCultureInfo("el-GR")) + Environment.NewLine;
@@ -219,6 +219,7 @@ namespace ZaldeMex.DesktopApp.Classes
                 {
                     if (File.Exists(currentFilename) && !File.Exists(newFilenameProcessed))
                     {
+                        Directory.CreateDirectory(Path.GetDirectoryName(newFilenameProcessed));
                         File.Move(currentFilename, newFilenameProcessed);
                     }
                     else if (File.Exists(currentFilename))
@@ -378,16 +379,16 @@ namespace ZaldeMex.DesktopApp.Classes
                     return false;
                 }
                 string fullCurrent = "";
-                for (int i = 0; i <= currentVersion.Length - 2; i++)
+                for (int i = 0; i <= currentVersion.Length - 1; i++)
                 {
                     fullCurrent += currentVersion[i].PadLeft(5, '0');
                 }
                 string fullRequired = "";
-                for (int j = 0; j <= requireVersion.Length - 2; j++)
+                for (int j = 0; j <= requireVersion.Length - 1; j++)
                 {
                     fullRequired += requireVersion[j].PadLeft(5, '0');
                 }
-                return fullCurrent.CompareTo(fullRequired) > 0;
+                return fullCurrent.CompareTo(fullRequired) >= 0;
             }
             catch (Exception e)
             {

@@ -149,9 +149,11 @@ namespace ZaldeMex.DesktopApp.Classes
                                 {
                                     try
                                     {
+                                        nextPageToken = string.Empty;
                                         var res = request.Execute();
                                         if (res.Messages != null && res.Messages.Count > 0)
                                         {
+                                            messages.Clear();
                                             messages.AddRange(res.Messages);
                                             request.PageToken = res.NextPageToken;
                                             nextPageToken = res.NextPageToken;
@@ -280,6 +282,7 @@ namespace ZaldeMex.DesktopApp.Classes
                             var res = request.Execute();
                             if (res.Messages != null && res.Messages.Count > 0)
                             {
+                                messages.Clear();
                                 messages.AddRange(res.Messages);
                                 request.PageToken = res.NextPageToken;
 
@@ -303,6 +306,10 @@ namespace ZaldeMex.DesktopApp.Classes
                                         var r = gMailService.Users.Messages.Modify(mods, "me", message.Id).Execute();
                                     }));
                                 }
+                            }
+                            else
+                            {
+                                request.PageToken = null;
                             }
 
                             Task.WaitAll(tasks.ToArray());
@@ -364,6 +371,7 @@ namespace ZaldeMex.DesktopApp.Classes
                                     var res = request.Execute();
                                     if (res.Messages != null && res.Messages.Count > 0)
                                     {
+                                        messages.Clear();
                                         messages.AddRange(res.Messages);
                                         request.PageToken = res.NextPageToken;
 
@@ -384,20 +392,27 @@ namespace ZaldeMex.DesktopApp.Classes
                                             var r = gMailService.Users.Messages.Modify(mods, "me", message.Id).Execute();
                                         }
                                     }
+                                    else
+                                    {
+                                        request.PageToken = null;
+                                    }
                                 }
                                 catch (Google.GoogleApiException gException)
                                 {
                                     ErrorApiInvoker(gException);
+                                    request.PageToken = null;
                                 }
                                 catch (Google.Apis.Auth.OAuth2.Responses.TokenResponseException gTokenResException)
                                 {
                                     InvalidATErrorEvent("", false);
                                     Logging.Log(gTokenResException);
+                                    request.PageToken = null;
                                 }
                                 catch (Exception lException)
                                 {
                                     InvalidResultErrorEvent(lException);
                                     Logging.Log(lException);
+                                    request.PageToken = null;
                                 }
                             } while (!string.IsNullOrEmpty(request.PageToken));
                         }
@@ -448,6 +463,7 @@ namespace ZaldeMex.DesktopApp.Classes
             }
             else
             {
+                credential = null;
                 InvalidATErrorEvent(string.Empty, true);
             }
         }
@@ -675,14 +691,20 @@ namespace ZaldeMex.DesktopApp.Classes
                                 var res = request.Execute();
                                 if (res.Messages != null && res.Messages.Count > 0)
                                 {
+                                    messages.Clear();
                                     messages.AddRange(res.Messages);
                                     request.PageToken = res.NextPageToken;
                                     c = c + messages.Count();
+                                }
+                                else
+                                {
+                                    request.PageToken = null;
                                 }
                             }
                             catch (Exception lException)
                             {
                                 Logging.Log(lException);
+                                request.PageToken = null;
                             }
                         } while (!string.IsNullOrEmpty(request.PageToken));
                     }

@@ -148,7 +148,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         {
                             Logging.Log(ex);
                             Console.WriteLine(ex.Message);
-                            return default(T);
+                            return null;
                         }
                     }
                 }
@@ -157,7 +157,7 @@ namespace ZaldeMex.DesktopApp.Classes
                     Logging.Log(ex);
                     Logging.Log(ex.Message);
                     Console.WriteLine(ex.Message);
-                    return default(T);
+                    return null;
                 }
             }
             else
@@ -168,7 +168,7 @@ namespace ZaldeMex.DesktopApp.Classes
             {
                 return null;
             }
-            if (ret as int? != null)
+            if (ret as int? != null && typeof(T) == typeof(long))
             {
                 return (T?)(object)Convert.ToInt64(ret);
             } 

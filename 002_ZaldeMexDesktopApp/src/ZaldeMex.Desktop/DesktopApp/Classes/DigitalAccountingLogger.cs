@@ -506,8 +506,8 @@ namespace ZaldeMex.DesktopApp.Classes
                         command.Prepare();
 
                         command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                        command.Parameters.AddWithValue("@STARTED", (int)model.Started.Subtract(UNIX).TotalSeconds);
-                        command.Parameters.AddWithValue("@ENDED", (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                        command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
+                        command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
                         command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                         command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                         command.Parameters.AddWithValue("@STATUS", model.Status);
@@ -532,8 +532,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             command.Prepare();
 
                             command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                            command.Parameters.AddWithValue("@STARTED", (int)model.Started.Subtract(UNIX).TotalSeconds);
-                            command.Parameters.AddWithValue("@ENDED", (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                            command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
+                            command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
                             command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                             command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                             command.Parameters.AddWithValue("@STATUS", model.Status);
@@ -604,8 +604,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             {
                                 if (reader.HasRows && reader.Read())
                                 {
-                                    log.Started = UNIX.AddSeconds(reader.GetInt32(1));
-                                    log.Ended = UNIX.AddSeconds(reader.GetInt32(2));
+                                    log.Started = reader.GetInt32(1) != 0 ? UNIX.AddSeconds(reader.GetInt32(1)) : default(DateTime);
+                                    log.Ended = reader.GetInt32(2) != 0 ? UNIX.AddSeconds(reader.GetInt32(2)) : default(DateTime);
                                     log.StartKind = (DigitalAccountingTaskStartKindEnum)reader.GetInt16(3);
                                     log.TaskType = (DigitalAccountingTaskTypeEnum)reader.GetInt16(4);
                                     log.Status = (DigitalAccountingTaskStatusEnum)reader.GetInt16(5);

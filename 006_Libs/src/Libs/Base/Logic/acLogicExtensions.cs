@@ -122,7 +122,7 @@ namespace EvriVex.Libs.Base.Logic
       int autoInc = 0;
       if (!Fenvovia.Libs.Base.poSys.IsNull(value))
       {
-        value = value.Remove(0, strBld.ToString().Length);
+        value = value.Substring(strBld.Length, Math.Min(autoIncLengh, value.Length - strBld.Length));
         autoInc = Convert.ToInt32(value);
       }
       autoInc += 1;
@@ -143,11 +143,11 @@ namespace EvriVex.Libs.Base.Logic
           row["acFillChar"] = ' ';
         if (Convert.ToInt16(row["acPaddingAction"]) == 0)
         {
-          part = part.PadLeft(Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
+          part = part.PadLeft(Convert.ToInt32(row["acPartFromPos"]) - 1 + Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
         }
         else
         {
-          part = part.PadRight(Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
+          part = part.PadRight(Convert.ToInt32(row["acPartFromPos"]) - 1 + Convert.ToInt32(row["acPartLength"]), Convert.ToChar(row["acFillChar"]));
         }
         part = part.Substring(Convert.ToInt32(row["acPartFromPos"]) - 1, Convert.ToInt32(row["acPartLength"]));
       }
@@ -162,7 +162,7 @@ namespace EvriVex.Libs.Base.Logic
 
     private void InsertPart(int currentPos, string part, StringBuilder strBld)
     {
-      strBld.Remove(currentPos, part.Length);
+      strBld.Remove(currentPos, Math.Min(part.Length, strBld.Length - currentPos));
       strBld.Insert(currentPos, part);
     }
 
