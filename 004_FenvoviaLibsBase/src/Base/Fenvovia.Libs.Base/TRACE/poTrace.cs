@@ -20,7 +20,7 @@ namespace Fenvovia.Libs.Base.Helpers
         private int databaseVersion;
         private Boolean stopRequested;
         private Object queueLock;
-        private List<Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj> queue;
+        private List<poTraceEntry> queue;
         private String processName;
         private String computerName;
         private String userName;
@@ -62,7 +62,7 @@ namespace Fenvovia.Libs.Base.Helpers
             databaseVersion = 1;
 
             queueLock = new Object();
-            queue = new List<Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj>();
+            queue = new List<poTraceEntry>();
 
             enabledKinds = new List<int>();
             enabledLevels = new List<int>();
@@ -207,7 +207,7 @@ namespace Fenvovia.Libs.Base.Helpers
             {
                 try
                 {
-                    Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj entry = null;
+                    poTraceEntry entry = null;
                     String outQuery;
 
                     do
@@ -223,7 +223,7 @@ namespace Fenvovia.Libs.Base.Helpers
                             }
                         }
 
-                        if ((entry != null) && (enabledKinds.Contains((int)entry.QEUmARyEtN)) && (enabledLevels.Contains((int)entry.zxEmJgJ3Pr)))
+                        if ((entry != null) && (enabledKinds.Contains((int)entry.Kind)) && (enabledLevels.Contains((int)entry.Level)))
                         {
                             using (SqlConnection connection = OpenConnection())
                             {
@@ -231,33 +231,33 @@ namespace Fenvovia.Libs.Base.Helpers
                                 {
                                     outQuery = "insert into trtrace(trtext,trprocessname,trlevel,trkind,trkindname,trlevelname,trduration,trcomputername,trusername{0}) \r\n                                                   values(@trtext,@trprocessname,@trlevel,@trkind,@trkindname,@trlevelname,@trduration,@trcomputername,@trusername{1})";
 
-                                    command.Parameters.Add("trtext", SqlDbType.VarChar).Value = entry.pOvmfYmoFT.Length < 960 ? entry.pOvmfYmoFT : entry.pOvmfYmoFT.Substring(0, 950);
+                                    command.Parameters.Add("trtext", SqlDbType.VarChar).Value = entry.Text.Length < 960 ? entry.Text : entry.Text.Substring(0, 950);
                                     command.Parameters.Add("trprocessname", SqlDbType.VarChar).Value = processName;
-                                    command.Parameters.Add("trkindname", SqlDbType.VarChar).Value = entry.QEUmARyEtN.ToString();
-                                    command.Parameters.Add("trkind", SqlDbType.Int).Value = (Int32)entry.QEUmARyEtN;
-                                    command.Parameters.Add("trlevelname", SqlDbType.VarChar).Value = entry.zxEmJgJ3Pr.ToString();
-                                    command.Parameters.Add("trlevel", SqlDbType.Int).Value = (Int32)entry.zxEmJgJ3Pr;
-                                    command.Parameters.Add("trduration", SqlDbType.BigInt).Value = Convert.ToInt64(entry.vOVm1SRjGE.TotalMilliseconds);
+                                    command.Parameters.Add("trkindname", SqlDbType.VarChar).Value = entry.Kind.ToString();
+                                    command.Parameters.Add("trkind", SqlDbType.Int).Value = (Int32)entry.Kind;
+                                    command.Parameters.Add("trlevelname", SqlDbType.VarChar).Value = entry.Level.ToString();
+                                    command.Parameters.Add("trlevel", SqlDbType.Int).Value = (Int32)entry.Level;
+                                    command.Parameters.Add("trduration", SqlDbType.BigInt).Value = Convert.ToInt64(entry.Duration.TotalMilliseconds);
                                     command.Parameters.Add("trcomputername", SqlDbType.VarChar).Value = computerName;
                                     command.Parameters.Add("trusername", SqlDbType.VarChar).Value = userName;
 
                                     //Kontext informacio
                                     String contextColumns = "";
                                     String contextValues = "";
-                                    if (entry.sB5mwfvARB)
+                                    if (entry.HasContext)
                                     {
-                                        if (!String.IsNullOrWhiteSpace(entry.LnbmzwptZa))
+                                        if (!String.IsNullOrWhiteSpace(entry.MachineName))
                                         {
                                             contextColumns += ",trctxmachinename";
                                             contextValues += ",@trctxmachinename";
-                                            command.Parameters.Add("trctxmachinename", SqlDbType.VarChar).Value = entry.LnbmzwptZa;
+                                            command.Parameters.Add("trctxmachinename", SqlDbType.VarChar).Value = entry.MachineName;
                                         }
 
-                                        if (!String.IsNullOrWhiteSpace(entry.cYtmFw4xNf))
+                                        if (!String.IsNullOrWhiteSpace(entry.UserName))
                                         {
                                             contextColumns += ",trctxusername";
                                             contextValues += ",@trctxusername";
-                                            command.Parameters.Add("trctxusername", SqlDbType.VarChar).Value = entry.cYtmFw4xNf;
+                                            command.Parameters.Add("trctxusername", SqlDbType.VarChar).Value = entry.UserName;
                                         }
                                     }
 
@@ -502,21 +502,21 @@ namespace Fenvovia.Libs.Base.Helpers
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void Enqueue(Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj entry)
+        private void Enqueue(poTraceEntry entry)
         {
             if (!Active)
             {
                 return;
             }
 
-            if (String.IsNullOrWhiteSpace(entry.pOvmfYmoFT))
+            if (String.IsNullOrWhiteSpace(entry.Text))
             {
                 return;
             }
 
             try
             {
-                if (entry.pOvmfYmoFT.Contains("Fenvovia.AdditionalCommands"))
+                if (entry.Text.Contains("Fenvovia.AdditionalCommands"))
                 {
                     //Az ugyfelkritraltak nem kellenek.
                     return;
@@ -537,7 +537,7 @@ namespace Fenvovia.Libs.Base.Helpers
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj CreateEntry(poTraceLevel level, poTraceKind kind, String text, TimeSpan duration, IpoAppContext appContext)
+        private static poTraceEntry CreateEntry(poTraceLevel level, poTraceKind kind, String text, TimeSpan duration, IpoAppContext appContext)
         {
             if ((appContext == null) || (appContext.Info == null))
             {
@@ -548,22 +548,22 @@ namespace Fenvovia.Libs.Base.Helpers
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj CreateEntryFromInfo(poTraceLevel level, poTraceKind kind, String text, TimeSpan duration, poAppContextInfo info)
+        private static poTraceEntry CreateEntryFromInfo(poTraceLevel level, poTraceKind kind, String text, TimeSpan duration, poAppContextInfo info)
         {
-            Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj entry = new Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj()
+            poTraceEntry entry = new poTraceEntry()
             {
-                pOvmfYmoFT = text,
-                sB5mwfvARB = false,
-                QEUmARyEtN = kind,
-                zxEmJgJ3Pr = level,
-                vOVm1SRjGE = duration,
+                Text = text,
+                HasContext = false,
+                Kind = kind,
+                Level = level,
+                Duration = duration,
             };
 
             if (info != null)
             {
-                entry.sB5mwfvARB = true;
-                entry.cYtmFw4xNf = info.Username;
-                entry.LnbmzwptZa = info.ClientMachineName;
+                entry.HasContext = true;
+                entry.UserName = info.Username;
+                entry.MachineName = info.ClientMachineName;
             }
 
             return entry;
@@ -607,7 +607,7 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     return;
                 }
-                Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj entry = data[0] as Vcg7q350cUNftvn0QHJ.P6bvHI5Y9towWgWPWDj;
+                poTraceEntry entry = data[0] as poTraceEntry;
                 DateTime start = (DateTime)data[1];
 
                 TimeSpan ts = DateTime.UtcNow - start;
@@ -615,7 +615,7 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     ts = TimeSpan.FromMilliseconds(1);
                 }
-                entry.vOVm1SRjGE = ts;
+                entry.Duration = ts;
 
                 Instance.Enqueue(entry);
             });

@@ -1,26 +1,25 @@
 using System;
-using Fenvovia.Libs.Base.Helpers;
 
-namespace Vcg7q350cUNftvn0QHJ
+namespace Fenvovia.Libs.Base.Helpers
 {
     /// <summary>
     /// One entry of poTrace's queue: the text with its kind, level and duration, and the user and machine of the context that wrote it.
     /// </summary>
-    internal class P6bvHI5Y9towWgWPWDj
+    internal class poTraceEntry
     {
         /// <summary>Text</summary>
-        public String pOvmfYmoFT;
+        public String Text;
         /// <summary>The context's user and machine are set</summary>
-        public Boolean sB5mwfvARB;
+        public Boolean HasContext;
         /// <summary>Kind</summary>
-        public poTraceKind QEUmARyEtN;
+        public poTraceKind Kind;
         /// <summary>Level</summary>
-        public poTraceLevel zxEmJgJ3Pr;
+        public poTraceLevel Level;
         /// <summary>Machine name of the context</summary>
-        public String LnbmzwptZa;
+        public String MachineName;
         /// <summary>User name of the context</summary>
-        public String cYtmFw4xNf;
+        public String UserName;
         /// <summary>Duration</summary>
-        public TimeSpan vOVm1SRjGE;
+        public TimeSpan Duration;
     }
 }
