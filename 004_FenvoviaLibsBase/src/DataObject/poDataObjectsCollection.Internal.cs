@@ -10,14 +10,14 @@ namespace Fenvovia.Libs.Base.DataObjects {
     /// <summary>
     /// Reloads the data objects after a storage merge.
     /// </summary>
-    internal void ittRUripNQ() {
+    internal void LoadAfterMerge() {
       LoadFromStorage();
     }
 
     /// <summary>
     /// Refreshes the views after a storage merge.
     /// </summary>
-    internal void FKIR9QuFou() {
+    internal void RefreshViewsAfterMerge() {
       RefreshViews();
     }
   }

@@ -10,7 +10,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 		/// <summary>
 		/// Creates a new (detached) data object of this collection
 		/// </summary>
-		internal poDataObject jFcRB8AXyf()
+		internal poDataObject NewInternal()
 		{
 			return InternalNewDataObject();
 		}
@@ -18,7 +18,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 		/// <summary>
 		/// Adds a data object to this collection
 		/// </summary>
-		internal void mCWRkuDpmE(T dataObject)
+		internal void AddInternal(T dataObject)
 		{
 			InternalAdd(dataObject);
 		}

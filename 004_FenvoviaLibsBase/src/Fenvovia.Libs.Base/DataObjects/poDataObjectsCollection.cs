@@ -23,19 +23,19 @@ namespace Fenvovia.Libs.Base.DataObjects
 
 		public T New()
 		{
-			return (T) jFcRB8AXyf();
+			return (T) NewInternal();
 		}
 
 		public T New(Action<T> init)
 		{
-			var row = (T)jFcRB8AXyf();
+			var row = (T)NewInternal();
 			init(row);
 			return row;
 		}
 
 		public void Add(T dataObject)
 		{
-			mCWRkuDpmE(dataObject);
+			AddInternal(dataObject);
 		}
 		
 		[EditorBrowsable(EditorBrowsableState.Never)]

@@ -61,7 +61,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 			foreach (var item in storage.ExtendedProperties)
 				ExtendedProperties[item.Key] = item.Value; //overwrites existing key
 			UseSecondaryCache = storage.UseSecondaryCache;
-			OwnerCollection.Logic.mLrDXEeWJS();
+			OwnerCollection.Logic.ExecuteDirtyChanged();
 		}
 
 		public void Merge(DataSet data, bool clear)
@@ -69,7 +69,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 			OwnerCollection.Logic.DisableCollectionChangeEvents();
 			OwnerCollection.Logic.DisablePropertyChangeEvents();
 
-			OwnerCollection.Logic.MwAD3Dj6fi(data, clear);
+			OwnerCollection.Logic.ExecuteBeforeMerge(data, clear);
 
 			MergeDepth++;
 
@@ -90,9 +90,9 @@ namespace Fenvovia.Libs.Base.DataObjects
 				if (constraintsEnabled)
 					OwnerCollection.Logic.EnableConstraints();
 
-				OwnerCollection.ittRUripNQ();
+				OwnerCollection.LoadAfterMerge();
 
-				OwnerCollection.Logic.jGiD4sfqIL();
+				OwnerCollection.Logic.ExecuteSchemaChanged();
 
 			}
 			finally
@@ -103,7 +103,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 				OwnerCollection.Logic.EnablePropertyChangeEvents();
 			}
 
-			OwnerCollection.FKIR9QuFou();
+			OwnerCollection.RefreshViewsAfterMerge();
 			
 		}
 

@@ -75,21 +75,21 @@ namespace Fenvovia.Libs.Base.DataObjects {
         /// <summary>
         /// Before a storage merge.
         /// </summary>
-        internal void MwAD3Dj6fi(DataSet data,bool clear) {
+        internal void ExecuteBeforeMerge(DataSet data,bool clear) {
             OnBeforeMerge(data,clear);
         }
 
         /// <summary>
         /// After the merged data is loaded into the collection.
         /// </summary>
-        internal void jGiD4sfqIL() {
+        internal void ExecuteSchemaChanged() {
             OnSchemaChanged();
         }
 
         /// <summary>
         /// After a whole storage (snapshot) is merged.
         /// </summary>
-        internal void mLrDXEeWJS() {
+        internal void ExecuteDirtyChanged() {
             OnDirtyChanged();
         }
     }
