@@ -28,7 +28,7 @@ namespace Fenvovia.Libs.Base.Hub
         private Microsoft.AspNet.SignalR.Client.HubConnection connection;
         private Microsoft.AspNet.SignalR.Client.IHubProxy proxy;
         private Fenvovia.Libs.Base.Interfaces.IpoAppContext _srcAC;
-        private ConcurrentBag<poHubMessage> soldanix;
+        private ConcurrentBag<poHubMessage> bag;
         private string _application;
         private bool _connected;
         private bool _isDisposed = false;
@@ -109,7 +109,7 @@ namespace Fenvovia.Libs.Base.Hub
         [MethodImpl(MethodImplOptions.NoInlining)]
         private poHubServer()
         {
-            this.soldanix = new ConcurrentBag<poHubMessage>();
+            this.bag = new ConcurrentBag<poHubMessage>();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -371,15 +371,15 @@ namespace Fenvovia.Libs.Base.Hub
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ProcessBroadcastMessage(poHubMessage messageFromProxyClientServer)
         {
-            this.AddToSoldanix(messageFromProxyClientServer);
+            this.AddToBag(messageFromProxyClientServer);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void AddToSoldanix(poHubMessage m)
+        private void AddToBag(poHubMessage m)
         {
             try
             {
-                this.soldanix.Add(m);
+                this.bag.Add(m);
             }
             catch (Exception ex)
             {
@@ -508,7 +508,7 @@ namespace Fenvovia.Libs.Base.Hub
                 try
                 {
 
-                    if (this.soldanix.TryTake(out var result))
+                    if (this.bag.TryTake(out var result))
                     {
                         if (result.Kind == poHubMessageKind.MessageBroker)
                         {

@@ -361,7 +361,7 @@ namespace Fenvovia.Libs.Base.Hybrid
             object xLock = new object();
             Exception threadEx = null;
             long breakProc = 0;
-            ConcurrentBag<object> soldanixInputArguments = new ConcurrentBag<object>(inputArguments);
+            ConcurrentBag<object> bagInputArguments = new ConcurrentBag<object>(inputArguments);
             for (int i = 0; i < threads; i++)
             {
                 poSys.ThreadRun((x) =>
@@ -374,7 +374,7 @@ namespace Fenvovia.Libs.Base.Hybrid
                     try
                     {
                         object inputArgs;
-                        while (soldanixInputArguments.TryTake(out inputArgs) && Interlocked.Read(ref breakProc) == 0)
+                        while (bagInputArguments.TryTake(out inputArgs) && Interlocked.Read(ref breakProc) == 0)
                         {
                             object threadRes = threadAppContext.CallObjectMethod<object>(threadDomain, threadLogic, threadMethod, inputArgs);
                             lock (xLock)

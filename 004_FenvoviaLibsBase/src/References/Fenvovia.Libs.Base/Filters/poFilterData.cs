@@ -17,19 +17,19 @@ namespace Fenvovia.Libs.Base.Filters
 
         public bool AutoInitializeFilters { get; set; }
 
-        private readonly poFilterPropertySoldanix mspoFilterPropertySoldanix;
+        private readonly poFilterPropertyBag mspoFilterPropertyBag;
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public override IEnumerable<string> GetDynamicMemberNames()
         {
-            return this.mspoFilterPropertySoldanix.Properties.Keys.Cast<String>().ToList();
+            return this.mspoFilterPropertyBag.Properties.Keys.Cast<String>().ToList();
         }
 
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public override bool TryGetMember(GetMemberBinder binder, out object result)
         {
 
-            if (mspoFilterPropertySoldanix.Properties.Contains(binder.Name))
+            if (mspoFilterPropertyBag.Properties.Contains(binder.Name))
             {
                 result = this.GetDynamicValue(binder.Name);
 
@@ -43,7 +43,7 @@ namespace Fenvovia.Libs.Base.Filters
         public override bool TrySetMember(SetMemberBinder binder, object value)
         {
 
-            if (mspoFilterPropertySoldanix.Properties.Contains(binder.Name))
+            if (mspoFilterPropertyBag.Properties.Contains(binder.Name))
             {
                 this.SetDynamicValue(binder.Name, value);
                 return true;
@@ -54,7 +54,7 @@ namespace Fenvovia.Libs.Base.Filters
         public Hashtable Properties
         {
             [MethodImplAttribute(MethodImplOptions.NoInlining)]
-            get { return this.mspoFilterPropertySoldanix.Properties; }
+            get { return this.mspoFilterPropertyBag.Properties; }
         }
 
         public object this[string Name]
@@ -71,7 +71,7 @@ namespace Fenvovia.Libs.Base.Filters
         {
             this.IsChangeEventEnabled = true;
             this.AutoInitializeFilters = false;
-            mspoFilterPropertySoldanix = new poFilterPropertySoldanix(this);
+            mspoFilterPropertyBag = new poFilterPropertyBag(this);
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Fenvovia.Libs.Base.Filters
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public void AddProperty(string propName, object tag, poFilterKind kind)
         {
-            this.mspoFilterPropertySoldanix.AddProperty(propName, null, tag, kind);
+            this.mspoFilterPropertyBag.AddProperty(propName, null, tag, kind);
 
             if (this.AutoInitializeFilters == true)
             {
@@ -241,7 +241,7 @@ namespace Fenvovia.Libs.Base.Filters
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
             var psc = new ArrayList();
-            foreach (string key in this.mspoFilterPropertySoldanix.Properties.Keys)
+            foreach (string key in this.mspoFilterPropertyBag.Properties.Keys)
             {
 
                 psc.Add(new poFilterDataProperty(this.GetPropertyByName(key)));

@@ -6,12 +6,12 @@ using Fenvovia.Libs.Base;
 
 namespace Fenvovia.Libs.Base.Filters
 {
-    public class poFilterPropertySoldanix
+    public class poFilterPropertyBag
     {
         private Hashtable mProps;
         private object mOwner;
 
-        public poFilterPropertySoldanix(object owner) : base()
+        public poFilterPropertyBag(object owner) : base()
         {
             mProps = new Hashtable();
             mOwner = owner;
