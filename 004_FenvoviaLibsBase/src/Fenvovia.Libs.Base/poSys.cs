@@ -199,7 +199,7 @@ namespace Fenvovia.Libs.Base
         /// <summary>
         /// True when the text holds a wildcard typed by the user (* or %)
         /// </summary>
-        public static bool DbContainsBalander(string value)
+        public static bool DbContainsWildcard(string value)
         {
             return value != null && (value.IndexOf('*') >= 0 || value.IndexOf('%') >= 0);
         }
@@ -207,7 +207,7 @@ namespace Fenvovia.Libs.Base
         /// <summary>
         /// User wildcards to SQL LIKE wildcards (* to %)
         /// </summary>
-        public static string DbFixBalanders(string value)
+        public static string DbFixWildcards(string value)
         {
             return value == null ? null : value.Replace('*', '%');
         }
@@ -219,9 +219,9 @@ namespace Fenvovia.Libs.Base
         public static string DbFixStringToLike(string value, short mode = 1)
         {
             value = value ?? string.Empty;
-            if (DbContainsBalander(value))
+            if (DbContainsWildcard(value))
             {
-                return DbFixBalanders(value);
+                return DbFixWildcards(value);
             }
             switch (mode)
             {

@@ -62,8 +62,8 @@ namespace Enterprise.Tests.Part004
             Assert.Equal("a%c", poSys.DbFixStringToLike("a*c", 2));
             Assert.Equal("ab%", poSys.DbFixStringToLike("ab%"));
             Assert.Equal("%%", poSys.DbFixStringToLike(null));
-            Assert.True(poSys.DbContainsBalander("a*"));
-            Assert.False(poSys.DbContainsBalander("a_b"));
+            Assert.True(poSys.DbContainsWildcard("a*"));
+            Assert.False(poSys.DbContainsWildcard("a_b"));
         }
 
         [Fact]

@@ -266,7 +266,7 @@ namespace Fenvovia.Libs.Base.Filters
                                     if (valStr != null)
                                     {
                                         whereClause.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fv.Key.FieldName,
-                                                     FromTerm.Table(fv.Key.TableName)), query.ParameterValue(poSys.DbFixBalanders(valStr)),
+                                                     FromTerm.Table(fv.Key.TableName)), query.ParameterValue(poSys.DbFixWildcards(valStr)),
                                                      CompareOperator.CaseInsensitiveLike));
                                         break;
                                     }
@@ -277,7 +277,7 @@ namespace Fenvovia.Libs.Base.Filters
                                     if (valStr != null)
                                     {
                                         whereClause.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fv.Key.FieldName,
-                                                     FromTerm.Table(fv.Key.TableName)), query.ParameterValue(poSys.DbFixBalanders(valStr)),
+                                                     FromTerm.Table(fv.Key.TableName)), query.ParameterValue(poSys.DbFixWildcards(valStr)),
                                                      CompareOperator.CaseInsensitiveNotLike));
                                         break;
                                     }

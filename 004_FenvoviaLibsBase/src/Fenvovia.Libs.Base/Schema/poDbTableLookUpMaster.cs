@@ -243,7 +243,7 @@ namespace Fenvovia.Libs.Base.Schema
 
             string strValue = Convert.ToString(fieldValue);
 
-            if (poSys.DbContainsBalander(strValue) &&
+            if (poSys.DbContainsWildcard(strValue) &&
                 AppContext.SystemParams.SndxMasterSelector != poSndxMasterSelector.Off &&
                 SoundexFields.Where((p) =>
                     {
@@ -253,15 +253,15 @@ namespace Fenvovia.Libs.Base.Schema
                 )
             {
                 var wc = new WhereClause(WhereClauseRelationship.Or);
-                wc.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fieldName), q.ParameterValue(poSys.DbFixBalanders(strValue)), CompareOperator.Like));
+                wc.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fieldName), q.ParameterValue(poSys.DbFixWildcards(strValue)), CompareOperator.Like));
                 wc.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fieldName.ToUpper() + "SOUNDEX"), q.ParameterValue(poSys.DbFixStringToLike(poSoundex.ConvertSqlLike(AppContext, strValue))), CompareOperator.Like));
                 q.WherePhrase.SubClauses.Add(wc);
             }
             else
             {
-                if (poSys.DbContainsBalander(strValue))
+                if (poSys.DbContainsWildcard(strValue))
                 {
-                    q.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fieldName), q.ParameterValue(poSys.DbFixBalanders(strValue)), CompareOperator.Like));
+                    q.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field(fieldName), q.ParameterValue(poSys.DbFixWildcards(strValue)), CompareOperator.Like));
                 }
                 else
                 {
