@@ -1260,7 +1260,7 @@ namespace Fenvovia.Libs.Base.DataCollector
         /// </summary>
         public poReportStyle GetReportStyle(poReportStyle.StyleKind kind)
         {
-            poReportStyle arod = null;
+            poReportStyle reportStyle = null;
             string colId = null;
 
             switch (kind)
@@ -1283,19 +1283,19 @@ namespace Fenvovia.Libs.Base.DataCollector
             {
                 if (this.AppContext.IsServer == true)
                 {
-                    arod = AppContext.CallObjectMethod<poReportStyle>("Fenvovia", "Generic", "GetReportStyleByID", new object[] { colId });
+                    reportStyle = AppContext.CallObjectMethod<poReportStyle>("Fenvovia", "Generic", "GetReportStyleByID", new object[] { colId });
                 }
                 else
                 {
-                    arod = AppContext.CallObjectProxyMethod<poReportStyle>("Fenvovia", "Generic", "GetReportStyleByID", new object[] { colId });
+                    reportStyle = AppContext.CallObjectProxyMethod<poReportStyle>("Fenvovia", "Generic", "GetReportStyleByID", new object[] { colId });
                 }
             }
             else
             {
-                arod = poReportStyle.GetDefaultStyle(AppContext, kind);
+                reportStyle = poReportStyle.GetDefaultStyle(AppContext, kind);
             }
 
-            return arod;
+            return reportStyle;
         }
         /// <summary>
         /// Returns original table name from database (without any report aliases)

@@ -227,12 +227,12 @@ namespace Fenvovia.Libs.Base.Helpers
                 {
                     foreach (var k in g.Value.ToArray())
                     {
-                        var itgass = k.Value.Item as IpoCacheItemWeakEventListener;
-                        if (itgass != null)
+                        var listener = k.Value.Item as IpoCacheItemWeakEventListener;
+                        if (listener != null)
                         {
                             if (!k.Value.Dirty)
                             {
-                                itgass.ReceiveWeakEvent(managerType, sender, e, ref k.Value.Dirty);
+                                listener.ReceiveWeakEvent(managerType, sender, e, ref k.Value.Dirty);
                             }
                         }
                     }

@@ -226,16 +226,16 @@ namespace Fenvovia.Libs.Base.ExternalStorage
             {
                 storageID = oldFileStorageID;
                 /*Read Old File Info*/
-                poSelectQuery foo4 = new poSelectQuery("poExternalStorageFS");
-                foo4.AddColumns("*");
-                foo4.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("POID", foo4.BaseTable), foo4.ParameterValue(oldFileStorageID), CompareOperator.Equal));
-                DataSet foo5 = this.AppContext.Db.SqlOmExecuteResultSet(foo4);
+                poSelectQuery oldFileQuery = new poSelectQuery("poExternalStorageFS");
+                oldFileQuery.AddColumns("*");
+                oldFileQuery.WherePhrase.Terms.Add(WhereTerm.CreateCompare(SqlExpression.Field("POID", oldFileQuery.BaseTable), oldFileQuery.ParameterValue(oldFileStorageID), CompareOperator.Equal));
+                DataSet oldFileData = this.AppContext.Db.SqlOmExecuteResultSet(oldFileQuery);
 
                 /*Add History*/
                 q = new poInsertQuery("poExternalStorageFH");
                 q.Terms.Add(new UpdateTerm("poID", q.ParameterValue(poSys.SequentialGuid())));
                 q.Terms.Add(new UpdateTerm("poRefNumber", q.ParameterValue(this.AppContext.Db.SequenceNext("POEXTERNALSTORAGEFH_REFNUMBER_GENID", "poExternalStorageFH", "poRefNumber"))));
-                q.Terms.Add(new UpdateTerm("poExtSTID", q.ParameterValue(foo5.Tables[0].Rows[0]["poExtSTID"])));
+                q.Terms.Add(new UpdateTerm("poExtSTID", q.ParameterValue(oldFileData.Tables[0].Rows[0]["poExtSTID"])));
                 q.Terms.Add(new UpdateTerm("poExtFSID", q.ParameterValue(oldFileStorageID)));
                 q.Terms.Add(new UpdateTerm("poCreated", poSqlExpressionExt.DbDate(AppContext)));
                 q.Terms.Add(new UpdateTerm("poUserID", q.ParameterValue(AppContext.Info.UserID)));

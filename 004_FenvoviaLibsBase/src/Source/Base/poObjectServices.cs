@@ -45,19 +45,19 @@ namespace Fenvovia.Libs.Base.Helpers
             {
                 if (!appContext.IsServer)
                 {
-                    var atteb = typeof(T).GetCustomAttributes(typeof(poServiceObjectClientAttribute), false) as poServiceObjectClientAttribute[];
-                    if ((atteb.Length > 0) && appContext.Info.Domains.Contains(atteb[0].Domain))
+                    var attribs = typeof(T).GetCustomAttributes(typeof(poServiceObjectClientAttribute), false) as poServiceObjectClientAttribute[];
+                    if ((attribs.Length > 0) && appContext.Info.Domains.Contains(attribs[0].Domain))
                     {
                         object obj = null;
-                        if (string.IsNullOrEmpty(atteb[0].MethodName))
+                        if (string.IsNullOrEmpty(attribs[0].MethodName))
                         {
-                            Type t = poSys.LoadType(atteb[0].AssemblyName, atteb[0].ClassName);
+                            Type t = poSys.LoadType(attribs[0].AssemblyName, attribs[0].ClassName);
                             serviceObjectTypes.Add(t);
                             obj = poSys.Create(t, appContext);
                         }
                         else
                         {
-                            var m = poSys.LoadType(atteb[0].AssemblyName, atteb[0].ClassName).GetMethod(atteb[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                            var m = poSys.LoadType(attribs[0].AssemblyName, attribs[0].ClassName).GetMethod(attribs[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                             obj = m.Invoke(null, new object[] { appContext });
                             serviceObjectTypes.Add(obj.GetType());
                         }
@@ -68,19 +68,19 @@ namespace Fenvovia.Libs.Base.Helpers
                 }
                 else
                 {
-                    var atteb = typeof(T).GetCustomAttributes(typeof(poServiceObjectServerAttribute), false) as poServiceObjectServerAttribute[];
-                    if ((atteb.Length > 0) && appContext.Info.Domains.Contains(atteb[0].Domain))
+                    var attribs = typeof(T).GetCustomAttributes(typeof(poServiceObjectServerAttribute), false) as poServiceObjectServerAttribute[];
+                    if ((attribs.Length > 0) && appContext.Info.Domains.Contains(attribs[0].Domain))
                     {
                         object obj = null;
-                        if (string.IsNullOrEmpty(atteb[0].MethodName))
+                        if (string.IsNullOrEmpty(attribs[0].MethodName))
                         {
-                            Type t = poSys.LoadType(atteb[0].AssemblyName, atteb[0].ClassName);
+                            Type t = poSys.LoadType(attribs[0].AssemblyName, attribs[0].ClassName);
                             serviceObjectTypes.Add(t);
                             obj = poSys.Create(t, appContext);
                         }
                         else
                         {
-                            var m = poSys.LoadType(atteb[0].AssemblyName, atteb[0].ClassName).GetMethod(atteb[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                            var m = poSys.LoadType(attribs[0].AssemblyName, attribs[0].ClassName).GetMethod(attribs[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                             obj = m.Invoke(null, new object[] { appContext });
                             serviceObjectTypes.Add(obj.GetType());
                         }
@@ -99,11 +99,11 @@ namespace Fenvovia.Libs.Base.Helpers
             {
                 if (!appContext.IsServer)
                 {
-                    var atteb = typeof(T).GetCustomAttributes(typeof(poServiceObjectClientAttribute), false) as poServiceObjectClientAttribute[];
-                    if ((atteb.Length > 0) && appContext.Info.Domains.Contains(atteb[0].Domain))
+                    var attribs = typeof(T).GetCustomAttributes(typeof(poServiceObjectClientAttribute), false) as poServiceObjectClientAttribute[];
+                    if ((attribs.Length > 0) && appContext.Info.Domains.Contains(attribs[0].Domain))
                     {
                         object obj = null;
-                        if (string.IsNullOrEmpty(atteb[0].MethodName))
+                        if (string.IsNullOrEmpty(attribs[0].MethodName))
                         {
                             Type t = typeof(T);
                             serviceObjectTypes.Add(t);
@@ -111,7 +111,7 @@ namespace Fenvovia.Libs.Base.Helpers
                         }
                         else
                         {
-                            var m = typeof(T).GetMethod(atteb[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                            var m = typeof(T).GetMethod(attribs[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                             obj = m.Invoke(null, new object[] { appContext });
                             serviceObjectTypes.Add(obj.GetType());
                         }
@@ -122,11 +122,11 @@ namespace Fenvovia.Libs.Base.Helpers
                 }
                 else
                 {
-                    var atteb = typeof(T).GetCustomAttributes(typeof(poServiceObjectServerAttribute), false) as poServiceObjectServerAttribute[];
-                    if ((atteb.Length > 0) && appContext.Info.Domains.Contains(atteb[0].Domain))
+                    var attribs = typeof(T).GetCustomAttributes(typeof(poServiceObjectServerAttribute), false) as poServiceObjectServerAttribute[];
+                    if ((attribs.Length > 0) && appContext.Info.Domains.Contains(attribs[0].Domain))
                     {
                         object obj = null;
-                        if (string.IsNullOrEmpty(atteb[0].MethodName))
+                        if (string.IsNullOrEmpty(attribs[0].MethodName))
                         {
                             Type t = typeof(T);
                             serviceObjectTypes.Add(t);
@@ -134,7 +134,7 @@ namespace Fenvovia.Libs.Base.Helpers
                         }
                         else
                         {
-                            var m = typeof(T).GetMethod(atteb[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                            var m = typeof(T).GetMethod(attribs[0].MethodName, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                             obj = m.Invoke(null, new object[] { appContext });
                             serviceObjectTypes.Add(obj.GetType());
                         }

@@ -752,10 +752,10 @@ namespace Fenvovia.Libs.Base.DataInfos
 
             //Busca o dataset correspondente ao info passado
             string mainKeyID = null;
-            string restuc = Convert.ToString(mainInfo.GetType().GetProperty(poKeyField).GetValue(mainInfo));
+            string mainKeyValue = Convert.ToString(mainInfo.GetType().GetProperty(poKeyField).GetValue(mainInfo));
             string mainKeyDBField = mainInfo.GetType().GetProperty(poKeyField).GetCustomAttribute<poDataInfoFieldAttribute>(true).FieldName;
 
-            if (mainInfo.State != poDataInfoState.Added) mainKeyID = restuc;
+            if (mainInfo.State != poDataInfoState.Added) mainKeyID = mainKeyValue;
             DataSet data = mGetDataSet(mainKeyID, dataPath); //Busca o dataset contendo estrutura dos dados e o registro já salvo (caso exista)
             data.EnforceConstraints = false;
 
@@ -769,7 +769,7 @@ namespace Fenvovia.Libs.Base.DataInfos
             if (mainInfo.State == poDataInfoState.Added) //Se for um elemento novo, cria o datarow no datatable
             {
                 row = mainTb.NewRow();
-                row[mainKeyDBField] = restuc;
+                row[mainKeyDBField] = mainKeyValue;
                 mainTb.Rows.Add(row);
             }
             else //Caso contrário, busca o datarow existente no datatable

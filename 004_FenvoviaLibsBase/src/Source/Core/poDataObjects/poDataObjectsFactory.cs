@@ -243,7 +243,7 @@ namespace Fenvovia.Libs.Base.DataObjects
 
                 // we store separately the properties that refer to collections
                 // we need to accumulate this to avoid that enumearation breaks
-                List<PropertyInfo> ppias = new List<PropertyInfo>();
+                List<PropertyInfo> collectionProperties = new List<PropertyInfo>();
 
                 // for each property marked with the db field number, create a column
                 foreach (PropertyInfo prop in pia)
@@ -353,12 +353,12 @@ namespace Fenvovia.Libs.Base.DataObjects
                     a = GetCustomAttributesCached(dt.FullName + " + poSchemaDbTableCollectionFieldAttribute", prop, () => prop.GetCustomAttributes(typeof(poSchemaDbTableCollectionFieldAttribute), true)) as poSchemaDbTableCollectionFieldAttribute[];
                     if (a.Length != 0)
                     {
-                        ppias.Add(prop);
+                        collectionProperties.Add(prop);
                     }
                 }
 
                 // define relations for each property marked as a pointer to another data object collection
-                foreach (PropertyInfo prop in ppias)
+                foreach (PropertyInfo prop in collectionProperties)
                 {
                     Object[] a = GetCustomAttributesCached(dt.FullName + " + poSchemaDbTableCollectionFieldAttribute/refs", prop, () => prop.GetCustomAttributes(typeof(poSchemaDbTableCollectionFieldAttribute), true)) as poSchemaDbTableCollectionFieldAttribute[];
 
