@@ -17,7 +17,7 @@ namespace ZaldeMex.DesktopApp.Forms
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
-					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
+					if (DXMessageBox.Show(Consts.FormChangeConfirmationMessage, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						tableLayoutPanelFooter.Visible = false;
 						tableLayoutPanelSimpleAppsFooter.Visible = true;
@@ -63,7 +63,7 @@ namespace ZaldeMex.DesktopApp.Forms
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
-					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
+					if (DXMessageBox.Show(Consts.FormChangeConfirmationMessage, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						tableLayoutPanelFooter.Visible = true;
 						tableLayoutPanelSimpleAppsFooter.Visible = false;
@@ -494,7 +494,7 @@ namespace ZaldeMex.DesktopApp.Forms
 			{
 				if (AppHelper.Application.SettingsChanged)
 				{
-					if (DXMessageBox.Show(Consts.hLxWtGvno2, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
+					if (DXMessageBox.Show(Consts.FormChangeConfirmationMessage, "Επιβεβαίωση αλλαγής φόρμας", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						tableLayoutPanelFooter.Visible = true;
 						tableLayoutPanelSimpleAppsFooter.Visible = false;

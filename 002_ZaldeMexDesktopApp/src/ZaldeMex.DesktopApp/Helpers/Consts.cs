@@ -100,7 +100,6 @@ namespace ZaldeMex.DesktopApp.Helpers
         #region messages
 
         public const string FormChangeConfirmationMessage = "Οι αλλαγές που έχετε κάνει δεν έχουν αποθηκευτεί. Θέλετε να συνεχίσετε χωρίς αποθήκευση;";
-        public const string hLxWtGvno2 = FormChangeConfirmationMessage;
         public const string MinimizeConfirmationMessage = "Οι αλλαγές στις ρυθμίσεις δεν έχουν αποθηκευτεί. Θέλετε να ελαχιστοποιήσετε την εφαρμογή χωρίς αποθήκευση;";
         public const string ExitConfirmationMessage = "Θέλετε να απενεργοποιήσετε την εφαρμογή; Ο συγχρονισμός των δεδομένων θα σταματήσει.";
         public const string LogoutConfirmationMessage = "Θέλετε να αποσυνδεθείτε;";
@@ -111,9 +110,9 @@ namespace ZaldeMex.DesktopApp.Helpers
         public const string DbConnectionFailed = "Η σύνδεση με τη βάση δεδομένων δεν ήταν εφικτή. Ελέγξτε τα στοιχεία σύνδεσης.";
 
         public const string MESSAGE_UpdateInProgress = "Η αναβάθμιση της εφαρμογής βρίσκεται σε εξέλιξη...";
-        public const string TZrWFHsROV = "Γίνεται λήψη της νέας έκδοσης...";
-        public const string wh0W0FFlNc = "Η έκδοση της εφαρμογής δεν είναι πλέον συμβατή και δεν βρέθηκε νεότερη. Ελέγξτε ξανά αργότερα.";
-        public const string GIsWSmb6ab = "Ο διακομιστής αναβαθμίσεων δεν είναι διαθέσιμος. Προσπαθήστε ξανά αργότερα.";
+        public const string MESSAGE_DownloadingUpdate = "Γίνεται λήψη της νέας έκδοσης...";
+        public const string MESSAGE_NoCompatibleUpdate = "Η έκδοση της εφαρμογής δεν είναι πλέον συμβατή και δεν βρέθηκε νεότερη. Ελέγξτε ξανά αργότερα.";
+        public const string MESSAGE_UpdateServerUnavailable = "Ο διακομιστής αναβαθμίσεων δεν είναι διαθέσιμος. Προσπαθήστε ξανά αργότερα.";
 
         public const string DigitalAccountingSettingsMsg = "Ο φάκελος σάρωσης δεν υπάρχει. Ελέγξτε τις ρυθμίσεις της Ψηφιακής Λογιστικής.";
         public const string DigitalSaclSettingsMsg = "Η βάση της λογιστικής δεν υποστηρίζει την καταχώριση ψηφιακών παραστατικών.";

@@ -76,7 +76,7 @@ namespace ZaldeMex.DesktopApp.Forms
 
         private void Updater_OnStartDownload(object sender, EventArgs e)
         {
-            lblDescription.SafeInvoke(d => d.Text = Consts.TZrWFHsROV);
+            lblDescription.SafeInvoke(d => d.Text = Consts.MESSAGE_DownloadingUpdate);
             pnlUpdateDetails.SafeInvoke(d => d.Visible = false);
             lblProgress.SafeInvoke(d => d.Text = "");
             lblProgress.SafeInvoke(d => d.Visible = true);
@@ -103,7 +103,7 @@ namespace ZaldeMex.DesktopApp.Forms
                     lblProgress.Visible = false;
 
                     lblHeader.Text = "ΥΠΟΧΡΕΩΤΙΚΗ ΑΝΑΒΑΘΜΙΣΗ";
-                    lblDescription.Text = Consts.wh0W0FFlNc;
+                    lblDescription.Text = Consts.MESSAGE_NoCompatibleUpdate;
                     btnUpgrade.Visible = false;
                     btnCancel.Visible = false;
                     btnCheck.Visible = true;
@@ -123,7 +123,7 @@ namespace ZaldeMex.DesktopApp.Forms
                     break;
                 case Classes.Updater.enumUpdateErrors.ServerUnavailable:
                     lblHeader.Text = "ΥΠΟΧΡΕΩΤΙΚΗ ΑΝΑΒΑΘΜΙΣΗ";
-                    lblDescription.Text = Consts.GIsWSmb6ab;
+                    lblDescription.Text = Consts.MESSAGE_UpdateServerUnavailable;
                     btnUpgrade.Visible = false;
                     break;
             }
