@@ -276,7 +276,7 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void Placing()
         {
-            this.PageCountToBeScan = this.Handle.ToInt32();
+            this.scanWindowHandle = this.Handle.ToInt32();
             if (this.axFiScan == null)
                 return;
             try
@@ -346,13 +346,13 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowGDriveDownloadedFile(GDriveDownloaderWorkerEventArgs args)
         {
-            this.codoxDownloader_GDriveFormEvent(this, args);
+            this.googleDriveDownloader_GDriveFormEvent(this, args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowGMailDownloadedFile(GMailDownloaderWorkerEventArgs args)
         {
-            this.googleMailDownloader_GDriveFormEvent(this, args);
+            this.googleMailDownloader_GMailFormEvent(this, args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -364,7 +364,7 @@ namespace ZaldeMex.DesktopApp.Forms
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void HandleDigitalAccountingFormEvent(object sender, DigitalAccountingFormEventArgs args)
         {
-            this.codoxDownloader_DigitalAccountingFormEvent(sender, args);
+            this.digitalAccountingManager_DigitalAccountingFormEvent(sender, args);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

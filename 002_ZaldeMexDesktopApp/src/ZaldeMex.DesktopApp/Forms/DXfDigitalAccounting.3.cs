@@ -48,7 +48,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 #endregion
             });
         }
-        private void codoxDownloader_DigitalAccountingFormEvent(object sender, DigitalAccountingFormEventArgs args)
+        private void digitalAccountingManager_DigitalAccountingFormEvent(object sender, DigitalAccountingFormEventArgs args)
         {
             Util.ExecuteOnMainThread((d) =>
             {
@@ -69,7 +69,7 @@ namespace ZaldeMex.DesktopApp.Forms
             });
         }
 
-        private void codoxDownloader_GDriveFormEvent(object sender, GDriveDownloaderWorkerEventArgs args)
+        private void googleDriveDownloader_GDriveFormEvent(object sender, GDriveDownloaderWorkerEventArgs args)
         {
             Util.ExecuteOnMainThread((d) =>
             {
@@ -79,7 +79,7 @@ namespace ZaldeMex.DesktopApp.Forms
             });
         }
 
-        private void googleMailDownloader_GDriveFormEvent(object sender, GMailDownloaderWorkerEventArgs args)
+        private void googleMailDownloader_GMailFormEvent(object sender, GMailDownloaderWorkerEventArgs args)
         {
             Util.ExecuteOnMainThread((d) =>
             {
@@ -90,7 +90,7 @@ namespace ZaldeMex.DesktopApp.Forms
         }
         
         #region Google Drive
-        private void codoxDownloader_GoogleFormEvent(object sender, GoogleEventArgs args)
+        private void googleAuthHelper_GoogleFormEvent(object sender, GoogleEventArgs args)
         {
             if (!String.IsNullOrEmpty(args.message))
             {

@@ -38,7 +38,7 @@ namespace ZaldeMex.DesktopApp.Forms
         public bool? reviewVal;
         public bool alreadyConnected;
 
-        private int PageCountToBeScan = 0;
+        private int scanWindowHandle = 0;
 
         AxFiScnLib.AxFiScn axFiScan;
 
@@ -391,7 +391,7 @@ namespace ZaldeMex.DesktopApp.Forms
                 var dev = scanner.GetScanner(scnid);
                 if (axFiScan != null && dev.UseFujitsuSDK)
                 {
-                    scanner.ScanFujitsu(sender as ScannerWorker, scanner.GetScanner(scnid), destination, axFiScan, PageCountToBeScan);
+                    scanner.ScanFujitsu(sender as ScannerWorker, scanner.GetScanner(scnid), destination, axFiScan, scanWindowHandle);
                 }
                 else
                 {
