@@ -118,7 +118,7 @@ namespace Fenvovia.Libs.Base.SqlOM
                 joinWC.SubClauses.Add(_Params.ExtraJoinTerms);
         }
 
-        private SqlExpression GetFieldExpressionAndFromTerm(string field, FromTerm def, out string fieldName, out string fieldAlias)
+        private SqlExpression GetFieldExpressionAndFromTerm(string field, ref FromTerm def, out string fieldName, out string fieldAlias)
         {
             string field1 = string.Empty;
             fieldAlias = null;
@@ -154,15 +154,6 @@ namespace Fenvovia.Libs.Base.SqlOM
 
             return (def != null ? SqlExpression.Field(field1, def) : SqlExpression.Raw(field1));
         }
-        private static string GetQualifiedFieldName(string field, FromTerm def, string fieldName)
-        {
-            string first = field.Split(';')[0];
-            if (first.Contains('{') && first.Contains('}'))
-                return fieldName;
-            string[] items = first.Split('.');
-            string refName = items.Length == 1 ? def.RefName : items[0];
-            return refName + (!string.IsNullOrEmpty(refName) ? "." : "") + fieldName;
-        }
         private void ParseFieldPairs(List<string> list, ref SqlExpression expression, WhereClause joinWC, FieldKindsEnum fieldKind = FieldKindsEnum.Normal)
         {
             bool isSaveExpr = true;
@@ -181,10 +172,10 @@ namespace Fenvovia.Libs.Base.SqlOM
                 string selectAlias2 = null;
 
                 string f2 = null, f1 = null;
-                SqlExpression sqlEx1 = GetFieldExpressionAndFromTerm(alias1, fromAlias1, out f1, out selectAlias1);
-                SqlExpression sqlEx2 = GetFieldExpressionAndFromTerm(alias2, fromAlias2, out f2, out selectAlias2);
+                SqlExpression sqlEx1 = GetFieldExpressionAndFromTerm(alias1, ref fromAlias1, out f1, out selectAlias1);
+                SqlExpression sqlEx2 = GetFieldExpressionAndFromTerm(alias2, ref fromAlias2, out f2, out selectAlias2);
 
-                string fromAlias1Name = GetQualifiedFieldName(alias1, fromAlias1, f1);
+                string fromAlias1Name = fromAlias1?.RefName + (!string.IsNullOrEmpty(fromAlias1?.RefName) ? "." : "") + f1;
 
                 Query1.Columns.Add(new SelectColumn(sqlEx1, selectAlias1));
                 Query2.Columns.Add(new SelectColumn(sqlEx2, selectAlias2));
