@@ -18,6 +18,19 @@ namespace ZaldeMex.DesktopApp.Classes
         private static readonly object locker = new object();
         private static readonly string context = $"data source={AppHelper.Application.ExecutableFolder}{Path.DirectorySeparatorChar}da.db;version=3";
         private static DigitalAccountingLogger current;
+
+        /// <summary>
+        /// A task's date as stored: seconds since 1970, 0 for a date not set
+        /// </summary>
+        private static int ToUnixSeconds(DateTime date)
+        {
+            return date == default(DateTime) ? 0 : (int)date.Subtract(UNIX).TotalSeconds;
+        }
+
+        private static DateTime FromUnixSeconds(int seconds)
+        {
+            return seconds != 0 ? UNIX.AddSeconds(seconds) : default(DateTime);
+        }
         private BackgroundWorker filler;
 
         public volatile DigitalAccountingTasks Tasks;
@@ -506,8 +519,8 @@ namespace ZaldeMex.DesktopApp.Classes
                         command.Prepare();
 
                         command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                        command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
-                        command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                        command.Parameters.AddWithValue("@STARTED", ToUnixSeconds(model.Started));
+                        command.Parameters.AddWithValue("@ENDED", ToUnixSeconds(model.Ended));
                         command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                         command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                         command.Parameters.AddWithValue("@STATUS", model.Status);
@@ -532,8 +545,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             command.Prepare();
 
                             command.Parameters.AddWithValue("@ID", model.Id.ToString());
-                            command.Parameters.AddWithValue("@STARTED", model.Started == default(DateTime) ? 0 : (int)model.Started.Subtract(UNIX).TotalSeconds);
-                            command.Parameters.AddWithValue("@ENDED", model.Ended == default(DateTime) ? 0 : (int)model.Ended.Subtract(UNIX).TotalSeconds);
+                            command.Parameters.AddWithValue("@STARTED", ToUnixSeconds(model.Started));
+                            command.Parameters.AddWithValue("@ENDED", ToUnixSeconds(model.Ended));
                             command.Parameters.AddWithValue("@STARTKIND", model.StartKind);
                             command.Parameters.AddWithValue("@TASKTYPE", model.TaskType);
                             command.Parameters.AddWithValue("@STATUS", model.Status);
@@ -604,8 +617,8 @@ namespace ZaldeMex.DesktopApp.Classes
                             {
                                 if (reader.HasRows && reader.Read())
                                 {
-                                    log.Started = reader.GetInt32(1) != 0 ? UNIX.AddSeconds(reader.GetInt32(1)) : default(DateTime);
-                                    log.Ended = reader.GetInt32(2) != 0 ? UNIX.AddSeconds(reader.GetInt32(2)) : default(DateTime);
+                                    log.Started = FromUnixSeconds(reader.GetInt32(1));
+                                    log.Ended = FromUnixSeconds(reader.GetInt32(2));
                                     log.StartKind = (DigitalAccountingTaskStartKindEnum)reader.GetInt16(3);
                                     log.TaskType = (DigitalAccountingTaskTypeEnum)reader.GetInt16(4);
                                     log.Status = (DigitalAccountingTaskStatusEnum)reader.GetInt16(5);
@@ -719,8 +732,8 @@ namespace ZaldeMex.DesktopApp.Classes
                                             TaskType = (DigitalAccountingTaskTypeEnum)reader.GetInt16(4),
                                             Status = (DigitalAccountingTaskStatusEnum)reader.GetInt16(5),
                                             Progress = reader.GetInt32(6),
-                                            Started = reader.GetInt32(1) != 0 ? UNIX.AddSeconds(reader.GetInt32(1)) : default(DateTime),
-                                            Ended = reader.GetInt32(2) != 0 ? UNIX.AddSeconds(reader.GetInt32(2)) : default(DateTime),
+                                            Started = FromUnixSeconds(reader.GetInt32(1)),
+                                            Ended = FromUnixSeconds(reader.GetInt32(2)),
                                             Error = reader.IsDBNull(7) ? null : JsonConvert.DeserializeObject<DigitalAccountingTaskError>(reader.GetString(7))
                                         };
 
