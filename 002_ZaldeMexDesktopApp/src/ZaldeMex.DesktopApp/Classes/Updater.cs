@@ -431,7 +431,7 @@ namespace ZaldeMex.DesktopApp.Classes
                         size = ChkSize(remaining);
                     }
                     sw.Stop();
-                    if ((TimeValue.Ticks - sw.Elapsed.Ticks) < 0 && read != 0)
+                    if ((TimeValue.Ticks - sw.Elapsed.Ticks) < 0)
                     {
                         TimeValue = TimeSpan.FromSeconds(1);
 
