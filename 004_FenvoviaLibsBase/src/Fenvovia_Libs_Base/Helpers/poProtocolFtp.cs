@@ -85,13 +85,14 @@ namespace Fenvovia.Libs.Base.Helpers
                 CreateFolderIfDoesntExsits(attachPath, client);
                 foreach (var attachment in newTableEmail.Attachments)
                 {
+                    string attachmentName = poSys.IsNull(attachment.Name) ? attachment.MediaType : attachment.Name;
                     if (!poSys.IsNull(attachment.ByteArr))
                     {
-                        SaveFile(poSys.IsNull(attachment.Name) ? attachment.MediaType : attachment.Name, attachPath, attachment.ByteArr, null, null, true, null, null, false, chunkSize);
+                        SaveFile(attachmentName, attachPath, attachment.ByteArr, null, null, true, null, null, false, chunkSize);
                     }
                     else
                     {
-                        SaveFile(poSys.IsNull(attachment.Name) ? attachment.MediaType : attachment.Name, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, false, chunkSize);//mode 2
+                        SaveFile(attachmentName, attachPath, Convert.FromBase64String(attachment.XmlContentStream), null, null, true, client, null, false, chunkSize);//mode 2
                     }
                 }
                 DisposeFtpConnection(client);
