@@ -62,13 +62,13 @@ namespace Fenvovia.Libs.Base.Script {
 
         private string TranslateToJavascript(string text) {
             Dictionary<string, string> mappings = GetFunctionMappings();
-            var builder = new StringBuilder(text);
+            string code = text;
             foreach (var mapping in mappings.OrderByDescending(o => o.Key.Length)) {
                 string pattern = string.Format(@"(?<![\w$.]){0}(?=\()", Regex.Escape(mapping.Key));
-                builder = new StringBuilder(Regex.Replace(builder.ToString(), pattern, m => mapping.Value));
+                code = Regex.Replace(code, pattern, m => mapping.Value);
             }
 
-            return builder.ToString().Replace("=", "==").Replace(">==", ">=").Replace("<==", "<=").Replace("<>", "!=").Replace(" Or ", " || ").Replace(" And ", " && ");
+            return code.Replace("=", "==").Replace(">==", ">=").Replace("<==", "<=").Replace("<>", "!=").Replace(" Or ", " || ").Replace(" And ", " && ");
         }
 
         private Dictionary<string, string> GetFunctionMappings() {
