@@ -72,9 +72,7 @@ namespace Fenvovia.Libs.Base.Helpers
             {
                 // The stream must stay open for the lifetime of the image.
                 MemoryStream ms = new MemoryStream(byteArrayIn);
-                {
-                    returnImage = Image.FromStream(ms);
-                }
+                returnImage = Image.FromStream(ms);
             }
             catch (Exception)
             {
