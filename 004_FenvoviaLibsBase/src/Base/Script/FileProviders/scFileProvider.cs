@@ -631,17 +631,22 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
             return result;
         }
 
+        /// <summary>
+        /// The text of a number, without the end marker that ReadTextPrivate keeps
+        /// </summary>
+        private string ReadNumberTextPrivate(int? numOfChars, char? endMarker)
+        {
+            string textResult = ReadTextPrivate(numOfChars, endMarker);
+            return endMarker != null && textResult != null ? textResult.TrimEnd(endMarker.Value) : textResult;
+        }
+
         private double ReadDecimalPrivate(int? numOfChars, char? endMarker)
         {
             double result;
 
             try
             {
-                string textResult = ReadTextPrivate(numOfChars, endMarker);
-                if (endMarker != null && textResult != null)
-                {
-                    textResult = textResult.TrimEnd(endMarker.Value);
-                }
+                string textResult = ReadNumberTextPrivate(numOfChars, endMarker);
 
                 if (!double.TryParse(textResult, out result))
                 {
@@ -663,11 +668,7 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
             try
             {
-                string textResult = ReadTextPrivate(numOfChars, endMarker);
-                if (endMarker != null && textResult != null)
-                {
-                    textResult = textResult.TrimEnd(endMarker.Value);
-                }
+                string textResult = ReadNumberTextPrivate(numOfChars, endMarker);
 
                 if (!int.TryParse(textResult, out result))
                 {
