@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
 using Xunit;
 
@@ -17,6 +19,8 @@ namespace Enterprise.Tests.Part004
             Assert.NotEqual("pässwörd 1", encrypted);
             Assert.NotEqual(encrypted, poCrypto.EncryptStringAES("pässwörd 1"));
             Assert.Equal("pässwörd 1", poCrypto.DecryptStringAES(encrypted));
+            // with the installation's own key, not one that ships in the library
+            Assert.Equal("pässwörd 1", poCrypto.DecryptAES(encrypted, File.ReadAllBytes(poSys.GetDirectoryFileName(poSysDirectoryType.CryptoKeys, "poCrypto.key"))));
 
             // a password stored before encryption was used: the callers catch this and keep the text
             Assert.Throws<FormatException>(() => poCrypto.DecryptStringAES("secret password"));

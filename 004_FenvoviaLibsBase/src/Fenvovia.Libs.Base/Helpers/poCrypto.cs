@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -7,11 +8,26 @@ namespace Fenvovia.Libs.Base.Helpers
 {
     /// <summary>
     /// AES encryption of texts the program keeps (passwords in settings files, cookies, token caches):
-    /// a key derived from the library's pass phrase, a random IV ahead of the cipher text, Base64.
+    /// the installation's own random key (CryptoKeys folder, made on first use), a random IV ahead of the cipher text, Base64.
     /// </summary>
     public static class poCrypto
     {
-        private static readonly byte[] aesKey = new Rfc2898DeriveBytes("Fenvovia.Libs.Base.Helpers.poCrypto", Encoding.UTF8.GetBytes("poCrypto.AES.Salt"), 1000).GetBytes(32);
+        private static readonly byte[] aesKey = InstallationKey();
+
+        private static byte[] InstallationKey()
+        {
+            string fileName = Path.Combine(poSys.GetDirectoryAndCreate(poSysDirectoryType.CryptoKeys), "poCrypto.key");
+            if (!File.Exists(fileName))
+            {
+                byte[] key = new byte[32];
+                using (RandomNumberGenerator random = RandomNumberGenerator.Create())
+                {
+                    random.GetBytes(key);
+                }
+                File.WriteAllBytes(fileName, key);
+            }
+            return File.ReadAllBytes(fileName);
+        }
 
         public static string EncryptStringAES(string plainText)
         {
