@@ -295,7 +295,9 @@ namespace Fenvovia.Libs.Base.Communications
                     try
                     {
                         NetworkStream strm = client.GetStream();
-                        ReceiveVoice(strm);
+                        // Only the party of the call (SetVoiceNetData) is heard.
+                        if (((IPEndPoint)client.Client.RemoteEndPoint).Address.Equals(IPAddress.Parse(remoteIPAddress)))
+                            ReceiveVoice(strm);
                     }
                     catch (Exception clientEx)
                     {
