@@ -153,6 +153,14 @@ namespace Enterprise.Tests.Part004
         }
 
         [Fact]
+        public void SchemaObjectIsNotMadeWithoutAnAppContext()
+        {
+            var item = new poSchemaItem { ID = "TST.TstOrder", AssemblyName = typeof(TstOrder).Assembly.FullName, ClassFullName = typeof(TstOrder).FullName };
+
+            Assert.Throws<poException>(() => poSchemaManager.Instance.Get<TstOrder>(item, null));
+        }
+
+        [Fact]
         public void ViewBindsTheDataObjectsAndEndsNewOnes()
         {
             var orders = Fill(OrdersDb());

@@ -911,7 +911,7 @@ namespace Fenvovia.Libs.Base.Schema
         {
             if (poSys.IsNull(appContext) && (typeof(T).FullName != typeof(poSchemaApplication).FullName))
             {
-                new poException(poExceptionType.System, "Required AppContext");
+                throw new poException(poExceptionType.System, "Required AppContext");
             }
 
             var t = SchemaGetType(schemaItem);
