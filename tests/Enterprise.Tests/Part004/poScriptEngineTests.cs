@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Fenvovia.Libs.Base;
 using Fenvovia.Libs.Base.Helpers;
@@ -122,6 +123,27 @@ namespace Enterprise.Tests.Part004
             finally
             {
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void XmlNodeWithARepeatedItemIsReadAsAList()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "<Order><No>7</No><Item>A</Item><Item>B</Item></Order>");
+                var xml = new scFileXmlProvider();
+                xml.OpenFile(file, scFileMode.Read, false, null);
+                scDictionary order = xml.ReadNode("Order");
+                xml.CloseFile();
+
+                Assert.Equal("7", order["No"]);
+                Assert.Equal(new object[] { "A", "B" }, ((List<scDictionary>)order["@ChildNodes"]).Select(item => item["Item"]));
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

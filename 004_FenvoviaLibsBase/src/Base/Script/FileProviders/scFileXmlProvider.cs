@@ -1454,8 +1454,8 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 				{
 					foreach (XElement objSubElement in element.Elements())
 					{
-						//' check for further subtags
-						if (objSubElement.HasElements || objSubElement.HasAttributes)
+						//' check for further subtags, or a name that repeats (a list of items)
+						if (objSubElement.HasElements || objSubElement.HasAttributes || element.Elements(objSubElement.Name).Skip(1).Any())
 						{
 							//' add a subchild collection if it doesn't exist
 							if (!objRetVal.ContainsKey("@ChildNodes"))
