@@ -155,8 +155,6 @@ namespace Fenvovia.Libs.Base.Helpers
             string ReplyString = string.Empty;
             if (CheckForInternetConnection())
             {
-                // Get host IP Address from name
-                IPAddress ip = GetIpFromHost(host);
                 // Set options for transmission:
                 // The data can go through 128 gateways or hops
                 // before it are not delivered and destroyed
@@ -174,6 +172,8 @@ namespace Fenvovia.Libs.Base.Helpers
 
                 try
                 {
+                    // Get host IP Address from name
+                    IPAddress ip = GetIpFromHost(host);
                     // Wait for responses, 1000 is in milliseconds
                     PingReply reply = ping.Send(ip, 1000, data, options);
 
