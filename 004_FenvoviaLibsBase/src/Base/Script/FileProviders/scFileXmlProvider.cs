@@ -1452,10 +1452,12 @@ namespace Fenvovia.Libs.Base.Script.FileProviders
 
 				if (element.HasElements)
 				{
+					//' names that repeat (a list of items), found once for all the children
+					HashSet<XName> repeatedNames = new HashSet<XName>(element.Elements().GroupBy(objChild => objChild.Name).Where(objGroup => objGroup.Skip(1).Any()).Select(objGroup => objGroup.Key));
 					foreach (XElement objSubElement in element.Elements())
 					{
 						//' check for further subtags, or a name that repeats (a list of items)
-						if (objSubElement.HasElements || objSubElement.HasAttributes || element.Elements(objSubElement.Name).Skip(1).Any())
+						if (objSubElement.HasElements || objSubElement.HasAttributes || repeatedNames.Contains(objSubElement.Name))
 						{
 							//' add a subchild collection if it doesn't exist
 							if (!objRetVal.ContainsKey("@ChildNodes"))
